@@ -1,0 +1,17 @@
+using Common.Enum;
+
+namespace Assets.Common.Scripts.Datas.UIData
+{
+    /// <summary>
+    /// Release screen state, holding a filter that starts sorted by STAR.
+    /// </summary>
+    public class FireUIData : BaseUIData
+    {
+        public FireUIData()
+        {
+            this.FilterData = new SortData(global::Common.Enum.SelectSort.STAR, false);
+        }
+
+        public SortData FilterData { get; set; }
+    }
+}

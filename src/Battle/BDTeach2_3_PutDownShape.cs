@@ -1,0 +1,19 @@
+using System.Collections;
+using UnityEngine;
+using Battle.View;
+using Battle.Data;
+
+namespace Battle
+{
+    /// <summary>
+    /// Clears the message before the drop.
+    /// </summary>
+    public class BDTeach2_3_PutDownShape : BDState_PutDownShape
+    {
+        public override IEnumerator UpdateView()
+        {
+            BVBaseTeachMsg.Clear();
+            return base.UpdateView();
+        }
+    }
+}

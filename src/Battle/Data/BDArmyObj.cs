@@ -1,0 +1,18 @@
+using Common;
+using static Battle.Data.BDDef;
+
+using Common.Settings.TablesV3;
+using Common.Settings;
+using Common.Lobby;
+
+
+namespace Battle.Data
+{
+    public class BDArmyObj : BDPlayerObj
+    {
+        public BDArmyObj(BDModel modelData) : base(modelData) { }
+
+        /// <summary> 군대 모델 데이터 </summary>
+        public BDArmy BDArmy { get { return (BDArmy)this.BDModel; } }
+    }
+}

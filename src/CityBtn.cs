@@ -1,0 +1,61 @@
+using UnityEngine;
+using UnityEngine.UI;
+using HeavyDutyInspector;
+using Engine.Net;
+using Common.Data;
+using Common.Data.PBDatas;
+
+/// <summary>
+/// The city entry is usable only when UserData.Level &gt;= the City lock level. The state is
+/// refreshed on each OnEnable, not while the button stays active.
+/// </summary>
+public class CityBtn : MonoBehaviour
+{
+    [Comment("鎖頭", CommentType.Info)]
+    public GameObject LockIcon;
+    [Comment("入口", CommentType.Info)]
+    public Button Btn;
+
+    void OnEnable()
+    {
+        // When offline, the prefab's own state is left as it is.
+        if (!NetManager.IsConnectToServer()) { return; }
+        updateUI();
+    }
+
+    public static float LockLV
+    {
+        get
+        {
+            return PBDatas.UpdateData.GetLockLevel(UpdateData.LockSystemType.City);
+        }
+
+    }
+
+    public static bool UnLockYet
+    {
+        get
+        {
+            return (UserData.Level >= LockLV);
+        }
+    }
+
+    private void updateUI()
+    {
+        if (Btn)
+        {
+            Btn.interactable = UnLockYet;
+        }
+
+        if (LockIcon)
+        {
+            LockIcon.SetActive(!UnLockYet);
+            // LockIcon needs a Text child to show the lock title.
+            LockIcon.GetComponentInChildren<Text>().text = PBDatas.UpdateData.GetLockTitle(UpdateData.LockSystemType.City);
+        }
+    }
+
+    void OnDisable()
+    {
+    }
+}

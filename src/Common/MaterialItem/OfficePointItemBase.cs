@@ -1,0 +1,59 @@
+using Common.Settings;
+using Common.Settings.TablesV3;
+
+namespace Common.MaterialItem
+{
+    /// <summary>
+    /// Wraps the OfficePoint config row for one config id. Number is 0 here and is supplied by
+    /// subclasses.
+    /// </summary>
+    public class OfficePointItemBase
+    {
+        public OfficePointItemBase(int configID)
+        {
+            SettingsData = Common.Settings.PBSettingsV3.OfficePoint [configID];
+
+
+            // An unknown id is only logged, so the object is still built with a null row.
+            if (SettingsData == null)
+            {
+                DebugEx.LogError("SoulItem Error : 出現未知的官廳道具編號 <" + configID + ">");
+            }
+        }
+
+        public OfficePointItemBase(OfficePointTable.Row data)
+        {
+            SettingsData = data;
+        }
+
+        public OfficePointTable.Row SettingsData { get; protected set; }
+
+        public int Id
+        {
+            get { return SettingsData.Id; }
+        }
+
+        public string Name
+        {
+            get { return Common.Settings.PBSettingsV3.OfficePoint [Id].Name; }
+        }
+
+
+        public string Path
+        {
+            get
+            {
+                return StringExtension.ExCombineString("images/items/item_17_{1}.png", Id);
+            }
+        }
+
+        public virtual int Number
+        {
+            get
+            {
+                return 0;
+            }
+
+        }
+    }
+}

@@ -1,0 +1,15 @@
+using UnityEngine;
+using UnityEngine.UI;
+using C = Common.Settings.PBSettingsV3;
+using s = Common.Settings.StringTable;
+using Common.Data;
+using Common.Quest;
+using Common.Settings;
+
+namespace Common.UI {
+    /// <summary>
+    /// All display logic comes from StructUI for CardSetItem.
+    /// </summary>
+    public class CardSetItemIcon : StructUI<CardSetItem> { }
+
+}

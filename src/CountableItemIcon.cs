@@ -1,0 +1,10 @@
+using UnityEngine;
+using UnityEngine.UI;
+using HeavyDutyInspector;
+
+/// <summary>
+/// All behaviour comes from StructUI for CountableResourceItem.
+/// </summary>
+public class CountableItemIcon : StructUI<CountableResourceItem>
+{
+}

@@ -1,0 +1,9 @@
+using UnityEngine;
+
+/// <summary>
+/// Empty component with no members, so attaching it adds no behaviour.
+/// </summary>
+public class DebugController : MonoBehaviour
+{
+
+}

@@ -1,0 +1,45 @@
+using UnityEngine;
+using Engine.Loader;
+using System;
+
+namespace Engine.Datas
+{
+    /// <summary>
+    /// Base for typed getters. Subclasses must override CreateRequest, GetData and GetDataType; the
+    /// base versions only log errors.
+    /// </summary>
+    public class BaseGetter
+    {
+        public BaseGetter(string key, int ver)
+        {
+            // This virtual call runs from the base constructor, before any subclass constructor
+            // body, so overrides must not depend on subclass fields.
+            CreateRequest(key, ver);
+        }
+
+        public LoadRequest Request { get; protected set; }
+
+        public string Key { get { return Request.FileName; } }
+
+        public virtual string ResKey { get { return Key; } }
+
+        public int Ver { get { return Request.Ver; } }
+
+        protected virtual void CreateRequest(string key, int ver)
+        {
+            DebugEx.LogError("[Error] the function CreateRequest must be override.");
+        }
+
+        public virtual object GetData()
+        {
+            DebugEx.LogError("[Error] the function GetData must be override.");
+            return null;
+        }
+
+        public virtual System.Type GetDataType()
+        {
+            DebugEx.LogError("[Error] the function GetType must be override.");
+            return typeof(object);
+        }
+    }
+}

@@ -1,0 +1,10 @@
+namespace Engine.Net
+{
+    /// <summary>
+    /// Carries a Json payload as its event type argument, with no members of its own.
+    /// </summary>
+    public class NetSystemEvent : NetBaseEvent<Json>
+    {
+        
+    }
+}

@@ -1,0 +1,15 @@
+using UnityEngine;
+using P31;
+using Common.Event;
+
+/// <summary>
+/// Event carrying a JigsawDataType; it adds nothing to BaseEvent, so all behaviour comes from
+/// there.
+/// </summary>
+public class JigsawDataEven : BaseEvent<JigsawDataType>
+{
+    public JigsawDataEven()
+    {
+
+    }
+}

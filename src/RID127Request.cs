@@ -1,0 +1,37 @@
+using Engine.Net;
+using System.Collections.Generic;
+
+public class RID127Request : BaseRequestV2
+{
+    public RID127Request(
+        ExpExchangeType type
+        )
+    {
+        Json rc1820 = new Json();
+        // The enum is sent as its integer value, a single number rather than an array.
+        rc1820 = (int)type;
+        SingleValue = rc1820;
+    }
+
+    [JsonIgnore]
+    public override int Rid
+    {
+        get { return (int)NetDataType.ExpTransfor; }
+    }
+
+    public override Json GetDebugData()
+    {
+        Json rc1821 = new Json();
+        rc1821.IsArray = true;
+        rc1821[0] = Rid;
+        rc1821[1] = 0;
+        // Payload holds two lists of [type, [id, amount]] pairs under "foods" and "get".
+        rc1821[2] = new Dictionary<string, object>()
+        {
+            { "foods", Json.Parse("[[29,[11,100]],[29,[12,100]],[29,[13,100]],[29,[14,100]]]") },
+            { "get" , Json.Parse("[[27,[1,100]],[27,[2,100]],[27,[3,100]],[27,[4,100]]]") }
+        };
+
+        return rc1821;
+    }
+}

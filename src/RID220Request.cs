@@ -1,0 +1,28 @@
+using Engine.Net;
+
+public class RID220Request : BaseRequestV2
+{
+	public RID220Request() : base()
+	{
+	}
+
+	[JsonIgnore]
+	public override int Rid
+	{
+		get
+		{
+			return 220;
+		}
+	}
+
+	public override Json GetDebugData()
+	{
+		Json json = new Json();
+		json.IsArray = true;
+		json[0] = Rid;
+		json[1] = 0;
+		json[2] = Json.Parse("[1,12,26]");
+
+		return json;
+	}
+}

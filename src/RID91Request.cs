@@ -1,0 +1,39 @@
+using Engine.Net;
+using DataUtil;
+/// <summary>
+/// Request 91 takes no arguments; its offline payload is always an empty array.
+/// </summary>
+public class RID91Request : BaseRequestV2
+{
+    public RID91Request()
+        : base()
+    {
+    }
+    [JsonIgnore]
+    public override int Rid
+    {
+        get { return 91; }
+    }
+
+    public override Json GetDebugData()
+    {
+        Json result = new Json();
+        result.IsArray = true;
+        result[0] = (Json)this.Rid;
+        result[1] = (Json)0;
+        result[2] = GetBuffDatas();
+        return result;
+    }
+
+    /// <summary>
+    /// Public and static, so other code gets the same empty array shape.
+    /// </summary>
+    public static Json GetBuffDatas()
+    {
+        Json jsonArray = new Json();
+        jsonArray.IsArray = true;
+
+        return jsonArray;
+
+    }
+}
