@@ -5,10 +5,8 @@ using Common.Audio;
 using Common.Data;
 using Common.Players;
 using Assets.Common.Scripts.Datas.UIData;
-using DataCenter;
 using Engine.Resource;
-using Common.Data.DataUtility;
-using Common.Data.PBDatas;
+using static Common.Data.PBDatas;
 
 /// <summary>
 /// Popup showing one reward after a finished ad. It can only be closed after the animation reports

@@ -1,10 +1,8 @@
 using System;
 
 using UnityEngine;
-using MyTools;
-using Dest.Math;
 
-using Common.Data.PBDatas;
+using static Common.Data.PBDatas;
 using Common.Settings;
 
 /// <summary>

@@ -7,7 +7,6 @@ using Common;
 using Engine.Resource;
 using Engine.Net;
 using Common.Data;
-using Common.Achieves;
 using Common.Settings;
 using Common.Settings.TablesV3;
 

@@ -6,7 +6,6 @@ using HeavyDutyInspector;
 using Common;
 using Common.Data;
 using Common.Players;
-using Common.Achieves;
 using Common.Resource;
 using Common.Settings;
 

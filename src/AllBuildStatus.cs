@@ -1,7 +1,7 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
-using Common.Data.PBDatas;
+using static Common.Data.PBDatas;
 using Common.MaterialItem;
 using Engine.Net;
 using UnityEngine;

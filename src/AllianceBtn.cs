@@ -1,7 +1,7 @@
 using HeavyDutyInspector;
 using UnityEngine;
 using UnityEngine.UI;
-using Common.Data.UpdateData;
+using static Common.Data.UpdateData;
 using Common.Data;
 
 public class AllianceBtn : MonoBehaviour

@@ -8,13 +8,10 @@ using DG.Tweening;
 using Engine.Utility;
 using Engine;
 using Engine.Net;
-using Engine.Net.Json;
 using Common;
 using Common.Data;
 using Common.Settings;
-using Common.ResMake;
 using Assets.Alliance.Scripts;
-using Assets.Alliance.Scripts.ObserverPartten;
 using Assets.Alliance.Scripts.Enums;
 using GuideBook;
 

@@ -9,11 +9,8 @@ using Engine.Net;
 using Common;
 using Common.Data;
 using Common.Settings;
-using Common.ResMake;
 using Assets.Alliance.Scripts;
-using Assets.Alliance.Scripts.ObserverPartten;
 using Assets.Alliance.Scripts.Enums;
-using Assets.Alliance.Scripts.DataBase;
 using HeavyDutyInspector;
 
 /// <summary>

@@ -2,7 +2,7 @@ using System.Collections.Generic;
 using Assets.Alliance.Scripts.Enums;
 using Assets.Common.Scripts.Net.Request;
 using System;
-using Common.Data.PBDatas;
+using static Common.Data.PBDatas;
 using Assets.Alliance.Scripts;
 using System.Linq;
 using Common.Settings;

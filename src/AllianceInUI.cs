@@ -5,7 +5,6 @@ using DG.Tweening;
 using Engine.Utility;
 using Engine;
 using Common;
-using Common.ResMake;
 using Assets.Alliance.Scripts;
 using Assets.Alliance.Scripts.Enums;
 

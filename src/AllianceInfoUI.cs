@@ -5,9 +5,7 @@ using Engine.Utility;
 using Engine;
 using Common;
 using Common.Settings;
-using Assets.Alliance.Scripts.DataBase;
 using Assets.Alliance.Scripts;
-using Assets.Alliance.Scripts.ObserverPartten;
 using Assets.Alliance.Scripts.Enums;
 using HeavyDutyInspector;
 

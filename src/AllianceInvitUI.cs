@@ -9,8 +9,6 @@ using Common;
 using Common.Data;
 using Common.Settings;
 using Assets.Alliance.Scripts;
-using Assets.Alliance.Scripts.ObserverPartten;
-using Assets.Alliance.Scripts.DataBase;
 using Assets.Alliance.Scripts.Enums;
 using HeavyDutyInspector;
 using DG.Tweening;

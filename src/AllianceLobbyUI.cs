@@ -3,7 +3,6 @@ using Assets.Alliance.Scripts;
 using Assets.Alliance.Scripts.Enums;
 using Common.Settings;
 using Engine.Message;
-using Engine.Servers;
 using HeavyDutyInspector;
 using Random = System.Random;
 using UnityEngine;

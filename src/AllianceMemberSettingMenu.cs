@@ -3,7 +3,6 @@ using Assets.Alliance.Scripts.Enums;
 using Common.Settings;
 using Engine.Net;
 using HeavyDutyInspector;
-using NetLibrary;
 using System;
 using System.Collections;
 using UniLinq;

@@ -3,7 +3,6 @@ using Assets.Alliance.Scripts.Enums;
 using Cyrevio.UI;
 using Engine.Net;
 using HeavyDutyInspector;
-using NetLibrary;
 using System;
 using System.Collections;
 using System.Collections.Generic;

@@ -1,6 +1,6 @@
 using System;
 using Assets.Alliance.Scripts;
-using Common.Data.PBDatas;
+using static Common.Data.PBDatas;
 
 [Serializable]
 public class AllianceRowInfoData

@@ -1,6 +1,5 @@
 using Assets.Alliance.Scripts;
 using Assets.Alliance.Scripts.Enums;
-using Assets.Scripts.UI.Tutorial;
 using Common.Settings;
 using UnityEngine;
 

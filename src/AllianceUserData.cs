@@ -1,6 +1,5 @@
 using Assets.Alliance.Scripts.Enums;
-using Common.Data.PBDatas;
-using Common.Utils;
+using static Common.Data.PBDatas;
 using System;
 
 [Serializable]

@@ -3,8 +3,6 @@ using UnityEngine;
 using Common.Players;
 using HeavyDutyInspector;
 using UnityEngine.UI;
-using BornSetting = Common.Settings.PBSettingsV3.Fixed;
-using StringPool = Assets.Common.Scripts.StringFormat.StringPool;
 
 public class ArmyBigCard : BaseResourceObj
 {

@@ -1,5 +1,5 @@
 using UnityEngine;
-using Common.Data.PBDatas;
+using static Common.Data.PBDatas;
 using System;
 using Engine.Settings;
 

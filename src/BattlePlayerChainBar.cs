@@ -1,6 +1,6 @@
 using UnityEngine;
 using Common.Players;
-using Common.Data.PBDatas;
+using static Common.Data.PBDatas;
 
 /// <summary>
 /// Shows a player's chain name, description and grid count. The count goes on the first Text under

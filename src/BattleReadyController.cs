@@ -2,9 +2,8 @@ using UnityEngine;
 using System.Collections;
 using System;
 using Common.Settings;
-using Common.Data.PBDatas;
-using Common.Datas.PBErrors;
-using Common.Datas.PBDataStructures;
+using PBDatas = Common.Data.PBDatas;
+using static Common.Data.PBDatas;
 using Battle.View;
 using System.Collections.Generic;
 using Assets.Common.Scripts.Datas.UIData;
@@ -216,7 +215,7 @@ public class BattleReadyController : BaseUIStage
         BattleReadyUIData uiData = (BattleReadyUIData)PBDatas.UIDatas.UI(SID.BattleReadyController);
         uiData.SetFromAndSelectData(fromsid, selectData);
         uiData.NowUIType = uiType;
-        CoroutineV2.StartCoroutine(MainMenuController.ShowTheme(SID.BattleReadyController, fromsid));
+        CoroutineV2.StartCoroutine(MainMenuController.ShowTheme(SID.BattleReadyController, new object[] { fromsid }));
     }
 
     /// <summary>

@@ -3,10 +3,10 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using Common.Settings;
-using Common.Data.PBDatas;
+using PBDatas = Common.Data.PBDatas;
+using static Common.Data.PBDatas;
 using Common.Players;
 using Battle.View;
-using Common.Datas.FBFriendList;
 using Engine.Facebook;
 using Assets.Common.Scripts.Datas.UIData;
 

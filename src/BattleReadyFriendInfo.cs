@@ -1,9 +1,8 @@
 using UnityEngine;
 using System;
 using Common.Settings;
-using Common.Datas.PBDataStructures;
-using Common.Data.PBDatas;
-using Common.Datas.FBFriendList;
+using PBDatas = Common.Data.PBDatas;
+using static Common.Data.PBDatas;
 using Engine.Facebook;
 using Assets.Common.Scripts.Datas.UIData;
 

@@ -7,11 +7,7 @@ using UnityEngine.UI;
 using Common.Resource;
 using Assets.Common.Scripts.Datas.UIData;
 using Engine.Net;
-using Engine.UI.ViewPropertyEngine;
 using DG.Tweening;
-using DG.Tweening.Plugins.Options;
-using Common.Data.Report;
-using Engine.ObjectPool;
 using UniLinq;
 
 /// <summary>

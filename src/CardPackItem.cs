@@ -1,9 +1,6 @@
 using Common.Mall;
 using Common.Resource;
 using DG.Tweening;
-using DG.Tweening.Plugins.Options;
-using Engine.Net.Messages.Bodies;
-using Engine.Net.Messages.Protocals;
 using HeavyDutyInspector;
 using UnityEngine;
 using UnityEngine.UI;

@@ -3,15 +3,10 @@ using UnityEngine.UI;
 using System;
 using HeavyDutyInspector;
 using Common.Mall;
-using Common.Card;
 using Common.Players;
-using Common.Data.PBDatas;
+using static Common.Data.PBDatas;
 using Common.Data;
-using Engine.Controllers;
 using Common.Settings;
-using Common.Settings.DBDefine;
-using Common.Settings.Setting;
-using Common.Data.Definition;
 
 /// <summary>
 /// One entry in the pack shop. init binds it to a MallDB; disabling it unbinds it, so the buttons
@@ -183,7 +178,7 @@ public class CardPackObj : MonoBehaviour {
         }
         StoneIcon.ExSetTexture(_info.IconPath, _info.IconVersion, Engine.Datas.StorageType.WeakSave);
         // Every currency other than GOLD shows the friend-stone count.
-        StoneTxt.text = _info.Currency != Common.Items.ResourceItemType.GOLD
+        StoneTxt.text = _info.Currency != ResourceItemType.GOLD
             ? UserData.FriendStone.ToString()
             : UserData.Gold.ToString();
         StoneTitleTxt.text = _info.CurrencyName;

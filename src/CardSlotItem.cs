@@ -1,6 +1,7 @@
 using UnityEngine;
 using Common.Settings;
 using Common.Data;
+using Common;
 
 /// <summary>
 /// 卡片欄位物件

@@ -1,14 +1,12 @@
 using Assets.Main.Scripts;
-using Assets.Remoting.Resource.Native.Download;
-using Common.Data.PBDatas;
+using static Common.Data.PBDatas;
 using Common.Settings;
-using Common.Settings.PBSettingsV3;
+using static Common.Settings.PBSettingsV3;
 using Engine;
 using Engine.Net;
 using Engine.Resource;
 using HeavyDutyInspector;
 using System.Collections;
-using Thriller;
 using UnityEngine;
 using UnityEngine.UI;
 

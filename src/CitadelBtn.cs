@@ -1,6 +1,6 @@
 using UnityEngine;
 using UnityEngine.UI;
-using Common.Data.PBDatas;
+using static Common.Data.PBDatas;
 
 /// <summary>
 /// Entry button for the defense team, locked until the player reaches the Citadel lock level.

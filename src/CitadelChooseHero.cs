@@ -1,26 +1,17 @@
 using System;
 using System.Linq;
 using UnityEngine;
-using Common.Data.PBDatas;
-using Common.Settings.Setting;
+using static Common.Data.PBDatas;
 using HeavyDutyInspector;
 using UnityEngine.UI;
 using System.Collections.Generic;
 using Common.Players;
 using Engine.Datas;
 using DG.Tweening;
-using Common.Data.SyncData;
 using Common.Data;
-using Common.Data.Player;
-using Common.Data.Oprs;
-using Common.Settings.DBDefine;
-using Common.Data.Definition;
-using Common.Status;
-using Engine.Controllers;
-using CitadelDataModel;
 using Assets.Common.Scripts.Datas;
 using Assets.Common.Scripts.Datas.UIData;
-using PlayerBigCardV2;
+using static Common.UI.PlayerBigCardV2;
 using Dialogue;
 using Common.Audio;
 

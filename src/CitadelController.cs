@@ -1,16 +1,12 @@
 using Assets.Common.Scripts.Datas.UIData;
 using Assets.Common.Scripts.Stage;
-using Assets.Common.Scripts.Stage.Battle;
-using Assets.Common.Scripts.Stage.GuideBook;
 using Battle;
 using Common.Audio;
 using Common.Data;
-using Common.Data.DataUtility;
-using Common.Data.PBDatas;
+using static Common.Data.PBDatas;
 using Common.GameDatas;
 using Common.Players;
 using Common.Settings;
-using DataCenter;
 using Engine.Utility;
 using System.Collections;
 using UnityEngine;

@@ -3,7 +3,7 @@ using UnityEngine.UI;
 using HeavyDutyInspector;
 using Engine.Net;
 using Common.Data;
-using Common.Data.PBDatas;
+using static Common.Data.PBDatas;
 
 /// <summary>
 /// The city entry is usable only when UserData.Level &gt;= the City lock level. The state is

@@ -1,4 +1,3 @@
-using PBLocalize;
 using Engine.Message;
 using Engine.Net;
 using Engine.Utility;
@@ -6,7 +5,6 @@ using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
 using Common.Resource;
-using Common.Item;
 
 /// <summary>
 /// Static helpers that queue system dialogs. Each builds message data and passes it to

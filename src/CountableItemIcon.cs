@@ -1,6 +1,7 @@
 using UnityEngine;
 using UnityEngine.UI;
 using HeavyDutyInspector;
+using Common;
 
 /// <summary>
 /// All behaviour comes from StructUI for CountableResourceItem.

@@ -10,11 +10,8 @@ using Common.Data;
 using Common.Utility;
 using System;
 using Common.Audio;
-using Common.MainMenu;
-using Common.Data.UserData;
-using Common.Share;
+using static Common.Data.UserData;
 using Common.Settings;
-using Common.Localization;
 
 public class CrossController : Assets.Common.Scripts.Stage.BaseUIStage
 {

@@ -5,12 +5,11 @@ using Engine;
 using UnityEngine;
 using DG.Tweening;
 using Common.Data;
-using Common.Data.PBDatas;
+using static Common.Data.PBDatas;
 using Common.Settings;
 using UnityEngine.UI;
 using Engine.Net;
 using Assets.Common.Scripts.Datas.UIData;
-using Common.Data.PBFormulas;
 
 /// <summary>
 /// Main ladder screen. It shows tier, area, rank, points, keys, the top three, the three rows

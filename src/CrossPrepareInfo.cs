@@ -1,7 +1,7 @@
 using Common.Settings;
 using Common.Players;
 using Common.Data;
-using Common.Data.PBDatas;
+using static Common.Data.PBDatas;
 using Engine;
 using Engine.Net;
 using Engine.Utility;
@@ -43,7 +43,7 @@ public class CrossPrepareInfo : MonoBehaviour
 
     private UIType _uiType;
 
-    private Engine.ITimer _refreshTimer;
+    private ITimer _refreshTimer;
 
 
     public static GameObject addObject(GameObject parent)

@@ -1,8 +1,7 @@
 using System;
 
 using Common.Data;
-using Common.Data.PBDatas;
-using Common.Data.PBFormulas;
+using static Common.Data.PBDatas;
 using Common.Settings;
 using Engine;
 using UnityEngine;

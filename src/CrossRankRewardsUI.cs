@@ -1,6 +1,5 @@
 using Engine;
 using Engine.Net;
-using Common.Settings.Setting;
 using Common.Settings;
 using UnityEngine;
 using UnityEngine.UI;

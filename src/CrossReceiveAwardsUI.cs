@@ -4,7 +4,6 @@ using System.Collections;
 using Common.Settings;
 using Common.Resource;
 using System.Collections.Generic;
-using Common.Server;
 using Cyrevio.Common.Settings;
 
 /// <summary>

@@ -1,26 +1,16 @@
 using System;
 using DG.Tweening;
 using UnityEngine;
-using Utility.UIComponent;
 using Common.Data;
-using Common.GameActions;
 using Common.Players;
 using Common.Resource;
 using Common.Settings;
 using Common.Utility;
-using Common.Vars;
 using Engine.Utility;
 using HeavyDutyInspector;
-using Utility;
 using Json = System.Collections.Generic.Dictionary<string, object>;
 using JsonArray = System.Collections.Generic.List<System.Collections.Generic.Dictionary<string, object>>;
 using UnityEngine.UI;
-using Social.Battling;
-using Social.Function;
-using Engine.NewGuide;
-using Common.Functions;
-using Common.Structs;
-using Common.Unity;
 
 /// <summary>
 /// 戰神賽雙敗獎勵 ＡＤ彈窗

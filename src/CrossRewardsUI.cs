@@ -2,28 +2,19 @@ using System;
 using DG.Tweening;
 using UnityEngine;
 using UnityEngine.UI;
-using Utility.UIComponent;
 using Common.Data;
-using Common.GameActions;
 using Common.Players;
 using Common.Resource;
 using Common.Settings;
 using Common.Utility;
-using Common.Vars;
 using Engine.Utility;
 using HeavyDutyInspector;
-using Utility;
 using Json = System.Collections.Generic.Dictionary<string, object>;
 using JsonArray = System.Collections.Generic.List<System.Collections.Generic.Dictionary<string, object>>;
-using Common.Functions;
-using Browser;
-using Assets.Scripts.Controllers.Events.Cross;
 using Engine.Net;
 using Common.UI;
 using Cyrevio.UI;
 using Assets.Common.Scripts.Datas.UIData;
-using Common.UIControllers;
-using SID = Common.UIControllers.SID;
 
 /// <summary>
 /// 戰神賽雙敗獎勵UI

@@ -3,24 +3,18 @@ using System.Collections.Generic;
 using DG.Tweening;
 using UnityEngine;
 using UnityEngine.UI;
-using Utility.UIComponent;
 using Common.Data;
-using Common.GameActions;
 using Common.Players;
 using Common.Resource;
 using Common.Settings;
 using Common.Utility;
-using Common.Vars;
 using Engine.Utility;
 using HeavyDutyInspector;
-using Utility;
 using Json = System.Collections.Generic.Dictionary<string, object>;
 using JsonArray = System.Collections.Generic.List<System.Collections.Generic.Dictionary<string, object>>;
 using Cyrevio.UI;
 using Assets.Common.Scripts.Datas.UIData;
 using Engine.Net;
-using Common.Functions;
-using SID = Common.UIControllers.SID;
 
 /// <summary>
 /// 戰神賽 戰况查看

@@ -1,7 +1,5 @@
 using System.Collections.Generic;
-using VELROZATalkingData;
 using JsonArray = System.Collections.Generic.List<System.Collections.Generic.Dictionary<string, object>>;
-using Json = System.Collections.Generic.Dictionary<string, object>;
 
 /// <summary>
 /// 簡單的排行榜 資料

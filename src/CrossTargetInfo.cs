@@ -2,21 +2,16 @@ using System;
 using System.Collections.Generic;
 using DG.Tweening;
 using UnityEngine;
-using Utility.UIComponent;
 using Common.Data;
-using Common.GameActions;
 using Common.Players;
 using Common.Resource;
 using Common.Settings;
 using Common.Utility;
-using Common.Vars;
 using Engine.Utility;
 using HeavyDutyInspector;
-using Json = System.Collections.Generic.Dictionary<string, object>;
 using JsonArray = System.Collections.Generic.List<System.Collections.Generic.Dictionary<string, object>>;
 using UnityEngine.UI;
 using Engine.Resource;
-using Utility;
 
 
 /// <summary>

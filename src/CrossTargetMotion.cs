@@ -1,14 +1,11 @@
 using System;
 using DG.Tweening;
 using UnityEngine;
-using Utility.UIComponent;
 using Common.Data;
-using Common.GameActions;
 using Common.Players;
 using Common.Resource;
 using Common.Settings;
 using Common.Utility;
-using Common.Vars;
 using Engine.Utility;
 using HeavyDutyInspector;
 using Json = System.Collections.Generic.Dictionary<string, object>;

@@ -2,13 +2,10 @@ using System;
 using DG.Tweening;
 using UnityEngine;
 using UnityEngine.UI;
-using Utility.UIComponent;
 using Common.Data;
-using Common.GameActions;
 using Common.Players;
 using Common.Settings;
 using Common.Utility;
-using Common.Vars;
 using Engine.Utility;
 using HeavyDutyInspector;
 using Json = System.Collections.Generic.Dictionary<string, object>;
@@ -17,7 +14,6 @@ using Common.UI;
 using Cyrevio.UI;
 using Assets.Common.Scripts.Datas.UIData;
 using Engine.Net;
-using SID = Common.UIControllers.SID;
 
 /// <summary>
 /// 雙敗賽 敵方對戰情報

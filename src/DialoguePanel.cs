@@ -1,20 +1,14 @@
-using Assets.Common.Scripts.Datas.Base;
-using Assets.Common.Scripts.ImageMethod;
-using Assets.Common.Scripts.Net.Protocal;
-using Common.Control.Player;
-using Common.Control.TipControl.Poptip;
 using Common.Data;
-using Common.Data.PBSettings;
-using Common.Graphic.PBGraphics;
 using Common.Players;
 using Common.Settings;
+using TablesV3 = Common.Settings.TablesV3;
 using System;
 using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
-using UI.Control.Tip;
 using UnityEngine;
 using UnityEngine.UI;
+using HeavyDutyInspector;
 
 
 /// <summary>

@@ -1,14 +1,11 @@
 using Assets.Common.Scripts.Datas.UIData;
-using Common.Control.Player;
-using Common.Data.PBSettings;
 using Common.Settings;
 using Engine.Net;
 using System.Collections;
-using UI.Control.Tip;
 using UnityEngine;
 using UnityEngine.UI;
 using System;
-using Assets.Common.Scripts.Net.Protocal;
+using HeavyDutyInspector;
 
 /// <summary>
 /// One friend entry showing either an add or a delete button depending on friendship. It destroys

@@ -4,7 +4,6 @@ using System.Collections.Generic;
 using Cyrevio.UI;
 using Common.Data;
 using Common.Resource;
-using Engine.UI;
 using UnityEngine;
 using UnityEngine.UI;
 using Common.Settings;

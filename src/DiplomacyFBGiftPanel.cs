@@ -8,6 +8,7 @@ using HeavyDutyInspector;
 using UnityEngine;
 using UnityEngine.UI;
 using Engine.Facebook;
+using Assets.Common.Scripts.Datas.UIData;
 
 /// <summary>
 /// FB領獎畫面
@@ -157,7 +158,7 @@ public class DiplomacyFBGiftPanel : MonoBehaviour
 			if (req.Status == 0)
 			{
 				IResourceItem[] gift = ResourceManager.AddResourceItemsFromServer(req.Result["get"]);
-				Tip.TipManager.ShowIResourceItemsTip(gift);
+				TipManager.ShowIResourceItemsTip(gift);
 				// The local count changes only after the server confirms, so UpdateInfo works from
 				// the new totals.
 				DiplomacyData.FBFriend.AddReceiverFbGift(receiver);

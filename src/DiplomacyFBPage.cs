@@ -9,6 +9,7 @@ using Engine;
 using HeavyDutyInspector;
 using Tip;
 using UnityEngine;
+using UnityEngine.UI;
 
 /// <summary>
 /// Reuses the friend page's list handling. It swaps in the FB data source, FB item setup and the

@@ -3,11 +3,9 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Collections;
 using Assets.Common.Scripts.Datas.UIData;
-using Assets.Common.Scripts.Methods;
 using UnityEngine;
 using UnityEngine.UI;
 using Common.Data;
-using Common.Net;
 using Engine.Net;
 
 /// <summary>

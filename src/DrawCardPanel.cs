@@ -1,23 +1,15 @@
 using System.Collections;
 using System.Collections.Generic;
 using Common.Audio;
-using Common.Battle;
-using Common.Data.PBDatas;
+using static Common.Data.PBDatas;
 using HeavyDutyInspector;
-using P31RestKit;
 using UnityEngine;
 using UnityEngine.UI;
 using UniLinq;
-using Common.Query;
 
 using Dialogue;
 using Engine.Datas;
 using DG.Tweening;
-using DG.Tweening.Plugins.Options;
-using UnityEngine.Experimental.Director;
-using Common.Books;
-using Formation;
-using MarketV3;
 
 /// <summary>
 /// Drag-to-open reveal for a single or ten-card draw. Drag depth lights totem and star animations,

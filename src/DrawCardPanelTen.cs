@@ -1,20 +1,16 @@
 using System.Collections;
 using System.Collections.Generic;
 using Common.Audio;
-using Common.Battle;
-using Common.Data.PBDatas;
+using static Common.Data.PBDatas;
 using Common.Settings;
 using HeavyDutyInspector;
-using P31RestKit;
 using UnityEngine;
 using UnityEngine.UI;
 using UniLinq;
-using Common.Query;
 
 using Dialogue;
 using Engine.Datas;
 using DG.Tweening;
-using DG.Tweening.Plugins.Options;
 
 /// <summary>
 /// Ten-card result screen. It reveals each card in slot order, adds every entry to the collection,

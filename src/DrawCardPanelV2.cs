@@ -2,23 +2,15 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using Common.Audio;
-using Common.Battle;
-using Common.Data.PBDatas;
+using static Common.Data.PBDatas;
 using HeavyDutyInspector;
-using P31RestKit;
 using UnityEngine;
-using UnityEngine.Experimental.Director;
 using UnityEngine.UI;
 using UniLinq;
-using Common.Query;
 
 using Dialogue;
 using Engine.Datas;
 using DG.Tweening;
-using DG.Tweening.Plugins.Options;
-using Common.Books;
-using Formation;
-using MarketV3;
 
 /// <summary>
 /// Key-drag variant of the draw reveal. It plays a timed key and stone sequence, then shows a

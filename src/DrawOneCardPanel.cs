@@ -1,8 +1,7 @@
 using UnityEngine;
 using UnityEngine.UI;
-using Common.Data.PBDatas;
+using static Common.Data.PBDatas;
 using Common.Players;
-using Common.Items;
 using HeavyDutyInspector;
 
 /// <summary>

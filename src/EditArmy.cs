@@ -6,7 +6,7 @@ using Assets.Common.Scripts.Datas.UIData;
 using Common.Players;
 using Common.Settings;
 using Common.Audio;
-using Common.Data.PBDatas;
+using static Common.Data.PBDatas;
 using Assets.Common.Scripts.Event;
 using Dialogue;
 using System.Collections.Generic;

@@ -3,9 +3,8 @@ using System.Collections.Generic;
 using Assets.Common.Scripts.Datas.UIData;
 using Assets.Common.Scripts.Event;
 using Cyrevio.UI;
-using Common.Data.PBDatas;
+using static Common.Data.PBDatas;
 
-using DSoft;
 using UnityEngine;
 using UnityEngine.UI;
 using Common;
@@ -16,7 +15,6 @@ using Engine.Net;
 using HeavyDutyInspector;
 using UnityEngine.Advertisements;
 using Network = Engine.Net;
-using Assets.Common.Scripts.System;
 
 public class EditArmyNew : MonoBehaviour
 {

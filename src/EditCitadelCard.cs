@@ -1,10 +1,8 @@
 using Common.Players;
-using DataCenter;
 using HeavyDutyInspector;
 using Common.Audio;
 using Common.Data;
-using Common.Data.DataUtility;
-using Common.Data.PBDatas;
+using static Common.Data.PBDatas;
 using Assets.Common.Scripts.Datas.UIData;
 using System;
 using System.Collections.Generic;

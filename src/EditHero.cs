@@ -2,7 +2,7 @@ using System;
 using System.Collections.Generic;
 using Assets.Common.Scripts.Datas.UIData;
 using Assets.Common.Scripts.Event;
-using Common.Data.PBDatas;
+using static Common.Data.PBDatas;
 using Common.Players;
 using Engine.Net;
 using UnityEngine;

@@ -1,7 +1,7 @@
 using UnityEngine;
 using UnityEngine.UI;
 using Common.Players;
-using Common.Data.PBDatas;
+using static Common.Data.PBDatas;
 using HeavyDutyInspector;
 
 /// <summary>

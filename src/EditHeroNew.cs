@@ -4,9 +4,8 @@ using System;
 using Cyrevio;
 using Common.Settings;
 using Common.Data;
-using Common.Data.PBDatas;
+using static Common.Data.PBDatas;
 using Common.Players;
-using Common.Cards;
 using Common.Audio;
 using HeavyDutyInspector;
 

@@ -1,7 +1,6 @@
 using UnityEngine;
-using Common.Data.PBDatas;
+using static Common.Data.PBDatas;
 using Common.Players;
-using PBNetTW;
 using Common.Settings;
 using Common.Audio;
 using HeavyDutyInspector;

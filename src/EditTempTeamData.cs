@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
-using Common.Data.PBDatas;
-using Json = Common.Data.PBDatas.Json;
+using static Common.Data.PBDatas;
 using Common.Players;
 using UniLinq;
 

@@ -287,5 +287,7 @@ public enum ResourceItemType
 	FRIEND_SLOT = 48,
 	/** 兵种(个) */
 	ARMY = 1000,
+	CROSS_POINT = CROSS_KEY,
+	INTERNATIONAL_POINT = INTERNAL,
 }
 //End of Scripts/Config/

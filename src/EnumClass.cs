@@ -66,6 +66,8 @@ public enum AudioID {
 	//战斗
 	, StartBattlePVE = 3001
 	, StartBattlePVP = 3002
+	, MapStart = StartBattlePVE
+	, ExBattle = StartBattlePVP
 	, NextStep = 3003
 	, NextRound = 3004
 	, UpGas = 3005
@@ -158,16 +160,19 @@ public enum BattleType {
 	/// Tutorial battles start at 101 and guide-task battles at 201, apart from the real modes 0 to
 	/// 3.
 	/// </summary>
+	NONE = -1,
 	PVE = 0,
 	PVP_CROSS = 1,
 	PVP_ROB = 2,
 	PVP_CITADEL = 3,
+	Tower = 4,
 	//Guide
 	TEACH_1 = 101,
 	TEACH_2 = 102,
 	TEACH_3 = 103,
 	GUIDE_TASK_1 = 201,
 	GUIDE_TASK_2 = 202,
+	DEMO_1 = 301,
 }
 
 public enum GuideStep
@@ -237,7 +242,8 @@ public enum PlayerRacial
 	Racial5 = 301,
 	Racial6 = 302,
 	Racial7 = 401,
-	Racial8 = 402
+	Racial8 = 402,
+	All = -1
 }
 
 public enum PlayerSep1
@@ -247,7 +253,9 @@ public enum PlayerSep1
 	Guard = 2,
 	Archer = 3,
 	Master = 4,
-	Pastor = 5
+	Pastor = 5,
+	TYPE_SWORD = Fighter,
+	TYPE_SPEAR = Pastor
 }
 
 public enum EffectBufferKind
@@ -284,13 +292,22 @@ public enum PlayerAbility
 	Hp = 1,
 	Atk = 2,
 	Def = 3,
+	// Positions in a card's server data (see PlayerDataType).
+	CardId = 0,
+	Lv = 1,
+	Born = 2,
+	BREAK = 6,
+	Awake = 7,
+	EvolutionBase = 8,
+	Army = 9,
 }
 
 public enum PlayerDollAction{
 	Stop = 0,
 	Wait = 1,
 	Attack = 2,
-	Hit = 3
+	Hit = 3,
+	NONE = 4
 }
 
 public enum BattleTargetType
@@ -374,6 +391,9 @@ public enum BufferType : int
 
 	// 移除buffer的buffer
 	Remove = 25,
+
+	// 場地效果 (不會加到單位身上)
+	場地效果 = 26,
 }
 
 
@@ -421,7 +441,8 @@ public enum BufferStateLevel
 	Nothing = 0,
 	Good = 1,
 	Combo = 2,
-	Bad = 3
+	Bad = 3,
+	NONE = Nothing
 }
 
 public enum FingerDirection{
@@ -439,6 +460,7 @@ public enum BreakAbility{
 	Def = 3,
 	WholeAbility = 4,
 	AttributeRate = 5,
+	Total = WholeAbility,
 }
 
 public enum PlayerImageSize {
@@ -483,7 +505,9 @@ public enum PlayerAttribute
 	Red = 2,
 	Green = 3,
 	Yellow = 4,
-	SecretSquare = 5
+	SecretSquare = 5,
+	ATTRIBUTE_FIRE = Blue,
+	ATTRIBUTE_DARK = Yellow
 }
 public enum PlayerDataType {
 	CONFIG = 0,
@@ -643,7 +667,8 @@ public enum FriendshipType
 	PVP = 3,
 	MYSELF = 4,
 	CITADEL = 5,
-	UNREQUITED = 6
+	UNREQUITED = 6,
+	NORMAL = FRIEND
 }
 
 public enum FriendItemType
@@ -804,7 +829,9 @@ public enum RobStep{
 
 public enum RobBattleTyp{
 	NORMAL = 0,
-	REVENGE = 1
+	REVENGE = 1,
+	RANDOM_TARGET = 2,
+	MATCH_TARGET = 3
 }
 
 public enum CrossRpStatus{
@@ -933,7 +960,8 @@ public enum FootholdType
 	/// <summary>
 	/// ActivityBattle is 111, apart from the 1 to 10 run.
 	/// </summary>
-	ActivityBattle = 111
+	ActivityBattle = 111,
+	None = All
 }
 
 public enum JigsawDegree
@@ -948,7 +976,8 @@ public enum JigsawType
 {
 	NONE = 0,
 	MAIN = 1,
-	SUB = 2
+	SUB = 2,
+	BOSS = 3
 }
 
 public enum JigsawDataType
@@ -1029,7 +1058,8 @@ public enum CheckConfirmMethod{
 	OfficePointForRob = 1,
 	Donate = 2,
 	DonateWithEnhance = 3,
-	ActivityFirstInGame = 4
+	ActivityFirstInGame = 4,
+	FallingOfficeSOP = 5
 }
 
 public enum BuffRegionType
@@ -1044,7 +1074,9 @@ public enum TreasureType
 	Nil = 0,
 	Type1 = 1,
 	Type2 = 2,
-	Type3 = 3
+	Type3 = 3,
+	None = Nil,
+	Null = Nil
 }
 
 public enum BattleEventType
@@ -1152,7 +1184,8 @@ public enum TutorialStep
 	EDIT_TEAM = 4,
 	MAP = 5,
 	BATTLE_3 = 6,
-	NAME = 7
+	NAME = 7,
+	START = 0
 }
 
 public enum GuideType

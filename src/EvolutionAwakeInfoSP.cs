@@ -4,7 +4,6 @@ using System;
 using Common.Settings;
 using Common.Data;
 using Common.Players;
-using Engine.Localization;
 using HeavyDutyInspector;
 
 public class EvolutionAwakeInfoSP : MonoBehaviour

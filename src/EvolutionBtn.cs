@@ -1,5 +1,5 @@
 using Common.Data;
-using Common.Data.PBDatas;
+using static Common.Data.PBDatas;
 using UnityEngine;
 using HeavyDutyInspector;
 

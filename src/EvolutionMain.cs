@@ -5,9 +5,8 @@ using DG.Tweening;
 using UnityEngine;
 using UnityEngine.UI;
 using HeavyDutyInspector;
-using Assets.Common.Scripts.Datas.PBDatas;
 using UniLinq;
-using Common.Data.PBDatas;
+using static Common.Data.PBDatas;
 using Common.Settings;
 using Common.Audio;
 using Engine.Net;
@@ -17,7 +16,7 @@ using Common.Resource;
 using Assets.Common.Scripts.Datas.UIData;
 using SimpleJSON;
 using Common.Players;
-using PlayerBigCardV2;
+using static Common.UI.PlayerBigCardV2;
 
 public class EvolutionMain : Assets.Common.Scripts.Stage.BaseUIStage
 {

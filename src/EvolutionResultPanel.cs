@@ -5,9 +5,8 @@ using UnityEngine.UI;
 using HeavyDutyInspector;
 using Common.Settings;
 using Common.Players;
-using Common.Data.PBDatas;
+using static Common.Data.PBDatas;
 using Common.MaterialItem;
-using Controller.Audio;
 using Common.Audio;
 using System.Collections;
 

@@ -119,20 +119,13 @@ public enum NetStatus
     BUSY,
 }
 
-public enum ScrollViewPageState
-{
-    GoAssignPage,
-    GoLastPage,
-    GoNextPage,
-    STOP,
-}
-
 public enum UguiFxName
 {
     None,
     Gray,
     Dizzy,
     Poison,
+    Normal = None,
 }
 
 public enum UniWebViewOrientation
@@ -178,4 +171,5 @@ public enum LoginPlatform
 {
     Guest = 0,
     Facebook = 1,
+    Device = Guest,
 }

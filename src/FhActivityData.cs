@@ -1,6 +1,4 @@
 using System.Collections.Generic;
-using MiniJson;
-using FlyWayTable;
 
 /// <summary>
 /// Holds activity Json. Element 0 is the data returned by Data, and element 1 is the countdown

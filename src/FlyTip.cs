@@ -1,5 +1,4 @@
 using UnityEngine;
-using DG.DOTweenPro;
 using UnityEngine.UI;
 
 public class FlyTip : TipBase

@@ -3,7 +3,6 @@ using UnityEngine.UI;
 using HeavyDutyInspector;
 using System.Collections.Generic;
 using System.Linq;
-using MiniJson;
 using Common.Resource;
 using Common.Data;
 using Common.Settings;

@@ -1,7 +1,6 @@
 using UnityEngine;
 using HeavyDutyInspector;
 using UnityEngine.UI;
-using MiniJson;
 using Engine.Net;
 using Common.Settings;
 

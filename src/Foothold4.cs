@@ -1,7 +1,6 @@
 using UnityEngine;
 using UnityEngine.UI;
 using HeavyDutyInspector;
-using FlyWayTable;
 using Common.MaterialItem;
 using Common.Settings;
 using Common.Settings.TablesV3;

@@ -1,8 +1,6 @@
 using System.Collections.Generic;
-using MiniJson;
 using UnityEngine;
 using HeavyDutyInspector;
-using Map;
 using Common.Settings;
 using Common.Data;
 using Assets.Common.Scripts.Datas.UIData;

@@ -1,4 +1,4 @@
-using Common.Data.PBDatas;
+using static Common.Data.PBDatas;
 using Common.Resource;
 using Common.Settings.TablesV3;
 using HeavyDutyInspector;

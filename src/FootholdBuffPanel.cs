@@ -1,6 +1,4 @@
 using Assets.Common.Scripts.Datas.UIData;
-using Common.MenuItem;
-using Common.Settings.SettingsUnit;
 using Common.Settings.TablesV3;
 using Common.UI;
 using Engine.Net;
@@ -9,8 +7,7 @@ using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UI;
 using Common.MaterialItem;
-using Common.Data.PBDatas;
-using Common.Data.MenuItem;
+using static Common.Data.PBDatas;
 
 /// <summary>
 /// Shows an outpost buff's level and value, previews the next level, and upgrades the buff against

@@ -1,6 +1,5 @@
-using Common.Data.PBDatas;
+using static Common.Data.PBDatas;
 using Common.MaterialItem;
-using Common.MenuItem;
 using Common.Settings.TablesV3;
 using Common.UI;
 using Common.Utility;

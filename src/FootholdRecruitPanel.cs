@@ -3,7 +3,6 @@ using System.Collections;
 using Common.Audio;
 using Common.Data;
 using Common.Resource;
-using Common.Mission;
 using Common.Settings;
 using Engine.Net;
 using Engine.Resource;

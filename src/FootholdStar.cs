@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using Common.Mission;
 using Engine.Utility;
 using UnityEngine;
 using UnityEngine.UI;

@@ -1,6 +1,7 @@
 using UnityEngine;
 using Common.Settings;
 using Common.Data;
+using Common;
 
 /// <summary>
 /// 朋友欄位物件

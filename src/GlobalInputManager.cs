@@ -1,4 +1,3 @@
-using Cyrevio.Data;
 using Engine.AudioV2;
 using UnityEngine;
 using System;

@@ -1,4 +1,5 @@
 using UnityEngine;
+using Common;
 
 /// <summary>
 /// 金幣物件

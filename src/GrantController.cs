@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using System;
 using System.Collections;
-using P31RestKit;
 using UnityEngine;
 using UnityEngine.UI;
 using UniLinq;
@@ -10,16 +9,9 @@ using HeavyDutyInspector;
 using Common.Data;
 using Assets.Common.Scripts.Datas.UIData;
 using Assets.Common.Scripts.Stage;
-using Common.Settings.File;
 using Common.Players;
-using Common.Divine;
 using Engine.Net;
 using Engine.Resource;
-using Common.Message.Type;
-using Common.Message;
-using Common.Message.MTCollider;
-using Common.Utils;
-using Common.Switch;
 using Common.Settings;
 
 /// <summary>

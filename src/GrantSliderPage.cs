@@ -4,7 +4,7 @@ using System.Collections.Generic;
 using Cyrevio.UI;
 using Assets.Common.Scripts.Datas.UIData;
 using Common.Data;
-using Common.Data.PBDatas;
+using static Common.Data.PBDatas;
 using Common.Players;
 using DG.Tweening;
 using Engine;

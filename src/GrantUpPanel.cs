@@ -3,7 +3,7 @@ using Common.Audio;
 using Assets.Edit;
 using Assets.Edit.Scripts;
 using Assets.Common.Scripts.Datas.UIData;
-using Common.Data.PBDatas;
+using static Common.Data.PBDatas;
 using Common.Players;
 using DG.Tweening;
 using HeavyDutyInspector;

@@ -3,7 +3,6 @@ using System.Collections;
 using HeavyDutyInspector;
 using Common.Settings;
 using Common.Data;
-using Assets.Scripts.Guide;
 using Assets.Main.Scripts;
 using UnityEngine.UI;
 using Engine;

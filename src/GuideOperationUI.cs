@@ -2,7 +2,7 @@ using UnityEngine;
 using System.Collections;
 using System;
 using Common.Settings;
-using Common.Data.PBDatas;
+using static Common.Data.PBDatas;
 
 /// <summary>
 /// Runs one operation tutorial sequence. It walks the configured Type and Content lists for its

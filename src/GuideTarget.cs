@@ -2,9 +2,8 @@ using UnityEngine;
 using System;
 using System.Collections;
 using System.Collections.Generic;
-using Assets.Common.Scripts.Utilitys;
 using Common.Settings;
-using Common.Data.PBDatas;
+using static Common.Data.PBDatas;
 
 /// <summary>
 /// Highlights one control chosen by id. It finds the live object, adds it under this overlay,

@@ -2,7 +2,7 @@ using UnityEngine;
 using System.Collections;
 using System;
 using Common.Settings;
-using Common.Data.PBDatas;
+using static Common.Data.PBDatas;
 
 /// <summary>
 /// Runs story tutorial sequences made of talk bubbles, highlighted targets, name entry and

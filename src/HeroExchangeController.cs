@@ -1,7 +1,7 @@
 using System.Linq;
 using Assets.Common.Scripts.Datas.UIData;
 using Assets.Common.Scripts.Stage;
-using Common.Data.PBDatas;
+using static Common.Data.PBDatas;
 using Common.Players;
 using Engine;
 using Cyrevio;

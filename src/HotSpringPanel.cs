@@ -1,8 +1,6 @@
 using UnityEngine;
 using UnityEngine.UI;
 using System.Collections;
-using FlyWayTable;
-using MiniJson;
 using Engine.Net;
 using Common.Settings;
 using Common.Data;

@@ -1,4 +1,5 @@
 using UnityEngine;
+using Common;
 
 /// <summary>
 /// 延長内育時間物件

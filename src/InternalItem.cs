@@ -1,4 +1,5 @@
 using UnityEngine;
+using Common;
 
 /// <summary>
 ///内育物件

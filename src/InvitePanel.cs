@@ -1,5 +1,5 @@
 using Common.Settings;
-using Common.Settings.PBSettingsV3;
+using static Common.Settings.PBSettingsV3;
 using HeavyDutyInspector;
 using UnityEngine;
 using UnityEngine.UI;

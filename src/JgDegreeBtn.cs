@@ -1,5 +1,4 @@
 using Common.MaterialItem;
-using Common.Royal.Data;
 using Common.Settings;
 using Common.Settings.TablesV3;
 using Engine;

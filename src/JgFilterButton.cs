@@ -3,7 +3,6 @@ using UnityEngine.UI;
 using System;
 using HeavyDutyInspector;
 using Common.Audio;
-using Common.Royal.Data;
 using Common.Settings;
 using Cyrevio.UI;
 

@@ -3,10 +3,8 @@ using UnityEngine.UI;
 using System.Collections.Generic;
 using HeavyDutyInspector;
 using Common.Settings;
-using Common.Royal.Data;
 using Common.Settings.TablesV3;
 using Common.MaterialItem;
-using Collection;
 using Engine;
 using Common.Data;
 

@@ -3,7 +3,6 @@ using UnityEngine.UI;
 using HeavyDutyInspector;
 using Common.Settings;
 using Common.Data;
-using Common.Royal.Data;
 using Common.Settings.TablesV3;
 using Engine;
 using System.Collections.Generic;

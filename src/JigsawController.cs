@@ -9,15 +9,12 @@ using Common.Settings.TablesV3;
 using DG.Tweening;
 using Engine.Datas;
 using Engine.Net;
-using Helper;
 using UnityEngine;
 using UnityEngine.UI;
 using HeavyDutyInspector;
-using Common.AdObject;
 using Common.Audio;
 using Common.Settings;
 using Assets.Common.Scripts.Datas.UIData;
-using MNAction;
 
 public class JigsawController : BaseUIStage {
 

@@ -1,4 +1,5 @@
 using Common.Settings;
+using TablesV3 = Common.Settings.TablesV3;
 using HeavyDutyInspector;
 using System;
 using System.Collections;

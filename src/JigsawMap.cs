@@ -10,7 +10,6 @@ using Common.Settings;
 using Common.Audio;
 using Common.Settings.TablesV3;
 using Engine.Net;
-using P31RestKit;
 using DG.Tweening;
 using UniLinq;
 

@@ -4,7 +4,6 @@ using System.Collections.Generic;
 using Common.Settings;
 using Common.Data;
 using Assets.Common.Scripts.Datas.UIData;
-using UI.DataSource;
 using Engine.Net;
 using Engine.Datas;
 

@@ -1,7 +1,6 @@
 using UnityEngine;
 using System.Collections;
 using System.Linq;
-using MiniJSON;
 using Common.Players;
 using Common.Settings;
 using Common.Data;

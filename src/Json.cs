@@ -1397,6 +1397,8 @@ public class Json : IEnumerable, IConvertible, IEnumerable<KeyValuePair<string, 
 	public float FloatValue { get { return (float)this; } }
 	public double DoubleValue { get { return (double)this; } }
 	public int IntValue { get { return (int)this; } }
+	public int i { get { return (int)this; } }
+	public int to_i() { return (int)this; }
 	public long LongValue { get { return (long)this; } }
 	public string StringValue { get { return (string)this; } }
 	public uint UIntValue { get { return (uint)this; } }

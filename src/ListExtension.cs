@@ -39,4 +39,12 @@ public static class ListExtension
         }
         return false;
     }
+
+    /// <summary>
+    /// A new list with the same items (a shallow copy).
+    /// </summary>
+    public static List<T> Clone<T>(this List<T> list)
+    {
+        return new List<T>(list);
+    }
 }

@@ -1,4 +1,4 @@
-using Common.Data.PBDatas;
+using static Common.Data.PBDatas;
 using Common.GameDatas;
 using UnityEngine;
 using UnityEngine.UI;

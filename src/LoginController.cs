@@ -22,14 +22,9 @@ using Engine.AudioV2;
 using HeavyDutyInspector;
 using Assets.Common.Scripts.Datas.UIData;
 using Battle.View;
-using Common.Data.PBDatas;
-using Common.GameDatas.LoadingData;
+using static Common.Data.PBDatas;
+using static Common.GameDatas.LoadingData;
 using Common.Data;
-using Common.Tables;
-using Common.GameDatas.StageData.PlayerStageData;
-using Common.Data.PBDatas.PveStage;
-using Common.Data.PBDatas.PveStage.PlayerStageDatas;
-using Common.Data.PBDatas.PveStage.EnemyStageDatas;
 
 public class LoginController : BaseStage
 {
@@ -416,6 +411,7 @@ public class LoginController : BaseStage
     {
         get
         {
+            if (Config.HostOverride != null) { return "http://" + Config.HostOverride + "/"; }
             if (IsSubmit) { return "http://game2.gameserver.example/"; }
             return IsOut ? "http://game.gameserver.example/" : "http://pb.studio.example/";
         }
@@ -425,6 +421,7 @@ public class LoginController : BaseStage
     {
         get
         {
+            if (Config.HostOverride != null) { return "http://" + Config.HostOverride + "/"; }
             if (IsSubmit) { return "http://mobile.studio.example/"; }
             return IsOut ? "http://mobile.studio.example/" : "http://mobile.studio.example/";
         }
@@ -434,6 +431,7 @@ public class LoginController : BaseStage
     {
         get
         {
+            if (Config.HostOverride != null) { return "file://" + Application.dataPath + "/_Web_/"; }
             if (IsSubmit)
             {
                 return "http://patch2.gameserver.example/";
@@ -450,6 +448,7 @@ public class LoginController : BaseStage
     {
         get
         {
+            if (Config.HostOverride != null) { return Config.HostOverride; }
             if (IsSubmit)
             {
                 return "node2.gameserver.example";

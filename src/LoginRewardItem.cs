@@ -3,7 +3,6 @@ using HeavyDutyInspector;
 using Common.GameDatas;
 using Engine.Resource;
 using Common.Players;
-using Engine.ImageResource;
 using Engine.Datas;
 using Common.Settings;
 using UnityEngine.UI;

@@ -3,7 +3,6 @@ using System.Collections;
 using UnityEngine.UI;
 using HeavyDutyInspector;
 using Assets.Common.Scripts.Datas.UIData;
-using Common.Events.Backgrounds;
 using Engine.Resource;
 using Common.Audio;
 using Common.Settings;

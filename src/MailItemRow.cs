@@ -2,11 +2,9 @@ using UnityEngine;
 using HeavyDutyInspector;
 using Assets.Common.Scripts.Datas.UIData;
 using Common.GameDatas;
-using Engine.ImageResource;
 using UnityEngine.UI;
 using Common.Audio;
 using Common.Players;
-using Engine.Extensions;
 
 public class MailItemRow : MonoBehaviour {
 

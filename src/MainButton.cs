@@ -3,7 +3,6 @@ using UnityEngine.EventSystems;
 using Common.GameDatas;
 using System;
 using Common.Settings;
-using Common.Events.MainMenu;
 using HeavyDutyInspector;
 using Engine.Net;
 

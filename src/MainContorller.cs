@@ -1,11 +1,8 @@
 using System.Collections;
-using Common.Backgrounds;
-using Common.Backgrounds.Game0;
 using Common.Event;
 using Common.GameDatas;
 
 using Engine.Resource;
-using Common.Events.Backgrounds;
 using Common.Settings;
 using Common.Utility;
 
@@ -19,7 +16,7 @@ public class MainContorller : Assets.Common.Scripts.Stage.BaseUIStage
 
     public override SID NowSID
     {
-        get { return Common.GameDatas.SID.MainController; }
+        get { return SID.MainController; }
     }
     
     public override void AwakeStage()

@@ -1,7 +1,7 @@
 using UnityEngine;
 using UnityEngine.UI;
 using System;
-using Common.Data.PBDatas;
+using static Common.Data.PBDatas;
 using Common.Players;
 using Assets.Edit.Scripts;
 

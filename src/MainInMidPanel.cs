@@ -1,6 +1,6 @@
 using UnityEngine;
 using UnityEngine.UI;
-using Common.Data.PBDatas;
+using static Common.Data.PBDatas;
 using Common.Players;
 
 public class MainInMidPanel : MonoBehaviour

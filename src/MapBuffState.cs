@@ -2,6 +2,7 @@ using HeavyDutyInspector;
 using System;
 using System.Linq;
 using Common.Settings;
+using TablesV3 = Common.Settings.TablesV3;
 using UnityEngine;
 using UnityEngine.UI;
 using Common.Data;

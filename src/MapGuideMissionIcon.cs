@@ -1,5 +1,4 @@
 using UnityEngine;
-using Common.Scripts;
 
 using HeavyDutyInspector;
 using Assets.Common.Scripts.Datas.UIData;

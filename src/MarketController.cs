@@ -5,7 +5,6 @@ using Assets.Common.Scripts.Stage;
 using Cyrevio.UI;
 using Common.Audio;
 using Common.Data;
-using Engine.Helpers;
 using HeavyDutyInspector;
 using UnityEngine;
 

@@ -2,7 +2,6 @@
 
 using System.Collections;
 using System.Collections.Generic;
-using Gameplay;
 using Assets.Common.Scripts.Datas.UIData;
 using HeavyDutyInspector;
 using UnityEngine;

@@ -1,7 +1,6 @@
 #region
 
 using System.Collections;
-using Common.GameEvent;
 using Common.Resource;
 using Common.Settings;
 using HeavyDutyInspector;

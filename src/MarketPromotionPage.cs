@@ -8,7 +8,6 @@ using Common.Resource;
 using Assets.Common.Scripts.Datas.UIData;
 using Engine;
 using Engine.Net;
-using Gameplay;
 using HeavyDutyInspector;
 using UnityEngine;
 using Common.Settings;

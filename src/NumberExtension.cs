@@ -290,5 +290,13 @@ public static class NumberExtension
     {
         return RandomEx.GetInt(0, 100) < number;
     }
+
+    /// <summary>
+    /// Whole seconds from now until this server time, rounded up, as TimerEx.CeilDiff.
+    /// </summary>
+    public static int CeilDiff(this double serverTime)
+    {
+        return TimerEx.CeilDiff(serverTime);
+    }
     #endregion
 }

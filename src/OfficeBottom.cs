@@ -5,8 +5,6 @@ using UnityEngine.UI;
 using Engine.Net;
 using Engine.Datas;
 using DG.Tweening;
-using ExtensionMethods.Utility;
-using ExtensionMethods;
 using Common.Data;
 using Common.Settings;
 using Assets.Common.Scripts.Datas.UIData;
@@ -69,7 +67,7 @@ public class OfficeBottom : MonoBehaviour
         // Points updates raised during this one-second wait are not received, because the callback
         // is added only after it.
         yield return new WaitForSeconds(1.0f);
-        PBDatas.UserData.UserEvent.AddCallback(Common.Data.UpdateUserData.Event.UpdateUserDataType.OFFICE_POINT, OnUpdateOfficePoint);
+        PBDatas.UserData.UserEvent.AddCallback(UpdateUserData.Event.UpdateUserDataType.OFFICE_POINT, OnUpdateOfficePoint);
     }
 
     public void SetDetail()
@@ -125,7 +123,7 @@ public class OfficeBottom : MonoBehaviour
         {
             //關閉時候 移除列表 避免空轉
             updateTipMode = false;
-            PBDatas.UserData.UserEvent.RemoveCallback(Common.Data.UpdateUserData.Event.UpdateUserDataType.OFFICE_POINT_EXTRA_TIME, OnUpdateOfficeTime);
+            PBDatas.UserData.UserEvent.RemoveCallback(UpdateUserData.Event.UpdateUserDataType.OFFICE_POINT_EXTRA_TIME, OnUpdateOfficeTime);
         }
 
         if (!updateTotalTipMode)
@@ -135,7 +133,7 @@ public class OfficeBottom : MonoBehaviour
 
             // The tip is shown and then updated with the same string, so its content is set right
             // away.
-            TipManager.ShowTip(Common.Tip.TipID.NormalTip, GetTipString, Pot);
+            TipManager.ShowTip(Tip.TipID.NormalTip, GetTipString, Pot);
             TipManager.updateTip(GetTipString);
             updateTotalTipMode = true;
 
@@ -176,10 +174,10 @@ public class OfficeBottom : MonoBehaviour
                 return;
             Vector2 Pot = new Vector2(-26f, 272f);
             
-            TipManager.ShowTip(Common.Tip.TipID.NormalTip, TipStr, Pot);
+            TipManager.ShowTip(Tip.TipID.NormalTip, TipStr, Pot);
             TipManager.updateTip(TipStr);
             updateTipMode = true;
-            PBDatas.UserData.UserEvent.AddCallback(Common.Data.UpdateUserData.Event.UpdateUserDataType.OFFICE_POINT_EXTRA_TIME, OnUpdateOfficeTime);
+            PBDatas.UserData.UserEvent.AddCallback(UpdateUserData.Event.UpdateUserDataType.OFFICE_POINT_EXTRA_TIME, OnUpdateOfficeTime);
             // CancelListen removes itself and the extra-time callback when the tip data updates,
             // but it leaves updateTipMode unchanged.
             TipManager.TipDataEvents.AddCallback(Assets.Tip.Scripts.Events.TipDataType.UDPATE, this.CancelListen);
@@ -189,14 +187,14 @@ public class OfficeBottom : MonoBehaviour
         {
             updateTipMode = false;
             TipManager.HideTip();
-            PBDatas.UserData.UserEvent.RemoveCallback(Common.Data.UpdateUserData.Event.UpdateUserDataType.OFFICE_POINT_EXTRA_TIME, OnUpdateOfficeTime);
+            PBDatas.UserData.UserEvent.RemoveCallback(UpdateUserData.Event.UpdateUserDataType.OFFICE_POINT_EXTRA_TIME, OnUpdateOfficeTime);
         }
 
     }
     public void CancelListen(object[] param = null)
     {
         TipManager.TipDataEvents.RemoveCallback(Assets.Tip.Scripts.Events.TipDataType.UDPATE, this.CancelListen);
-        PBDatas.UserData.UserEvent.RemoveCallback(Common.Data.UpdateUserData.Event.UpdateUserDataType.OFFICE_POINT_EXTRA_TIME, OnUpdateOfficeTime);
+        PBDatas.UserData.UserEvent.RemoveCallback(UpdateUserData.Event.UpdateUserDataType.OFFICE_POINT_EXTRA_TIME, OnUpdateOfficeTime);
     }
     /// <summary>
     /// 各種資源時間文字
@@ -301,8 +299,8 @@ public class OfficeBottom : MonoBehaviour
     {
         if (NetManager.IsConnectToServer())
         {
-            PBDatas.UserData.UserEvent.RemoveCallback(Common.Data.UpdateUserData.Event.UpdateUserDataType.OFFICE_POINT, this.OnUpdateOfficePoint);
-            PBDatas.UserData.UserEvent.RemoveCallback(Common.Data.UpdateUserData.Event.UpdateUserDataType.OFFICE_POINT_EXTRA_TIME, this.OnUpdateOfficeTime);
+            PBDatas.UserData.UserEvent.RemoveCallback(UpdateUserData.Event.UpdateUserDataType.OFFICE_POINT, this.OnUpdateOfficePoint);
+            PBDatas.UserData.UserEvent.RemoveCallback(UpdateUserData.Event.UpdateUserDataType.OFFICE_POINT_EXTRA_TIME, this.OnUpdateOfficeTime);
 
             TipManager.HideTip();
         }

@@ -1,6 +1,6 @@
 using UnityEngine;
 using Common.Data;
-using Common.Data.UpdateData;
+using static Common.Data.UpdateData;
 using UnityEngine.UI;
 using Engine.Net;
 

@@ -1,10 +1,6 @@
 using System.Collections;
 using UnityEngine;
 using System.Collections.Generic;
-using Common.Tutorial;
-using ExtensionMethods;
-using ExtensionMethods.Utility;
-using Common.Idlize;
 using Engine.Datas;
 using Assets.Common.Scripts.Datas.UIData;
 using Assets.Common.Scripts.Stage;
@@ -13,7 +9,6 @@ using Common.Data;
 using Common.Audio;
 using Common.Resource;
 using UnityEngine.UI;
-using Assets.ScriptsLoader.UIPrompt.HorizontalBoardPrompt.Scripts;
 using HeavyDutyInspector;
 using Engine.Net;
 using Engine.Resource;
@@ -91,9 +86,9 @@ public class OfficeController : BaseUIStage
         if (NetManager.IsConnectToServer())
         {
             // Subscribed here and removed in OnDisable, both only while connected.
-            Engine.Utility.ApplicationEx.OnAppRestore += ReUpdateOffice;
+            ApplicationEx.OnAppRestore += ReUpdateOffice;
             //內政點類型發生改變時
-            PBDatas.UserData.UserEvent.AddCallback(Common.Data.UpdateUserData.Event.UpdateUserDataType.INTERNAL, OnUpdateInternal);
+            PBDatas.UserData.UserEvent.AddCallback(UpdateUserData.Event.UpdateUserDataType.INTERNAL, OnUpdateInternal);
 
         }
 
@@ -104,8 +99,8 @@ public class OfficeController : BaseUIStage
         if (NetManager.IsConnectToServer())
         {
             //內政點類型發生改變時
-            PBDatas.UserData.UserEvent.RemoveCallback(Common.Data.UpdateUserData.Event.UpdateUserDataType.INTERNAL, OnUpdateInternal);
-            Engine.Utility.ApplicationEx.OnAppRestore -= ReUpdateOffice;
+            PBDatas.UserData.UserEvent.RemoveCallback(UpdateUserData.Event.UpdateUserDataType.INTERNAL, OnUpdateInternal);
+            ApplicationEx.OnAppRestore -= ReUpdateOffice;
         }
     }
     public void OnUpdateInternal(object[] param = null)

@@ -5,11 +5,9 @@ using Common.Settings;
 using HeavyDutyInspector;
 using Engine.Datas;
 using Assets.Common.Scripts.Datas.UIData;
-using ExtensionMethods;
 using System.Collections.Generic;
 using Engine.Resource;
 using Engine.Net;
-using ExtensionMethods.Idlize;
 using Engine.Utility;
 using Common.Audio;
 using Common.Data;
@@ -50,7 +48,7 @@ public class OfficeProductItem : MonoBehaviour
     void OnEnable()
     {
         if (NetManager.IsConnectToServer())
-            PBDatas.UserData.UserEvent.AddCallback(Common.Data.UpdateUserData.Event.UpdateUserDataType.OFFICE_POINT, OnUpdateOfficePoint);
+            PBDatas.UserData.UserEvent.AddCallback(UpdateUserData.Event.UpdateUserDataType.OFFICE_POINT, OnUpdateOfficePoint);
 
     }
 
@@ -62,7 +60,7 @@ public class OfficeProductItem : MonoBehaviour
     void OnDisable()
     {
         if (NetManager.IsConnectToServer())
-            PBDatas.UserData.UserEvent.RemoveCallback(Common.Data.UpdateUserData.Event.UpdateUserDataType.OFFICE_POINT, OnUpdateOfficePoint);
+            PBDatas.UserData.UserEvent.RemoveCallback(UpdateUserData.Event.UpdateUserDataType.OFFICE_POINT, OnUpdateOfficePoint);
     }
 
     public void UpdateItem()

@@ -3,8 +3,6 @@ using UnityEngine.UI;
 using Common.Settings;
 using System;
 using Cyrevio.UI;
-using Common.Item.CharacterDB;
-using Common.Item.CharacterDB.Office;
 using Assets.Common.Scripts.Datas.UIData;
 
 /// <summary>

@@ -1,7 +1,3 @@
-using Assets.Common.Scripts.Manager.DB;
-using Common.Enums;
-using Common.Item.CharacterDB;
-using Common.Item.CharacterDB.Office;
 using Common.Players;
 using UnityEngine;
 using UnityEngine.UI;

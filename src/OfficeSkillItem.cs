@@ -1,6 +1,5 @@
 using UnityEngine;
 using Common.Settings;
-using Resource;
 using Common.Settings.TablesV3;
 using Common.Data;
 using Assets.Common.Scripts.Datas.UIData;

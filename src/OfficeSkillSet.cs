@@ -1,7 +1,6 @@
 using UnityEngine;
 using Assets.Common.Scripts.Datas.UIData;
 using Common.Data;
-using ExtensionMethods;
 using Engine.Net;
 using Engine.Datas;
 using UnityEngine.UI;

@@ -1,7 +1,6 @@
 using UnityEngine;
 using Common.MaterialItem;
 using HeavyDutyInspector;
-using ExtensionMethods;
 using Common.Data;
 using UnityEngine.UI;
 //*父物件只改變圖片即可，可用SetBgColor

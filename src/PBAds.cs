@@ -3,13 +3,12 @@ using System.Collections;
 using UnityEngine.UI;
 using System;
 using UnityEngine.Advertisements;
-using DataCenter;
 using Common.Data;
 using Common.Settings;
 using Engine.Net;
 using Engine.Resource;
 using HeavyDutyInspector;
-using Common.Data.PBDatas;
+using static Common.Data.PBDatas;
 
 /// <summary>
 /// Floating, draggable rewarded-ad button. Its position is kept in UserData.AdsPosition so it stays

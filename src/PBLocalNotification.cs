@@ -1,11 +1,9 @@
 using System;
 using UnityEngine;
 using Common.Data;
-using Common.Data.PBDatas;
+using static Common.Data.PBDatas;
 using Common.Settings;
-using Common.ResourceAsset;
 using Engine.TableV3;
-using Common.StaminaManager;
 
 public class PBLocalNotification {
     public PBLocalNotification() {

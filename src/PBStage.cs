@@ -1,4 +1,3 @@
-using FastBuf;
 using System;
 using System.Collections;
 using System.Collections.Generic;

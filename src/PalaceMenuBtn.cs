@@ -3,7 +3,7 @@ using UnityEngine.UI;
 using HeavyDutyInspector;
 using Engine.Net;
 using Common.Data;
-using Common.Data.PBDatas;
+using static Common.Data.PBDatas;
 
 /// <summary>
 /// The palace menu entry is usable only when UserData.Level &gt;= the PalaceMenu lock level. It is

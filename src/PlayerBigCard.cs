@@ -3,12 +3,9 @@ using UnityEngine;
 using System.Collections.Generic;
 using Common.Players;
 using Common.Settings;
-using Common.Settings.Script;
-using Common.Settings.ServerConst;
 using Engine.Utility;
 using HeavyDutyInspector;
 using UnityEngine.UI;
-using BornSetting = Common.Settings.PBSettingsV3.Fixed;
 
 public class PlayerBigCard : PlayerSmallCard
 {
@@ -129,7 +126,7 @@ public class PlayerBigCard : PlayerSmallCard
             float exp = 0.0f;
             // The bar is exp over the total needed for the top level of this born value; 1500 of
             // 3000 fills 0.5 and shows "50.0".
-            int maxLevel = BornSetting.GetMaxBornLevel(_info.Born);
+            int maxLevel = PBSettingsV3.Fixed.GetMaxBornLevel(_info.Born);
             float maxExp = PBSettingsV3.Level.GetExp(_info.Born, maxLevel);
             ExpBar.fillAmount = exp / maxExp;
 

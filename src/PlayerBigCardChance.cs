@@ -1,14 +1,10 @@
 using UnityEngine;
 using Common.MaterialItem;
 using Common.Players;
-using Common.Players.Attribute;
-using Common.Settings.Script;
 using Common.Utility;
 using HeavyDutyInspector;
 using UnityEngine.UI;
 
-using PropertyEnum = Common.Players.PlayerAbility;
-using CDField = Common.Utility.CalculateDataV2.ReportField;
 
 public class PlayerBigCardChance : MonoBehaviour
 {

@@ -1,6 +1,5 @@
 using Common.Players;
 using Common.Settings;
-using Common.Utils;
 using HeavyDutyInspector;
 using UnityEngine;
 using UnityEngine.UI;

@@ -6,7 +6,7 @@ using System;
 
 using Engine.Datas;
 
-using Common.Data.PBDatas;
+using static Common.Data.PBDatas;
 using Common.Settings;
 
 /// <summary>

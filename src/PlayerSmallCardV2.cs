@@ -1,4 +1,3 @@
-using Common.Equipment;
 using Common.Players;
 using Engine.Utility;
 using UnityEngine;

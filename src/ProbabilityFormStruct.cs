@@ -1,5 +1,3 @@
-using CardGame.Api;
-using CardGame.Model;
 using Common.Resource;
 using UnityEngine;
 

@@ -3,15 +3,12 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
-using Common.Data.Extension;
-using Common.Message;
 using Common.Resource;
 using Common.Settings;
 using Engine;
 using Engine.Net;
 using Engine.Resource;
 using Engine.Utility;
-using Gameplay;
 using HeavyDutyInspector;
 using UnityEngine;
 using UnityEngine.UI;

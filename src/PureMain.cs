@@ -1,5 +1,4 @@
 using Assets.Common.Scripts.Stage;
-using Assets.Common.Scripts.Util;
 using System.Collections;
 using UnityEngine;
 

@@ -1,6 +1,3 @@
-using Common.Alliance;
-using Common.Achievement;
-using Common.Helper;
 using Common.Settings;
 
 /// <summary>

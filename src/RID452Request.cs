@@ -1,5 +1,3 @@
-using Common.Alliance;
-using Common.Helper;
 using System;
 
 /// <summary>
@@ -48,11 +46,11 @@ public class RID452Request : Engine.Net.BaseRequestV2
             {
                 Json unit = new Json() { IsArray = true };
                 unit = Json.Parse("["
-                        + Common.Helper.RandomEx.GetInt(1, 10000)
+                        + RandomEx.GetInt(1, 10000)
                         + ",聯盟機器人"
                         + ((DebugData.PageIndex - 1) * 50 + (i + 1))
-                        + ",1," + Common.Helper.RandomEx.GetInt(1, 51)
-                        + "," + Common.Helper.RandomEx.GetInt(0, 100000)
+                        + ",1," + RandomEx.GetInt(1, 51)
+                        + "," + RandomEx.GetInt(0, 100000)
                         + "]");
                 list.AddItem(unit);
             }

@@ -1,5 +1,3 @@
-using Common.Alliance;
-using Common.Helper;
 
 /// <summary>
 /// 搜尋單一聯盟
@@ -57,20 +55,20 @@ public class RID453Request : Engine.Net.BaseRequestV2
         {
             Json unit = new Json() { IsArray = true };
             unit = Json.Parse("["
-                    + Common.Helper.RandomEx.GetInt(1, 10000)
+                    + RandomEx.GetInt(1, 10000)
                     + ",會員" + (i + 1)
-                    + "," + Common.Helper.RandomEx.GetInt(1, 80)
-                    + "," + Common.Helper.RandomEx.GetOne(1, 2, 9, 10)
-                    + "," + Common.Helper.RandomEx.GetInt(0, 100000)
+                    + "," + RandomEx.GetInt(1, 80)
+                    + "," + RandomEx.GetOne(1, 2, 9, 10)
+                    + "," + RandomEx.GetInt(0, 100000)
                     + "]");
             list.AddItem(unit);
         }
         Json johnson = Json.Parse("["
-                    + Common.Helper.RandomEx.GetInt(1, 10000)
+                    + RandomEx.GetInt(1, 10000)
                     + ",香蕉你的大俠,"
-                    + Common.Helper.RandomEx.GetInt(1, 80)
+                    + RandomEx.GetInt(1, 80)
                     + ",1,"
-                    + Common.Helper.RandomEx.GetInt(0, 100000)
+                    + RandomEx.GetInt(0, 100000)
                     + "]");
         list.AddItem(johnson);
         return list;

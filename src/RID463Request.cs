@@ -2,9 +2,6 @@
 /// 偷價格確認
 /// </summary>
 
-using Common.Achievement;
-using Common.Alliance;
-using Common.Helper;
 using System.Collections.Generic;
 
 public class RID463Request : Engine.Net.BaseRequestV2

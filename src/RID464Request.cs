@@ -1,8 +1,6 @@
 /// <summary>
 /// 更改物品的價格
 /// </summary>
-using Common.Achievement;
-using Common.Helper;
 
 
 public class RID464Request : Engine.Net.BaseRequestV2

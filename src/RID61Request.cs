@@ -1,6 +1,4 @@
 using System;
-using Common.Achievement;
-using Common.Helper;
 using Common.Players;
 using Common.Settings;
 

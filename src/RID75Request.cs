@@ -31,7 +31,7 @@ public class RID75Request : Engine.Net.BaseRequestV2
 		var jsonChangeList = new Json();
 
 		jsonChangeList["p"] = Json.Parse("[[1,-20]]");
-		jsonChangeList["c"] = Json.Parse("[[5,["+Engine.RandomEx.GetInt(2000,5000) +",["+ Engine.RandomEx.GetInt(1101,1105) + ",1,1,0,0,0,0,0,0,2001]]]]");
+		jsonChangeList["c"] = Json.Parse("[[5,["+RandomEx.GetInt(2000,5000) +",["+ RandomEx.GetInt(1101,1105) + ",1,1,0,0,0,0,0,0,2001]]]]");
 
 		json[2] = jsonChangeList;
 		

@@ -1,5 +1,4 @@
 using Engine.Net;
-using DataUtil;
 /// <summary>
 /// Request 91 takes no arguments; its offline payload is always an empty array.
 /// </summary>

@@ -4,7 +4,6 @@ using UnityEngine.UI;
 using UnityEngine;
 using System;
 using Common;
-using PBNet;
 
 using Assets.Common.Scripts.Datas.UIData;
 

@@ -3,7 +3,6 @@ using UnityEngine.UI;
 using System.Linq;
 using System.Collections.Generic;
 using Assets.Common.Scripts.Datas.UIData;
-using P31RestKit;
 using Engine.Net;
 using HeavyDutyInspector;
 using System.Collections;

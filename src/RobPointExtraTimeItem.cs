@@ -1,7 +1,7 @@
 using UnityEngine;
-using Resource;
 using Common.Data;
 using Common.Settings;
+using Common;
 
 public class RobPointExtraTimeItem : CountableResourceItem
 {

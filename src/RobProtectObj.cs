@@ -1,6 +1,5 @@
 using UnityEngine;
 using UnityEngine.UI;
-using P31RestKit;
 using Engine.Net;
 using Assets.Common.Scripts.Datas.UIData;
 using Common.Settings;

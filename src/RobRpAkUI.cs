@@ -6,20 +6,15 @@ using System.Collections.Generic;
 using Engine.Utility;
 using HeavyDutyInspector;
 using Engine;
-using Engine.Connections;
 using Engine.Net;
 using Engine.Resource;
 using Common;
 using Common.Data;
-using Common.Data.PvP;
-using Common.Items.ItemData;
 using Common.Players;
 using Common.Settings;
 using Common.Settings.TablesV3;
-using Common.Settings.TablesV3.SkillModel;
 using Common.Utility;
 using Common.UI;
-using Assets.Tip.Scripts.Factory;
 
 /// <summary>
 /// 搶奪戰報戰鬥詳情

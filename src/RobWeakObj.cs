@@ -7,13 +7,10 @@ using Engine;
 using Engine.Net;
 using Common;
 using Common.Data;
-using Common.Items.ItemData;
 using Common.Settings;
 using Common.Settings.TablesV3;
-using Common.Settings.TablesV3.SkillModel;
 using Common.Utility;
 using Assets.Common.Scripts.Datas.UIData;
-using Assets.Common.Scripts.Datas.UIData.ItemDatas;
 
 
 /// <summary>

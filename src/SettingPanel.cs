@@ -1,14 +1,12 @@
 using Assets.Common.Scripts.Facebook;
-using Assets.Remoting.Resource.Native.Download;
 using Common.Settings;
-using Common.Settings.PBSettingsV3;
+using static Common.Settings.PBSettingsV3;
 using Engine;
 using Engine.AudioV2;
 using Engine.Facebook;
 using GuideBook;
 using HeavyDutyInspector;
 using System.Collections;
-using Thriller;
 using UnityEngine;
 using UnityEngine.UI;
 

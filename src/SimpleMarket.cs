@@ -4,7 +4,6 @@ using System.Collections.Generic;
 using Common.Resource;
 using System.Linq;
 using Common.Settings;
-using Gameplay;
 using HeavyDutyInspector;
 using UnityEngine;
 using UnityEngine.UI;

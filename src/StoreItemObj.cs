@@ -1,4 +1,3 @@
-using Engine.Persistence;
 using System;
 using System.Collections;
 using System.Linq;
@@ -6,7 +5,6 @@ using UnityEngine;
 using UnityEngine.UI;
 using DG.Tweening;
 using Assets.Common.Scripts.Datas.UIData;
-using PBLocalize;
 
 /// <summary>
 /// Store card for one StoreItem. InitialUIInfo fills it from _info, and SetItemState switches it

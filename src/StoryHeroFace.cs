@@ -3,11 +3,9 @@ using Common;
 using Common.Data;
 using Common.Settings;
 using HeavyDutyInspector;
-using Common.Managers;
 using Engine.Utility;
 using Engine.AudioV2;
 using Engine;
-using Assets.Common.Scripts.Datas.UIData.ItemDatas;
 public class StoryHeroFace : MonoBehaviour
 {
     #region 容器關聯

@@ -8,11 +8,9 @@ using Engine.AudioV2;
 using Engine;
 using Engine.Datas;
 using Common;
-using Common.Datas;
-using Common.Items.ItemData;
 using Common.Settings;
 using Common.Settings.TablesV3;
-using Common.Settings.TablesV3.DialogueTable;
+using static Common.Settings.TablesV3.DialogueTable;
 
 /// <summary>
 /// 英雄對話介面

@@ -1,6 +1,6 @@
-using Engine.UI;
 using System.Collections;
 using UnityEngine;
+using Engine.Stage;
 
 /// <summary>
 /// Test stage that only logs its lifecycle. ShowStage and HideStage each wait two seconds between

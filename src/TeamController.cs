@@ -1,11 +1,9 @@
 using System;
 using System.Collections;
-using Assets.Common.Scripts.Capacity.Utils;
-using Assets.Common.Scripts.Scene.UI;
 using Assets.Common.Scripts.Stage;
 using Common.Audio;
 using Common.Data;
-using Common.Data.PBDatas;
+using static Common.Data.PBDatas;
 using Common.Settings;
 using HeavyDutyInspector;
 using UniLinq;

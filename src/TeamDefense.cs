@@ -1,7 +1,5 @@
-using Buff;
-using Common.Data.PBDatas;
+using static Common.Data.PBDatas;
 using Common.Players;
-using DataCenter;
 using Engine.Net;
 using HeavyDutyInspector;
 using System;
@@ -10,10 +8,8 @@ using System.Collections.Generic;
 using UniLinq;
 using UnityEngine;
 using UnityEngine.UI;
-using Assets.Common.Scripts.Capacity.Utils;
 using Common.Audio;
 using Common.Settings;
-using Assets.Common.Scripts.Misc.C2DE;
 
 public class TeamDefense : MonoBehaviour
 {

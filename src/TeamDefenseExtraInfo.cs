@@ -1,4 +1,4 @@
-using Common.Data.PBDatas;
+using static Common.Data.PBDatas;
 using Common.Players;
 using Common.Settings;
 using System.Collections.Generic;

@@ -1,4 +1,3 @@
-using DataCenter;
 using Engine.Net;
 using UnityEngine;
 using UnityEngine.UI;

@@ -1,8 +1,6 @@
 using System.Collections;
-using Assets.Common.Scripts.Capacity.Utils;
-using Assets.Common.Scripts.Misc.C2DE;
 using Common.Audio;
-using Common.Data.PBDatas;
+using static Common.Data.PBDatas;
 using Common.Players;
 using Common.Settings;
 using HeavyDutyInspector;

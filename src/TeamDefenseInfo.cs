@@ -4,20 +4,14 @@ using System.Collections.Generic;
 using Common.Players;
 using Common.Data;
 using Engine;
-using Common.Data.PBDatas;
+using static Common.Data.PBDatas;
 using Engine.Utility;
 using Engine.Net;
 using HeavyDutyInspector;
 using Engine.Resource;
 using Common.Settings;
-using Common.BattlePlayerData;
-using Common.BaseData;
-using Common.Datas;
 using UnityEngine.UI;
 using Assets.Common.Scripts.Datas.UIData;
-using PBRestManager;
-using Common.PlayerData;
-using Common.Serial;
 /// <summary>
 /// Shows the selected defence hero's stats and skills plus the whole team's power, and follows
 /// CLICK_DEFENSE_HERO events to change which slot is shown.

@@ -1,6 +1,4 @@
-using Common.Config.Facades;
 using Common.Players;
-using Common.ServerConfig;
 using Common.Settings;
 using Assets.Common.Scripts.Datas.UIData;
 using GuideBook;

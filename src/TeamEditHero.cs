@@ -1,11 +1,10 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using Json = Common.Data.PBDatas.Json;
 using Assets.Common.Scripts.Datas.UIData;
 using UnityEngine;
 using UnityEngine.UI;
-using Common.Data.PBDatas;
+using static Common.Data.PBDatas;
 using Common.Settings;
 
 /// <summary>

@@ -1,11 +1,7 @@
 using Assets.Common.Scripts.Datas.UIData;
 using Common.Data;
-using Common.DataTable;
-using Common.Item;
 using Common.Players;
-using Common.Serial;
 using Engine.Resource;
-using Composite.Widget;
 using UnityEngine;
 using UnityEngine.UI;
 using HeavyDutyInspector;

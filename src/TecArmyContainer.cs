@@ -1,10 +1,8 @@
-using Common.DataTable;
 using Common.Players;
 using Engine.Utility;
 using UnityEngine;
 using UnityEngine.UI;
 using HeavyDutyInspector;
-using UIFx;
 
 public class TecArmyContainer : MonoBehaviour
 {

@@ -1,6 +1,4 @@
 using System.Collections.Generic;
-using Assets.Scripts.UI.Controllers;
-using Assets.Scripts.UI.Pages.Edit.Team;
 using UnityEngine;
 using Assets.Common.Scripts.Datas.UIData;
 using Assets.Common.Scripts.Event;
@@ -8,7 +6,7 @@ using Common.Players;
 using UnityEngine.UI;
 using UnityEngine.Events;
 using Common.Settings;
-using Common.Data.PBDatas;
+using static Common.Data.PBDatas;
 using Common.Data;
 
 /// <summary>

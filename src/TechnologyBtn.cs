@@ -1,16 +1,9 @@
-using Assets.Scripts.Common.Managers.Stage;
-using Assets.Scripts.UI.Controllers;
-using Assets.Scripts.UI.Pages;
-using Assets.Scripts.UI.Pages.ShopV2;
-using Assets.Scripts.UI.Pages.SummonV2_1;
 using UnityEngine;
 using UnityEngine.Events;
 using UnityEngine.UI;
 using Assets.Common.Scripts.Stage;
-using Master.TecV2;
 using Common.Settings;
-using Assets.Scripts.UI.Controllers.StageController;
-using Common.Data.PBDatas;
+using static Common.Data.PBDatas;
 
 public class TechnologyBtn : MonoBehaviour
 {

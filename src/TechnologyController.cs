@@ -1,17 +1,12 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
-using Assets.Scripts.UI.Controllers;
-using Assets.Scripts.UI.Pages;
 using Assets.Common.Scripts.Stage;
 using Assets.Common.Scripts.Datas.UIData;
-using Assets.Common.Scripts.Rebuild.Views;
 using UnityEngine.UI;
-using Assets.Scripts.Assets.Scripts.UI.Pages.Tutorial;
-using Common.Data.PBDatas;
+using static Common.Data.PBDatas;
 using Common.Settings;
 using UnityEngine;
-using Assets.Common.Scripts.Common.Managers.LifeCycle;
 
 /// <summary>
 /// Stage for the research screen. It opens the tab stored in its UI data.

@@ -1,10 +1,7 @@
 using Assets.Common.Scripts.Datas.UIData;
 using Common.Data;
-using Common.Data.PBDatas;
-using Common.DataTable;
-using Common.Item;
+using static Common.Data.PBDatas;
 using Common.Players;
-using Common.Serial;
 using Common.Settings;
 using Engine.Resource;
 using System;

@@ -3,13 +3,9 @@ using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
 using Assets.Common.Scripts.Datas.UIData;
-using Common.BaseData;
 using Common.Data;
-using Common.Data.PBDatas;
-using Common.DataTable;
-using Common.Item;
+using static Common.Data.PBDatas;
 using Common.Players;
-using Common.Serial;
 using Common.Settings;
 using Engine.Resource;
 

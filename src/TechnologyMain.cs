@@ -1,7 +1,6 @@
 using Cyrevio;
 using Cyrevio.UI;
 using System;
-using Common.Data.Kernel.Define.GlobalParameter;
 using UnityEngine;
 using PBUIMainController = MainControl;
 using Common.Settings;

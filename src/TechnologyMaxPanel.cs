@@ -2,7 +2,6 @@ using System.Collections;
 using System.Collections.Generic;
 using Assets.Common.Scripts.Datas.UIData;
 using Common.Data;
-using Common.Item;
 using Common.Players;
 using Common.Settings;
 

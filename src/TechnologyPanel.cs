@@ -4,6 +4,7 @@ using Assets.Common.Scripts.Datas.UIData;
 using UnityEngine;
 using UnityEngine.UI;
 using Common.Settings;
+using Common.UI;
 
 /// <summary>
 /// Detail panel for one army unit's research entry. Each redraw picks the lock, enhance, evolution

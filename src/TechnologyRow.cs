@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using Assets.Common.Scripts.Datas.UIData;
 using Common.Data;
-using Common.Data.Kernel.Define.GlobalParameter;
 
 /// <summary>
 /// One class row, showing up to four cards of that class for the current page.

@@ -5,8 +5,6 @@ using Common.Data;
 using UnityEngine;
 using UnityEngine.UI;
 
-using Engine.Source.Common;
-using Common.Mono;
 using Common.Settings;
 
 public class TextTipController : TipBase

@@ -1,10 +1,9 @@
 using Engine.Net;
 using HeavyDutyInspector;
 using System.Collections;
-using Thriller;
 using UnityEngine;
 using UnityEngine.UI;
-using Common.Data.PBDatas;
+using static Common.Data.PBDatas;
 
 /// <summary>
 /// Test panel: sends RID999 when the button is pressed and RID998 each time the panel is enabled.

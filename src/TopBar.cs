@@ -2,14 +2,9 @@ using UnityEngine;
 using System.Collections;
 using System.Collections.Generic;
 using UnityEngine.UI;
-using DotweenAnimation;
-using Common.ResponseJson;
 using Engine.Net;
-using RestfulExtension;
 using HeavyDutyInspector;
-using Common.Scripts;
-using Common.Scripts.KControl;
-using Common.Scripts.TipSmallIcon;
+using Engine.Stage;
 
 /// <summary>
 /// Top bar that keeps one BaseTopBarObj per TopBarObj type listed in AddObjs, stored by type.

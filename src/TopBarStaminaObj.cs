@@ -2,8 +2,6 @@ using UnityEngine;
 using System;
 using Common.Data;
 using Common.Settings;
-using Common.Scripts.KControl;
-using Common.Scripts;
 using Assets.Tip.Scripts.Events;
 
 /// <summary>

@@ -1,6 +1,5 @@
-using Common.Data.PBDatas;
+using static Common.Data.PBDatas;
 using Common.Players;
-using CustomSettings;
 using HeavyDutyInspector;
 using System.Collections.Generic;
 using UniLinq;

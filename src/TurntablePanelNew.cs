@@ -1,15 +1,8 @@
 using Assets.Common.Scripts.Datas.UIData;
 using Common.Audio;
 using Common.Data;
-using Common.GameSystem.Datas.ADV;
-using Common.Popup;
-using Common.ResourceManagers;
-using Common.Servers;
 using Common.Settings;
-using Common.Utils;
-using DataLocal;
 using DG.Tweening;
-using Engine.Audio;
 using Engine.Message;
 using Engine.Net;
 using Engine.Resource;

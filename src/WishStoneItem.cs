@@ -1,7 +1,7 @@
 using UnityEngine;
 using Common.Data;
 using Common.Settings;
-using Resource;
+using Common;
 
 public class WishStoneItem : CountableResourceItem, IResourceID
 {

@@ -1,6 +1,5 @@
 using System;
 using Common.Data;
-using Engine.Helpers;
 using HeavyDutyInspector;
 using UnityEngine;
 

@@ -3,8 +3,6 @@ using System.Collections;
 using System.Collections.Generic;
 using Battle.Data;
 using Battle.View;
-using Pelsalia.Cli;
-using Pelsalia.GameState.Battle;
 using UnityEngine;
 
 namespace Battle

@@ -1,6 +1,5 @@
 using System.Collections;
 using Common.Audio;
-using Common.Display;
 
 namespace Battle
 {

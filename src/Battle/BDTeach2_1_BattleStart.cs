@@ -1,7 +1,6 @@
 using System.Collections;
 using Common;
 using Common.Settings;
-using CommonUI;
 using Battle.View;
 using Battle.Data;
 

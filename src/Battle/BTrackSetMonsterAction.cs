@@ -6,7 +6,13 @@ namespace Battle {
 	public class BTrackSetMonsterAction : BTrack {
 	
 		public BTrackSetMonsterAction () {
+			// Monsters whose cooldown ran out pick their next action here; Data lists their order ids.
+			this.Data = this.BData.Monster.SetActions();
+		}
 
+		public override string ToString()
+		{
+			return string.Format("[設定怪物動作]:\n{0}", this.Data.ToString());
 		}
 
         public override IEnumerator Show()

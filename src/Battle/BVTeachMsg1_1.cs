@@ -1,4 +1,5 @@
 using System;
+using Battle.Data;
 using UnityEngine;
 
 namespace Battle

@@ -1,6 +1,4 @@
 using Battle.Data;
-using Battle.Rule;
-using Battle.NetData;
 using System.Collections.Generic;
 
 namespace Battle

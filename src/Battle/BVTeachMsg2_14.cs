@@ -1,8 +1,6 @@
 using System;
 using System.Collections;
 using Battle.Data;
-using Battle.Rule;
-using Battle.NetData;
 using System.Collections.Generic;
 
 namespace Battle

@@ -38,7 +38,7 @@ namespace Common {
         /// 資源的基本建構式
         /// </summary>
         /// <param name="db"></param>
-        public CountableResourceItem(Engine.Json db) {
+        public CountableResourceItem(Json db) {
             // Count is read from element 1 of the json. Element 0 is not read here.
             Count = db[1].IntValue;
         }

@@ -1,11 +1,8 @@
 using UnityEngine;
 using System;
-using Common.Models;
 using Engine.Net;
 using Common.Data;
 using Common.Players;
-using Common.Character;
-using Common.Knight;
 
 namespace DebugModels {
 	/// <summary>

@@ -1,8 +1,6 @@
 using UnityEngine;
 using System;
 using System.Collections.Generic;
-using Common.Models;
-using Common.Table;
 using Engine.Net;
 
 namespace DebugModels

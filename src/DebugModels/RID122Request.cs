@@ -1,5 +1,4 @@
 using UnityEngine;
-using Common.Models;
 using Engine.Net;
 
 namespace DebugModels

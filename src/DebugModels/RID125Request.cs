@@ -1,4 +1,3 @@
-using Common.Character;
 using Common.Players;
 using Common.Settings;
 using Engine.Net;

@@ -1,9 +1,7 @@
 using UnityEngine;
-using Common.Models;
 using Engine.Net;
 using Common.Data;
 using Common.Players;
-using Common.Character;
 using Engine.Utility;
 
 namespace DebugModels {

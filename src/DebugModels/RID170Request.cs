@@ -1,10 +1,8 @@
 using UnityEngine;
 using System.Collections.Generic;
-using Common.Models;
 using Engine.Net;
 using Common.Data;
 using Common.Players;
-using Common.Character;
 using Common.Mall;
 
 

@@ -1,9 +1,8 @@
-using Common.Battle;
 using Common.Data;
-using Common.Data.PBDatas;
+using static Common.Data.PBDatas;
 using Common.Players;
 using Common.Settings;
-using Common.Settings.TablesV3.DialogueTable;
+using static Common.Settings.TablesV3.DialogueTable;
 using Common.Utility;
 using Dialogue.ConditionCheck;
 using System;

@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using Common.Settings;
-using Common.Settings.PBSettingModels;
 using Common.Settings.TablesV3;
 
 namespace Dialogue

@@ -1,7 +1,7 @@
 using System;
 using Dialogue.ConditionCheck;
 using System.Collections.Generic;
-using Common.Settings.TablesV3.DialogueTable;
+using static Common.Settings.TablesV3.DialogueTable;
 using UnityEngine;
 using Dialogue;
 

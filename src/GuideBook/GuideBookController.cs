@@ -11,7 +11,7 @@ using Engine;
 using Engine.Datas;
 using Engine.Resource;
 using UnityEngine.UI;
-using Common.Settings.TablesV3.GuideBookTable;
+using static Common.Settings.TablesV3.GuideBookTable;
 
 namespace GuideBook
 {

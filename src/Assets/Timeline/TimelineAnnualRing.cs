@@ -5,7 +5,6 @@ using HeavyDutyInspector;
 using Tip;
 using UnityEngine;
 using UnityEngine.UI;
-using SID = Common.Data.Kernel.Define.SingletonDataID;
 
 namespace Assets.Timeline
 {

@@ -2,8 +2,6 @@ using UnityEngine;
 using UnityEngine.UI;
 using System.Collections;
 using System.Collections.Generic;
-using Engine.Serialization;
-using TinyGoblin.Scheduler;
 using DG.Tweening;
 using System.Linq;
 using Common.Players;

@@ -1,6 +1,5 @@
 using Common.Audio;
 using Common.Data;
-using Common.Mono;
 using Common.Settings;
 using Common.Utility;
 using System;

@@ -2,7 +2,6 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
-using Obj;
 using UnityEngine;
 
 namespace Battle.Data
@@ -24,6 +23,14 @@ namespace Battle.Data
             // only ever sees matching items. Items that fail the test are dropped without any
             // error.
             return objs.Where(data => data.ExIsFrom(typeof(TResult))).Select(data => (TResult)(object)data);
+        }
+
+        /// <summary>
+        /// 能力對應的百分比加成 (Hp, Atk and Def have the same values in both enums)
+        /// </summary>
+        public static PlayerAbilityRate To(this PlayerAbility ability)
+        {
+            return (PlayerAbilityRate)(int)ability;
         }
     }
 
@@ -103,7 +110,7 @@ namespace Battle.Data
             }
         }
     }
-    public class FilterMethodV2
+    public static class FilterMethodV2
     {
         /// <summary>
         /// 過濾屬性類型
@@ -235,7 +242,7 @@ namespace Battle.Data
         /// <returns>The attribute type obj.</returns>
         /// <param name="objs">Objs.</param>
         /// <param name="type">Type.</param>
-        public static List<T> FilterAttributeObj<T>(List<T> objs, FilterAttributeType type) where T : IBDActionObj
+        public static List<T> FilterAttributeObj<T>(this List<T> objs, FilterAttributeType type) where T : IBDActionObj
         {
             return FilterAttributeObj<T>(null ,objs,type);
         }
@@ -295,7 +302,7 @@ namespace Battle.Data
         /// <param name="objs">Objs.</param>
         /// <param name="type">Type.</param>
         /// <typeparam name="T">The 1st type parameter.</typeparam>
-        public static List<T> FilterKindTypeObj<T>(List<T> objs, FilterKindType type) where T : IBDActionObj
+        public static List<T> FilterKindTypeObj<T>(this List<T> objs, FilterKindType type) where T : IBDActionObj
         {
             return objs.Where(data => IsEqualKind(data.Kind, type)).ToList();
         }
@@ -306,7 +313,7 @@ namespace Battle.Data
         /// <returns>The sep type obj.</returns>
         /// <param name="objs">Objs.</param>
         /// <param name="type">Type.</param>
-        public static List<T> FilterSepTypeObj<T>(List<T> objs, FilterSepType type) where T : IBDActionObj
+        public static List<T> FilterSepTypeObj<T>(this List<T> objs, FilterSepType type) where T : IBDActionObj
         {
             return FilterSepTypeObj<T>(null, objs, type);
         }
@@ -390,7 +397,7 @@ namespace Battle.Data
         /// <param name="attributeType">Attribute type.</param>
         /// <param name="sepType">Sep type.</param>
         /// <param name="armyType">Army type.</param>
-        public static List<T> FilterObjs<T>(List<T> inputObjs, FilterAttributeType attributeType, FilterSepType sepType, FilterKindType armyType) where T : IBDActionObj
+        public static List<T> FilterObjs<T>(this List<T> inputObjs, FilterAttributeType attributeType, FilterSepType sepType, FilterKindType armyType) where T : IBDActionObj
         {
             // Each step returns a new list, so the list the caller passed in is never changed. The
             // colour filter runs with a null self, which affects the MyAttribute choice.

@@ -1,9 +1,7 @@
 using Common;
-using static Battle.Data.BDDef;
 
 using Common.Settings.TablesV3;
 using Common.Settings;
-using Common.Lobby;
 
 
 namespace Battle.Data

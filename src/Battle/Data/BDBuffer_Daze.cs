@@ -1,6 +1,5 @@
 using UnityEngine;
 using System.Collections.Generic;
-using BufferConditionType = Common.Settings.TablesV3.SkillTable.BufferTable.BufferConditionType;
 
 namespace Battle.Data
 {      

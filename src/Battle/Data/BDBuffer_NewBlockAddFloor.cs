@@ -1,6 +1,6 @@
 using UnityEngine;
 using System.Collections.Generic;
-using BufferConditionType = Common.Settings.TablesV3.SkillTable.BufferTable.BufferConditionType;
+using BufferTable = Common.Settings.TablesV3.SkillTable.BufferTable;
 
 namespace Battle.Data
 {      

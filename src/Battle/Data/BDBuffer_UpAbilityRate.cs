@@ -2,7 +2,7 @@ using UnityEngine;
 using System.Collections.Generic;
 using System.Linq;
 using Common.Settings;
-using BufferConditionType = Common.Settings.TablesV3.SkillTable.BufferTable.BufferConditionType;
+using BufferTable = Common.Settings.TablesV3.SkillTable.BufferTable;
 
 namespace Battle.Data
 {      

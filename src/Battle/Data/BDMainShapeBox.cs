@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using BT.Base.ExtensionMethods;
 
 namespace Battle.Data
 {

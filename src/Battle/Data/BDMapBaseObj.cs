@@ -1,10 +1,8 @@
 using Common.Settings;
 using Common.Settings.TablesV3;
 using System.Collections.Generic;
-using static Battle.Data.BDDef;
 using Battle.Data;
 using Common;
-using Common.Settings.TablesV3.BaseTable;
 
 
 namespace Battle.Data

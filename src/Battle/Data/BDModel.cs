@@ -1,5 +1,5 @@
 using System.Collections.Generic;
-using Json = SimpleJSON.JSONClass;
+using TablesV3 = Common.Settings.TablesV3;
 using Common.Settings;
 
 namespace Battle.Data {

@@ -2,7 +2,6 @@ using System.Collections.Generic;
 using UniLinq;
 using UnityEngine;
 using Common.Settings;
-using Common.Settings.Classification;
 
 namespace Battle.Data
 {

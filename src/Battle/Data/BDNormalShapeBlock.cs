@@ -1,4 +1,3 @@
-using BT.Base.ExtensionMethods;
 
 namespace Battle.Data
 {

@@ -1,4 +1,3 @@
-using Common.ResultData.Solo;
 using System.Collections.Generic;
 
 namespace Battle.Data

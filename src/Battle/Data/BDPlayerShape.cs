@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using UnityEngine;
 using UniLinq;
 using Common.Settings;
-using Common.Settings.TablesV3.ShapeTable;
+using static Common.Settings.TablesV3.ShapeTable;
 
 namespace Battle.Data
 {

@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using Common;
-using Common.Parameter;
 using Common.Settings;
 using Common.Utility;
 using UnityEngine;

@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using UnityEngine;
 using Common.Settings;
-using Common.Settings.Classification;
 
 namespace Battle.Data
 {
@@ -254,11 +253,11 @@ namespace Battle.Data
 
             for (int i = 0, max = MaxStep; i < max; i++)
             {
-                if (_stepDatas[i].Type == StepType.BATTLE)
+                if (_stepDatas[i].Type != BattleStepType.Info)
                 {
                     wavaSum++;
 
-                    // Only BATTLE steps count as waves. Example: steps BATTLE, STORY, BATTLE with
+                    // Only battle steps (not Info) count as waves. Example: steps Normal, Info, Boss with
                     // nowStep 2 give "1/2".
                     if (i < nowStep)
                     {

@@ -1,9 +1,7 @@
 using System;
 using System.Collections.Generic;
 using UniLinq;
-using Common.Settings.TablesV3.ShapeTable;
-using Common.Settings.TablesV3.ArmyTable;
-using Common.Settings.TablesV3.HeroTable;
+using static Common.Settings.TablesV3.ShapeTable;
 
 namespace Battle.Data
 {

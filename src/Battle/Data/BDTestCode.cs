@@ -1,7 +1,5 @@
 using System;
 using System.Collections.Generic;
-using static GameKit.GameSystem;
-using static Battle.Data.BDExtension;
 using Common.Settings.Tables;
 using Common.Settings.TablesV3;
 

@@ -2,9 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using Common;
-using Common.Parameter;
 using Common.Utility;
-using Common.Utility.Extension;
 using UnityEngine;
 
 namespace Battle.Data

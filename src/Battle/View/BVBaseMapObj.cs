@@ -4,7 +4,6 @@ using System.Collections;
 using Engine.Datas;
 using UnityEngine.UI;
 using System.Collections.Generic;
-using Engine.Files;
 using Common.Settings.TablesV3;
 
 namespace Battle.View

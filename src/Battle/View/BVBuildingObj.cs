@@ -1,6 +1,5 @@
 namespace Battle.View {
 	using Common.Audio;
-	using PBHelper;
 	using System;
 	using System.Collections;
 	using UnityEngine;

@@ -4,17 +4,16 @@ namespace Battle.View
   using Common;
   using Common.Audio;
   using Common.Data;
-  using Common.Utils;
   using Engine.Net;
   using Engine.Resource;
   using Engine.Stage;
   using HeavyDutyInspector;
-  using MainMenu;
   using System;
   using System.Collections;
   using System.Collections.Generic;
   using UnityEngine;
   using UnityEngine.UI;
+  using Settings = Common.Settings;
 
   /// <summary>
   /// Battle stage: it sets up the managers, runs each battle state, records every player move as a
@@ -630,12 +629,12 @@ namespace Battle.View
       {
         CoroutineV2.StartCoroutine(StoryManager.AddJigsawStoryAndShow(StoryProgressType.END, id, BData.Info.StoryData, false, string.Empty,
           () => {
-            CoroutineV2.StartCoroutine(MainMenuController.ShowTheme(SID.MapController, SID.BVController));
+            CoroutineV2.StartCoroutine(MainMenuController.ShowTheme(SID.MapController, new object[] { SID.BVController }));
           }));
       }
       else
       {
-        CoroutineV2.StartCoroutine(MainMenuController.ShowTheme(SID.MapController, SID.BVController));
+        CoroutineV2.StartCoroutine(MainMenuController.ShowTheme(SID.MapController, new object[] { SID.BVController }));
       }
     }
 
@@ -1162,7 +1161,7 @@ namespace Battle.View
         }
       }
       // The game returns to the map whatever the outcome, including when the request itself fails.
-      CoroutineV2.StartCoroutine(MainMenuController.ShowTheme(SID.MapController, SID.BVController));
+      CoroutineV2.StartCoroutine(MainMenuController.ShowTheme(SID.MapController, new object[] { SID.BVController }));
     }
 
     #endregion 快速擊潰
@@ -1225,13 +1224,13 @@ namespace Battle.View
 
       // 戰鬥讀取中和第一關的Table
       var icos = new List<IEnumerator>();
-      // Step 1 also shows the mission-start message. Circle missions add a wave message after it,
+      // Step 1 also shows the mission-start message. Battle steps (not boss info) add a wave message after it,
       // and both run in sequence.
       if (step == 1)
       {
         icos.Add(this.BattleMsgManager.ShowMsg(BattleMsgType.MissionStartMsg));
       }
-      if (this.BData.Steps.GetData(step).Type == Database.BDWaveData.MissionType.Circle)
+      if (this.BData.Steps.GetData(step).Type != BattleStepType.Info)
       {
         icos.Add(this.BattleMsgManager.ShowMsg(BattleMsgType.WaveMsg, this.BData.Steps.WavaString(step)));
       }

@@ -1,15 +1,11 @@
-using UI;
 using System;
 using System.Linq;
 using System.Collections;
 using System.Collections.Generic;
-using SkillEditor;
 using UnityEngine;
 using UnityEngine.UI;
 using DG.Tweening;
-using Battle.View.Skill;
 using Battle.Data;
-using Battle.Data.Skill;
 using HeavyDutyInspector;
 
 namespace Battle.View {

@@ -5,7 +5,6 @@ using Common.Settings;
 
 namespace Battle.View
 {
-    using Battle.UI;
     /// <summary>
     /// Defeat screen. The result panel placed inside it depends on the battle type.
     /// </summary>

@@ -1,6 +1,5 @@
 namespace Battle.View {
 	using DG.Tweening;
-	using PBHelper;
 	using System;
 	using System.Collections;
 	using System.Collections.Generic;

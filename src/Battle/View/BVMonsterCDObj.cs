@@ -1,6 +1,5 @@
 namespace Battle.View {
 	using DG.Tweening;
-	using PBHelper;
 	using UnityEngine;
 	using UnityEngine.UI;
 

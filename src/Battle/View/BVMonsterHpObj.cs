@@ -1,9 +1,7 @@
 namespace Battle.View {
 	using Common.Resource;
-	using Config;
 	using Data;
 	using DG.Tweening;
-	using PBHelper;
 	using System;
 	using System.Collections;
 	using UnityEngine;

@@ -4,8 +4,6 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using Battle.Data;
-using Common.Core.Component;
-using Common.Module;
 using DG.Tweening;
 using HeavyDutyInspector;
 using UnityEngine;
@@ -306,7 +304,7 @@ namespace Battle.View
                               .SetParent(transform.parent
                                        , worldPositionStays: true);
 
-            _allMonsters[order].SwitchInfo(isOn: false);
+            _allMonsters[order].SwitchInfo(flag: false);
 
             var coroutines = new List<IEnumerator>();
             BVMonsterObj bvTarget = null;
@@ -395,7 +393,7 @@ namespace Battle.View
                               .SetParent(BackRow.transform
                                        , worldPositionStays: true);
 
-            _allMonsters[order].SwitchInfo(isOn: true);
+            _allMonsters[order].SwitchInfo(flag: true);
 
             yield return new WaitForSeconds(0.1f);
             MonsterMask.SetActive(false);
@@ -521,8 +519,8 @@ namespace Battle.View
                                                 monster
                                               , data.Value
                                               , 1
-                                              , playerAttr: PlayerAttribute.Nil
-                                              , relationType: RelationType.Normal)
+                                              , attribute: PlayerAttribute.Nil
+                                              , relation: RelationType.Normal)
                                 );
                 }
             }

@@ -5,7 +5,6 @@ using System.Collections;
 using System.Collections.Generic;
 using Battle.Data;
 using Common.Audio;
-using Common.Core.Component;
 using HeavyDutyInspector;
 using UnityEngine;
 
@@ -79,7 +78,7 @@ namespace Battle.View
             }
         }
 
-        public IEnumerator ShowMsg(BattleMsgType type, object[] param = null)
+        public IEnumerator ShowMsg(BattleMsgType type, params object[] param)
         {
             if (_dicMsg.ContainsKey(type))
             {
@@ -110,7 +109,7 @@ namespace Battle.View
         /// <summary>
         /// A type that has never been shown is still null, so hiding it only logs a warning.
         /// </summary>
-        public IEnumerator HideMsg(BattleMsgType type, object[] param = null)
+        public IEnumerator HideMsg(BattleMsgType type, params object[] param)
         {
             if (_dicMsg.ContainsKey(type) && !_dicMsg[type].ExIsNull() )
             {
@@ -154,7 +153,7 @@ namespace Battle.View
 
         #region On - Event
 
-        public IEnumerator ShowWinMsg(object[] param)
+        public IEnumerator ShowWinMsg(params object[] param)
         {
             // These run one after another: fireworks, win music, a 1.2s pause, then the win
             // message.

@@ -1,6 +1,5 @@
 using UnityEngine;
 using TMPro;
-using Common.ResultData;
 using Battle;
 using Battle.Data;
 using Common.Settings;

@@ -22,7 +22,7 @@ namespace Battle.View
             // Plays the "Open" state. The chest sound goes through PlayDelay.
             Animator.Play("Open");
             //開啟聲
-            Common.Audio.PBAudio.PlayDelay(Common.Audio.AudioID.ReceiveReward);
+            Common.Audio.PBAudio.PlayDelay(AudioID.ReceiveReward);
         }
 
         /// <summary>

@@ -6,7 +6,6 @@ using Object = UnityEngine.Object;
 
 namespace Battle.View
 {
-    using Battle.UI;
     /// <summary>
     /// PVE defeat panel showing remaining continues, treasure counts and the continue cost.
     /// </summary>

@@ -1,13 +1,11 @@
 using Battle;
 using Battle.Data;
-using Common.ResultData;
 using System;
 using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UI;
 using Common.Audio;
-using Common.Audio.AudioTable;
 using HeavyDutyInspector;
 
 namespace Battle.View

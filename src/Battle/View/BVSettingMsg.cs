@@ -5,7 +5,6 @@ using Engine.Message;
 using Engine.AudioV2;
 using Battle.Data;
 using Common.Data;
-using Common.Config;
 using UnityEngine.UI;
 
 namespace Battle.View

@@ -3,11 +3,7 @@ using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
 using DG.Tweening;
-using LockLessTool;
-using Combat;
 using UnityEngine;
-using UnityEngine.Profiling;
-using BfBaseCScript;
 using UnityEngine.UI;
 
 namespace Battle.View

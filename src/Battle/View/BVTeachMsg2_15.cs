@@ -1,5 +1,4 @@
 using Battle.Data;
-using Common.ResultData;
 using System;
 using System.Collections.Generic;
 using UnityEngine;

@@ -1,5 +1,4 @@
 using Battle.Data;
-using Common.ResultData;
 using UnityEngine;
 using UnityEngine.UI;
 

@@ -1,12 +1,10 @@
 using Battle.Data;
 using Common.Data;
-using Common.Server.Map;
 using Common.Settings;
 using Engine.Net;
 using HeavyDutyInspector;
 using System.Collections;
 using System.Collections.Generic;
-using UI;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 using UnityEngine.UI;

@@ -1,8 +1,6 @@
 using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
-using Battle.Model;
-using Battle.Control;
 
 namespace Battle.View
 {

@@ -1,6 +1,5 @@
 using Common.Audio;
 using Common.Settings;
-using Common.Table;
 using System.Collections;
 using System.Collections.Generic;
 using System.Linq;

@@ -1,6 +1,5 @@
 using System.Collections.Generic;
-using Assets.Scripts.Common.Entity;
-using Common.Data.PBDatas;
+using static Common.Data.PBDatas;
 using Engine.Resource;
 
 namespace Battle.View

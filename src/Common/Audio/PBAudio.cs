@@ -1,4 +1,3 @@
-using Common.PVS;
 using Common.Settings;
 using Engine.AudioV2;
 using Engine.Net;

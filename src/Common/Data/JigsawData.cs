@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using Common.Settings;
 using Common.MaterialItem;
 using Common.Players;
-using Common.UserData.Event;
 using Common.Resource;
 
 namespace Common.Data

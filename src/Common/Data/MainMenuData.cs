@@ -6,12 +6,10 @@ using Engine;
 using Engine.Stage;
 using Engine.Net;
 
-using Common.Stages;
 using Common.Settings;
 using Common.Players;
 using Common.Resource;
 using Common.Event;
-using Common.UserData;
 using Common.MaterialItem;
 
 

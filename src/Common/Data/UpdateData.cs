@@ -1,12 +1,8 @@
 using Assets.Alliance.Scripts;
 using Assets.Common.Scripts;
 using Assets.Common.Scripts.Datas.UIData;
-using Assets.Office.Scripts;
-using Assets.Scripts.Common.UI;
-using Assets.Scripts.Switcher3.Controller;
 using Common.Event;
 using Common.Settings;
-using P31RestKit;
 using System;
 using System.Collections.Generic;
 
@@ -311,7 +307,7 @@ namespace Common.Data {
             if(level == 9999)
                 return PBSettingsV3.String[16053].Msg;
             else
-                return P31RestKit.StringExtension.ExCombineString(PBSettingsV3.String[16017].Msg, level);
+                return StringExtension.ExCombineString(PBSettingsV3.String[16017].Msg, level);
         }
         public int GetLockLevel(LockSystemType lockType) {
             // Uses the enum's int value as the key into LevelUnlock, so the LockSystemType numbers

@@ -1,14 +1,10 @@
-using P31;
 using UnityEngine;
 using System.Collections;
 using Common.MaterialItem;
-using Common.ResourceEvent;
 using Common.Resource;
 using UpdateUserData.Event;
 using System.Collections.Generic;
 using Common.Players;
-using Common.Settings.Mall;
-using Common.Utils;
 using Assets.Alliance.Scripts;
 using Assets.Alliance.Scripts.Enums;
 using Engine.Net;

@@ -1,4 +1,3 @@
-using Assets.Common.Scripts.EnhanceItem;
 using Common.Data;
 using Common.Settings.TablesV3;
 

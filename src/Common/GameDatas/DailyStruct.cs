@@ -7,7 +7,6 @@ using Common.Settings.TablesV3;
 using Common.Resource;
 using Common.Players;
 using Common.Event;
-using Engine.Resource.Items;
 using Common.Data;
 
 namespace Common.GameDatas

@@ -6,7 +6,6 @@ using UniLinq;
 
 using Common;
 using Common.Settings;
-using Common.Tasks;
 using Common.Settings.TablesV3;
 
 namespace Common.GameDatas {

@@ -5,7 +5,6 @@ using Common.Settings;
 using Common.Settings.TablesV3;
 using Common.Players;
 using Common.Resource;
-using Engine.Resource.Items;
 
 public class LoginRewardEvent : Common.Event.BaseEvent<LoginRewardEvenType>
 {

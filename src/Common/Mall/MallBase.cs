@@ -1,6 +1,5 @@
 using System.Collections;
 using System.Collections.Generic;
-using P31RestKit;
 
 namespace Common.Mall
 {

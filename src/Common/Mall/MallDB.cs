@@ -1,5 +1,4 @@
 using Common.Event;
-using P31RestKit;
 
 namespace Common.Mall
 {

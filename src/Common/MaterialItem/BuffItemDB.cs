@@ -1,6 +1,5 @@
 using Assets.Common.Scripts.Datas.UIData;
 using Common.Players;
-using P31RestKit;
 
 namespace Common.MaterialItem
 {

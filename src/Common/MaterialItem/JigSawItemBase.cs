@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using Common.Settings;
 using Common.Settings.TablesV3;
-using P31RestKit;
 using UnityEngine;
 
 namespace Common.MaterialItem

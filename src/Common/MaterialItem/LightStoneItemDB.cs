@@ -1,4 +1,4 @@
-using Common.Data.PBDatas;
+using static Common.Data.PBDatas;
 using Common.Settings;
 using Common.Settings.TablesV3;
 using UnityEngine;

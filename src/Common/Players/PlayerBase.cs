@@ -1,16 +1,10 @@
 using Battle;
 using Battle.Data;
-using Common.Core.Structs;
-using Common.Formula;
-using Common.Messages;
 using Common.Settings;
 using Common.Settings.TablesV3;
-using Common.Utils;
-using P31RestKit;
 using System;
 using System.Collections;
 using System.Collections.Generic;
-using Common.Settings.TablesV3.Status;
 using UnityEngine;
 
 /// <summary> 玩家卡片 </summary>

@@ -1,7 +1,6 @@
 using System.Collections;
 using Common.Players;
 using Common.Settings;
-using Common.Utils;
 using DG.Tweening;
 using HeavyDutyInspector;
 using UnityEngine;

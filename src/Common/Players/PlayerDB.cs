@@ -1,7 +1,7 @@
 using Common.Settings;
 using Common.Settings.TablesV3;
 
-using Common.Data.PBDatas;
+using static Common.Data.PBDatas;
 
 namespace Common.Players
 {

@@ -1,6 +1,6 @@
 using System;
 
-using Common.Data.PBDatas;
+using static Common.Data.PBDatas;
 using Common.Settings;
 using Common.Settings.TablesV3;
 using UnityEngine;

@@ -2,7 +2,6 @@ using UnityEngine;
 using UnityEngine.UI;
 using C = Common.Settings.PBSettingsV3;
 using Common.Data;
-using Common.Quest;
 using Engine.Message;
 using Common.MaterialItem;
 

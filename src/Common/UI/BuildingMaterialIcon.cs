@@ -2,13 +2,10 @@ using UnityEngine;
 using UnityEngine.UI;
 using HeavyDutyInspector;
 using C = Common.Settings.PBSettingsV3;
-using s = Common.Settings.StringTable;
 using Common;
 using Common.Data;
 using Engine.Net;
 using Engine.Message;
-using Common.Message;
-using Common.Equip;
 
 namespace Common.UI {
     /// <summary>

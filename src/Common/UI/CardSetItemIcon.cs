@@ -1,9 +1,7 @@
 using UnityEngine;
 using UnityEngine.UI;
 using C = Common.Settings.PBSettingsV3;
-using s = Common.Settings.StringTable;
 using Common.Data;
-using Common.Quest;
 using Common.Settings;
 
 namespace Common.UI {

@@ -1,14 +1,10 @@
 using UnityEngine;
 using UnityEngine.UI;
 using Common;
-using Common.Battle;
 using Common.Data;
-using Common.Message;
 using Common.Settings;
 using Common.Settings.TablesV3;
 using Engine.Datas;
-using Engine.Extensions;
-using Engine.Loaders;
 using Engine.Message;
 using Engine.Net;
 using HeavyDutyInspector;

@@ -3,13 +3,12 @@ using System.Collections;
 using System.Collections.Generic;
 using DG.Tweening;
 using Engine.Datas;
-using Engine.Exceptions;
-using Engine.Extensions;
 using Engine.Message;
 using Engine.Net;
 using HeavyDutyInspector;
 using UnityEngine;
 using UnityEngine.UI;
+using Common.Players;
 
 namespace Common.UI {
     /// <summary>

@@ -1,7 +1,6 @@
 using Assets.Common.Scripts.Datas.UIData;
 using Common.Data;
 using Common.Settings;
-using GameGlobal;
 
 namespace Dialogue.ConditionCheck
 {

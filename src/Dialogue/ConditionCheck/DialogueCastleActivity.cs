@@ -1,5 +1,4 @@
 using Common.Settings;
-using GameGlobal;
 
 namespace Dialogue.ConditionCheck
 {

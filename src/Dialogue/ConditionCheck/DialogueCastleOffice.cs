@@ -1,6 +1,5 @@
 using Common.Data;
 using Common.Settings;
-using GameGlobal;
 
 namespace Dialogue.ConditionCheck
 {

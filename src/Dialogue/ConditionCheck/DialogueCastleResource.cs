@@ -2,7 +2,6 @@ using Assets.Common.Scripts.Datas.UIData;
 using Common.Data;
 using Common;
 using Common.Settings;
-using GameGlobal;
 using System;
 
 namespace Dialogue.ConditionCheck

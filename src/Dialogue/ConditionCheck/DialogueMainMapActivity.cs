@@ -1,5 +1,4 @@
 using Common.Settings;
-using Common.Settings.PBSettingModels;
 
 
 namespace Dialogue.ConditionCheck

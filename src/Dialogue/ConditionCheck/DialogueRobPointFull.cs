@@ -1,5 +1,5 @@
 using Assets.Common.Scripts.Datas.UIData;
-using Common.Data.PBDatas;
+using static Common.Data.PBDatas;
 
 namespace Dialogue.ConditionCheck
 {

@@ -19,5 +19,7 @@ namespace Engine.Datas
         /// 비휘발성 저장.
         /// </summary>
         StrongSave,
+
+        None = Not,
     }
 }

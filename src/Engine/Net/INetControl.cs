@@ -2,7 +2,6 @@ using System.Collections;
 
 using Facebook.Unity;
 
-using LitJson;
 
 namespace Engine.Net
 {

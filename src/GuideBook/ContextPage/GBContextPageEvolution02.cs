@@ -1,5 +1,5 @@
 using System.Collections.Generic;
-using Common.Data.PBDatas;
+using static Common.Data.PBDatas;
 using UnityEngine;
 using UnityEngine.UI;
 

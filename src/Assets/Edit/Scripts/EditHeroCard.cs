@@ -205,7 +205,7 @@ namespace Assets.Edit.Scripts
             }
 
             // The tip's x follows the parent slot; y is fixed at -360.
-            TipManager.ShowTip(Tip.TipID.NormalTip, global::Common.Settings.PBSettingsV3.String[1070].Msg, 
+            TipManager.ShowTip(global::Tip.TipID.NormalTip, global::Common.Settings.PBSettingsV3.String[1070].Msg, 
                 new Vector2(this.transform.parent.localPosition.x, -360f));
         }
     }

@@ -1,7 +1,6 @@
 using Engine.TableV3;
 using System;
 using UniLinq;
-using JetBrains.Annotations;
 using Newtonsoft.Json;
 
 namespace Common.Settings.TablesV3

@@ -2,7 +2,6 @@ using Engine.TableV3;
 using System;
 using System.Collections.Generic;
 using UniLinq;
-using JetBrains.Annotations;
 using Newtonsoft.Json;
 
 namespace Common.Settings.TablesV3

@@ -3,7 +3,6 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using UniLinq;
-using JetBrains.Annotations;
 using Newtonsoft.Json;
 
 namespace Common.Settings.TablesV3

@@ -2,8 +2,6 @@ using System;
 using System.Collections.Generic;
 using UnityEngine;
 using Engine;
-using DeviceEvent;
-using Lanvelor.Client.Rest;
 
 namespace Common.Settings.TablesV3
 {

@@ -1,8 +1,6 @@
 using System;
 using UnityEngine;
 using Engine;
-using DeviceEvent;
-using Lanvelor.Client.Rest;
 
 namespace Common.Settings.TablesV3
 {

@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using Engine.TableV3;
-using Json = FullSerializer.fsData;
 
 namespace Common.Settings.TablesV3
 {

@@ -1,5 +1,4 @@
 using Engine.TableV3;
-using P31RestKit.Schema;
 
 namespace Common.Settings.TablesV3
 {

@@ -1,6 +1,5 @@
 using System;
 using Engine.TableV3;
-using P31RestKit.Schema;
 
 namespace Common.Settings.TablesV3
 {

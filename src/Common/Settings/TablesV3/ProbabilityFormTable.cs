@@ -631,11 +631,11 @@ namespace Common.Settings.TablesV3 {
 			/// <summary>
 			///	取機率表物品內容
 			/// </summary>
-			public IList<Common.ProbabilityFormStruct> GetProbabilityFormContent {
+			public IList<ProbabilityFormStruct> GetProbabilityFormContent {
 				get{
 					// A new list is built on every get, and every set is expanded again, so
 					// callers that read it more than once should keep the result.
-					IList<Common.ProbabilityFormStruct> result = new List<Common.ProbabilityFormStruct>();
+					IList<ProbabilityFormStruct> result = new List<Common.ProbabilityFormStruct>();
 					// ItemsNum walks the slots on every call, so it is read once into n.
 					for (int count = 1, n = this.ItemsNum; count <= n; count++) {
 						var i = count;

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using Battle;
 using Battle.Data;
 using Engine.TableV3;
-using Framework;
 // ReSharper disable InconsistentNaming
 
 //職業是1~5  1 勇者、 2 戰士、 3 弓箭手、 4 法師 、5 牧師

@@ -1,9 +1,7 @@
 using Assets.Common.Scripts.Net.Request;
-using CTRPC;
 using Common.Data;
 using System;
 using Common.Settings;
-using Common.Settings.ServerConst;
 
 namespace Assets.Common.Scripts.RPC
 {

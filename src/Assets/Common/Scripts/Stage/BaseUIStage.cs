@@ -1,8 +1,7 @@
-using FastBuf;
 using System;
 using System.Collections;
 using System.Collections.Generic;
-using Common.Data.PBDatas;
+using static Common.Data.PBDatas;
 using Engine.Stage;
 
 

@@ -1,4 +1,3 @@
-using Engine.UI.Define;
 
 namespace Assets.Common.Scripts.Datas.UIData
 {

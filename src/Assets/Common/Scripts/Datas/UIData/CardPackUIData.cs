@@ -74,10 +74,10 @@ namespace Assets.Common.Scripts.Datas.UIData
             NextUpdateTime = 0;
             UpdataFlag = true;
             // 取得卡包界面
-            if (PBStage.SubUISID == Engine.UI.Define.SID.CardPackController)
+            if (PBStage.SubUISID == SID.CardPackController)
             {
                 // 取得GameObject
-                CardPackMain stage = (CardPackMain)Engine.Stage.StageManager.GetStage(Engine.UI.Define.SID.CardPackController);
+                CardPackMain stage = (CardPackMain)Engine.Stage.StageManager.GetStage(SID.CardPackController);
                 // A reload starts only when the pack screen is the current sub-UI and its stage
                 // exists. In every other case the list is cleared, which also stops each pack's
                 // own timer.

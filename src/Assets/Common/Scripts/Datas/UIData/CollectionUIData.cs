@@ -95,7 +95,7 @@ public class CollectionStruct
         {
             // Assumes the UI registered under CollectionController is a CollectionUIData. Any
             // other type makes the cast throw.
-            CollectionUIData itemData = (CollectionUIData)PBDatas.UIDatas.UI(Engine.UI.Define.SID.CollectionController);
+            CollectionUIData itemData = (CollectionUIData)PBDatas.UIDatas.UI(SID.CollectionController);
             return itemData.IsCollect(Player.CardId);
         }
     }

@@ -1,4 +1,3 @@
-using Assets.Common.Scripts.Helpers;
 using Common.Data;
 using Common.Settings;
 using System.Collections.Generic;

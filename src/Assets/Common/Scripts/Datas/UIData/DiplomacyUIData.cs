@@ -1,8 +1,6 @@
 using Common.Settings;
-using Common.Utils;
 using Engine.Facebook;
 using Facebook.Unity;
-using P31RestKit;
 using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
@@ -73,7 +71,7 @@ namespace Assets.Common.Scripts.Datas.UIData
         /// </summary>
         public void SetData(Json friendLists)
         {
-            _sortFriendData = new SortData(global::Common.Enum.SelectSort.F_LAST_TIME, false);
+            _sortFriendData = new SortData(SelectSort.F_LAST_TIME, false);
             _friendDataList.Clear();
 
             foreach (var data in friendLists)
@@ -85,7 +83,7 @@ namespace Assets.Common.Scripts.Datas.UIData
 
         public void SetUnrequitedData(Json friendLists)
         {
-            _sortFriendData = new SortData(global::Common.Enum.SelectSort.F_LAST_TIME, false);
+            _sortFriendData = new SortData(SelectSort.F_LAST_TIME, false);
             _unrequitedDataList.Clear();
 
             foreach (var data in friendLists)

@@ -39,8 +39,8 @@ namespace Assets.Common.Scripts.Datas.UIData
             // clear() runs only this, which makes a new EditEvent. Listeners on the old instance
             // stop receiving events, while groups, ChangeIndex and TempTeamDats keep their values.
             this.EditEvent = new EditDataEvent();              //先初始化EventSystem
-            this.FilterData = new SortData(global::Common.Enum.SelectSort.STAR, false);
-            this.FilterArmyData = new SortData(global::Common.Enum.SelectSort.ARMY_RACIAL, false);
+            this.FilterData = new SortData(SelectSort.STAR, false);
+            this.FilterArmyData = new SortData(SelectSort.ARMY_RACIAL, false);
         }
 
         /// <summary>

@@ -1,4 +1,3 @@
-using Common.Enum;
 using Common.Players;
 using Common.Settings;
 
@@ -8,7 +7,7 @@ namespace Assets.Common.Scripts.Datas.UIData
     {
         public EnhanceUIData()
         {
-            this.FilterData = new SortData(global::Common.Enum.SelectSort.STAR, false);
+            this.FilterData = new SortData(SelectSort.STAR, false);
         }
 
         public Json ExpExchangeResult { get; set; }

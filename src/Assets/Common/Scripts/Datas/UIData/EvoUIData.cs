@@ -1,4 +1,3 @@
-using Common.Enum;
 using UnityEngine;
 
 namespace Assets.Common.Scripts.Datas.UIData
@@ -7,7 +6,7 @@ namespace Assets.Common.Scripts.Datas.UIData
     {
         public EvoUIData()
         {
-            this.FilterData = new SortData(global::Common.Enum.SelectSort.STAR, false);
+            this.FilterData = new SortData(SelectSort.STAR, false);
         }
 
         public SortData FilterData { get; set; }

@@ -1,4 +1,3 @@
-using Common.Enum;
 
 namespace Assets.Common.Scripts.Datas.UIData
 {
@@ -9,7 +8,7 @@ namespace Assets.Common.Scripts.Datas.UIData
     {
         public FireUIData()
         {
-            this.FilterData = new SortData(global::Common.Enum.SelectSort.STAR, false);
+            this.FilterData = new SortData(SelectSort.STAR, false);
         }
 
         public SortData FilterData { get; set; }

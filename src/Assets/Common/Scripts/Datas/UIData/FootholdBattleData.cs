@@ -1,6 +1,5 @@
 using UnityEngine;
 using System.Collections.Generic;
-using MiniJson;
 
 namespace Assets.Common.Scripts.Datas.UIData
 {

@@ -1,12 +1,8 @@
 using UnityEngine;
 
-using Data.Utility;
 
-using SlgGame;
 using Common.Players;
 using Common.Settings;
-using Common.ResourceLogging;
-using Common.Data.Resource.PackageItem;
 
 namespace Assets.Common.Scripts.Datas.UIData
 {

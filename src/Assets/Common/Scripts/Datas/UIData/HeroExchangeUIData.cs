@@ -3,12 +3,10 @@ using System.Collections.Generic;
 
 using UnityEngine;
 
-using Data.Utility;
 
 using Common.Players;
 using Common.Settings.TablesV3;
 
-using SlgGame;
 
 /// <summary>
 /// Exchange-page entry for one card; chip counts are read from user data on every access, never

@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using System.Linq;
-using Common.Data.Resource.PackageItem;
 using Common.Settings;
 
 namespace Assets.Common.Scripts.Datas.UIData

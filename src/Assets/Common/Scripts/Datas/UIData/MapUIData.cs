@@ -1,6 +1,4 @@
 using System;
-using Common.Scripts.Network.Sender;
-using Gametime;
 
 namespace Assets.Common.Scripts.Datas.UIData
 {

@@ -1,4 +1,3 @@
-using Common.Data.StoreData;
 using Common.Resource;
 using Common.Settings;
 using System;

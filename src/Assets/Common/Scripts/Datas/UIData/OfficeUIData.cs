@@ -1,10 +1,7 @@
 using System.Collections.Generic;
 using Common.Players;
 using Common.Resource;
-using Common.ResourceLogging;
-using Common.Scripts.Battle;
 using Common.Settings;
-using SlgGame;
 
 
 namespace Assets.Common.Scripts.Datas.UIData

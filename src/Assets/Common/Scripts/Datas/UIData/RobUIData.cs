@@ -1,7 +1,4 @@
 using Assets.Common.Scripts.RPC;
-using Common.DevelopTestData.RPC;
-using Common.Hotfix.RPC;
-using Common.Utils;
 using System;
 using System.Collections;
 using System.Collections.Generic;

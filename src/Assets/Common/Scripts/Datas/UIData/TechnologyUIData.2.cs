@@ -1,6 +1,6 @@
 using UnityEngine;
 using System.Collections.Generic;
-using Common.Data.PBDatas;
+using static Common.Data.PBDatas;
 using Common.Resource;
 using Common.Settings;
 

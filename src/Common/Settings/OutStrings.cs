@@ -1,0 +1,13 @@
+namespace Common.Settings
+{
+    /// <summary>
+    /// String table ids (PBSettingsV3.String) of the battle restore messages.
+    /// </summary>
+    public enum OutStrings
+    {
+        RESTORE_BATTLE_TIP = 16005,
+        RESTORE_BATTLE_ACTION_TIP = 16006,
+        RESTORE_BATTLE_FAIL = 16007,
+        RESTORE_BATTLE_TEACH_FAIL = 16010,
+    }
+}
