@@ -15,15 +15,19 @@ using UnityEngine.UI;
 public static class GamePlayer
 {
     /// <summary>
-    /// The scenes' root objects, as the scene files would hold them: scene -> (object path, component type).
+    /// The scenes' objects, as the scene files would hold them: scene -> (object path, component type, or
+    /// the stand-in's "tag:", "inactive" and "prefab" marks).
     /// </summary>
     public static readonly Dictionary<string, IList<KeyValuePair<string, string>>> Scenes =
         new Dictionary<string, IList<KeyValuePair<string, string>>>
         {
-            { "Login", Scene("Canvas/LoginController", "LoginController") },
-            { "Loading", Scene("Canvas/LoadingController", "LoadingController") },
-            { "Main", Scene("Canvas/MainMenuController", "MainMenuController") },
-            { "BattleV2", Scene("Canvas/BVController", "BVController") },
+            { "Login", Scene("Canvas", "tag:MainCanvas", "Canvas/LoginController", "LoginController",
+                // The inspector's MainCanvas is the MainControl prefab, whose loading page starts hidden.
+                "Canvas/LoginController/MainCanvas/FullLoadingMask", "inactive",
+                "Canvas/LoginController/MainCanvas", "prefab") },
+            { "Loading", Scene("Canvas", "tag:MainCanvas", "Canvas/LoadingController", "LoadingController") },
+            { "Main", Scene("Canvas", "tag:MainCanvas", "Canvas/MainMenuController", "MainMenuController") },
+            { "BattleV2", Scene("Canvas", "tag:MainCanvas", "Canvas/BVController", "BVController") },
         };
 
     public const string FirstScene = "Login";
@@ -126,22 +130,22 @@ public static class GamePlayer
     static void Print(Transform node, int depth, TextWriter output)
     {
         var line = new string(' ', depth * 2) + node.name;
-        var text = node.GetComponent<Text>();
+        var text = Get<Text>(node.gameObject);
         if (text != null && !string.IsNullOrEmpty(text.text))
         {
             line += " \"" + text.text.Replace("\n", "\\n") + "\"";
         }
-        var input = node.GetComponent<InputField>();
+        var input = Get<InputField>(node.gameObject);
         if (input != null)
         {
             line += " [input \"" + input.text + "\"]";
         }
-        var button = node.GetComponent<Button>();
+        var button = Get<Button>(node.gameObject);
         if (button != null)
         {
             line += button.interactable ? " [button]" : " [button disabled]";
         }
-        var toggle = node.GetComponent<Toggle>();
+        var toggle = Get<Toggle>(node.gameObject);
         if (toggle != null)
         {
             line += toggle.isOn ? " [toggle on]" : " [toggle off]";
@@ -165,8 +169,8 @@ public static class GamePlayer
             output.WriteLine("not found: " + path);
             return;
         }
-        var button = obj.GetComponent<Button>();
-        var toggle = obj.GetComponent<Toggle>();
+        var button = Get<Button>(obj);
+        var toggle = Get<Toggle>(obj);
         if (button != null)
         {
             if (button.interactable)
@@ -213,6 +217,14 @@ public static class GamePlayer
             return;
         }
         output.WriteLine("no public method " + method + " on " + path);
+    }
+
+    /// <summary>
+    /// The component there, if any; unlike GetComponent, it never adds the stand-in content's own.
+    /// </summary>
+    static T Get<T>(GameObject obj) where T : Component
+    {
+        return obj.GetComponents<T>().FirstOrDefault();
     }
 
     static object Convert(string arg, Type type)

@@ -85,7 +85,7 @@ public class AchieveUnlock : MonoBehaviour
 			ItemText.text = PBSettingsV3.String[1569].Msg.ExCombineString(needitem);
 			var item = PBResource.GetResoureItemFromPackage(type,needitem,itemid);
 			var count = PBDatas.UserData.GetUserResourceNum(item);
-			item.AddIconObj(ItemContainer,false);
+			item.AddIconObj(ItemContainer, new object[] { false });
 
 			ConditionText2.text = showstr;
 			// A solved row hides the button, yet its interactable state is still set below.

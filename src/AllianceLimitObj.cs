@@ -21,7 +21,7 @@ public class AllianceLimitObj : AllianceAddSubBase
         }else{
             // Value is set immediately, while the text tweens from before to progress over 0.1 s.
             Value = (int)progress;
-            DOVirtual.Float(before,progress,0.1f,x=>(ShowText.text = ((int)x).ToString()));
+            DOVirtual.Float(before,progress,0.1f,x=>ShowText.text = ((int)x).ToString());
         }
         // The callback runs in both branches, after Value has been set.
         RunCallBack();

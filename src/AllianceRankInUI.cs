@@ -1,5 +1,6 @@
 using Assets.Alliance.Scripts;
 using Assets.Alliance.Scripts.Enums;
+using Common.Settings;
 using Cyrevio.UI;
 using Engine.Net;
 using HeavyDutyInspector;

@@ -298,7 +298,7 @@ public class AllianceShrineDonateUI : MonoBehaviour
                     gameObject,
                     new MessageCheckConfirmData(CheckConfirmType.OneDay,
                         CheckConfirmMethod.DonateWithEnhance, Settings.PBSettingsV3.League.String[314].Msg,
-                        YesToDonate)
+                        YesToDonate, null)
                 );
             }
             else
@@ -316,7 +316,7 @@ public class AllianceShrineDonateUI : MonoBehaviour
                     gameObject,
                     new MessageCheckConfirmData(CheckConfirmType.OneDay,
                         CheckConfirmMethod.Donate, Settings.PBSettingsV3.League.String[313].Msg,
-                        YesToDonate)
+                        YesToDonate, null)
                 );
             }
             else

@@ -10,7 +10,7 @@ using Engine.Loader;
 /// </summary>
 public class BundleDataRequest : Engine.Datas.BaseDataRequest
 {
-    public BundleDataRequest(string key, int ver, string[] objectKeys)
+    public BundleDataRequest(string key, int ver, params string[] objectKeys)
         : base(key, ver)
     {
         ObjectKeys = objectKeys;

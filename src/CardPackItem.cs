@@ -1,4 +1,5 @@
 using Common.Mall;
+using Common.Players;
 using Common.Resource;
 using DG.Tweening;
 using HeavyDutyInspector;

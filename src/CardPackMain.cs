@@ -15,6 +15,7 @@ using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UI;
 using UniLinq;
+using DebugModels;
 
 /// <summary>
 /// Card pack shop stage: lists packs on the shelf, runs draws, and shows a pack's currency and the
@@ -208,7 +209,7 @@ public class CardPackMain : BaseUIStage
             if (req.Status == 0)//成功
             {
 				//save step data
-				if (PBDatas.UserData.TutorialId == Common.Data.TutorialStep.DRAW_CARD) {
+				if (PBDatas.UserData.TutorialId == TutorialStep.DRAW_CARD) {
 					// A tutorial draw saves the step id instead of sending the log event.
 					MainMenuController.SaveTutorialId (PBDatas.UserData.TutorialId);
 				}

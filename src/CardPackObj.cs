@@ -5,7 +5,6 @@ using HeavyDutyInspector;
 using Common.Mall;
 using Common.Players;
 using static Common.Data.PBDatas;
-using Common.Data;
 using Common.Settings;
 
 /// <summary>
@@ -77,8 +76,8 @@ public class CardPackObj : MonoBehaviour {
         }
         // Each callback added here is removed in RemoveEvent. Keep the two lists matching, or a
         // disabled entry keeps getting countdown events.
-        _info.Event.AddCallback(Common.Mall.MallEventType.TIME_COUNTDOWN_UPDATE, UpdateTime);
-        _info.Event.AddCallback(Common.Mall.MallEventType.TIME_OUT, TimeOut);
+        _info.Event.AddCallback(MallEventType.TIME_COUNTDOWN_UPDATE, UpdateTime);
+        _info.Event.AddCallback(MallEventType.TIME_OUT, TimeOut);
     }
 
     void UpdateTime(object[] param = null)
@@ -114,8 +113,8 @@ public class CardPackObj : MonoBehaviour {
         {
             return;
         }
-        _info.Event.RemoveCallback(Common.Mall.MallEventType.TIME_COUNTDOWN_UPDATE, UpdateTime);
-        _info.Event.RemoveCallback(Common.Mall.MallEventType.TIME_OUT, TimeOut);
+        _info.Event.RemoveCallback(MallEventType.TIME_COUNTDOWN_UPDATE, UpdateTime);
+        _info.Event.RemoveCallback(MallEventType.TIME_OUT, TimeOut);
         _info = null;
     }
 

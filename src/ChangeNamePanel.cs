@@ -1,5 +1,5 @@
 using Assets.Main.Scripts;
-using static Common.Data.PBDatas;
+using Common.Data;
 using Common.Settings;
 using static Common.Settings.PBSettingsV3;
 using Engine;

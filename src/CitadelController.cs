@@ -2,12 +2,11 @@ using Assets.Common.Scripts.Datas.UIData;
 using Assets.Common.Scripts.Stage;
 using Battle;
 using Common.Audio;
-using Common.Data;
 using static Common.Data.PBDatas;
-using Common.GameDatas;
 using Common.Players;
 using Common.Settings;
 using Engine.Utility;
+using GuideBook;
 using System.Collections;
 using UnityEngine;
 

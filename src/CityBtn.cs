@@ -6,7 +6,7 @@ using Common.Data;
 using static Common.Data.PBDatas;
 
 /// <summary>
-/// The city entry is usable only when UserData.Level &gt;= the City lock level. The state is
+/// The city entry is usable only when PBDatas.UserData.Level &gt;= the City lock level. The state is
 /// refreshed on each OnEnable, not while the button stays active.
 /// </summary>
 public class CityBtn : MonoBehaviour
@@ -27,7 +27,7 @@ public class CityBtn : MonoBehaviour
     {
         get
         {
-            return PBDatas.UpdateData.GetLockLevel(UpdateData.LockSystemType.City);
+            return PBDatas.UpdateData.GetLockLevel(Common.Data.UpdateData.LockSystemType.City);
         }
 
     }
@@ -36,7 +36,7 @@ public class CityBtn : MonoBehaviour
     {
         get
         {
-            return (UserData.Level >= LockLV);
+            return (PBDatas.UserData.Level >= LockLV);
         }
     }
 
@@ -51,7 +51,7 @@ public class CityBtn : MonoBehaviour
         {
             LockIcon.SetActive(!UnLockYet);
             // LockIcon needs a Text child to show the lock title.
-            LockIcon.GetComponentInChildren<Text>().text = PBDatas.UpdateData.GetLockTitle(UpdateData.LockSystemType.City);
+            LockIcon.GetComponentInChildren<Text>().text = PBDatas.UpdateData.GetLockTitle(Common.Data.UpdateData.LockSystemType.City);
         }
     }
 

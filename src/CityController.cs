@@ -8,6 +8,7 @@ using Common.Data;
 using Assets.Common.Scripts.Stage;
 using static Common.Data.PBDatas;
 using Dialogue;
+using GuideBook;
 using Common.Audio;
 using Assets.Common.Scripts.Datas.UIData;
 using Assets.Common.Scripts.Datas;
@@ -44,9 +45,9 @@ public class CityController : BaseUIStage
     //  顯示廣告按鈕
     private void SetAdsDisplay()
     {
-        AdsBtn.SetUI(UserData.AdsOpen);
+        AdsBtn.SetUI(PBDatas.UserData.AdsOpen);
 
-        UserData.UserEvent.AddCallback(UpdateUserData.Event.UpdateUserDataType.ADS_COOLCOUNT_OVER, AdsDisplayStaus);
+        PBDatas.UserData.UserEvent.AddCallback(UpdateUserData.Event.UpdateUserDataType.ADS_COOLCOUNT_OVER, AdsDisplayStaus);
     }
 
     /// <summary>
@@ -54,7 +55,7 @@ public class CityController : BaseUIStage
     /// </summary>
     public void AdsDisplayStaus(object[] param)
     {
-        AdsBtn.SetUI(UserData.AdsOpen);
+        AdsBtn.SetUI(PBDatas.UserData.AdsOpen);
     }
 
     private bool isGet { get { return MapData.CanReceiveRes; } }
@@ -63,7 +64,7 @@ public class CityController : BaseUIStage
     {
         // The operating guide appears only when the guidebook has a City row and the player has no
         // City record. Otherwise the dialogue check runs instead, never both.
-        if (PBSettingsV3.GuideBook.OperatingImg.ContainsRow((int)SubPageType.City) && !UserData.IsInGuideRecord(SubPageType.City))
+        if (PBSettingsV3.GuideBook.OperatingImg.ContainsRow((int)SubPageType.City) && !PBDatas.UserData.IsInGuideRecord(SubPageType.City))
         {
             GuideOperatePanel.ChcekCreateOperate(MainControl.NowCanvas, SubPageType.City);
         }
@@ -136,7 +137,7 @@ public class CityController : BaseUIStage
         PBDatas.LoginRewardData._waitingForShowFlag = LoginRewardPageType.FINISH;
         if (PBDatas.LoginRewardData.UpdateFlag)
         {
-            LoginRewardPanel.Show();
+            LoginRewardPanel.Show(!(PBDatas.LoginRewardData.GetReward == null));
         }
         else
         {
@@ -199,6 +200,6 @@ public class CityController : BaseUIStage
 
     public override void EndStage()
     {
-        UserData.UserEvent.RemoveCallback(UpdateUserData.Event.UpdateUserDataType.ADS_COOLCOUNT_OVER, AdsDisplayStaus);
+        PBDatas.UserData.UserEvent.RemoveCallback(UpdateUserData.Event.UpdateUserDataType.ADS_COOLCOUNT_OVER, AdsDisplayStaus);
     }
 }

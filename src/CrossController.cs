@@ -12,6 +12,7 @@ using System;
 using Common.Audio;
 using static Common.Data.UserData;
 using Common.Settings;
+using DebugModels;
 
 public class CrossController : Assets.Common.Scripts.Stage.BaseUIStage
 {

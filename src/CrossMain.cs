@@ -4,7 +4,6 @@ using System.Collections.Generic;
 using Engine;
 using UnityEngine;
 using DG.Tweening;
-using Common.Data;
 using static Common.Data.PBDatas;
 using Common.Settings;
 using UnityEngine.UI;

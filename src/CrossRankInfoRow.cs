@@ -1,6 +1,5 @@
 using System;
 
-using Common.Data;
 using static Common.Data.PBDatas;
 using Common.Settings;
 using Engine;

@@ -9,7 +9,7 @@ using Common.Settings;
 using Common.Utility;
 using Engine.Utility;
 using HeavyDutyInspector;
-using JsonArray = System.Collections.Generic.List<System.Collections.Generic.Dictionary<string, object>>;
+using JsonArray = Json;
 using UnityEngine.UI;
 using Engine.Resource;
 

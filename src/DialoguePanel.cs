@@ -388,7 +388,7 @@ public class DialoguePanel : MonoBehaviour
                 case RoleType.Army:
                     if(_players[i] == null || _players[i].GetType() != typeof(PlayerNewArmy) || ((PlayerNewArmy)_players[i]).TecID != (int)_currentScript.Hero[i][0])
                     {
-                       _players[i] = new PlayerNewArmy((int)_currentScript.Hero[i][1],currentRace:1,currentTYpe:1,currentType2:0);
+                       _players[i] = new PlayerNewArmy((int)_currentScript.Hero[i][1], 1, 1, 0);
                     }
                     break;
                     
@@ -658,7 +658,7 @@ public class DialoguePanel : MonoBehaviour
     {
         if (!_isForceShow)
         {
-            MainControl.Instance.SendLogEvent("Dialogue", "Skip", _currentId.ToString(), duration: 5);
+            MainControl.Instance.SendLogEvent("Dialogue", "Skip", _currentId.ToString(), value: 5);
         }
         // Next adds one more, which puts _step past the end, so UpdateUI calls Finish.
         _step = _totalStep;

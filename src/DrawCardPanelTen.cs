@@ -1,6 +1,7 @@
 using System.Collections;
 using System.Collections.Generic;
 using Common.Audio;
+using Common.Data;
 using static Common.Data.PBDatas;
 using Common.Settings;
 using HeavyDutyInspector;

@@ -2,6 +2,7 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using Common.Audio;
+using Common.Data;
 using static Common.Data.PBDatas;
 using HeavyDutyInspector;
 using UnityEngine;

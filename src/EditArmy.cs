@@ -8,6 +8,7 @@ using Common.Settings;
 using Common.Audio;
 using static Common.Data.PBDatas;
 using Assets.Common.Scripts.Event;
+using EditDataEvent = Assets.Common.Scripts.Event.EditDataEvent;
 using Dialogue;
 using System.Collections.Generic;
 

@@ -5,6 +5,7 @@ using Common.Audio;
 using Common.Players;
 using Assets.Common.Scripts.Datas.UIData;
 using Assets.Common.Scripts.Event;
+using EditDataEvent = Assets.Common.Scripts.Event.EditDataEvent;
 
 /// <summary>
 /// 部隊、士官卡片

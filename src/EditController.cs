@@ -1,6 +1,7 @@
 using System.Collections;
 using Assets.Common.Scripts.Datas.UIData;
 using Assets.Common.Scripts.Event;
+using EditDataEvent = Assets.Common.Scripts.Event.EditDataEvent;
 using Assets.Common.Scripts.Stage;
 using Common.Audio;
 using UnityEngine;

@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using Assets.Common.Scripts.Datas.UIData;
 using Assets.Common.Scripts.Event;
+using EditDataEvent = Assets.Common.Scripts.Event.EditDataEvent;
 using static Common.Data.PBDatas;
 using Common.Players;
 using Engine.Net;

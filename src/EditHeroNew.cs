@@ -3,7 +3,6 @@ using UnityEngine.UI;
 using System;
 using Cyrevio;
 using Common.Settings;
-using Common.Data;
 using static Common.Data.PBDatas;
 using Common.Players;
 using Common.Audio;

@@ -150,7 +150,7 @@ public class EditSmallCard : MonoBehaviour
                 if (_tempHeroPid != null && _pid == _tempHeroPid)
                     SelectSmallCardObj.Create(SelectObjPoint, false);
                 else
-                    SelectSmallCardObj.Create(SelectObjPoint);
+                    SelectSmallCardObj.Create(SelectObjPoint, true);
             }
             else
                 SelectObjPoint.ExRemoveAllChildren();

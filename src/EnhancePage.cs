@@ -12,6 +12,7 @@ using Common.Players;
 using Assets.Common.Scripts.Datas.UIData;
 using DG.Tweening;
 using Cyrevio.UI;
+using DebugModels;
 
 /// <summary>
 /// Enhancement tab. CurrentResource is the chosen material element, numbered from 1, so tab, icon

@@ -781,6 +781,7 @@ public enum SelectSort
 }
 
 public enum RobWeakStatus{
+	STRONG = -1,
 	NONE = 0,
 	NORMAL = 1,
 	DOUBLE = 2

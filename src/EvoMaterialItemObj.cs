@@ -1,3 +1,4 @@
+using Common.Data;
 using static Common.Data.PBDatas;
 using Engine.Resource;
 using UnityEngine;

@@ -1,5 +1,4 @@
 using Common.Data;
-using static Common.Data.PBDatas;
 using UnityEngine;
 using HeavyDutyInspector;
 

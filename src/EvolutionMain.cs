@@ -6,6 +6,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using HeavyDutyInspector;
 using UniLinq;
+using Common.Data;
 using static Common.Data.PBDatas;
 using Common.Settings;
 using Common.Audio;
@@ -17,6 +18,7 @@ using Assets.Common.Scripts.Datas.UIData;
 using SimpleJSON;
 using Common.Players;
 using static Common.UI.PlayerBigCardV2;
+using DebugModels;
 
 public class EvolutionMain : Assets.Common.Scripts.Stage.BaseUIStage
 {

@@ -5,6 +5,7 @@ using UnityEngine.UI;
 using HeavyDutyInspector;
 using Common.Settings;
 using Common.Players;
+using Common.Data;
 using static Common.Data.PBDatas;
 using Common.MaterialItem;
 using Common.Audio;

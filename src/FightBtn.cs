@@ -6,7 +6,7 @@ using Common.Data;
 using static Common.Data.PBDatas;
 
 /// <summary>
-/// The fight entry is usable only when UserData.Level &gt;= the Fight lock level. It is refreshed
+/// The fight entry is usable only when PBDatas.UserData.Level &gt;= the Fight lock level. It is refreshed
 /// on each OnEnable.
 /// </summary>
 public class FightBtn : MonoBehaviour
@@ -27,7 +27,7 @@ public class FightBtn : MonoBehaviour
     {
         get
         {
-            return PBDatas.UpdateData.GetLockLevel(UpdateData.LockSystemType.Fight);
+            return PBDatas.UpdateData.GetLockLevel(Common.Data.UpdateData.LockSystemType.Fight);
         }
 
     }
@@ -36,7 +36,7 @@ public class FightBtn : MonoBehaviour
     {
         get
         {
-            return (UserData.Level >= LockLV);
+            return (PBDatas.UserData.Level >= LockLV);
         }
     }
 
@@ -51,7 +51,7 @@ public class FightBtn : MonoBehaviour
         {
             LockIcon.SetActive(!UnLockYet);
             // LockIcon needs a Text child for the lock title.
-            LockIcon.GetComponentInChildren<Text>().text = PBDatas.UpdateData.GetLockTitle(UpdateData.LockSystemType.Fight);
+            LockIcon.GetComponentInChildren<Text>().text = PBDatas.UpdateData.GetLockTitle(Common.Data.UpdateData.LockSystemType.Fight);
         }
     }
 }

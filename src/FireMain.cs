@@ -15,6 +15,7 @@ using Common.Settings;
 using Engine.Resource;
 using Engine.Utility;
 using Common.Audio;
+using Common.UI;
 
 
 /// <summary>

@@ -194,7 +194,7 @@ public class FootholdBuyBuffPanel : FootholdUIBase
 		// When the result is not correct, no message is shown here.
 		if (req.IsResultCorrect())
 		{
-			if (req.Status == (int)RID92Request.Result.SUCCESS)
+			if (req.Status == (int)RID92Request.ResultType.SUCCESS)
 			{
 				//set date on here
 				Engine.Resource.ResourceManager.AddResourceItemsFromServer(req.Result);
@@ -206,10 +206,10 @@ public class FootholdBuyBuffPanel : FootholdUIBase
 				int error = 16004;
 				switch (req.Status)
 				{
-					case (int)RID92Request.Result.LOCK:
+					case (int)RID92Request.ResultType.LOCK:
 						error = 1571;
 						break;
-					case (int)RID92Request.Result.NO_RESOURCE:
+					case (int)RID92Request.ResultType.NO_RESOURCE:
 						error = 1585;
 						break;
 				}

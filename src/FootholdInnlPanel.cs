@@ -135,7 +135,7 @@ public class FootholdInnlPanel : FootholdUIBase
 		yield return Engine.Net.NetManager.Send(req);
 		if (req.IsResultCorrect())
 		{
-			if (req.Status == (int)RID75Request.Result.SUCCESS)
+			if (req.Status == (int)RID75Request.ResultType.SUCCESS)
 			{
 				//update data
 				_info.Data[seq] = (int)_info.Data[seq] - 1;
@@ -149,7 +149,7 @@ public class FootholdInnlPanel : FootholdUIBase
 				DrawCardShowUp.initialAndShow(MainControl.NowCanvas, item);
 				updateTitle();
 			}
-			else if (req.Status == (int)RID75Request.Result.OVER_LIMIT)
+			else if (req.Status == (int)RID75Request.ResultType.OVER_LIMIT)
 			{
 				// OVER_LIMIT shows the packet-space message instead of a string-table error.
 				CommonMessage.NotEnoughPacketSpace();
@@ -159,10 +159,10 @@ public class FootholdInnlPanel : FootholdUIBase
 				int error = 16004;
 				switch (req.Status)
 				{
-					case (int)RID75Request.Result.LOCK:
+					case (int)RID75Request.ResultType.LOCK:
 						error = 1571;
 						break;
-					case (int)RID75Request.Result.NO_RESOURCE:
+					case (int)RID75Request.ResultType.NO_RESOURCE:
 						error = 1585;
 						break;
 				}

@@ -75,7 +75,7 @@ public class FootholdRemainBattleInfo : FootholdBattleInfoBase
         // Element 2 is set to 1 on the caller's Json itself before conversion.
         reward[2] = 1;
         IResourceItem item = PBResource.GetResoureItemFromServerPackage(reward);
-        GameObject newCommonItemObj = ItemRemainGetContainer.addObject(RewardContainer, item, false);
+        GameObject newCommonItemObj = ItemRemainGetContainer.addObject(RewardContainer, item, new object[] { false });
         // The reward shows as obtained only when no exploration steps remain.
         bool flag = (num == 0 ?true:false);
         newCommonItemObj.GetComponent<ItemGetContainer>().SetGet(flag);

@@ -9,6 +9,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using Common.Data;
 using Settings = Common.Settings;
+using Common.UI;
 
 /// <summary>
 /// Resource outpost panel. It shows daily output for the current or the next level and the upgrade

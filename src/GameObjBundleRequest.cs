@@ -7,7 +7,7 @@ using Engine.Datas;
 /// </summary>
 public class GameObjBundleRequest : BundleDataRequest
 {
-    public GameObjBundleRequest(string key, int ver, string[] objectKeys)
+    public GameObjBundleRequest(string key, int ver, params string[] objectKeys)
         : base(key, ver, objectKeys)
     {
     }

@@ -14,6 +14,7 @@ using Engine.Resource;
 using HeavyDutyInspector;
 using UnityEngine;
 using UnityEngine.UI;
+using DebugModels;
 
 /// <summary>
 /// Stat upgrade page. The player picks how many upgrade items to spend on one of the selected

@@ -3,6 +3,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using System.Collections;
 using System;
+using Common.UI;
 
 /// <summary>
 /// Panel that assembles one hero card from its own hero chips plus, within a limit, common chips of

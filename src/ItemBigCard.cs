@@ -1,4 +1,5 @@
 using UnityEngine;
+using Common.Data;
 using Common.Players;
 using Common.Resource;
 using Common.Settings;

@@ -12,6 +12,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using DG.Tweening;
 using HeavyDutyInspector;
+using DebugModels;
 
 /// <summary>
 /// 寶物授予Page

@@ -1,3 +1,4 @@
+using Common.Data;
 using Common.MaterialItem;
 using Common.Settings;
 using Common.Settings.TablesV3;

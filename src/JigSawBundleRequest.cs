@@ -7,7 +7,7 @@ public class JigsawBundleRequest : BundleDataRequest
 {
     #region Constructor
     public JigsawBundleRequest(string key, int ver, string jigsawName,
-        string[] objectKeys)
+        params string[] objectKeys)
         : base(key, ver, objectKeys)
     {
         JigsawName = jigsawName;

@@ -34,13 +34,13 @@ public class JigsawCbDialogueContainer : MonoBehaviour
     /// </summary>
     private void cb1Record()
     {
-        Common.Data.PBDatas.UserData.SetGuideOperateUIRecord( Common.MaterialItem.GuideStep.CBDIALOGU_1 );
+        Common.Data.PBDatas.UserData.SetGuideOperateUIRecord( GuideStep.CBDIALOGU_1 );
         Destroy( gameObject );
     }
 
     private void cb2Record()
     {
-        Common.Data.PBDatas.UserData.SetGuideOperateUIRecord( Common.MaterialItem.GuideStep.CBDIALOGU_2 );
+        Common.Data.PBDatas.UserData.SetGuideOperateUIRecord( GuideStep.CBDIALOGU_2 );
         Destroy( gameObject );
     }
 }

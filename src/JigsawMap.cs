@@ -1133,7 +1133,7 @@ public class JigsawMap : MonoBehaviour
                 param = j + 1;
                 jsRes = PBSettingsV3.Achievement.GetUnlockParams(param, (int)temp.Value);
                 if (PBSettingsV3.Achievement[(int)temp.Value].GetUnlockType(param) == AchieveUnlockType.SpendResource
-                    && jsRes[0] == (int)Common.TableEnum.ResourceType.Star)
+                    && jsRes[0] == (int)ResourceItemType.LIGHT_STONE)
                 {
                     // Only star-spending conditions count. A later match overwrites an earlier
                     // one, so the last one wins.

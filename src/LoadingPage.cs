@@ -87,7 +87,7 @@ public class LoadingPage : MonoBehaviour
             // position.
             DollPosition.ExRemoveAllChildren();
             //更換模型
-            PlayerImageMethod.AddDoll(DollPosition, hero.Attribute, kind, hero.PicIndex, hero.Version);
+            PlayerImageMethod.AddDoll(DollPosition, hero.Attribute, kind, hero.PicIndex, hero.Version, null);
 
             //更換地板
             Floor.sprite = FloorBgs[(int)hero.Attribute - 1];

@@ -11,6 +11,7 @@ using Engine.Resource;
 using Engine.Settings;
 using Engine.Stage;
 using Engine.TableV3;
+using GameSettings = Engine.TableV3.GameSettings;
 using UnityEngine;
 using UnityEngine.UI;
 using EngineU5.DatasManagerV2;
@@ -671,7 +672,7 @@ public class LoginController : BaseStage
     private void AskFBFriendData()
     {   
         DiplomacyUIData diplomacyUIdata = (DiplomacyUIData)Common.Data.PBDatas.UIDatas.UI(SID.DiplomacyController);
-        diplomacyUIdata.FBFriend.StartAskData();
+        diplomacyUIdata.FBFriend.StartAskData(() => { });
 
     } 
     /// <summary>
@@ -1037,7 +1038,7 @@ public class LoginController : BaseStage
         bool isDefaultPlayer = true;
 
         //取得登入的角色圖
-        int defaultPlayerIndex = LoadingData.GetRandIndex(LoadingData.TAB_PLAYER, isDefaultPlayer);
+        int defaultPlayerIndex = LoadingData.GetRandIndex(TAB_PLAYER, isDefaultPlayer);
         if (defaultPlayerIndex == -1)
         {
             yield break;

@@ -1,4 +1,5 @@
 using UnityEngine;
+using Engine.Net;
 using Engine.Resource;
 using System.Collections;
 using System.Collections.Generic;

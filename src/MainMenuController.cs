@@ -3,7 +3,6 @@ using Assets.Common.Scripts.Datas.UIData;
 using Assets.Common.Scripts.RPC;
 using Assets.Main.Scripts;
 using Common.Audio;
-using Common.Data;
 using static Common.Data.PBDatas;
 using Common.Settings;
 using DG.Tweening;
@@ -60,13 +59,13 @@ public class MainMenuController : BaseStage
         //刷新日常任務
         DailyTaskData.DailyInfoEvent.DispatchCallback(Common.GameDatas.DailyTaskEvenType.Update_Flag, null);
         //註冊添加要更新通知設定
-        MainMenuData.Event.AddCallback(MainMenuEventType.SHINE, CheckShineMainPageButton);
-        MainMenuData.Event.AddCallback(MainMenuEventType.STOP_SHINE, CheckShineMainPageButton);
+        MainMenuData.Event.AddCallback(Common.Data.MainMenuEventType.SHINE, CheckShineMainPageButton);
+        MainMenuData.Event.AddCallback(Common.Data.MainMenuEventType.STOP_SHINE, CheckShineMainPageButton);
 
-        MainMenuData.Event.AddCallback(MainMenuEventType.CROSS_BATTLE_COUNT, UpdateCrossType);
+        MainMenuData.Event.AddCallback(Common.Data.MainMenuEventType.CROSS_BATTLE_COUNT, UpdateCrossType);
 
         //註冊通知更新紅點顯示
-        UpdateData.ReportInfoEvent.AddCallback(ReportInfoType.City, UpdateReportInfo);
+        UpdateData.ReportInfoEvent.AddCallback(Common.Data.ReportInfoType.City, UpdateReportInfo);
     }
 
     private void OnDisable()
@@ -74,13 +73,13 @@ public class MainMenuController : BaseStage
         // Each RemoveCallback must match an AddCallback in OnEnable.
         if (!NetManager.IsConnectToServer()) return;
         //註銷添加要更新通知設定
-        MainMenuData.Event.RemoveCallback(MainMenuEventType.SHINE, CheckShineMainPageButton);
-        MainMenuData.Event.RemoveCallback(MainMenuEventType.STOP_SHINE, CheckShineMainPageButton);
+        MainMenuData.Event.RemoveCallback(Common.Data.MainMenuEventType.SHINE, CheckShineMainPageButton);
+        MainMenuData.Event.RemoveCallback(Common.Data.MainMenuEventType.STOP_SHINE, CheckShineMainPageButton);
 
         //註銷通知更新紅點顯示
-        UpdateData.ReportInfoEvent.RemoveCallback(ReportInfoType.City, UpdateReportInfo);
+        UpdateData.ReportInfoEvent.RemoveCallback(Common.Data.ReportInfoType.City, UpdateReportInfo);
 
-        MainMenuData.Event.RemoveCallback(MainMenuEventType.CROSS_BATTLE_COUNT, UpdateCrossType);
+        MainMenuData.Event.RemoveCallback(Common.Data.MainMenuEventType.CROSS_BATTLE_COUNT, UpdateCrossType);
     }
 
     private void UpdateCrossType(object[] param = null)
@@ -235,7 +234,7 @@ public class MainMenuController : BaseStage
 
         // The queue is skipped during the tutorial, so tutorial steps keep the target they were
         // given.
-        if (PBDatas.UserData.NeedTutorialStep == false && LastSceneQueue.Count > 0)
+        if (UserData.NeedTutorialStep == false && LastSceneQueue.Count > 0)
         {
             if (LastSceneQueue[0] != SID.NONE)
             {
@@ -408,8 +407,10 @@ public class MainMenuController : BaseStage
     /// <param name="sid"> 要切換的主題sid </param>
     /// <param name="param"></param>
     /// <returns></returns>
-    public static IEnumerator ShowTheme(SID sid, object[] param = null)
+    public static IEnumerator ShowTheme(SID sid, params object[] param)
     {
+        // ShowTheme(sid) passes an empty array: it means no param, as null does.
+        if (param != null && param.Length == 0) param = null;
         // Locked systems show a message and stop here. No log is sent and no screen changes.
         if (UpdateData.CheckingSystemUnlockYet(sid) == false)
         {

@@ -204,7 +204,7 @@ public class MarketDepositItem : MonoBehaviour
             return;
         }
         int descStringId = PBSettingsV3.IAP.Package[_data.ID].MsgId;
-        MessageBarData data = new MessageBarData(PBSettingsV3.IAP.String[descStringId].Msg, null);
+        MessageBarData data = new MessageBarData(PBSettingsV3.IAP.String[descStringId].Msg, null, null, false);
         data.TitleName = PBSettingsV3.IAP.Package[_data.ID].Name;
         MessageManager.AddMessage(GameObject.Find("Canvas"), data);
     }

@@ -78,7 +78,7 @@ public class OfficeProductItem : MonoBehaviour
         _txtTitle.text = format.ExCombineString(itemStruct.Title);
         //lv改成黑市等級
         _txtLV.text = itemStruct.ItemLV.ToString();
-        ImgCover.ExSetTextureFromBundle(itemStruct.ImgURL);
+        ImgCover.ExSetTextureFromBundle(itemStruct.ImgURL, 1);
 
         _txtDes.ForEach(e => { e.text = string.Empty; });
         List<IResourceItem> currCostItem = itemStruct.CostItems();

@@ -1,3 +1,4 @@
+using Assets.Common.Scripts.Datas.UIData;
 using Common.Players;
 using UnityEngine;
 using UnityEngine.UI;

@@ -3,7 +3,6 @@ using System.Collections;
 using UnityEngine.UI;
 using System;
 using UnityEngine.Advertisements;
-using Common.Data;
 using Common.Settings;
 using Engine.Net;
 using Engine.Resource;

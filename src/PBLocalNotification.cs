@@ -1,6 +1,5 @@
 using System;
 using UnityEngine;
-using Common.Data;
 using static Common.Data.PBDatas;
 using Common.Settings;
 using Engine.TableV3;

@@ -6,7 +6,7 @@ using Common.Data;
 using static Common.Data.PBDatas;
 
 /// <summary>
-/// The palace menu entry is usable only when UserData.Level &gt;= the PalaceMenu lock level. It is
+/// The palace menu entry is usable only when PBDatas.UserData.Level &gt;= the PalaceMenu lock level. It is
 /// refreshed on each OnEnable.
 /// </summary>
 public class PalaceMenuBtn : MonoBehaviour
@@ -27,7 +27,7 @@ public class PalaceMenuBtn : MonoBehaviour
     {
         get
         {
-            return PBDatas.UpdateData.GetLockLevel(UpdateData.LockSystemType.PalaceMenu);
+            return PBDatas.UpdateData.GetLockLevel(Common.Data.UpdateData.LockSystemType.PalaceMenu);
         }
 
     }
@@ -36,7 +36,7 @@ public class PalaceMenuBtn : MonoBehaviour
     {
         get
         {
-            return (UserData.Level >= LockLV);
+            return (PBDatas.UserData.Level >= LockLV);
         }
     }
 
@@ -51,7 +51,7 @@ public class PalaceMenuBtn : MonoBehaviour
         {
             LockIcon.SetActive(!UnLockYet);
             // LockIcon needs a Text child for the lock title.
-            LockIcon.GetComponentInChildren<Text>().text = PBDatas.UpdateData.GetLockTitle(UpdateData.LockSystemType.PalaceMenu);
+            LockIcon.GetComponentInChildren<Text>().text = PBDatas.UpdateData.GetLockTitle(Common.Data.UpdateData.LockSystemType.PalaceMenu);
         }
     }
 }

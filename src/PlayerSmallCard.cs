@@ -3,6 +3,7 @@ using Engine.Utility;
 using UnityEngine;
 using UnityEngine.UI;
 using HeavyDutyInspector;
+using Common.UI;
 
 /// <summary>
 /// Small hero card built on PlayerIcon. Optional fields are skipped when unassigned, but

@@ -3,6 +3,7 @@ using Engine.Utility;
 using UnityEngine;
 using UnityEngine.UI;
 using HeavyDutyInspector;
+using Common.UI;
 
 /// <summary>
 /// Renders either a PlayerBase or a PlayerNewArmy. Any other item type throws

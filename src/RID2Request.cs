@@ -2,6 +2,14 @@ using Engine.Net;
 
 public class RID2Request : BaseRequestV2
 {
+	public enum StatesType
+	{
+		SUCCESS = 0,
+		FAILED_ALREADY_BINDED = 11,
+		FAILED_DATA = 12,
+		FAILED_UNDEFINED_LOGIN_PLATFORM = 13,
+	}
+
 	public RID2Request(LoginPlatform loginPlatform, string token) : base()
 	{
 		Json json = new Json();

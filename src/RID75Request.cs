@@ -1,5 +1,13 @@
 public class RID75Request : Engine.Net.BaseRequestV2
 {
+	public enum ResultType
+	{
+		SUCCESS = 0,
+		LOCK = 11,
+		NO_RESOURCE = 12,
+		OVER_LIMIT = 14,
+	}
+
 	public RID75Request(int jigsawid,int seq)
 	{
 		Json _json = new Json();

@@ -5,6 +5,13 @@ using Engine.Net;
 /// </summary>
 public class RID92Request : BaseRequestV2
 {
+    public enum ResultType
+    {
+        SUCCESS = 0,
+        LOCK = 11,
+        NO_RESOURCE = 12,
+    }
+
     /// <summary>
     /// Request 92 sends one item id as a bare value.
     /// </summary>

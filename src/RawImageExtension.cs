@@ -41,7 +41,7 @@ public static class RawImageExtension
         return DatasManager.Preload(request, _texturesStorage);
     }
 
-    public static void ExSetTexture(this RawImage rawImage, string key,int ver, StorageType storageType = StorageType.WeakSave,
+    public static void ExSetTexture(this RawImage rawImage, string key,int ver = 1, StorageType storageType = StorageType.WeakSave,
         Action callBack = null)
     {
         // The image stays hidden and empty until a load callback runs, so an old texture never

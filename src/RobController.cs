@@ -442,7 +442,7 @@ public class RobController : BaseUIStage
         CrossUIData CrUIData = (CrossUIData)PBDatas.UIDatas.UI(SID.CrossController);
 
         // A STRONG weak status blocks the search before the permission check.
-        if (((RobUIData)ThisUIData).RobStatus.WeakStatus == RobWeakType.STRONG)
+        if (((RobUIData)ThisUIData).RobStatus.WeakStatus == RobWeakStatus.STRONG)
         {
             CommonMessage.createOkUI(PBSettingsV3.String[1779].Msg);
             return;

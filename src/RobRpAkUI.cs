@@ -12,6 +12,7 @@ using Common;
 using Common.Data;
 using Common.Players;
 using Common.Settings;
+using Settings = Common.Settings;
 using Common.Settings.TablesV3;
 using Common.Utility;
 using Common.UI;

@@ -8,6 +8,7 @@ using Engine.Net;
 using Common;
 using Common.Data;
 using Common.Settings;
+using Settings = Common.Settings;
 using Common.Settings.TablesV3;
 using Common.Utility;
 using Assets.Common.Scripts.Datas.UIData;

@@ -29,12 +29,12 @@ public class TeamController : BaseUIStage
 
         // While the tutorial is at the EDIT_TEAM step, vertical scrolling is turned off; nothing
         // in this class turns it back on.
-        if (UserData.TutorialId == TutorialStep.EDIT_TEAM)
+        if (PBDatas.UserData.TutorialId == TutorialStep.EDIT_TEAM)
         {
             ScrollObj.vertical = false;
         }
 
-        UpdateData.SetMainReportByUpdate(ReportInfoType.EditTeam, false);
+        PBDatas.UpdateData.SetMainReportByUpdate(ReportInfoType.EditTeam, false);
         PBAudio.Play(AudioID.BG_EditPage);
     }
 

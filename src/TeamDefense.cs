@@ -75,12 +75,11 @@ public class TeamDefense : MonoBehaviour
     IEnumerator preInit(List<PlayerDB> lists, bool select = true, Action afterLaod = null)
     {
         foreach (var item in HeroObj)
-            item.ExRemoveAllChildren();
+            item.Position.ExRemoveAllChildren();
 
-        // Position is 1-based: a hero at Position 1 goes into HeroObj[0]. A null Position throws
-        // here.
+        // List index i goes into HeroObj[i], as init places them.
         foreach (var item in lists)
-            item.AddDollObj(HeroObj[item.Position.Value - 1].Position);
+            item.AddDollObj(HeroObj[lists.IndexOf(item)].Position);
 
         // Waits one frame before init. Init's setDefense then rebuilds each doll by list index
         // through SetHero.

@@ -2,6 +2,7 @@ using System.Collections.Generic;
 using UnityEngine;
 using Assets.Common.Scripts.Datas.UIData;
 using Assets.Common.Scripts.Event;
+using EditDataEvent = Assets.Common.Scripts.Event.EditDataEvent;
 using Common.Players;
 using UnityEngine.UI;
 using UnityEngine.Events;

@@ -197,7 +197,7 @@ public class TechnologyPanel : MonoBehaviour
             default:
                 break;
             case TecPanelType.LOCK:
-                SingleArmy.SetArmy(iStruct.TecMainStruct.CurrentArmyByStep());
+                SingleArmy.SetArmy(iStruct.TecMainStruct.CurrentArmyByStep(), true);
                 break;
             case TecPanelType.ENHANCE:
             case TecPanelType.MAX:

@@ -66,7 +66,7 @@ public class TurntablePanelNew : MonoBehaviour
 
 	public void Show()
 	{
-		_officeController.OfficeData.SetCurrPage(UIData.TurntablePageType.TURNTABLE);
+		_officeController.OfficeData.SetCurrPage(TurntablePageType.TURNTABLE);
 		_officeController.OfficeData.TurntableData.SetStep(OfficeTurntableData.TurntableStep.NORMAL);
 		_playerItemListNew = new List<TurntablePlayerItemNew>();
 		// Every area is cleared and the item list recreated before Initial rebuilds them from the

@@ -199,6 +199,13 @@ namespace UnityEngine
                     return c;
                 }
             }
+            // Stands in for the missing scene and prefab content (see Scenes.cs): an object the tables
+            // built holds the engine component that the game looks for on it.
+            if (m_Built && !type.IsAbstract && type.Namespace != null && type.Namespace.StartsWith("UnityEngine")
+                && typeof(Component).IsAssignableFrom(type) && type.Assembly == typeof(GameObject).Assembly)
+            {
+                return AddComponent(type);
+            }
             return null;
         }
 

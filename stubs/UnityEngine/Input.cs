@@ -1,6 +1,6 @@
-// Stand-in for the Unity engine's Input, KeyCode, Screen and SleepTimeout. A headless machine has
-// no pointer, keys or display: nothing is pressed, the pointer rests at zero, and the screen is
-// 1280x720 unless SetResolution changes it.
+// Stand-in for the Unity engine's Input, KeyCode, Screen, SleepTimeout and GUIUtility. A headless
+// machine has no pointer, keys or display: nothing is pressed, the pointer rests at zero, and the
+// screen is 1280x720 unless SetResolution changes it. The copy buffer is kept in memory.
 
 namespace UnityEngine
 {
@@ -40,5 +40,10 @@ namespace UnityEngine
     {
         public const int NeverSleep = -1;
         public const int SystemSetting = -2;
+    }
+
+    public static class GUIUtility
+    {
+        public static string systemCopyBuffer { get; set; } = string.Empty;
     }
 }

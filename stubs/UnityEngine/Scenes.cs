@@ -1,12 +1,13 @@
 // Stand-in for the Unity engine's scenes (UnityEngine.SceneManagement) and for the scene and prefab
 // content, which isn't here. Scenes and prefabs are built from tables (the start program's scene
 // table, src/Resources/prefabs.txt): each table path makes its GameObjects and adds the named
-// component. To stand in for the content, two rules apply to whatever the tables build:
+// component. To stand in for the content, three rules apply to whatever the tables build:
 // - serialized fields (public or [SerializeField]) of a UnityEngine.Object type get blank objects of
 //   that type named after the field, as children of the component's object (a GameObject, or a child
 //   holding a new component of the field's type); arrays and lists stay empty, strings "" and
 //   [Serializable] classes new, as Unity's loading leaves them;
-// - Transform.Find of a missing path under an object built this way makes a blank child.
+// - Transform.Find of a missing path under an object built this way makes a blank child;
+// - GetComponent of an engine component (Text, Image, Button, ...) on such an object adds it.
 using System;
 using System.Collections.Generic;
 using System.Reflection;
@@ -77,8 +78,9 @@ namespace UnityEngine
             }
         }
 
-        // Makes the objects along path (reusing those there) and adds the component there;
-        // "tag:<Tag>" in place of a component type sets the object's tag.
+        // Makes the objects along path (reusing those there) and adds the component there. In place of
+        // a component type, "tag:<Tag>" sets the object's tag, "inactive" makes it start inactive and
+        // "prefab" takes it out of the scene as a prefab template (a field that references a prefab).
         private static void BuildEntry(List<GameObject> roots, string path, string component)
         {
             Transform t = null;
@@ -110,6 +112,17 @@ namespace UnityEngine
             if (component.StartsWith("tag:"))
             {
                 t.gameObject.tag = component.Substring(4);
+                return;
+            }
+            if (component == "inactive")
+            {
+                t.gameObject.m_ActiveSelf = false;
+                return;
+            }
+            if (component == "prefab")
+            {
+                // A field that references a prefab, not a scene object: out of the scene, a template.
+                t.Detach();
                 return;
             }
             Type type = ResolveType(component);

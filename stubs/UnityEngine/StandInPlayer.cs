@@ -35,7 +35,7 @@ namespace UnityEngine
         // Every Debug.Log* line: message, stack trace (exceptions only) and level.
         public static event Action<string, string, LogType> LogReceived;
 
-        // Number of errors and exceptions logged since Setup or Reset.
+        // Number of errors and exceptions logged since the start or the last Reset.
         public static int ErrorCount { get; private set; }
 
         // Set by Application.Quit.

@@ -27,7 +27,7 @@ public class BootTests
     {
         GameFixture.Boot();
 
-        var request = new RID402Request(1);
+        var request = new RID402Request(TutorialStep.START);
         IEnumerator send = NetManager.Send(request);
         MainControl.Instance.StartCoroutine(send);
         Assert.True(GameFixture.RunUntil(() => request.Result != null, 2f));

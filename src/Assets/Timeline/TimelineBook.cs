@@ -114,7 +114,7 @@ namespace Assets.Timeline
             base.UpdateUI();
 
             //有日期
-            TxSeason.text = _info.Season != Season.NONE ? string.Format(PBSettingsV3.String[1824].Msg, TxSeason.text) : string.Empty;
+            TxSeason.text = _info.Season != TimelineSeason.NONE ? string.Format(PBSettingsV3.String[1824].Msg, TxSeason.text) : string.Empty;
             // Sprites start at Season value 1: value 1 uses SpSeason[0] and value 4 uses
             // SpSeason[3]. Any value outside the array hides the icon.
             int index = (int)_info.Season - 1;
@@ -318,9 +318,9 @@ namespace Assets.Timeline
                     var storyData = StoryManager.GetSubFootholdDialogueData(subJigsawId);
                     //播放劇情
                     CoroutineV2.Parallel(
-                        StoryManager.AddJigsawStoryAndShow(StoryProgressType.START, _jigsawId, storyData),
-                        StoryManager.AddJigsawBattleStoryAndShow(storyData),
-                        StoryManager.AddJigsawStoryAndShow(StoryProgressType.END, _jigsawId, storyData, endAction: FinishStory)
+                        StoryManager.AddJigsawStoryAndShow(StoryProgressType.START, _jigsawId, storyData, true),
+                        StoryManager.AddJigsawBattleStoryAndShow(storyData, true, string.Empty),
+                        StoryManager.AddJigsawStoryAndShow(StoryProgressType.END, _jigsawId, storyData, true, finishCallBack: FinishStory)
                         ).Start();
                     break;
                 case StoryType.HERO:
@@ -342,14 +342,14 @@ namespace Assets.Timeline
                     {
                         int subJigsawId2 = PBSettingsV3.FootholdBattle.List[ _jigsawId + 100 * i].BattleSet[0];
                         var storyData2 = StoryManager.GetSubFootholdDialogueData(subJigsawId2);
-                        listStories.Add(StoryManager.AddJigsawStoryAndShow(StoryProgressType.START, _jigsawId, storyData2));
+                        listStories.Add(StoryManager.AddJigsawStoryAndShow(StoryProgressType.START, _jigsawId, storyData2, true));
 
                         if (data >= (i + 1) * 2)
                         {
-                            listStories.Add(StoryManager.AddJigsawBattleStoryAndShow(storyData2));
+                            listStories.Add(StoryManager.AddJigsawBattleStoryAndShow(storyData2, true, string.Empty));
                             // Each completed chapter attaches FinishStory, so it can run more than
                             // once.
-                            listStories.Add(StoryManager.AddJigsawStoryAndShow(StoryProgressType.END, _jigsawId, storyData2, endAction: FinishStory));
+                            listStories.Add(StoryManager.AddJigsawStoryAndShow(StoryProgressType.END, _jigsawId, storyData2, true, finishCallBack: FinishStory));
                         }
                     }
 

@@ -445,7 +445,7 @@ namespace Assets.Timeline
 				{
 					if (i == type)
 					{
-						TxEventType[i].text = String.Format(global::Common.Settings.PBSettingsV3.String[1833].Msg, $"{global::Common.Settings.PBSettingsV3.String[1806 + i].Msg}");
+						TxEventType[i].text = String.Format(global::Common.Settings.PBSettingsV3.String[1833].Msg, $"{(global::Common.Settings.PBSettingsV3.String[1806 + i].Msg)}");
 						continue;
 					}
 					TxEventType[i].text = global::Common.Settings.PBSettingsV3.String[1806 + i].Msg;

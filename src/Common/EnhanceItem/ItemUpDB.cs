@@ -41,7 +41,7 @@ namespace Common.EnhanceItem {
         }
 
         public ResourceItemType ResourceType {
-            get { return Data.ResourceItemType.ITEM_UP; }
+            get { return ResourceItemType.ITEM_UP; }
         }
 
         public string ResourceName {

@@ -1,4 +1,5 @@
 using Battle.Data;
+using Common.Settings;
 using Common.Settings.TablesV3;
 using System.Collections;
 using System.Collections.Generic;

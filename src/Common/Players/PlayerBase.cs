@@ -2,6 +2,7 @@ using Battle;
 using Battle.Data;
 using Common.Settings;
 using Common.Settings.TablesV3;
+using Common.UI;
 using System;
 using System.Collections;
 using System.Collections.Generic;

@@ -3,6 +3,7 @@ using Common.EnhanceItem;
 using Common.MaterialItem;
 using Common.Players;
 using Common.Resource;
+using Common.Settings;
 using Common.Settings.TablesV3;
 using Engine.Datas;
 using Engine.Resource;
@@ -80,7 +81,7 @@ namespace Common.Resource
         /// id before the quantity. Throws InvalidOperationException when the type is unmapped or
         /// has no package class.
         /// </summary>
-        public static IResourceItem GetResoureItemFromPackage(ResourceItemType itemType, int quantity, int itemId)
+        public static IResourceItem GetResoureItemFromPackage(ResourceItemType itemType, int quantity, int itemId = 0)
         {
             //Error
             if (!ResourceManager._resourceMap.ContainsKey(itemType) ||

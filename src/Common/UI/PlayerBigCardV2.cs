@@ -8,6 +8,7 @@ using Engine.Net;
 using HeavyDutyInspector;
 using UnityEngine;
 using UnityEngine.UI;
+using Common.Data;
 using Common.Players;
 
 namespace Common.UI {

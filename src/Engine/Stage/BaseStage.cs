@@ -1,3 +1,4 @@
+using System;
 using System.Collections;
 using UnityEngine;
 
@@ -39,6 +40,30 @@ namespace Engine.Stage
         public virtual IEnumerator RestoreStage(SID fromSid, params object[] param)
         {
             return ShowStage(fromSid, param);
+        }
+
+        /// <summary>
+        /// Runs the routines on this stage, at most maxCount at a time, and ends when all have ended.
+        /// </summary>
+        protected IEnumerator MultipleCoroutine(int maxCount, params IEnumerator[] routines)
+        {
+            int next = 0;
+            int running = 0;
+            while (next < routines.Length || running > 0)
+            {
+                while (running < maxCount && next < routines.Length)
+                {
+                    running++;
+                    StartCoroutine(RunThen(routines[next++], () => running--));
+                }
+                yield return null;
+            }
+        }
+
+        private IEnumerator RunThen(IEnumerator routine, Action done)
+        {
+            yield return StartCoroutine(routine);
+            done();
         }
     }
 }

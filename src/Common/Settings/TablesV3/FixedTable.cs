@@ -95,7 +95,7 @@ namespace Common.Settings.TablesV3
 		/// 升階修正率 (V1 : (0.01->1% , 0.11->11%)
 		/// </summary>
 		/// <param name="type">1.hp, 2.atk, 3.def, 4.total, 5.skillup</param>
-		public double GetBreakUpRateV1(int cardID, int nBreak, BreakAbility type, bool plusTotaltoBasic)
+		public double GetBreakUpRateV1(int cardID, int nBreak, BreakAbility type, bool plusTotaltoBasic = true)
 		{
 			//check params
 			if (nBreak == 0)

@@ -16,9 +16,9 @@ namespace Common.Settings.TablesV3
         /// gives null, the ?? fetches again on the next access.
         /// </summary>
         private LevelUnlockTable _levelUnlock;
-        public LevelUnlockTable LevelUnlock => _levelUnlock ?? (_levelUnlock = TableManager.GetTable<LevelUnlockTable>("#level#level_unlock" ));
+        public LevelUnlockTable LevelUnlock => _levelUnlock ?? (_levelUnlock = (LevelUnlockTable)TableManager.GetTable("#level#level_unlock" ));
         private StringLevelUnlockTable _stringLevelUnlock;
-        public StringLevelUnlockTable StringLevelUnlock => _stringLevelUnlock ?? (_stringLevelUnlock = TableManager.GetTable<StringLevelUnlockTable>("#level#string_level_unlock"));
+        public StringLevelUnlockTable StringLevelUnlock => _stringLevelUnlock ?? (_stringLevelUnlock = (StringLevelUnlockTable)TableManager.GetTable("#level#string_level_unlock"));
 
         /// <summary>
         /// Returns the highest level, from startLv up to the cap for born, whose cumulative

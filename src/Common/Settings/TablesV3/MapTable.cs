@@ -1,6 +1,7 @@
 namespace Common.Settings.TablesV3
 {
     using Engine.Datas;
+    using Engine.Net;
     using Engine.TableV3;
     using System;
     using System.Collections;
@@ -120,10 +121,10 @@ namespace Common.Settings.TablesV3
         /// </summary>
         public string MapNameWithoutColor(int mapId, bool miuiliteLine = false)
         {
-            string name = Common.Settings.TablesV3.PBSettingsV3.Map[mapId].Name2;
+            string name = Common.Settings.PBSettingsV3.Map[mapId].Name2;
             string s = mapId.ToString().Substring(3, 1);
-            string msg = Common.Settings.TablesV3.PBSettingsV3.Map.StringCommon[int.Parse(s)].Msg;
-            string str4 = Common.Settings.TablesV3.PBSettingsV3.Map.StringCommon[0x15].Msg;
+            string msg = Common.Settings.PBSettingsV3.Map.StringCommon[int.Parse(s)].Msg;
+            string str4 = Common.Settings.PBSettingsV3.Map.StringCommon[0x15].Msg;
             return (!miuiliteLine ? StringExtension.ExCombineString(str4, name, msg) : StringExtension.ExCombineString(str4, name + "\n", msg));
         }
 
@@ -132,7 +133,7 @@ namespace Common.Settings.TablesV3
         /// </summary>
         public string GetAttributeColor(int attributeId)
         {
-            return Common.Settings.TablesV3.PBSettingsV3.Map.StringCommon[0x3d + attributeId].Msg;
+            return Common.Settings.PBSettingsV3.Map.StringCommon[0x3d + attributeId].Msg;
         }
 
         /// <summary>
@@ -140,7 +141,7 @@ namespace Common.Settings.TablesV3
         /// </summary>
         public string GetDegreeColor(int id)
         {
-            return Common.Settings.TablesV3.PBSettingsV3.Map.StringCommon[70 + id].Msg;
+            return Common.Settings.PBSettingsV3.Map.StringCommon[70 + id].Msg;
         }
 
         /// <summary>
@@ -152,7 +153,7 @@ namespace Common.Settings.TablesV3
             string s = mapId.ToString().Substring(3, 1);
             int id = Convert.ToInt16(s);
             string degreeColor = this.GetDegreeColor(id);
-            return StringExtension.ExCombineString(degreeColor, Common.Settings.TablesV3.PBSettingsV3.Map.StringCommon[id].Msg);
+            return StringExtension.ExCombineString(degreeColor, Common.Settings.PBSettingsV3.Map.StringCommon[id].Msg);
         }
 
         /// <summary>
@@ -163,7 +164,7 @@ namespace Common.Settings.TablesV3
         {
             int attributeId = Convert.ToInt16(mapId.ToString().Substring(0, 1));
             string attributeColor = this.GetAttributeColor(attributeId);
-            return StringExtension.ExCombineString(attributeColor, Common.Settings.TablesV3.PBSettingsV3.Map[mapId].Name2);
+            return StringExtension.ExCombineString(attributeColor, Common.Settings.PBSettingsV3.Map[mapId].Name2);
         }
 
         /// <summary>
@@ -185,7 +186,7 @@ namespace Common.Settings.TablesV3
 
                 [JsonIgnore]
                 public string Name =>
-                    ((Common.Settings.TablesV3.PBSettingsV3.Map.StringArea[this.NameId] != null) ? Common.Settings.TablesV3.PBSettingsV3.Map.StringArea[this.NameId].Name : null);
+                    ((Common.Settings.PBSettingsV3.Map.StringArea[this.NameId] != null) ? Common.Settings.PBSettingsV3.Map.StringArea[this.NameId].Name : null);
             }
         }
 
@@ -234,7 +235,7 @@ namespace Common.Settings.TablesV3
 
                 [JsonIgnore]
                 public string Name1 =>
-                    ((Common.Settings.TablesV3.PBSettingsV3.Map.StringFoothold[this.Name1Id] != null) ? Common.Settings.TablesV3.PBSettingsV3.Map.StringFoothold[this.Name1Id].Msg : null);
+                    ((Common.Settings.PBSettingsV3.Map.StringFoothold[this.Name1Id] != null) ? Common.Settings.PBSettingsV3.Map.StringFoothold[this.Name1Id].Msg : null);
 
                 [JsonName(5)]
                 public int Type2 { get; set; }
@@ -250,7 +251,7 @@ namespace Common.Settings.TablesV3
 
                 [JsonIgnore]
                 public string Name2 =>
-                    ((Common.Settings.TablesV3.PBSettingsV3.Map.StringFoothold[this.Name2Id] != null) ? Common.Settings.TablesV3.PBSettingsV3.Map.StringFoothold[this.Name2Id].Msg : null);
+                    ((Common.Settings.PBSettingsV3.Map.StringFoothold[this.Name2Id] != null) ? Common.Settings.PBSettingsV3.Map.StringFoothold[this.Name2Id].Msg : null);
 
                 /// <summary>
                 /// Counts filled slots from slot 1 upward. It stops at the first slot whose Id or
@@ -328,7 +329,7 @@ namespace Common.Settings.TablesV3
                         int id = Convert.ToInt32(strArray[i]);
                         if ((this[id].MapId == mapId) && (this[id].Index == index))
                         {
-                            return Common.Settings.TablesV3.PBSettingsV3.Map.Jigsaw[id];
+                            return Common.Settings.PBSettingsV3.Map.Jigsaw[id];
                         }
                     }
                 }
@@ -340,7 +341,7 @@ namespace Common.Settings.TablesV3
             /// are not seen until this instance is replaced.
             /// </summary>
             public string[] JigsawKyes =>
-                ((this._keys != null) ? this._keys : (this._keys = UniLinq.Enumerable.ToArray<string>(UniLinq.Enumerable.Select<Common.Settings.TablesV3.MapTable.JigsawTable.Row, string>(Common.Settings.TablesV3.PBSettingsV3.Map.Jigsaw, row => row.Id.ToString()))));
+                ((this._keys != null) ? this._keys : (this._keys = UniLinq.Enumerable.ToArray<string>(UniLinq.Enumerable.Select<Common.Settings.TablesV3.MapTable.JigsawTable.Row, string>(Common.Settings.PBSettingsV3.Map.Jigsaw, row => row.Id.ToString()))));
 
             public class Row : TableRowBase
             {
@@ -352,7 +353,7 @@ namespace Common.Settings.TablesV3
 
                 [JsonIgnore]
                 public string Name =>
-                    ((Common.Settings.TablesV3.PBSettingsV3.Map.StringJigsaw[this.NameId] != null) ? Common.Settings.TablesV3.PBSettingsV3.Map.StringJigsaw[this.NameId].Msg : null);
+                    ((Common.Settings.PBSettingsV3.Map.StringJigsaw[this.NameId] != null) ? Common.Settings.PBSettingsV3.Map.StringJigsaw[this.NameId].Msg : null);
 
                 [JsonName(2)]
                 public int Index { get; set; }
@@ -377,7 +378,7 @@ namespace Common.Settings.TablesV3
 
                 [JsonIgnore]
                 public Common.Settings.TablesV3.DialogueTable.DialogueSetTable.Row DialogueUnlock =>
-                    Common.Settings.TablesV3.PBSettingsV3.Dialogue.DialogueSet[this.DialogueUnlockId];
+                    Common.Settings.PBSettingsV3.Dialogue.DialogueSet[this.DialogueUnlockId];
 
                 [JsonName(9)]
                 public int BundleVer { get; set; }
@@ -471,7 +472,7 @@ namespace Common.Settings.TablesV3
             /// Built once from the global difficulty-set table as id strings and then reused.
             /// </summary>
             public List<string> AreaKyes =>
-                ((this._areakeys != null) ? this._areakeys : (this._areakeys = UniLinq.Enumerable.ToList<string>(UniLinq.Enumerable.Select<Common.Settings.TablesV3.MapTable.MapDifficultSetTable.Row, string>(Common.Settings.TablesV3.PBSettingsV3.Map.MapDifficultSet, row => row.Id.ToString()))));
+                ((this._areakeys != null) ? this._areakeys : (this._areakeys = UniLinq.Enumerable.ToList<string>(UniLinq.Enumerable.Select<Common.Settings.TablesV3.MapTable.MapDifficultSetTable.Row, string>(Common.Settings.PBSettingsV3.Map.MapDifficultSet, row => row.Id.ToString()))));
 
             public class Row : TableRowBase
             {
@@ -508,7 +509,7 @@ namespace Common.Settings.TablesV3
 
             [JsonIgnore]
             public string Name =>
-                ((Common.Settings.TablesV3.PBSettingsV3.Map.StringMap[this.NameId] != null) ? Common.Settings.TablesV3.PBSettingsV3.Map.StringMap[this.NameId].Msg : null);
+                ((Common.Settings.PBSettingsV3.Map.StringMap[this.NameId] != null) ? Common.Settings.PBSettingsV3.Map.StringMap[this.NameId].Msg : null);
 
             [JsonName(2)]
             public int Music { get; set; }
@@ -563,14 +564,14 @@ namespace Common.Settings.TablesV3
 
             [JsonIgnore]
             public string StartMsg =>
-                ((Common.Settings.TablesV3.PBSettingsV3.String[this.StartMsgId] != null) ? Common.Settings.TablesV3.PBSettingsV3.String[this.StartMsgId].Msg : null);
+                ((Common.Settings.PBSettingsV3.String[this.StartMsgId] != null) ? Common.Settings.PBSettingsV3.String[this.StartMsgId].Msg : null);
 
             [JsonName(0x13)]
             public int EndMsgId { get; set; }
 
             [JsonIgnore]
             public string EndMsg =>
-                ((Common.Settings.TablesV3.PBSettingsV3.String[this.EndMsgId] != null) ? Common.Settings.TablesV3.PBSettingsV3.String[this.EndMsgId].Msg : null);
+                ((Common.Settings.PBSettingsV3.String[this.EndMsgId] != null) ? Common.Settings.PBSettingsV3.String[this.EndMsgId].Msg : null);
 
             [JsonName(20)]
             public bool UnlockDialogue { get; set; }
@@ -582,7 +583,7 @@ namespace Common.Settings.TablesV3
             public int BundleVer { get; set; }
 
             public string Name2 =>
-                Common.Settings.TablesV3.PBSettingsV3.Map.StringMap[this.NameId].Msg2;
+                Common.Settings.PBSettingsV3.Map.StringMap[this.NameId].Msg2;
 
             public MapType Type =>
                 ((MapType) this.MapType);
@@ -703,7 +704,7 @@ namespace Common.Settings.TablesV3
 
                 [JsonIgnore]
                 public string Name =>
-                    ((Common.Settings.TablesV3.PBSettingsV3.Map.StringWorld[this.NameId] != null) ? Common.Settings.TablesV3.PBSettingsV3.Map.StringWorld[this.NameId].Name : null);
+                    ((Common.Settings.PBSettingsV3.Map.StringWorld[this.NameId] != null) ? Common.Settings.PBSettingsV3.Map.StringWorld[this.NameId].Name : null);
 
                 [JsonName(2)]
                 public Json Set { get; set; }

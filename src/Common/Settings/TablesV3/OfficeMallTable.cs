@@ -65,7 +65,7 @@ namespace Common.Settings.TablesV3
             /// </summary>
             [JsonIgnore]
             public string Name =>
-                ((Common.Settings.TablesV3.PBSettingsV3.OfficeMall.String[this.NameId] != null) ? Common.Settings.TablesV3.PBSettingsV3.OfficeMall.String[this.NameId].Name : null);
+                ((Common.Settings.PBSettingsV3.OfficeMall.String[this.NameId] != null) ? Common.Settings.PBSettingsV3.OfficeMall.String[this.NameId].Name : null);
 
             [JsonName(2)]
             public int OfficeType { get; set; }

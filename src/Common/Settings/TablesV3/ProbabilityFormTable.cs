@@ -635,7 +635,7 @@ namespace Common.Settings.TablesV3 {
 				get{
 					// A new list is built on every get, and every set is expanded again, so
 					// callers that read it more than once should keep the result.
-					IList<ProbabilityFormStruct> result = new List<Common.ProbabilityFormStruct>();
+					IList<ProbabilityFormStruct> result = new List<ProbabilityFormStruct>();
 					// ItemsNum walks the slots on every call, so it is read once into n.
 					for (int count = 1, n = this.ItemsNum; count <= n; count++) {
 						var i = count;
@@ -657,33 +657,33 @@ namespace Common.Settings.TablesV3 {
 								var cardItemSet = (CardSetItem)itemData;
 								var itemCards = cardItemSet.Cards;
 								for (int j = 0; j < itemCards.Length; j++) {
-									result.Add(new Common.ProbabilityFormStruct(itemCards[j], probabilityType));
+									result.Add(new ProbabilityFormStruct(itemCards[j], probabilityType));
 								}
 							} break;
 							case ResourceItemType.FOOD_SET: { // 升級材料包拆成每個材料各新增一筆
 								var foodItemSet = (FoodSetItem)itemData;
 								var foodItems = foodItemSet.Foods;
 								for (int j = 0; j < foodItems.Length; j++) {
-									result.Add(new Common.ProbabilityFormStruct(foodItems[j], probabilityType));
+									result.Add(new ProbabilityFormStruct(foodItems[j], probabilityType));
 								}
 							} break;
 							case ResourceItemType.ITEM_UP_SET: { // 強化石材料包拆成每個強化石各新增一筆
 								var itemUpSetItem = (ItemUpSetItem)itemData;
 								var itemUps = itemUpSetItem.ItemUps;
 								for (int j = 0; j < itemUps.Length; j++) {
-									result.Add(new Common.ProbabilityFormStruct(itemUps[j], probabilityType));
+									result.Add(new ProbabilityFormStruct(itemUps[j], probabilityType));
 								}
 							} break;
 							case ResourceItemType.BUILDING_MATERIALS_SET: { // 建築材料包拆成每個建築材料各新增一筆
 								var buildingMaterialItemSetItem = (BuildingMaterialsSetItem)itemData;
 								var buildingMaterialItems = buildingMaterialItemSetItem.BuildMaterials;
 								for (int j = 0; j < buildingMaterialItems.Length; j++) {
-									result.Add(new Common.ProbabilityFormStruct(buildingMaterialItems[j], probabilityType));
+									result.Add(new ProbabilityFormStruct(buildingMaterialItems[j], probabilityType));
 								}
 							} break;
 							// Types that are not sets are added as a single entry.
 							default: {
-								result.Add(new Common.ProbabilityFormStruct(itemData, probabilityType));
+								result.Add(new ProbabilityFormStruct(itemData, probabilityType));
 							} break;
 						}
 					}

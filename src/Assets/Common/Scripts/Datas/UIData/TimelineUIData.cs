@@ -260,7 +260,7 @@ namespace Assets.Common.Scripts.Datas.UIData {
             if (isGetGold) {
                 HasAnyReward = true;
                 DebugEx.Log("年表獎勵更新");
-                UpdateData.SetMainReportByUpdate(ReportInfoType.City, true);
+                PBDatas.UpdateData.SetMainReportByUpdate(ReportInfoType.City, true);
             }
         }
 
