@@ -16,7 +16,7 @@ public static class GamePlayer
 {
     /// <summary>
     /// The scenes' objects, as the scene files would hold them: scene -> (object path, component type, or
-    /// the stand-in's "tag:", "inactive" and "prefab" marks).
+    /// the stand-in's "tag:", "inactive", "array:" and "prefab" marks).
     /// </summary>
     public static readonly Dictionary<string, IList<KeyValuePair<string, string>>> Scenes =
         new Dictionary<string, IList<KeyValuePair<string, string>>>
@@ -24,9 +24,12 @@ public static class GamePlayer
             { "Login", Scene("Canvas", "tag:MainCanvas", "Canvas/LoginController", "LoginController",
                 // The inspector's MainCanvas is the MainControl prefab, whose loading page starts hidden.
                 "Canvas/LoginController/MainCanvas/FullLoadingMask", "inactive",
+                "Canvas/LoginController/MainCanvas/FullLoadingMask", "array:FloorBgs:5",
+                "Canvas/LoginController/MainCanvas/MainSourceManager", "prefab",
                 "Canvas/LoginController/MainCanvas", "prefab") },
             { "Loading", Scene("Canvas", "tag:MainCanvas", "Canvas/LoadingController", "LoadingController") },
-            { "Main", Scene("Canvas", "tag:MainCanvas", "Canvas/MainMenuController", "MainMenuController") },
+            { "Main", Scene("Canvas", "tag:MainCanvas", "Canvas/MainMenuController", "MainMenuController",
+                "Canvas/SubUI", "") },
             { "BattleV2", Scene("Canvas", "tag:MainCanvas", "Canvas/BVController", "BVController") },
         };
 
@@ -112,7 +115,7 @@ public static class GamePlayer
     {
         if (path == null)
         {
-            foreach (var root in StandInPlayer.RootObjects.Where(x => x.activeSelf))
+            foreach (var root in StandInPlayer.RootObjects.Where(x => x.activeSelf && x.hideFlags == HideFlags.None))
             {
                 Print(root.transform, 0, output);
             }

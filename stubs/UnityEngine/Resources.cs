@@ -58,6 +58,9 @@ namespace UnityEngine
     {
         private static Dictionary<string, Object> s_Loaded = new Dictionary<string, Object>();
         private static Dictionary<string, string> s_Prefabs;
+        // Every line, in order: a line whose path lies inside a prefab builds that part of its content,
+        // as the scene table's lines do (Scenes.cs).
+        private static List<KeyValuePair<string, string>> s_PrefabLines = new List<KeyValuePair<string, string>>();
         private static readonly JsonSerializerOptions s_Json = new JsonSerializerOptions
         {
             IncludeFields = true,
@@ -142,6 +145,7 @@ namespace UnityEngine
         {
             s_Loaded.Clear();
             s_Prefabs = null;
+            s_PrefabLines.Clear();
         }
 
         private static string Root
@@ -233,7 +237,11 @@ namespace UnityEngine
                             string[] parts = line.Trim().Split(new[] { ' ', '\t' }, 2, StringSplitOptions.RemoveEmptyEntries);
                             if (parts.Length == 2)
                             {
-                                s_Prefabs[parts[0]] = parts[1].Trim();
+                                s_PrefabLines.Add(new KeyValuePair<string, string>(parts[0], parts[1].Trim()));
+                                if (!s_Prefabs.ContainsKey(parts[0]))
+                                {
+                                    s_Prefabs[parts[0]] = parts[1].Trim();
+                                }
                             }
                         }
                     }
@@ -281,6 +289,13 @@ namespace UnityEngine
             else if (type != null)
             {
                 StandInPlayer.AddBuilt(go, type, 0, new List<Type>());
+            }
+            foreach (KeyValuePair<string, string> line in s_PrefabLines)
+            {
+                if (line.Key.StartsWith(path + "/"))
+                {
+                    StandInPlayer.BuildEntry(new List<GameObject> { go }, name + line.Key.Substring(path.Length), line.Value);
+                }
             }
             return go;
         }

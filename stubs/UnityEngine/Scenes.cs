@@ -79,9 +79,10 @@ namespace UnityEngine
         }
 
         // Makes the objects along path (reusing those there) and adds the component there. In place of
-        // a component type, "tag:<Tag>" sets the object's tag, "inactive" makes it start inactive and
-        // "prefab" takes it out of the scene as a prefab template (a field that references a prefab).
-        private static void BuildEntry(List<GameObject> roots, string path, string component)
+        // a component type, "tag:<Tag>" sets the object's tag, "inactive" makes it start inactive,
+        // "array:<Field>:<n>" gives an array field n blank items and "prefab" takes the object out of
+        // the scene as a prefab template (a field that references a prefab).
+        internal static void BuildEntry(List<GameObject> roots, string path, string component)
         {
             Transform t = null;
             foreach (string part in path.Trim('/').Split('/'))
@@ -117,6 +118,26 @@ namespace UnityEngine
             if (component == "inactive")
             {
                 t.gameObject.m_ActiveSelf = false;
+                return;
+            }
+            if (component.StartsWith("array:"))
+            {
+                // "array:<Field>:<n>": the array field of that object's component holds n blank items.
+                string[] parts = component.Split(':');
+                foreach (Component c in t.gameObject.m_Components)
+                {
+                    FieldInfo f = c.GetType().GetField(parts[1], BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
+                    if (f != null && f.FieldType.IsArray)
+                    {
+                        Type element = f.FieldType.GetElementType();
+                        Array items = Array.CreateInstance(element, int.Parse(parts[2]));
+                        for (int i = 0; i < items.Length; i++)
+                        {
+                            items.SetValue(Blank(element, parts[1] + i, t.gameObject, 0, new List<Type>()), i);
+                        }
+                        f.SetValue(c, items);
+                    }
+                }
                 return;
             }
             if (component == "prefab")

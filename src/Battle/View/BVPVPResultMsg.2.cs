@@ -9,7 +9,7 @@ namespace Battle.View
     /// Shared result panel for ranked and sparring matches. It fills one set of labels and then
     /// shows only one of the two sub-panels.
     /// </summary>
-    public class BVPVPResultMsg : MonoBehaviour
+    public partial class BVPVPResultMsg : MonoBehaviour
     {
         [Comment("天梯面板", CommentType.Info)]
         public GameObject UICrossPanel;

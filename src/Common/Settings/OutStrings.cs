@@ -5,9 +5,9 @@ namespace Common.Settings
     /// </summary>
     public enum OutStrings
     {
-        RESTORE_BATTLE_TIP = 16005,
-        RESTORE_BATTLE_ACTION_TIP = 16006,
-        RESTORE_BATTLE_FAIL = 16007,
-        RESTORE_BATTLE_TEACH_FAIL = 16010,
+        RESTORE_BATTLE_TIP = 16054,
+        RESTORE_BATTLE_ACTION_TIP = 16055,
+        RESTORE_BATTLE_FAIL = 16056,
+        RESTORE_BATTLE_TEACH_FAIL = 16057,
     }
 }
