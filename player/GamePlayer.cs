@@ -25,6 +25,7 @@ public static class GamePlayer
                 // The inspector's MainCanvas is the MainControl prefab, whose loading page starts hidden.
                 "Canvas/LoginController/MainCanvas/FullLoadingMask", "inactive",
                 "Canvas/LoginController/MainCanvas/FullLoadingMask", "array:FloorBgs:5",
+                "Canvas/LoginController/MainCanvas/MainSourceManager", "array:StarIconSetting.SourceIcon:9",
                 "Canvas/LoginController/MainCanvas/MainSourceManager", "prefab",
                 "Canvas/LoginController/MainCanvas", "prefab") },
             { "Loading", Scene("Canvas", "tag:MainCanvas", "Canvas/LoadingController", "LoadingController") },

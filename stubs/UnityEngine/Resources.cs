@@ -238,7 +238,7 @@ namespace UnityEngine
                             if (parts.Length == 2)
                             {
                                 s_PrefabLines.Add(new KeyValuePair<string, string>(parts[0], parts[1].Trim()));
-                                if (!s_Prefabs.ContainsKey(parts[0]))
+                                if (!s_Prefabs.ContainsKey(parts[0]) && !StandInPlayer.IsMark(parts[1].Trim()))
                                 {
                                     s_Prefabs[parts[0]] = parts[1].Trim();
                                 }
@@ -292,7 +292,7 @@ namespace UnityEngine
             }
             foreach (KeyValuePair<string, string> line in s_PrefabLines)
             {
-                if (line.Key.StartsWith(path + "/"))
+                if (line.Key.StartsWith(path + "/") || (line.Key == path && line.Value != typeName))
                 {
                     StandInPlayer.BuildEntry(new List<GameObject> { go }, name + line.Key.Substring(path.Length), line.Value);
                 }

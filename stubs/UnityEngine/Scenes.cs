@@ -82,6 +82,11 @@ namespace UnityEngine
         // a component type, "tag:<Tag>" sets the object's tag, "inactive" makes it start inactive,
         // "array:<Field>:<n>" gives an array field n blank items and "prefab" takes the object out of
         // the scene as a prefab template (a field that references a prefab).
+        internal static bool IsMark(string component)
+        {
+            return component.StartsWith("tag:") || component.StartsWith("array:") || component == "inactive" || component == "prefab";
+        }
+
         internal static void BuildEntry(List<GameObject> roots, string path, string component)
         {
             Transform t = null;
@@ -122,11 +127,19 @@ namespace UnityEngine
             }
             if (component.StartsWith("array:"))
             {
-                // "array:<Field>:<n>": the array field of that object's component holds n blank items.
+                // "array:<Field>:<n>": the array field of that object's component holds n blank items;
+                // "<Field>.<Field>" names an array inside a [Serializable] class field.
                 string[] parts = component.Split(':');
+                string[] names = parts[1].Split('.');
                 foreach (Component c in t.gameObject.m_Components)
                 {
-                    FieldInfo f = c.GetType().GetField(parts[1], BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
+                    object owner = c;
+                    FieldInfo f = c.GetType().GetField(names[0], BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
+                    for (int k = 1; k < names.Length && f != null; k++)
+                    {
+                        owner = f.GetValue(owner);
+                        f = owner != null ? owner.GetType().GetField(names[k], BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic) : null;
+                    }
                     if (f != null && f.FieldType.IsArray)
                     {
                         Type element = f.FieldType.GetElementType();
@@ -135,7 +148,7 @@ namespace UnityEngine
                         {
                             items.SetValue(Blank(element, parts[1] + i, t.gameObject, 0, new List<Type>()), i);
                         }
-                        f.SetValue(c, items);
+                        f.SetValue(owner, items);
                     }
                 }
                 return;

@@ -34,16 +34,16 @@ namespace Common.GameDatas
     }
 
     /// <summary>
-    /// 登入獎勵某日的狀態
+    /// 登入獎勵某日的狀態; LoginRewardItem.ItemBgs[value - 1] is its background.
     /// </summary>
     public enum LoginRewardStatus
     {
         /// <summary>已領取</summary>
-        GOT,
+        GOT = 3,
         /// <summary>漏掉的登入日</summary>
-        MISSING,
+        MISSING = 1,
         /// <summary>還沒到</summary>
-        NOT_YET,
+        NOT_YET = 2,
     }
 
     /// <summary>

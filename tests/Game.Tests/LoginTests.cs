@@ -1,0 +1,69 @@
+using System.IO;
+using Engine.Net;
+using Engine.Stage;
+using UnityEngine;
+using UnityEngine.UI;
+using Xunit;
+
+[Collection("game")]
+public class LoginTests
+{
+    /// <summary>
+    /// The offline login from the Login scene, declining the battle-restore offer, up to the map.
+    /// </summary>
+    static void LogIn()
+    {
+        GameFixture.Boot();
+        GamePlayer.Execute("send Canvas/LoginController DebugMrJump", TextWriter.Null);
+        Assert.True(GameFixture.RunUntil(() => GameObject.Find("MainCanvas/SystemMsgLayer/MessageNormal") != null));
+        GamePlayer.Execute("send MainCanvas/SystemMsgLayer/MessageNormal OnCancel", TextWriter.Null);
+        Assert.True(GameFixture.RunUntil(() => GameObject.Find("Canvas/SubUI/MapController") != null));
+        StandInPlayer.Run(5f);
+    }
+
+    static void Show(SID sid)
+    {
+        MainControl.Instance.StartCoroutine(MainMenuController.ShowTheme(sid));
+        StandInPlayer.Run(3f);
+    }
+
+    [Fact]
+    public void OfflineLoginReachesTheHomeScreen()
+    {
+        LogIn();
+
+        Assert.Equal(SID.MainMenuController, StageManager.GetNowSceneSID);
+        Assert.True(NetManager.IsConnectToServer());
+        Assert.Equal("測試玩家", Common.Data.PBDatas.UserData.NickName);
+        Assert.Equal(0, StandInPlayer.ErrorCount);
+    }
+
+    [Fact]
+    public void ALockedScreenIsRefusedWithItsMessage()
+    {
+        LogIn();
+        Common.Data.PBDatas.UserData.Level = 1;
+
+        Show(SID.AllianceController);
+
+        Assert.False(StageManager.HasStage(SID.AllianceController));
+        var message = GameObject.Find("Canvas/MessageNormal") ?? GameObject.Find("MainCanvas/SystemMsgLayer/MessageNormal");
+        Assert.NotNull(message);
+        Assert.Equal("等級不足, 尚未開放", message.GetComponent<MessageNormal>().Content.text);
+    }
+
+    [Fact]
+    public void StagesStackAndTheLastSceneIsRestored()
+    {
+        LogIn();
+
+        Show(SID.CityController);
+        Assert.True(StageManager.HasStage(SID.CityController));
+        Assert.NotNull(GameObject.Find("Canvas/SubUI/CityController"));
+
+        MainControl.Instance.StartCoroutine(StageManager.RestoreLastScene());
+        StandInPlayer.Run(3f);
+        Assert.NotNull(GameObject.Find("Canvas/SubUI/MapController"));
+        Assert.Equal(0, StandInPlayer.ErrorCount);
+    }
+}
