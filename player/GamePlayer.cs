@@ -26,12 +26,65 @@ public static class GamePlayer
                 "Canvas/LoginController/MainCanvas/FullLoadingMask", "inactive",
                 "Canvas/LoginController/MainCanvas/FullLoadingMask", "array:FloorBgs:5",
                 "Canvas/LoginController/MainCanvas/MainSourceManager", "array:StarIconSetting.SourceIcon:9",
+                "Canvas/LoginController/MainCanvas/MainSourceManager", "array:AttributeIconSetting.SourceIcon:5",
+                "Canvas/LoginController/MainCanvas/MainSourceManager", "array:AttributeBigIconSetting.SourceIcon:5",
+                "Canvas/LoginController/MainCanvas/MainSourceManager", "array:AttributeJgBgIconSetting.SourceIcon:5",
+                "Canvas/LoginController/MainCanvas/MainSourceManager", "array:SingleBigStarIconSetting.SourceRotationIcon:9",
+                "Canvas/LoginController/MainCanvas/MainSourceManager", "array:EnhanceIconSetting.SourceIcon:4",
+                "Canvas/LoginController/MainCanvas/MainSourceManager", "array:GrantIconSetting.SourceIcon:4",
+                "Canvas/LoginController/MainCanvas/MainSourceManager", "array:BreakAwakeStoneIconSetting.AwakeIcon:5",
+                "Canvas/LoginController/MainCanvas/MainSourceManager/SourceIconBreak", "SourceIcon.SourceIconBreak",
+                "Canvas/LoginController/MainCanvas/MainSourceManager", "array:SepIconSetting.SourceIcon:6",
+                "Canvas/LoginController/MainCanvas/MainSourceManager", "array:OfficePointIconSetting.SourceIcon:6",
+                "Canvas/LoginController/MainCanvas/MainSourceManager", "array:FriendshipIconSetting.SourceIcon:7",
+                "Canvas/LoginController/MainCanvas/MainSourceManager/SourceIconBreak", "SourceIcon.SourceIconBreak",
                 "Canvas/LoginController/MainCanvas/MainSourceManager", "prefab",
                 "Canvas/LoginController/MainCanvas", "prefab") },
             { "Loading", Scene("Canvas", "tag:MainCanvas", "Canvas/LoadingController", "LoadingController") },
             { "Main", Scene("Canvas", "tag:MainCanvas", "Canvas/MainMenuController", "MainMenuController",
+                // The top bar: level and experience, gold, money, stamina, and the player's name.
+                "Canvas/MainMenuController/MainMenuTop/AddObjs0", "TopBarLevelObj",
+                "Canvas/MainMenuController/MainMenuTop/AddObjs1", "TopBarGoldObj",
+                "Canvas/MainMenuController/MainMenuTop/AddObjs2", "TopBarMoneyObj",
+                "Canvas/MainMenuController/MainMenuTop/AddObjs3", "TopBarStaminaObj",
+                "Canvas/MainMenuController/MainMenuTop", "Assets.Main.Scripts.MainMenuTop",
+                "Canvas/MainMenuController/MainMenuTop", "array:AddObjs:4",
                 "Canvas/SubUI", "") },
-            { "BattleV2", Scene("Canvas", "tag:MainCanvas", "Canvas/BVController", "BVController") },
+            { "BattleV2", Scene("Canvas", "tag:MainCanvas", "Canvas/BVController", "BVController",
+                // The tray prefab and its two factories, the player's core and the team prefabs.
+                "Canvas/BVController/ShapeManager/SourceMainBox/Factory0", "Battle.View.BVShapeFactory",
+                "Canvas/BVController/ShapeManager/SourceMainBox/Factory1", "Battle.View.BVShapeFactory",
+                "Canvas/BVController/ShapeManager/SourceMainBox", "Battle.View.BVMainShapeBox",
+                "Canvas/BVController/ShapeManager/SourceMainBox", "array:Factory:2",
+                "Canvas/BVController/ShapeManager/SourceMainBox", "array:ShapeDump:2",
+                "Canvas/BVController/ShapeManager/SourceMainBox", "prefab",
+                "Canvas/BVController/PlayManager/SourceUserObjLong", "Battle.View.BVUserObj",
+                "Canvas/BVController/PlayManager/SourceUserObjLong", "prefab",
+                "Canvas/BVController/PlayManager/SourcePlayerTeam", "Battle.View.BVPlayerTeam",
+                "Canvas/BVController/PlayManager/SourcePlayerTeam", "prefab",
+                // The battle's icons (attributes, classes, abilities, buffers, states) and the map's parts.
+                "Canvas/BVController/Source", "array:MapAttributeSetting.SourceIcon:6",
+                "Canvas/BVController/Source", "array:AttributeSmallIconSetting.SourceIcon:6",
+                "Canvas/BVController/Source", "array:AttributeIconSetting.SourceIcon:6",
+                "Canvas/BVController/Source", "array:AttributeHpBarSetting.SourceIcon:6",
+                "Canvas/BVController/Source", "array:SepIconSetting.SourceIcon:6",
+                "Canvas/BVController/Source", "array:AbilityIconSetting.SourceIcon:8",
+                "Canvas/BVController/Source", "array:BufIconSetting.SourceIcon:8",
+                "Canvas/BVController/Source", "array:StateLevelSetting.SourceIcon:4",
+                "Canvas/BVController/ShapeManager/AttributeSquareSource", "Battle.View.BVMapAttributeObj",
+                "Canvas/BVController/ShapeManager/AttributeSquareSource", "prefab",
+                "Canvas/BVController/ShapeManager/FloorSource", "Battle.View.BVMapFloorObj",
+                "Canvas/BVController/ShapeManager/FloorSource", "prefab",
+                "Canvas/BVController/ShapeManager/PlayerSource", "Battle.View.BVMapPlayerObj",
+                "Canvas/BVController/ShapeManager/PlayerSource", "prefab",
+                "Canvas/BVController/ShapeManager/PlayerInfoSource", "Battle.View.BVMapPlayerInfoObj",
+                "Canvas/BVController/ShapeManager/PlayerInfoSource", "prefab",
+                "Canvas/BVController/MonsterManager/SourceBuilding", "Battle.View.BVBuildingObj",
+                "Canvas/BVController/MonsterManager/SourceBuilding", "prefab",
+                "Canvas/BVController/MapManager/BlockPanel/SourceBlockObj", "Battle.View.BVMapBlockObj",
+                "Canvas/BVController/BattleMsgManager/ComboMsg", "Battle.View.BVComboMsg",
+                "Canvas/BVController/BattleMsgManager", "ref:ComboMsg:BVController/BattleMsgManager/ComboMsg",
+                "Canvas/BVController/EffectManager/DebugEffectSetting", "Battle.View.DebugEffectSetting") },
         };
 
     public const string FirstScene = "Login";
@@ -81,7 +134,9 @@ public static class GamePlayer
         {
             return true;
         }
-        var parts = line.Split(new[] { ' ' }, 4, StringSplitOptions.RemoveEmptyEntries);
+        // A path holding spaces is given in double quotes ("item [0]").
+        var quoted = System.Text.RegularExpressions.Regex.Replace(line, "\"([^\"]*)\"", m => m.Groups[1].Value.Replace(' ', '\u0001'));
+        var parts = quoted.Split(new[] { ' ' }, 4, StringSplitOptions.RemoveEmptyEntries).Select(x => x.Replace('\u0001', ' ')).ToArray();
         switch (parts[0])
         {
             case "quit":
@@ -167,6 +222,19 @@ public static class GamePlayer
 
     static void Click(string path, TextWriter output)
     {
+        try
+        {
+            Press(path, output);
+        }
+        catch (Exception e)
+        {
+            // As Unity does with an exception in an event handler: logged, and the frames go on.
+            Debug.LogException(e);
+        }
+    }
+
+    static void Press(string path, TextWriter output)
+    {
         var obj = GameObject.Find(path);
         if (obj == null)
         {
@@ -213,7 +281,17 @@ public static class GamePlayer
                 continue;
             }
             var args = arg == null ? new object[0] : new[] { Convert(arg, info.GetParameters()[0].ParameterType) };
-            var result = info.Invoke(component, args);
+            object result;
+            try
+            {
+                result = info.Invoke(component, args);
+            }
+            catch (TargetInvocationException e)
+            {
+                // As Unity does with an exception in an event handler: logged, and the frames go on.
+                Debug.LogException(e.InnerException);
+                return;
+            }
             if (result is IEnumerator routine)
             {
                 component.StartCoroutine(routine);

@@ -86,6 +86,7 @@ public class BattleReadyFriendHelpChoice : MonoBehaviour
 
         _callBack = callback;
         _returnCallBack = returnCallBack;
+        LayoutGroup.onItemUpdate.AddListener(SetFriendInfoBox);
         RequestFriendListsData();
     }
     /// <summary>

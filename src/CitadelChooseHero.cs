@@ -39,7 +39,7 @@ public class CitadelChooseHero  : MonoBehaviour {
 
 	public static GameObject addObject(GameObject parent, BaseUIData data) {
 		GameObject prefab = Resources.Load("Citadel/Prefab/CitadelChooseHeroPf") as GameObject;
-		GameObject go= prefab.ExAddChild(parent);
+		GameObject go= parent.ExAddChild(prefab);
 		go.transform.GetComponent<CitadelChooseHero>().init(data);
 		return go;
 	}

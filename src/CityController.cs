@@ -40,6 +40,7 @@ public class CityController : BaseUIStage
 
         DiplomacyUIData _data = (DiplomacyUIData)UIDatas.UI(SID.DiplomacyController);
         FBGiftAlert.SetActive(_data.FBFriend.CanReceiveFBGift);
+        SetAdsDisplay();
     }
 
     //  顯示廣告按鈕

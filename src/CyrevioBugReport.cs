@@ -18,6 +18,14 @@ public static class CyrevioBugReport
 	const string REPORT_PATH = "http://bugreport.example:8080/SBMobile/apps/SB/bug_report/report.php";
 
 	/// <summary>
+	/// The report address; the host setting points it at this machine.
+	/// </summary>
+	static string ReportPath
+	{
+		get { return Config.HostOverride != null ? REPORT_PATH.Replace("bugreport.example", Config.HostOverride) : REPORT_PATH; }
+	}
+
+	/// <summary>
 	/// This text goes through string.Format, so it must hold no literal braces besides {0} name,
 	/// {1} id, {2} time, {3} rows and {4} image source.
 	/// </summary>
@@ -124,7 +132,7 @@ public static class CyrevioBugReport
 		// another frame render.
 		form.AddBinaryData ("files[1]", ScreenShot(), "screenshot.png", "image/png");
 
-		WWW www = new WWW (REPORT_PATH,form);
+		WWW www = new WWW (ReportPath,form);
 		yield return www;
 
 		if (string.IsNullOrEmpty(www.error))

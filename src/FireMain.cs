@@ -55,8 +55,9 @@ public class FireMain : BaseUIStage
         if (NetManager.IsConnectToServer())
         {
             UITitle.CreateTitle(this.gameObject, PBSettingsV3.String[1251].Msg, OnReturn);
-            setPlayerList();
+            // The selection exists before the list asks each cell whether it is picked.
             _selectPlayerIDList = new List<string>();
+            setPlayerList();
         }
         PBAudio.Play(AudioID.BG_EditPage);
         updateSellMoney();

@@ -188,7 +188,7 @@ public class OfficeProductItem : MonoBehaviour
             {"lv",Json.Parse("[2,2,2,2,2]")},
             {"pay",Json.Parse("[" + resultStr + "]")},
             {"get",Json.Parse("[" + resultStr + "]")},
-            {"item",Json.Parse(RandomEx.GetInt(1,50))},
+            {"item",Json.Parse("[[1,[[17,1,100]]],[12,[[17,2,100]]],[26,[[17,3,50]]]]")},
         };
 
         return fackData;

@@ -8,7 +8,7 @@ using UnityEngine.UI;
 
 /// <summary>
 /// 其他玩家資訊面版: asks the server for a player's preview (RID 422) and shows it; the player
-/// can be followed from here (RID 232), after which addFriendCallback runs.
+/// can be followed from here (RID 232), after which addFriendCallback runs, or invited to the alliance (RID 454).
 /// </summary>
 public class PreviewPlayerInfoPanel : MonoBehaviour
 {
@@ -52,6 +52,14 @@ public class PreviewPlayerInfoPanel : MonoBehaviour
         LevelTxt.text = info.Level.ToString();
         CardPos.ExRemoveAllChildren();
         info.Player.AddSmallCardObj(CardPos);
+    }
+
+    /// <summary>
+    /// 邀請加入聯盟
+    /// </summary>
+    public void OnClickInviteAlliance()
+    {
+        CoroutineV2.StartCoroutine(AllianceController.InviteToAlliance(_aid));
     }
 
     /// <summary>

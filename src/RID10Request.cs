@@ -104,6 +104,13 @@ public class RID10Request : Engine.Net.BaseRequestV2
         // Plain [id, quantity] pairs appended after the nested entries.
         dataStorage[dataStorage.Count] = Json.Parse("[36,100]");
         dataStorage[dataStorage.Count] = Json.Parse("[43,10]");
+        // Hero chips for two three-star heroes (one of them enough to assemble) and three-star common chips.
+        dataStorage[dataStorage.Count] = Json.Parse("[35,[1101,10]]");
+        dataStorage[dataStorage.Count] = Json.Parse("[35,[1102,6]]");
+        dataStorage[dataStorage.Count] = Json.Parse("[33,[3,5]]");
+        // Office skill levels [38, [point type, level]] for the five producing points.
+        for (int i = 1; i <= 5; i++)
+            dataStorage[dataStorage.Count] = Json.Parse("[38,[" + i + ",1]]");
 
         debugData[2] = dataStorage;
 

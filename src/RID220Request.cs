@@ -21,7 +21,7 @@ public class RID220Request : BaseRequestV2
 		json.IsArray = true;
 		json[0] = Rid;
 		json[1] = 0;
-		json[2] = Json.Parse("[1,12,26]");
+		json[2] = Json.Parse("[[1,[[17,1,100]]],[12,[[17,2,100]]],[26,[[17,3,50]]]]");
 
 		return json;
 	}

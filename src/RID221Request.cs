@@ -47,7 +47,7 @@ public class RID221Request : BaseRequestV2
         {
             {"pay",Json.Parse("[[17,[1,-100]]]")},
             {"get",Json.Parse("[[17,[3,50]],[17,[2,20]]]")},
-            {"item",Json.Parse(RandomEx.GetInt(1,50))},
+            {"item",Json.Parse("[[1,[[17,1,100]]],[12,[[17,2,100]]],[26,[[17,3,50]]]]")},
         };
         return mData;
     }

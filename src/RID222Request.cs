@@ -27,7 +27,7 @@ public class RID222Request : BaseRequestV2
 		int num = 2;
 		Dictionary<string, object> dictionary2 = new Dictionary<string, object>();
 		dictionary2.Add("pay", Json.Parse("[[19,-1]]"));
-		dictionary2.Add("item", Json.Parse("[1,12,26]"));
+		dictionary2.Add("item", Json.Parse("[[1,[[17,1,100]]],[12,[[17,2,100]]],[26,[[17,3,50]]]]"));
 		json2[num] = dictionary2;
 
 		return json;

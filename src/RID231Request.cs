@@ -51,7 +51,12 @@ public class RID231Request : BaseRequestV2
                 Json mdata = new Json();
                 mdata.IsArray = true;
                 jsonList[i] = mdata;
-                mdata[0] = FullInfoJson[i];
+                // The player entry has the shape of RID200's: the info array, a two-number pair and null.
+                Json player = new Json();
+                player[0] = FullInfoJson[i];
+                player[1] = Json.Parse("[" + RandomEx.GetInt(1, 3) + "," + RandomEx.GetInt(1, 10) + "]");
+                player[2] = null;
+                mdata[0] = player;
                 mdata[1] = ("Fack好友" + (i + 1) + "號");         // NAME 
                 mdata[2] = RandomEx.GetInt(1, 50);            // LEVEL
                 mdata[3] = (RandomEx.GetInt(0, 3) * 10);      // STAR
@@ -61,7 +66,7 @@ public class RID231Request : BaseRequestV2
                 // PROGRESS is a string with a lower bound of 11000, not the 10000 used by call
                 // 200.
                 mdata[6] = (RandomEx.GetInt(11000, 20000).ToString());  // PROGRESS
-                mdata[7] = RandomEx.GetInt(1,3);
+                mdata[7] = RandomEx.GetInt(11, 12);  // CROSS LEVEL, as in RID200
                 mdata[8] = RandomEx.GetInt(1,10);
                 mdata[9] = RandomEx.GetInt(11,12);
                 mdata[10] = RandomEx.GetInt(0,100);

@@ -26,7 +26,7 @@ public class RID244Request : BaseRequestV2
 		json.IsArray = true;
 		json[0] = Rid;
 		json[1] = 0;
-		json[2] = Json.Parse("[[1,0],[2,0],[3,0],[5,0],[5,0],[6,0]]");
+		json[2] = Json.Parse("[[1,500],[3,10]]");
 
 		return json;
 	}

@@ -21,7 +21,7 @@ public class RID247Request : BaseRequestV2
 		json.IsArray = true;
 		json[0] = Rid;
 		json[1] = 0;
-		json[2] = Json.Parse("[1,3000]");
+		json[2] = Json.Parse("[1," + TimerEx.Add(3000.0) + "]");
 
 		return json;
 	}

@@ -25,10 +25,8 @@ public class RID248Request : BaseRequestV2
 		Json
 		json2 = json;
 		int num = 2;
-		Dictionary<string, object> dictionary2 = new Dictionary<string, object>();
-		dictionary2.Add("info", Json.Parse("[[1,0],[2,0],[3,0],[5,0],[5,0],[6,0]]"));
-		dictionary2.Add("time", Json.Parse(RandomEx.GetInt(400, 6000)));
-		json2[num] = dictionary2;
+		// The stamina the spring gives, as the resource entries the caller adds.
+		json2[num] = Json.Parse("[[3," + (int)Common.Settings.PBSettingsV3.Fixed[701].Value + "]]");
 
 		return json;
 	}

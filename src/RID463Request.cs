@@ -38,10 +38,10 @@ public class RID463Request : Engine.Net.BaseRequestV2
             {
                 Json unit = new Json() { IsArray = true };
                 unit[0] = RandomEx.GetInt(1, 1000);
-                // Each row holds an id, a [14,[code, amount]] entry, a [43, n] entry and a small
-                // number; the RID464 debug reply reuses both entry shapes.
-                unit[1] = Json.Parse($"[14,[ {RandomEx.GetOne(11, 12, 13, 21, 22, 23, 31, 32, 33, 41, 42, 43)}," + RandomEx.GetInt(10, 2000) + "]]");
-                unit[2] = Json.Parse($"[43,{RandomEx.GetInt(1,5)}]");
+                // Each row holds an id, the item and the cost as [type, id, amount] (the order
+                // AllianceShrineItemData reads) and the stock.
+                unit[1] = Json.Parse($"[14,{RandomEx.GetOne(11, 12, 13, 21, 22, 23, 31, 32, 33, 41, 42, 43)}," + RandomEx.GetInt(10, 2000) + "]");
+                unit[2] = Json.Parse($"[43,0,{RandomEx.GetInt(1,5)}]");
                 unit[3] = RandomEx.GetInt(0, 3);
                 itemList.AddItem(unit);
             }

@@ -28,7 +28,6 @@ public class ResourceBag : MonoBehaviour
         AddItems(ResourceItemType.SOUL, user.GetSoulItemIds());
         AddItems(ResourceItemType.LIGHT_STONE, user.GetLightStoneItemIds());
         AddItems(ResourceItemType.BOOK, user.GetBookItemIds());
-        AddItems(ResourceItemType.WEAPON, user.GetWeaponItemIds());
         AddItems(ResourceItemType.ARMY_CHIP, user.GetArmyChipItemIds());
         AddItems(ResourceItemType.HERO_CHIP, user.GetHeroChipItemIds());
         AddItems(ResourceItemType.COMMON_CHIP, user.GetCommonChipItemIds());

@@ -68,9 +68,9 @@ public class RobReportInfoRow : MonoBehaviour
 
         hideAllText();
 
-        // Revenge is disabled when the window has passed, the report is already KILLED, or the
-        // status value is 0.
-        if (diffTime < 0 || data.KillStatus == RobKillStatus.KILLED || (int)data.KillStatus == 0)
+        // Revenge is disabled when the window has passed (a countdown of 0 would never end), the
+        // report is already KILLED, or the status value is 0.
+        if (diffTime <= 0 || data.KillStatus == RobKillStatus.KILLED || (int)data.KillStatus == 0)
         {            
             KillBtn.interactable = false;            
         }

@@ -3,7 +3,8 @@ using System;
 /// <summary>
 /// 掠奪虛弱/保護狀態 (RID152 reply): "w" the end times of the weak periods (null when none),
 /// "p" the end time of the protection (-1 when none). Each weak period lowers the status one
-/// step from DOUBLE; when a countdown ends the state is asked for again.
+/// step from DOUBLE; when a countdown ends the state is asked for again (a time already reached
+/// ends after a second: a countdown of 0 would never end).
 /// </summary>
 public class RobStatusData
 {
@@ -46,14 +47,14 @@ public class RobStatusData
                 first = Math.Min(first, (double)item.Value);
 
             WeakStatus = (RobWeakStatus)Math.Max((int)RobWeakStatus.DOUBLE - weak.Count, (int)RobWeakStatus.NONE);
-            WeakTimer = TimerEx.Countdown(Math.Max(TimerEx.CeilDiff(first), 0)).OnCompleted(onCountComplete).Start();
+            WeakTimer = TimerEx.Countdown(Math.Max(TimerEx.CeilDiff(first), 1)).OnCompleted(onCountComplete).Start();
         }
 
         if (data["p"] != null && (double)data["p"] != -1)
         {
             double protect = (double)data["p"];
             ProtectStatus = true;
-            ProtectTimer = TimerEx.Countdown(Math.Max(TimerEx.CeilDiff(protect), 0)).OnCompleted(onCountComplete).Start();
+            ProtectTimer = TimerEx.Countdown(Math.Max(TimerEx.CeilDiff(protect), 1)).OnCompleted(onCountComplete).Start();
         }
 
         RobController.ThisUIData.RobEvent.DispatchCallback(RobDataType.ROB_STATUS_UPDATE);

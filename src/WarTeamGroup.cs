@@ -71,7 +71,7 @@ public class WarTeamGroup : MonoBehaviour
         WeaponPos.ExRemoveAllChildren();
         if (weaponId != 0)
         {
-            new PlayerWeaponBase(weaponId).AddIconObj(WeaponPos);
+            new PlayerWeaponBase(weaponId).AddSmallCardObj(WeaponPos);
         }
     }
 

@@ -37,6 +37,16 @@ namespace DebugModels
             sendJson.IsArray = true;
             sendJson[0] = this.Rid;
             sendJson[1] = 0;
+            // The host is reborn at level 1 with the rest of its record kept; no break step.
+            Json host = Json.Parse(Common.Data.PBDatas.PlayerData.AllPlayers[HostPlayerId].ToString());
+            host[1] = 1;
+            host[2] = (int)host[2] + 1;
+            sendJson[2] = new Dictionary<string, object>()
+            {
+                { "r", 0 },
+                { "h", host },
+                { "c", GetCommonResource() },
+            };
 
             return sendJson;
         }

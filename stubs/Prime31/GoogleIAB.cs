@@ -54,6 +54,15 @@ namespace Prime31
             _paid.Add(sku);
         }
 
+        // A reset of the player starts a new process: no purchases, no marks, no listeners.
+        internal static void Forget()
+        {
+            _paid.Clear();
+            _owned.Clear();
+            _orders = 0;
+            GoogleIABManager.Forget();
+        }
+
         public static void init(string publicKey)
         {
             GoogleIABManager.Post(() => GoogleIABManager.OnBillingSupported());
@@ -143,6 +152,20 @@ namespace Prime31
         {
             yield return null;
             answer();
+        }
+
+        internal static void Forget()
+        {
+            billingSupportedEvent = null;
+            billingNotSupportedEvent = null;
+            queryInventorySucceededEvent = null;
+            queryInventoryFailedEvent = null;
+            purchaseCompleteAwaitingVerificationEvent = null;
+            purchaseSucceededEvent = null;
+            purchaseFailedEvent = null;
+            consumePurchaseSucceededEvent = null;
+            consumePurchaseFailedEvent = null;
+            _instance = null;
         }
 
         internal static void OnBillingSupported() => billingSupportedEvent?.Invoke();

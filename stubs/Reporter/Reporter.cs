@@ -58,6 +58,7 @@ public class Reporter : MonoBehaviour
 
     private void CaptureLog(string condition, string stacktrace, LogType type)
     {
-        logs.Add(new Log { logType = (_LogType)(int)type, condition = condition, stacktrace = stacktrace });
+        // Unity hands an empty stack trace, not none, for plain messages.
+        logs.Add(new Log { logType = (_LogType)(int)type, condition = condition, stacktrace = stacktrace ?? string.Empty });
     }
 }

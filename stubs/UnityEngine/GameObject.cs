@@ -200,9 +200,10 @@ namespace UnityEngine
                 }
             }
             // Stands in for the missing scene and prefab content (see Scenes.cs): an object the tables
-            // built holds the engine component that the game looks for on it.
+            // built holds the engine component that the game looks for on it (one layout group at most).
             if (m_Built && !type.IsAbstract && type.Namespace != null && type.Namespace.StartsWith("UnityEngine")
-                && typeof(Component).IsAssignableFrom(type) && type.Assembly == typeof(GameObject).Assembly)
+                && typeof(Component).IsAssignableFrom(type) && type.Assembly == typeof(GameObject).Assembly
+                && !(typeof(UI.LayoutGroup).IsAssignableFrom(type) && m_Components.Exists(k => k is UI.LayoutGroup)))
             {
                 return AddComponent(type);
             }
@@ -234,6 +235,14 @@ namespace UnityEngine
 
         public T GetComponentInChildren<T>(bool includeInactive)
         {
+            // As in Unity 5, the object's own component is found even while it is inactive.
+            foreach (Component c in m_Components)
+            {
+                if (c is T)
+                {
+                    return (T)(object)c;
+                }
+            }
             List<T> found = new List<T>();
             Collect(m_Transform, includeInactive, true, found);
             return found.Count > 0 ? found[0] : default(T);

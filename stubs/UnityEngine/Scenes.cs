@@ -80,11 +80,14 @@ namespace UnityEngine
 
         // Makes the objects along path (reusing those there) and adds the component there. In place of
         // a component type, "tag:<Tag>" sets the object's tag, "inactive" makes it start inactive,
-        // "array:<Field>:<n>" gives an array field n blank items and "prefab" takes the object out of
-        // the scene as a prefab template (a field that references a prefab).
+        // "array:<Field>:<n>" gives an array field n blank items, "prefab" takes the object out of
+        // the scene as a prefab template (a field that references a prefab), "none" leaves the
+        // field that the object was made for empty, "call:<Event>:<Component>.<Method>" wires an event
+        // "ref:<Field>:<path>" links a field to an object of the same prefab or scene and "text:<value>"
+        // sets a label's text.
         internal static bool IsMark(string component)
         {
-            return component.StartsWith("tag:") || component.StartsWith("array:") || component == "inactive" || component == "prefab";
+            return component.StartsWith("tag:") || component.StartsWith("array:") || component == "inactive" || component == "prefab" || component == "none" || component.StartsWith("call:") || component.StartsWith("ref:") || component.StartsWith("text:");
         }
 
         internal static void BuildEntry(List<GameObject> roots, string path, string component)
@@ -128,8 +131,13 @@ namespace UnityEngine
             if (component.StartsWith("array:"))
             {
                 // "array:<Field>:<n>": the array field of that object's component holds n blank items;
-                // "<Field>.<Field>" names an array inside a [Serializable] class field.
+                // "<Field>.<Field>" names an array inside a [Serializable] class field. An item whose
+                // object is already built as the child "<Field><i>" is that child's component (or object);
+                // "array:<Field>:<n>:<Name>[:<first>]" names the items "<Name><first + i>" instead (a
+                // <Name> holding a path takes items built there).
                 string[] parts = component.Split(':');
+                string itemName = parts.Length > 3 ? parts[3] : parts[1];
+                int first = parts.Length > 4 ? int.Parse(parts[4]) : 0;
                 string[] names = parts[1].Split('.');
                 foreach (Component c in t.gameObject.m_Components)
                 {
@@ -146,9 +154,98 @@ namespace UnityEngine
                         Array items = Array.CreateInstance(element, int.Parse(parts[2]));
                         for (int i = 0; i < items.Length; i++)
                         {
-                            items.SetValue(Blank(element, parts[1] + i, t.gameObject, 0, new List<Type>()), i);
+                            object item = null;
+                            Transform at = t;
+                            foreach (string part in (itemName + (first + i)).Split('/'))
+                            {
+                                at = at != null ? at.m_Children.Find(c => c.name == part) : null;
+                            }
+                            if (at != null && typeof(Component).IsAssignableFrom(element))
+                            {
+                                item = at.GetComponent(element);
+                            }
+                            else if (at != null && element == typeof(GameObject))
+                            {
+                                item = at.gameObject;
+                            }
+                            items.SetValue(item ?? Blank(element, itemName + (first + i), t.gameObject, 0, new List<Type>()), i);
                         }
                         f.SetValue(owner, items);
+                    }
+                }
+                return;
+            }
+            if (component == "none")
+            {
+                // A field left empty in the prefab: the blank object made for it goes and the field is null.
+                foreach (Component c in t.parent.gameObject.m_Components)
+                {
+                    foreach (FieldInfo f in c.GetType().GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic))
+                    {
+                        object v = f.GetValue(c);
+                        if (v == (object)t.gameObject || (v is Component k && k.gameObject == t.gameObject))
+                        {
+                            f.SetValue(c, null);
+                        }
+                    }
+                }
+                t.Detach();
+                return;
+            }
+            if (component.StartsWith("text:"))
+            {
+                // "text:<value>": the text that the label holds in the prefab.
+                t.gameObject.GetComponent<UI.Text>().text = component.Substring(5);
+                return;
+            }
+            if (component.StartsWith("ref:"))
+            {
+                // "ref:<Field>:<path>": the field of that object's component links the object at the path
+                // under the root (or its component of the field's type), as the inspector links it; the
+                // blank object made for the field goes.
+                string[] parts = component.Split(':');
+                Transform target = t.root;
+                foreach (string name in parts[2].Split(new[] { '/' }, StringSplitOptions.RemoveEmptyEntries))
+                {
+                    target = target.m_Children.Find(c => c.name == name);
+                }
+                foreach (Component c in t.gameObject.m_Components)
+                {
+                    FieldInfo f = c.GetType().GetField(parts[1], BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
+                    if (f != null)
+                    {
+                        object old = f.GetValue(c);
+                        GameObject blank = old is Component k ? k.gameObject : old as GameObject;
+                        f.SetValue(c, f.FieldType == typeof(GameObject) ? (object)target.gameObject : target.gameObject.GetComponent(f.FieldType));
+                        if (blank != null && blank.transform.m_Parent == t)
+                        {
+                            blank.transform.Detach();
+                        }
+                    }
+                }
+                return;
+            }
+            if (component.StartsWith("call:"))
+            {
+                // "call:<Event>:<Component>.<Method>": the event field of that object's component calls the
+                // method of the named component on the object or a parent, as the inspector wires it.
+                string[] parts = component.Split(':');
+                int dot = parts[2].LastIndexOf('.');
+                Component target = null;
+                for (Transform p = t; p != null && target == null; p = p.parent)
+                {
+                    target = p.gameObject.m_Components.Find(k => k.GetType().Name == parts[2].Substring(0, dot));
+                }
+                foreach (Component c in t.gameObject.m_Components)
+                {
+                    FieldInfo f = null;
+                    for (Type ct = c.GetType(); ct != null && f == null; ct = ct.BaseType)
+                    {
+                        f = ct.GetField(parts[1], BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
+                    }
+                    if (f != null && f.GetValue(c) is Events.UnityEventBase e)
+                    {
+                        e.AddPersistentListener(target, parts[2].Substring(dot + 1));
                     }
                 }
                 return;
@@ -163,6 +260,14 @@ namespace UnityEngine
             if (type == null || !typeof(Component).IsAssignableFrom(type))
             {
                 Debug.LogError("The component type '" + component + "' for '" + path + "' is not found");
+                return;
+            }
+            // A component the object already holds (made for a field, past the blank depth) gets its
+            // empty fields filled instead of a second one.
+            Component held = t.gameObject.GetComponent(type);
+            if (held != null && held.GetType() == type)
+            {
+                FillFields(held, 0, new List<Type> { type });
                 return;
             }
             AddBuilt(t.gameObject, type, 0, new List<Type>());
@@ -240,6 +345,19 @@ namespace UnityEngine
             if (typeof(Transform).IsAssignableFrom(type))
             {
                 return NewBuilt(name, owner.transform).transform;
+            }
+            if (typeof(Component).IsAssignableFrom(type) && chain.Contains(type))
+            {
+                // A field of a type being built above it refers back to that component, as a prefab's
+                // wiring between a panel and its parts does.
+                for (Transform t = owner.transform; t != null; t = t.parent)
+                {
+                    Component up = t.gameObject.GetComponent(type);
+                    if (up != null)
+                    {
+                        return up;
+                    }
+                }
             }
             if (typeof(Component).IsAssignableFrom(type))
             {

@@ -134,6 +134,7 @@ namespace UnityEngine
             Coroutine.Clear();
             Resources.Clear();
             Time.Reset();
+            Prime31.GoogleIAB.Forget();
             ActiveScene = new SceneData { name = "", buildIndex = -1 };
             KeptScene = new SceneData { name = "DontDestroyOnLoad", buildIndex = -1 };
             ErrorCount = 0;

@@ -39,6 +39,20 @@ public class LoginTests
     }
 
     [Fact]
+    public void BackToLoginDropsTheSessionAndShowsTheLoginScene()
+    {
+        LogIn();
+
+        MainControl.OnBackToLogin();
+        StandInPlayer.Run(3f);
+
+        Assert.NotNull(GameObject.Find("Canvas/LoginController"));
+        Assert.Null(GameObject.Find("Canvas/MainMenuController"));
+        Assert.False(NetManager.IsConnectToServer());
+        Assert.Equal(0, StandInPlayer.ErrorCount);
+    }
+
+    [Fact]
     public void ALockedScreenIsRefusedWithItsMessage()
     {
         LogIn();

@@ -82,6 +82,7 @@ namespace Battle.View
             teamList["buf"] = Json.Parse("[[32, [1, 10]], [32, [2, 10]], [32, [3, 10]]]");
 
             Json battleTeamData = new Json();
+            battleTeamData["type"] = (int)BattleType.PVE;
             battleTeamData["i"] = id;
             battleTeamData["monster"] = monsterAllList;
             battleTeamData["team"] = teamList;

@@ -59,6 +59,7 @@ namespace Battle.View
             teamList["buf"] = Json.Parse("[[32, [1, 10]], [32, [2, 10]], [32, [3, 10]]]");
 
             Json battleTeamData = new Json();
+            battleTeamData["type"] = SingleValue[0];
             battleTeamData["i"] = id;
             battleTeamData["monster"] = monsterAllList;
             battleTeamData["team"] = teamList;

@@ -32,6 +32,8 @@ namespace Battle.View
             js[0] = Rid;
             js[1] = 0;
             js[2] = GetTestResult();
+            // The server settles the result the battle sent.
+            js[2]["type"] = SingleValue[0];
 
             return js;
         }

@@ -759,13 +759,13 @@ namespace Common.GameDatas
                 switch (ability)
                 {
                     case PlayerAbility.Hp:
-                        _allPlayers[playerId][(int)ability] = (int)_allPlayers[playerId][(int)ability] + value;
+                        _allPlayers[playerId][(int)PlayerDataType.HP] = (int)_allPlayers[playerId][(int)PlayerDataType.HP] + value;
                         break;
                     case PlayerAbility.Def:
-                        _allPlayers[playerId][(int)ability] = (int)_allPlayers[playerId][(int)ability] + value;
+                        _allPlayers[playerId][(int)PlayerDataType.DEF] = (int)_allPlayers[playerId][(int)PlayerDataType.DEF] + value;
                         break;
                     case PlayerAbility.Atk:
-                        _allPlayers[playerId][(int)ability] = (int)_allPlayers[playerId][(int)ability] + value;
+                        _allPlayers[playerId][(int)PlayerDataType.ATK] = (int)_allPlayers[playerId][(int)PlayerDataType.ATK] + value;
                         break;
                 }
                 return true;

@@ -58,6 +58,11 @@ namespace Engine.Resource
         public static IResourceItem[] GetResoureItemsFromServer(Json data)
         {
             var items = new List<IResourceItem>();
+            if (!data.IsArray && !data.IsObject)
+            {
+                // An empty reply (the debug replies' bare Json) holds no items.
+                return items.ToArray();
+            }
             foreach (var pair in data)
             {
                 items.Add(GetResoureItemFromServer(pair.Value));

@@ -40,10 +40,40 @@ namespace UnityEngine.Events
             Calls.Remove(call);
         }
 
-        // A copy of the listeners, so listeners added or removed during Invoke take effect on the next one.
+        // Listeners wired in the inspector: a target object and a method name, copied with the object.
+        [Serializable]
+        internal class PersistentCall
+        {
+            public Object target;
+            public string methodName;
+        }
+
+        [SerializeField]
+        private List<PersistentCall> m_PersistentCalls = new List<PersistentCall>();
+
+        internal void AddPersistentListener(Object target, string methodName)
+        {
+            m_PersistentCalls.Add(new PersistentCall { target = target, methodName = methodName });
+        }
+
+        // A copy of the listeners (inspector-wired ones first), so listeners added or removed during
+        // Invoke take effect on the next one.
         protected Delegate[] GetCalls()
         {
-            return Calls.ToArray();
+            List<Delegate> calls = new List<Delegate>();
+            if (m_PersistentCalls != null && m_PersistentCalls.Count > 0)
+            {
+                Type type = GetType().GetMethod("AddListener").GetParameters()[0].ParameterType;
+                foreach (PersistentCall call in m_PersistentCalls)
+                {
+                    if (call.target != null)
+                    {
+                        calls.Add(Delegate.CreateDelegate(type, call.target, call.methodName));
+                    }
+                }
+            }
+            calls.AddRange(Calls);
+            return calls.ToArray();
         }
 
         public void RemoveAllListeners()

@@ -29,8 +29,9 @@ namespace Assets.Common.Scripts.Datas.UIData
             RobEvent = new RobDataEvent();
             RobTarget = new RobTargetData();
             RobStatus = new RobStatusData();
+            // Left at its initial true: nothing fetches the step before the first visit, so that
+            // visit fetches step, weak/protect state and target as a visit after a battle does.
             AfterBattleUpdate = new ServerUpdateData();
-            AfterBattleUpdate.Tag = false;
             GiveUp = false;
 
             ReportInfo = new RobReportInfo();

@@ -1,0 +1,81 @@
+using System.Collections.Generic;
+using System.IO;
+using Common.Data;
+using Engine.Stage;
+using UnityEngine;
+using Xunit;
+
+[Collection("game")]
+public class AchieveTests
+{
+    static void LogIn()
+    {
+        GameFixture.Boot();
+        GamePlayer.Execute("send Canvas/LoginController DebugMrJump", TextWriter.Null);
+        Assert.True(GameFixture.RunUntil(() => GameObject.Find("MainCanvas/SystemMsgLayer/MessageNormal") != null));
+        GamePlayer.Execute("send MainCanvas/SystemMsgLayer/MessageNormal OnCancel", TextWriter.Null);
+        Assert.True(GameFixture.RunUntil(() => GameObject.Find("Canvas/SubUI/MapController") != null));
+        StandInPlayer.Run(5f);
+    }
+
+    static AchieveUnlock Condition(GameObject panel, int index)
+    {
+        return panel.transform.Find("ItemContainer/item [" + index + "]").GetComponent<AchieveUnlock>();
+    }
+
+    [Fact]
+    public void AnAchievementLockIsOpenedWithResources()
+    {
+        LogIn();
+        var updated = false;
+
+        var panel = AchieveCommonLockPanel.addObject(8, () => updated = true);
+        StandInPlayer.Run(0.5f);
+        var spend = Condition(panel, 1);
+        Assert.True(spend.ResourceBtn.interactable);
+        Assert.False(PBDatas.AchieveData.GetAchieveStatus(8, 1));
+        spend.OnClickResource();
+        StandInPlayer.Run(1f);
+
+        Assert.True(PBDatas.AchieveData.GetAchieveStatus(8, 1));
+        Assert.False(spend.ResourceBtn.gameObject.activeSelf);
+        Assert.False(updated);
+        Assert.Equal(0, StandInPlayer.ErrorCount);
+    }
+
+    [Fact]
+    public void AnAchievementGoesToItsScreen()
+    {
+        LogIn();
+
+        var panel = AchieveCommonLockPanel.addObject(8, null);
+        StandInPlayer.Run(0.5f);
+        var enhance = Condition(panel, 0);
+        Assert.True(enhance.GoTarget.activeSelf);
+        Assert.StartsWith("強化武將 10 次", enhance.ConditionText.text);
+        enhance.OnClickToTarget();
+        StandInPlayer.Run(3f);
+
+        Assert.Null(Object.FindObjectOfType<AchieveCommonLockPanel>());
+        Assert.True(StageManager.HasStage(SID.EnhanceController));
+    }
+
+    [Fact]
+    public void AnAchievementLinkOpensItsAddressAndTellsTheServer()
+    {
+        LogIn();
+        var logs = new List<string>();
+        System.Action<string, string, LogType> listen = (message, stack, type) => logs.Add(message);
+        StandInPlayer.LogReceived += listen;
+
+        var panel = AchieveCommonLockPanel.addObject(56, null);
+        StandInPlayer.Run(0.5f);
+        Condition(panel, 0).OnClickToTarget();
+        StandInPlayer.Run(1f);
+        StandInPlayer.LogReceived -= listen;
+
+        Assert.Contains("Application.OpenURL: https://www.example.com/event", logs);
+        Assert.Contains(logs, m => m.StartsWith("收到Rid[68]回傳資料 status : 0"));
+        Assert.Equal(0, StandInPlayer.ErrorCount);
+    }
+}

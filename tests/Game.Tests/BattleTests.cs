@@ -1,0 +1,273 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using Battle.Data;
+using Battle.View;
+using Engine.Stage;
+using UnityEngine;
+using Xunit;
+
+[Collection("game")]
+public class BattleTests
+{
+    /// <summary>
+    /// The offline login from the Login scene, declining the battle-restore offer, up to the map.
+    /// </summary>
+    static void LogIn()
+    {
+        GameFixture.Boot();
+        GamePlayer.Execute("send Canvas/LoginController DebugMrJump", TextWriter.Null);
+        Assert.True(GameFixture.RunUntil(() => GameObject.Find("MainCanvas/SystemMsgLayer/MessageNormal") != null));
+        GamePlayer.Execute("send MainCanvas/SystemMsgLayer/MessageNormal OnCancel", TextWriter.Null);
+        Assert.True(GameFixture.RunUntil(() => GameObject.Find("Canvas/SubUI/MapController") != null));
+        StandInPlayer.Run(5f);
+    }
+
+    /// <summary>
+    /// Battle ready for stage 101101: the first friend helper, the team check's battle button, up to the
+    /// player's first move in scene BattleV2.
+    /// </summary>
+    static BVController EnterBattle()
+    {
+        LogIn();
+        BattleReadyController.OpenBattleReadyUI(SID.MapController, BattleSelectData.PVE(101101));
+        StandInPlayer.Run(2f);
+        UnityEngine.Object.FindObjectsOfType<BattleReadyFriendInfo>()[0].OnClick();
+        StandInPlayer.Run(1f);
+        UnityEngine.Object.FindObjectOfType<BattleReadyTeamCheck>().OnGoBattle();
+        Assert.True(GameFixture.RunUntil(() => BVController.Instance != null && BVController.Instance.BData != null
+            && BVController.Instance.BData.CurrectState == BattleStateType.WaitingForPlayer && !BVController.Instance.Mask.activeSelf));
+        Assert.Equal(SID.BVController, StageManager.GetNowSceneSID);
+        return BVController.Instance;
+    }
+
+    /// <summary>
+    /// Where a factory's shape fits on the map, bottom rows first and under the monsters (columns 2, 4
+    /// and 6) first: shape cell -> map index.
+    /// </summary>
+    static Json Place(BattleDataV2 battle, int box, bool underMonsters = true)
+    {
+        var shape = battle.Box.GetShape(BattleBoxType.Main, box);
+        var anchors = Enumerable.Range(0, BattleConfig.MAP_TOTAL_UNIT_NUM).OrderByDescending(i => MapMethod.IndexToRow(i))
+            .ThenBy(i => MapMethod.IndexToCol(i) % 2 == (underMonsters ? 0 : 1) ? 0 : 1).ThenBy(i => i);
+        foreach (int anchor in anchors)
+        {
+            var put = new Json();
+            bool fits = true;
+            for (int cell = 0; cell < BattleConfig.SHAPE_UNIT_NUM && fits; cell++)
+            {
+                if (shape.GetShapeBlock(cell) != null)
+                {
+                    int row = MapMethod.IndexToRow(anchor) + cell / 3 - 1;
+                    int col = MapMethod.IndexToCol(anchor) + cell % 3 - 1;
+                    fits = MapMethod.IsInMap(row, col) && battle.Map.IsCanPutDown(MapMethod.ToIndex(row, col));
+                    put[cell.ToString()] = MapMethod.ToIndex(row, col);
+                }
+            }
+            if (fits)
+            {
+                return put;
+            }
+        }
+        return null;
+    }
+
+    static void Run(BVController bv, System.Collections.IEnumerator routine)
+    {
+        bv.StartCoroutine(routine);
+        StandInPlayer.Frame();
+        GameFixture.RunUntil(() => !bv.Mask.activeSelf || bv.BData.ResultType != BattleResultType.None);
+        StandInPlayer.Run(2f);
+    }
+
+    static BattleDataV2 StartedBattle()
+    {
+        var battle = new BattleDataV2(RID180Request.GetTestBattleData());
+        battle.RunReplay(BattleStateType.BattleStart, null);
+        return battle;
+    }
+
+    static Json Handle(BattleStateType type, Json param)
+    {
+        var handle = new Json();
+        handle.IsArray = true;
+        handle[0] = (int)type;
+        handle[1] = param;
+        return handle;
+    }
+
+    [Fact]
+    public void APveBattleFromBattleReadyTakesShapesAndASkillAndEndsOnItsResult()
+    {
+        var bv = EnterBattle();
+        var battle = bv.BData;
+
+        Run(bv, bv.RunPutDownShape(BattleBoxType.Main, 0, Place(battle, 0)));
+        Run(bv, bv.RunPutDownShape(BattleBoxType.Main, 1, Place(battle, 1)));
+        Assert.Equal(3, battle.NowRound);
+        Assert.Contains("\"h\":[[1,", PlayerPrefs.GetString(BVController.PlayerPrefs_BattleData));
+
+        var hero = battle.Teams.GetHero(battle.Map.GetAllHeroOrderID()[0]);
+        hero.Gas = hero.MaxGas;
+        int monsterHp = battle.Monster.GetAllMonsters().Sum(m => m.Hp);
+        Run(bv, bv.RunMainSkill(hero.OrderId, new List<IBVActionObj>()));
+        GameFixture.RunUntil(() => PlayerPrefs.GetString(BVController.PlayerPrefs_BattleData) == "[]");
+
+        Assert.True(battle.Monster.GetAllMonsters().Sum(m => m.Hp) < monsterHp);
+        Assert.Equal(BattleResultType.Win, battle.ResultType);
+        Assert.Equal("[]", PlayerPrefs.GetString(BVController.PlayerPrefs_BattleData));
+        Assert.NotNull(UnityEngine.Object.FindObjectOfType<BVWinMsg>());
+        Assert.Equal(0, StandInPlayer.ErrorCount);
+    }
+
+    [Fact]
+    public void GivingUpLosesTheBattleAndReturnsToTheMap()
+    {
+        var bv = EnterBattle();
+
+        Run(bv, bv.RunGiveUp());
+
+        Assert.Equal(BattleResultType.Lose, bv.BData.ResultType);
+        Assert.True(GameFixture.RunUntil(() => GameObject.Find("Canvas/SubUI/MapController") != null));
+        Assert.Equal("[]", PlayerPrefs.GetString(BVController.PlayerPrefs_BattleData));
+        Assert.Equal(0, StandInPlayer.ErrorCount);
+    }
+
+    [Fact]
+    public void AcceptingTheRestoreOfferAtLoginReplaysTheSavedHandlesInBattle()
+    {
+        GameFixture.Boot();
+        PlayerPrefs.SetString(BVController.PlayerPrefs_BattleData, "{\"s\":321,\"h\":[[1,null],[2,[0,0,{\"4\":38}]]]}");
+        GamePlayer.Execute("send Canvas/LoginController DebugMrJump", TextWriter.Null);
+        Assert.True(GameFixture.RunUntil(() => GameObject.Find("MainCanvas/SystemMsgLayer/MessageNormal") != null));
+        GamePlayer.Execute("send MainCanvas/SystemMsgLayer/MessageNormal OnEnter", TextWriter.Null);
+
+        Assert.True(GameFixture.RunUntil(() => BVController.Instance != null && BVController.Instance.BData != null
+            && BVController.Instance.BData.CurrectState == BattleStateType.WaitingForPlayer));
+        Assert.Equal(SID.BVController, StageManager.GetNowSceneSID);
+        Assert.Equal(1, BVController.Instance.BData.NowRound);
+
+        // The last move replays in view once the player has read the tip.
+        Assert.True(GameFixture.RunUntil(() => GameObject.Find("MainCanvas/SystemMsgLayer/MessageNormal") != null));
+        GamePlayer.Execute("send MainCanvas/SystemMsgLayer/MessageNormal OnEnter", TextWriter.Null);
+        Assert.True(GameFixture.RunUntil(() => BVController.Instance.BData.NowRound == 2 && !BVController.Instance.Mask.activeSelf));
+        Assert.Equal(0, StandInPlayer.ErrorCount);
+    }
+
+    [Fact]
+    public void APlacedShapeLeavesItsHeroOnTheMapAndADumpedOneItsFactory()
+    {
+        LogIn();
+        var battle = StartedBattle();
+        var shape = battle.Box.GetShape(BattleBoxType.Main, 0);
+        var put = Place(battle, 0);
+
+        battle.RunReplay(BattleStateType.PutDownShape, Json.Parse("[0, 0, " + put + "]"));
+
+        var heroCell = battle.Map.GetAllHeroIndex().Single();
+        Assert.Contains(put.Values.Select(v => (int)v), cell => cell == heroCell);
+        Assert.False(battle.Map.IsCanPutDown(heroCell));
+        Assert.NotSame(shape, battle.Box.GetShape(BattleBoxType.Main, 0));
+        Assert.Equal(2, battle.NowRound);
+
+        var dumped = battle.Box.GetShape(BattleBoxType.Main, 1);
+        battle.RunReplay(BattleStateType.DumpShape, Json.Parse("[0, 1]"));
+        Assert.Equal(1, battle.Record.DumpNum);
+        Assert.NotSame(dumped, battle.Box.GetShape(BattleBoxType.Main, 1));
+    }
+
+    [Fact]
+    public void TheUnitsHitTheMonstersAheadAndTheMonstersHitBack()
+    {
+        LogIn();
+        var battle = StartedBattle();
+        int monsterHp = battle.Monster.GetAllMonsters().Sum(m => m.Hp);
+        int userHp = battle.User.UserObj.Hp;
+
+        battle.RunReplay(BattleStateType.PutDownShape, Json.Parse("[0, 0, " + Place(battle, 0) + "]"));
+        Assert.True(battle.Monster.GetAllMonsters().Sum(m => m.Hp) < monsterHp);
+
+        for (int i = 0; i < 4 && battle.User.UserObj.Hp == userHp; i++)
+        {
+            battle.RunReplay(BattleStateType.PutDownShape, Json.Parse("[0, 0, " + Place(battle, 0, false) + "]"));
+        }
+        Assert.True(battle.User.UserObj.Hp < userHp);
+        Assert.Equal(BattleResultType.None, battle.ResultType);
+    }
+
+    [Fact]
+    public void AMainSkillHurtsTheMonstersAndNeedsAFullGauge()
+    {
+        LogIn();
+        var battle = StartedBattle();
+        battle.RunReplay(BattleStateType.PutDownShape, Json.Parse("[0, 0, " + Place(battle, 0) + "]"));
+        var hero = battle.Teams.GetHero(battle.Map.GetAllHeroOrderID()[0]);
+        int hp = battle.Monster.GetAllMonsters().Sum(m => m.Hp);
+        int errors = StandInPlayer.ErrorCount;
+
+        battle.RunReplay(BattleStateType.MainSkill, Json.Parse("[" + hero.OrderId + ", []]"));
+        Assert.Equal(hp, battle.Monster.GetAllMonsters().Sum(m => m.Hp));
+        Assert.Equal(errors + 1, StandInPlayer.ErrorCount);
+
+        hero.Gas = hero.MaxGas;
+        battle.RunReplay(BattleStateType.MainSkill, Json.Parse("[" + hero.OrderId + ", []]"));
+        Assert.True(battle.Monster.GetAllMonsters().Sum(m => m.Hp) < hp);
+        Assert.Equal(0, hero.Gas);
+        Assert.Equal(1, battle.Record.UseMainSkill);
+    }
+
+    [Fact]
+    public void VerifyReplaysAGoodHandleListAndRefusesStepsAfterTheEnd()
+    {
+        LogIn();
+        var start = Handle(BattleStateType.BattleStart, null);
+        var put = Handle(BattleStateType.PutDownShape, Json.Parse("[0, 0, " + Place(StartedBattle(), 0) + "]"));
+
+        var good = new Json();
+        good[0] = start;
+        good[1] = put;
+        var replayed = BattleDataV2.Verify(RID180Request.GetTestBattleData(), good);
+        Assert.Equal(2, replayed.NowRound);
+        Assert.Equal(BattleResultType.None, replayed.ResultType);
+
+        var bad = new Json();
+        bad[0] = start;
+        bad[1] = Handle(BattleStateType.GiveUp, null);
+        bad[2] = put;
+        Assert.Throws<NotSupportedException>(() => BattleDataV2.Verify(RID180Request.GetTestBattleData(), bad));
+        Assert.Throws<NotSupportedException>(() => StartedBattle().RunReplay(BattleStateType.Restore, null));
+    }
+
+    [Fact]
+    public void TheSeededRandomRepeatsItsDrawsForASeed()
+    {
+        var a = new BDRandom(321);
+        var b = new BDRandom(321);
+        var c = new BDRandom(123);
+        var drawsA = Enumerable.Range(0, 20).Select(i => a.GetInt(0, 1000)).ToList();
+        var drawsB = Enumerable.Range(0, 20).Select(i => b.GetInt(0, 1000)).ToList();
+        var drawsC = Enumerable.Range(0, 20).Select(i => c.GetInt(0, 1000)).ToList();
+
+        Assert.Equal(drawsA, drawsB);
+        Assert.NotEqual(drawsA, drawsC);
+        Assert.All(Enumerable.Range(0, 200).Select(i => a.GetProb()), p => Assert.InRange(p, 0, 99));
+        Assert.Equal(5, a.GetInt(5, 5));
+        Assert.Equal(321UL, b.Seed);
+    }
+
+    [Fact]
+    public void PathFindingJoinsNeighboursOnlyWithinARow()
+    {
+        var cells = new HashSet<int> { 0, 1, 2, 8, 20 };
+        var group = new List<int>();
+
+        BDMethod_PathFinding.Run(1, group, (from, to) => cells.Contains(to));
+        Assert.Equal(new[] { 0, 1, 2, 8 }, group.OrderBy(i => i));
+
+        cells = new HashSet<int> { 6, 7 };
+        group.Clear();
+        BDMethod_PathFinding.Run(6, group, (from, to) => cells.Contains(to));
+        Assert.Empty(group);
+    }
+}

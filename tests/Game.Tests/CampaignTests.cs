@@ -1,0 +1,248 @@
+using System.IO;
+using System.Linq;
+using Assets.Common.Scripts.Datas.UIData;
+using Assets.Timeline;
+using Common.Data;
+using Engine.Stage;
+using UnityEngine;
+using UnityEngine.UI;
+using Xunit;
+
+/// <summary>
+/// Campaign and city buildings: technology, mail, citadel, timeline and the jigsaw map.
+/// </summary>
+[Collection("game")]
+public class CampaignTests
+{
+    const string Rows = "Canvas/SubUI/TechnologyController/_TechnologyMain/TechnologyContainer/TechnologyRow(Clone)";
+
+    static void LogIn()
+    {
+        GameFixture.Boot();
+        GamePlayer.Execute("send Canvas/LoginController DebugMrJump", TextWriter.Null);
+        Assert.True(GameFixture.RunUntil(() => GameObject.Find("MainCanvas/SystemMsgLayer/MessageNormal") != null));
+        GamePlayer.Execute("send MainCanvas/SystemMsgLayer/MessageNormal OnCancel", TextWriter.Null);
+        Assert.True(GameFixture.RunUntil(() => GameObject.Find("Canvas/SubUI/MapController") != null));
+        StandInPlayer.Run(5f);
+    }
+
+    static GameObject Show(SID sid, float seconds = 3f)
+    {
+        MainControl.Instance.StartCoroutine(MainMenuController.ShowTheme(sid));
+        StandInPlayer.Run(seconds);
+        return GameObject.Find("Canvas/SubUI/" + sid);
+    }
+
+    /// <summary>Opens the panel of the army in cell <paramref name="cell"/> of the first row and confirms it.</summary>
+    static TechnologyPanel Confirm(int cell)
+    {
+        GameObject.Find(Rows + "/AmyContainerList" + cell + "/ArmyItem(Clone)").GetComponent<TechnologyArmyCard>().OnClick();
+        var panel = GameObject.Find("Canvas/TechnologyPanel(Clone)").GetComponent<TechnologyPanel>();
+        panel.OnEnter();
+        StandInPlayer.Run(3f);
+        return panel;
+    }
+
+    [Fact]
+    public void TechnologyUnlocksAnArmyWithItsChips()
+    {
+        LogIn();
+        var screen = Show(SID.TechnologyController);
+        Assert.Equal("2/3", screen.GetComponent<TechnologyController>()._unlockAmount.text);
+
+        PBDatas.UserData.AddArmyChipItem(11, 10);
+        Confirm(1);
+
+        Assert.Equal(1, PBDatas.PlayerData.GetStepByTecID(1016));
+        Assert.Equal(1, PBDatas.PlayerData.GetLvByTecID(1016));
+        Assert.Equal("3/3", screen.GetComponent<TechnologyController>()._unlockAmount.text);
+        Assert.Equal(0, StandInPlayer.ErrorCount);
+    }
+
+    [Fact]
+    public void TechnologyRefusesAnUnlockWithoutChips()
+    {
+        LogIn();
+        Show(SID.TechnologyController);
+
+        var panel = Confirm(1);
+
+        Assert.False(panel._btnEnter.interactable);
+        Assert.Equal("<color='#e63232'>尚缺10</color>", GameObject.Find("Canvas/TechnologyPanel(Clone)/_commonResourceEx0/LackTxt").GetComponent<Text>().text);
+        Assert.False(PBDatas.PlayerData.TechnologyStepData.ContainsKey(1016));
+        Assert.Equal(0, StandInPlayer.ErrorCount);
+    }
+
+    [Fact]
+    public void TechnologyEnhancesThenEvolvesAnArmy()
+    {
+        LogIn();
+        Show(SID.TechnologyController);
+        PBDatas.UserData.AddArmyChipItem(11, 10);
+        PBDatas.UserData.Money = 1000;
+
+        Confirm(0);
+        Assert.Equal(2, PBDatas.PlayerData.GetLvByTecID(1001));
+
+        PBDatas.PlayerData.SetTechnologyLV(1001, 5);
+        PBDatas.UserData.AddArmyChipItem(12, 20);
+        GameObject.Find("Canvas/TechnologyPanel(Clone)").GetComponent<TechnologyPanel>().OnEnter();
+        StandInPlayer.Run(3f);
+
+        Assert.Equal(2, PBDatas.PlayerData.GetStepByTecID(1001));
+        Assert.Equal(1, PBDatas.PlayerData.GetLvByTecID(1001));
+        Assert.Equal(0, StandInPlayer.ErrorCount);
+    }
+
+    [Fact]
+    public void TechnologyStatusFollowsUnlockLevelAndStep()
+    {
+        LogIn();
+        var user = PBDatas.UserData;
+        var locked = new TechnologyMainStruct(1016);
+        var army = new TechnologyMainStruct(1001);
+        user.Money = 1000;
+        Assert.Equal(TechnologyStatus.LOCK, locked.TecStatus);
+        Assert.Equal(TechnologyStatus.EHANCE_NOT_YET, army.TecStatus);
+
+        user.AddArmyChipItem(11, 10);
+        Assert.Equal(TechnologyStatus.CAN_UNLOCK, locked.TecStatus);
+        Assert.Equal(TechnologyStatus.EHANCE, army.TecStatus);
+        // The chip id joins racial and step: racial 1, step 1 -> chip 11.
+        Assert.Equal(11, army.NeedChipIDForEnhance);
+
+        PBDatas.PlayerData.SetTechnologyLV(1001, 5);
+        Assert.Equal(TechnologyStatus.EVOLUTION_NOT_YET, army.TecStatus);
+        user.AddArmyChipItem(12, 20);
+        Assert.Equal(TechnologyStatus.EVOLUTION, army.TecStatus);
+
+        PBDatas.PlayerData.SetTechnologyStep(1001, 3);
+        Assert.Equal(TechnologyStatus.MAX, army.TecStatus);
+        Assert.Null(army.NextArmyByStep);
+    }
+
+    [Fact]
+    public void MailListsAndClaimsOneThenAll()
+    {
+        LogIn();
+        var mail = Show(SID.MailController).GetComponent<MailController>();
+        Assert.Equal(2, mail.MailData.MailList.Count);
+        Assert.Equal("卡坦感恩測試包", GameObject.Find("Canvas/SubUI/MailController/_scrollV2/itemContainer/item [0]/_txtTItle").GetComponent<Text>().text);
+
+        GameObject.Find("Canvas/SubUI/MailController/_scrollV2/itemContainer/item [0]").GetComponent<MailItemRow>().ClickMail();
+        StandInPlayer.Run(2f);
+        Assert.Equal("未領取的信件 1 封", mail._txtNotReceive.text);
+
+        mail.OnClickAllBtn();
+        StandInPlayer.Run(2f);
+        Assert.Empty(mail.MailData.MailList);
+        Assert.False(mail._btnAll.interactable);
+        Assert.Equal(0, StandInPlayer.ErrorCount);
+    }
+
+    [Fact]
+    public void CitadelSavesTheSwappedDefenseTeamOnLeaving()
+    {
+        LogIn();
+        var citadel = Show(SID.CitadelController).GetComponent<CitadelController>();
+        string first = (string)PBDatas.PlayerData.DefenseTeamPIDs[0];
+        string second = (string)PBDatas.PlayerData.DefenseTeamPIDs[1];
+
+        // What a drag of slot 0 onto slot 1 sends upwards.
+        citadel.GetComponentInChildren<TeamDefenseInfo>().OnExchangeDefecseHero(0, 1, 0);
+        citadel.OnReturn();
+        StandInPlayer.Run(3f);
+
+        Assert.Equal(second, (string)PBDatas.PlayerData.DefenseTeamPIDs[0]);
+        Assert.Equal(first, (string)PBDatas.PlayerData.DefenseTeamPIDs[1]);
+        Assert.Equal(0, StandInPlayer.ErrorCount);
+    }
+
+    [Fact]
+    public void TimelineShowsTheYearsAndAYearsEvents()
+    {
+        LogIn();
+        var timeline = Show(SID.TimelineController).GetComponent<TimelineController>();
+        Assert.Equal("16", timeline.TimelineRing.TxCurrentYear.text);
+
+        timeline.OnChoseEventType((int)TimelineEventType.FINISH);
+        StandInPlayer.Run(1f);
+
+        Assert.Equal("初始之島", GameObject.Find("Canvas/SubUI/TimelineController/EventList/itemContainer/item [0]/TxName").GetComponent<Text>().text);
+        Assert.Equal(0, StandInPlayer.ErrorCount);
+    }
+
+    [Fact]
+    public void TimelineYearsAreOrderedWithTheCenturyYears()
+    {
+        LogIn();
+        var data = new TimelineUIData();
+        // Achieved years "16,2-4" and century row 2 still to claim.
+        data.SetData(Json.Parse("['16,2-4', 0, '', '2']"));
+
+        // Table rows 2016-01-01, 01-05 and 01-11 fall on days 1, 5 and 11.
+        Assert.Equal(new[] { 1, 2, 3, 4, 5, 11, 16 }, data.Years.ToArray());
+        Assert.Equal(2, data.GetYearSettingsId(5));
+        Assert.Equal(0, data.GetYearSettingsId(16));
+        var century = data.GetYearEventDetail(5).GetEventItemInfoByType(TimelineEventType.CENTURY).Single();
+        Assert.Equal(100, century.Gold);
+        Assert.Equal(TimelineSeason.NONE, century.Season);
+
+        // A year's events (RID392) keep its century event and mark the gold to claim.
+        data.SetYearData(5, Json.Parse("[[2, 1, [1011, 0], 0]]"));
+        Assert.Equal(new[] { TimelineEventType.FINISH, TimelineEventType.CENTURY }, data.GetYearEventDetail(5).EventItemInfo.Select(e => e.Type).ToArray());
+        Assert.True(data.GetYearEventDetail(5).HasReward);
+        Assert.False(data.NeedUpdateYearData(5));
+        Assert.True(data.NeedUpdateYearData(16));
+    }
+
+    [Fact]
+    public void JigsawMapPlacesTheNewPieceAndAsksItsFootholds()
+    {
+        LogIn();
+        Assert.False(PBDatas.JigsawData.GetSingleJigsawById(101101).Display);
+
+        GameObject.Find("Canvas/SubUI/MapController/EntryBtnLists/m101").GetComponent<MapStageBtn>().OnClick();
+        StandInPlayer.Run(8f);
+
+        Assert.True(StageManager.HasStage(SID.JigsawController));
+        Assert.Equal("普通", GameObject.Find("Canvas/SubUI/JigsawController/DegreeTxt").GetComponent<Text>().text);
+        Assert.True(PBDatas.JigsawData.GetSingleJigsawById(101101).Display);
+        Assert.Equal(0, StandInPlayer.ErrorCount);
+    }
+
+    [Fact]
+    public void JigsawRumoursPastTheirTimeAreRefusedWithTheCodesMessage()
+    {
+        LogIn();
+        GameObject.Find("Canvas/SubUI/MapController/EntryBtnLists/m101").GetComponent<MapStageBtn>().OnClick();
+        StandInPlayer.Run(8f);
+
+        // RID79's rumours ended in 2015: none is left to show.
+        GameObject.Find("Canvas/SubUI/JigsawController").GetComponent<JigsawController>().OnClickRumor();
+        StandInPlayer.Run(2f);
+
+        Assert.Null(GameObject.Find("Canvas/JigsawRumorUI(Clone)"));
+        var message = GameObject.Find("Canvas/MessageNormal") ?? GameObject.Find("MainCanvas/SystemMsgLayer/MessageNormal");
+        Assert.Equal("目前沒有傳聞", message.GetComponent<MessageNormal>().Content.text);
+        Assert.Equal(0, StandInPlayer.ErrorCount);
+    }
+
+    [Fact]
+    public void JigsawPiecesAreFoundByMapAndIndex()
+    {
+        LogIn();
+        var jigsaws = PBDatas.JigsawData;
+
+        // Map 1011 runs from piece 101101 to 101101; RID71 gave that piece.
+        Assert.Equal(1, jigsaws.TotalJigsawNum(1011));
+        Assert.Equal(101101, jigsaws.GetJigsawIdByMapId(1011, 1));
+        Assert.Equal(0, jigsaws.GetJigsawIdByMapId(1011, 2));
+        Assert.True(jigsaws.IsGetAllJigsaw(1011));
+        Assert.False(jigsaws.IsLockedJigsaw(101101));
+        Assert.True(jigsaws.IsLockedJigsaw(301101));
+        var piece = jigsaws.GetSingleJigsawById(201101);
+        Assert.Equal(2011, piece.MapId);
+        Assert.Equal(1, piece.JigsawIndex);
+    }
+}

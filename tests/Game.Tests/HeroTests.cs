@@ -1,0 +1,332 @@
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using Assets.Common.Scripts.Datas.UIData;
+using Common.Players;
+using Engine.Stage;
+using UnityEngine;
+using UnityEngine.UI;
+using Xunit;
+using static Common.Data.PBDatas;
+
+[Collection("game")]
+public class HeroTests
+{
+    const string Sub = "Canvas/SubUI/";
+
+    static void LogIn()
+    {
+        GameFixture.Boot();
+        GamePlayer.Execute("send Canvas/LoginController DebugMrJump", TextWriter.Null);
+        Assert.True(GameFixture.RunUntil(() => GameObject.Find("MainCanvas/SystemMsgLayer/MessageNormal") != null));
+        GamePlayer.Execute("send MainCanvas/SystemMsgLayer/MessageNormal OnCancel", TextWriter.Null);
+        Assert.True(GameFixture.RunUntil(() => GameObject.Find("Canvas/SubUI/MapController") != null));
+        StandInPlayer.Run(5f);
+    }
+
+    static void Open(SID sid)
+    {
+        GamePlayer.Execute("send Canvas/MainMenuController GoToUI " + sid, TextWriter.Null);
+        StandInPlayer.Run(3f);
+    }
+
+    static void Send(string path, string method)
+    {
+        GamePlayer.Execute("send \"" + path + "\" " + method, TextWriter.Null);
+        StandInPlayer.Run(2f);
+    }
+
+    static string Item(SID sid, int index)
+    {
+        return Sub + sid + "/LayoutGroup/itemContainer/item [" + index + "]";
+    }
+
+    static string Message()
+    {
+        return GameObject.Find("MainCanvas/SystemMsgLayer/MessageNormal").GetComponent<MessageNormal>().Content.text;
+    }
+
+    [Theory]
+    [InlineData(SID.TeamController)]
+    [InlineData(SID.EditController)]
+    [InlineData(SID.EnhanceController)]
+    [InlineData(SID.EvolutionController)]
+    [InlineData(SID.FireController)]
+    [InlineData(SID.GrantController)]
+    [InlineData(SID.PlayerListController)]
+    [InlineData(SID.CollectionController)]
+    [InlineData(SID.HeroExchangeController)]
+    public void EachHeroScreenOpensFromTheHomeScreen(SID sid)
+    {
+        LogIn();
+
+        Open(sid);
+
+        Assert.True(StageManager.HasStage(sid));
+        Assert.NotNull(GameObject.Find(Sub + sid));
+        Assert.Equal(0, StandInPlayer.ErrorCount);
+    }
+
+    [Fact]
+    public void ASwappedHeroIsSavedWhenTheTeamScreenIsLeft()
+    {
+        LogIn();
+        Open(SID.EditController);
+        string edit = Sub + "EditController";
+        Send(edit + "/EditMainUI/HeroContainers1/EditHeroCard(Clone)", "BtnHero");
+        string picked = (string)PlayerData.AllPlayers.Keys.First(k => !PlayerData.IsInTeam(k));
+        var panel = GameObject.Find(edit + "/EditHeroPanel(Clone)").GetComponent<EditHeroNew>();
+        panel.OnClickSmallCard(new object[] { picked });
+        panel.OnClickChange();
+        StandInPlayer.Run(1f);
+
+        Open(SID.MapController);
+
+        Assert.Equal(picked, (string)PlayerData.GetPlayerTeamDatas(PlayerData.CurrectTeamNum).PlayerId[1]);
+        Assert.Equal(0, StandInPlayer.ErrorCount);
+    }
+
+    [Fact]
+    public void ATeamTabChoosesTheTeamNumberSavedOnLeaving()
+    {
+        LogIn();
+        Open(SID.EditController);
+        Assert.Equal(0, PlayerData.CurrectTeamNum);
+
+        GamePlayer.Execute("click " + Sub + "EditController/EditMainUI/TabBtn3/NormalButton", TextWriter.Null);
+        StandInPlayer.Run(1f);
+        Open(SID.MapController);
+
+        Assert.Equal(2, PlayerData.CurrectTeamNum);
+        Assert.Equal(0, StandInPlayer.ErrorCount);
+    }
+
+    [Fact]
+    public void FoodRaisesTheChosenHerosLevel()
+    {
+        LogIn();
+        Open(SID.EnhanceController);
+        Send(Item(SID.EnhanceController, 0), "OnClick");
+        var eater = GameObject.Find(Sub + "EnhanceController").GetComponent<EnhanceMain>().EaterCard.PID;
+        string up = Sub + "EnhanceController/_EnhanceUpController";
+
+        Send(up, "Increase");
+        Send(up, "GoEnhance");
+
+        Assert.Equal(2, PlayerData.GetPlayerByPlayerId(eater).Level);
+        Assert.Equal("Lv2", GameObject.Find(up + "/_EnhancePage/_txtLV0").GetComponent<Text>().text);
+        Assert.Equal(0, StandInPlayer.ErrorCount);
+    }
+
+    [Fact]
+    public void OpeningEnhanceTurnsTheExchangedFoodIntoAttributeFood()
+    {
+        LogIn();
+        int food = UserData.GetEnhanceFoodItemNum(1);
+
+        Open(SID.EnhanceController);
+
+        Assert.Equal(food + 100, UserData.GetEnhanceFoodItemNum(1));
+        Assert.Equal(0, StandInPlayer.ErrorCount);
+    }
+
+    [Fact]
+    public void AnItemGrantRaisesTheHerosEnhancedHp()
+    {
+        LogIn();
+        Open(SID.GrantController);
+        string pid = GameObject.Find(Item(SID.GrantController, 0)).GetComponent<BoxSmallCard>().PID;
+        Send(Item(SID.GrantController, 0), "OnClick");
+        int hp = PlayerData.GetPlayerByPlayerId(pid).Hp;
+        string panel = Sub + "GrantController/_GrantPanel";
+
+        Send(panel, "Increase");
+        Send(panel, "GoEnhance");
+
+        Assert.Equal(1, PlayerData.GetPlayerByPlayerId(pid).EnhanceHp);
+        Assert.True(PlayerData.GetPlayerByPlayerId(pid).Hp > hp);
+        Assert.Equal(0, StandInPlayer.ErrorCount);
+    }
+
+    [Fact]
+    public void AHeroAtItsLevelCapIsRebornByEatingAnother()
+    {
+        LogIn();
+        string eater = PlayerData.AllPlayers.Keys.First(k => !PlayerData.IsInTeam(k) && !PlayerData.IsInDefanceTeam(k));
+        PlayerData.ResetPlayerLevel(eater, 5);
+        int heroes = PlayerData.GetPlayerNum;
+        Open(SID.EvolutionController);
+        Send(Item(SID.EvolutionController, 0), "OnClick");
+        Send(Item(SID.EvolutionController, 0), "OnClick");
+
+        Send(Sub + "EvolutionController", "OnEvolution");
+        StandInPlayer.Run(3f);
+
+        Assert.Equal(2, PlayerData.GetPlayerByPlayerId(eater).Born);
+        Assert.Equal(1, PlayerData.GetPlayerByPlayerId(eater).Level);
+        Assert.Equal(heroes - 1, PlayerData.GetPlayerNum);
+        Assert.NotNull(GameObject.Find("Canvas/EvolutionResultPanel(Clone)"));
+        Assert.Equal(0, StandInPlayer.ErrorCount);
+    }
+
+    [Fact]
+    public void EvolvingWithNoMaterialIsRefusedWithItsMessage()
+    {
+        LogIn();
+        string eater = PlayerData.AllPlayers.Keys.First(k => !PlayerData.IsInTeam(k) && !PlayerData.IsInDefanceTeam(k));
+        PlayerData.ResetPlayerLevel(eater, 5);
+        Open(SID.EvolutionController);
+        Send(Item(SID.EvolutionController, 0), "OnClick");
+
+        Send(Sub + "EvolutionController", "OnEvolution");
+
+        Assert.Equal("無法進化", Message());
+        Assert.Equal(1, PlayerData.GetPlayerByPlayerId(eater).Born);
+    }
+
+    [Fact]
+    public void SoldHeroesLeaveTheListForGold()
+    {
+        LogIn();
+        int heroes = PlayerData.GetPlayerNum;
+        Open(SID.FireController);
+        Send(Item(SID.FireController, 0), "OnClick");
+        Send(Item(SID.FireController, 1), "OnClick");
+        Assert.Equal("200", GameObject.Find(Sub + "FireController/SellMoney").GetComponent<Text>().text);
+
+        Send(Sub + "FireController", "OnSell");
+        Send("MainCanvas/SystemMsgLayer/MessageNormal", "OnEnter");
+
+        Assert.Equal(heroes - 2, PlayerData.GetPlayerNum);
+        Assert.Equal("0", GameObject.Find(Sub + "FireController/SellMoney").GetComponent<Text>().text);
+        Assert.Equal(0, StandInPlayer.ErrorCount);
+    }
+
+    [Fact]
+    public void EnoughChipsAreExchangedForTheHero()
+    {
+        LogIn();
+        int heroes = PlayerData.GetPlayerNum;
+        Open(SID.HeroExchangeController);
+        Send(Sub + "HeroExchangeController/_ScrollRect/itemContainer/item [0]", "OnExchange");
+
+        Send("Canvas/HeroExchangePanel(Clone)", "OnEnter");
+
+        Assert.Equal(heroes + 1, PlayerData.GetPlayerNum);
+        Assert.Equal(0, UserData.GetHeroChipItemNum(1101));
+        Assert.Equal(0, StandInPlayer.ErrorCount);
+    }
+
+    [Fact]
+    public void TheBigCardLocksAndUnlocksItsHero()
+    {
+        LogIn();
+        Open(SID.FireController);
+        string card = Item(SID.FireController, 0) + "/Position/RRContainer/Content/PlayerSmallCardV2(Clone)";
+        string pid = GameObject.Find(Item(SID.FireController, 0)).GetComponent<BoxSmallCard>().PID;
+        Send(card, "OnLongPressDown");
+        string big = "Canvas/RRContainer/Content/PlayerBigCardV2(Clone)";
+
+        Send(big, "OnLockClick");
+        Assert.True(PlayerData.GetPlayerByPlayerId(pid).Lock);
+        Assert.True(GameObject.Find(big + "/LockIcons1").activeSelf);
+
+        Send(big, "OnUnLockClick");
+        Assert.False(PlayerData.GetPlayerByPlayerId(pid).Lock);
+        Assert.Equal(0, StandInPlayer.ErrorCount);
+    }
+
+    [Fact]
+    public void TheEnhanceCostFollowsTheExpGapToTheTargetLevel()
+    {
+        LogIn();
+        Open(SID.EnhanceController);
+        Send(Item(SID.EnhanceController, 0), "OnClick");
+        string up = Sub + "EnhanceController/_EnhanceUpController";
+        Send(up, "Increase");
+        GamePlayer.Execute("send " + up + " OnValueChanged 1", TextWriter.Null);
+        var page = GameObject.Find(up + "/_EnhancePage").GetComponent<EnhancePage>();
+        var hero = ((EnhanceUIData)UIDatas.UI(SID.EnhanceController)).SelectPlayer;
+        int gap = Common.Settings.PBSettingsV3.Level.GetExp(hero.Born, hero.Level + 1) - hero.Exp;
+
+        // Food of the hero's own attribute counts one and a half; coins follow the born's ratio.
+        Assert.Equal(Mathf.CeilToInt(gap / 1.5f).ToString(), GameObject.Find(up + "/_costTxt0").GetComponent<Text>().text);
+        Assert.Equal(Mathf.CeilToInt(gap * Common.Settings.PBSettingsV3.Level.GetEnhanceCostRatio(hero.Born)), page.GetCoinCost());
+    }
+
+    [Fact]
+    public void AnEvolutionCostsItsBornsPricePerMaterial()
+    {
+        LogIn();
+        string eater = PlayerData.AllPlayers.Keys.First(k => !PlayerData.IsInTeam(k) && !PlayerData.IsInDefanceTeam(k));
+        PlayerData.ResetPlayerLevel(eater, 5);
+        int money = UserData.Money;
+        Open(SID.EvolutionController);
+        Send(Item(SID.EvolutionController, 0), "OnClick");
+        Send(Item(SID.EvolutionController, 0), "OnClick");
+
+        Send(Sub + "EvolutionController", "OnEvolution");
+
+        Assert.Equal(money - Common.Settings.PBSettingsV3.Fixed.GetEvolutionCost(1), UserData.Money);
+    }
+
+    [Fact]
+    public void TheHeroListIsFilteredByAttributeAndSortedByStar()
+    {
+        LogIn();
+        var ids = PlayerData.AllPlayers.Keys.Where(k => PlayerData.GetPlayerByPlayerId(k).Kind == PlayerKind.HERO).ToList();
+
+        var byStar = SortCardMethod.GetFilterList(ids, new SortData(SelectSort.STAR, false));
+        var stars = byStar.Select(k => PlayerData.GetPlayerByPlayerId(k).Star).ToList();
+        Assert.Equal(ids.Count, byStar.Count);
+        Assert.Equal(stars.OrderByDescending(x => x), stars);
+
+        var blueOnly = new SortData(SelectSort.STAR, false);
+        blueOnly.Attribute = new List<int> { (int)PlayerAttribute.Blue };
+        var blue = SortCardMethod.GetFilterList(ids, blueOnly);
+        Assert.NotEmpty(blue);
+        Assert.All(blue, k => Assert.Equal(PlayerAttribute.Blue, PlayerData.GetPlayerByPlayerId(k).Attribute));
+
+        blueOnly.Attribute = new List<int>();
+        Assert.Empty(SortCardMethod.GetFilterList(ids, blueOnly));
+        Assert.Empty(SortCardMethod.GetFilterList(ids, new SortData(SelectSort.F_SCORE, false)));
+    }
+
+    [Fact]
+    public void ACardWithoutASepPassesEverySepFilter()
+    {
+        var none = new List<int>();
+        var fighters = new List<int> { (int)PlayerSep1.Fighter };
+
+        Assert.True(SortCardMethod.FilterAttributeAndSep(1, 0, new List<int> { 1 }, none));
+        Assert.False(SortCardMethod.FilterAttributeAndSep(1, 2, new List<int> { 1 }, fighters));
+        Assert.False(SortCardMethod.FilterAttributeAndSep(2, (int)PlayerSep1.Fighter, new List<int> { 1 }, fighters));
+    }
+
+    [Fact]
+    public void OnlyTheThreeBaseAbilitiesHaveARate()
+    {
+        Assert.Equal(PlayerAbilityRate.Hp, PlayerAbilityMethod.To(PlayerAbility.Hp));
+        Assert.Equal(PlayerAbilityRate.Atk, PlayerAbilityMethod.To(PlayerAbility.Atk));
+        Assert.Equal(PlayerAbilityRate.Def, PlayerAbilityMethod.To(PlayerAbility.Def));
+        Assert.Throws<System.NotSupportedException>(() => PlayerAbilityMethod.To(PlayerAbility.Army));
+    }
+
+    [Fact]
+    public void AHerosAbilitiesGrowWithLevelAndEnhancement()
+    {
+        LogIn();
+        string pid = PlayerData.AllPlayers.Keys.First();
+        var hero = PlayerData.GetPlayerByPlayerId(pid);
+        int hp = hero.Hp, atk = hero.Atk, def = hero.Def;
+
+        PlayerData.ResetPlayerLevel(pid, 3);
+        Assert.True(hero.Hp > hp && hero.Atk > atk && hero.Def > def);
+
+        hp = hero.Hp;
+        atk = hero.Atk;
+        PlayerData.AllPlayers[pid][3] = 10;
+        Assert.True(hero.Hp > hp);
+        Assert.Equal(atk, hero.Atk);
+    }
+}

@@ -1,0 +1,136 @@
+using System.IO;
+using Common.Data;
+using Common.GameDatas;
+using UnityEngine;
+using Xunit;
+
+[Collection("game")]
+public class ProgressTests
+{
+    static void LogIn()
+    {
+        GameFixture.Boot();
+        GamePlayer.Execute("send Canvas/LoginController DebugMrJump", TextWriter.Null);
+        Assert.True(GameFixture.RunUntil(() => GameObject.Find("MainCanvas/SystemMsgLayer/MessageNormal") != null));
+        GamePlayer.Execute("send MainCanvas/SystemMsgLayer/MessageNormal OnCancel", TextWriter.Null);
+        Assert.True(GameFixture.RunUntil(() => GameObject.Find("Canvas/SubUI/MapController") != null));
+        StandInPlayer.Run(5f);
+    }
+
+    static DailyTaskPanel OpenDailyTasks()
+    {
+        LogIn();
+        GamePlayer.Execute("send Canvas/SubUI/MapController OpenDailyTask", TextWriter.Null);
+        StandInPlayer.Run(1f);
+        return Object.FindObjectOfType<DailyTaskPanel>();
+    }
+
+    static DailyTaskItem Task(DailyTaskPanel panel, int index)
+    {
+        return panel._ScrollRect.itemContainer.transform.Find("item [" + index + "]").GetComponent<DailyTaskItem>();
+    }
+
+    [Fact]
+    public void ADailyTaskIsClaimed()
+    {
+        var panel = OpenDailyTasks();
+        Assert.Equal(12, panel._ScrollRect.itemCount);
+        var task = Task(panel, 0);
+        Assert.Equal("每日任務 11", task.TitleTxt.text);
+        Assert.True(task.ReceiveBtn.gameObject.activeSelf);
+        Assert.False(Task(panel, 1).ReceiveBtn.gameObject.activeSelf);
+
+        var gold = PBDatas.UserData.Gold;
+        task.OnReceiveBtn();
+        StandInPlayer.Run(1f);
+
+        Assert.Equal(11, panel._ScrollRect.itemCount);
+        Assert.Equal(gold + 500, PBDatas.UserData.Gold);
+        Assert.Equal(0, PBDatas.DailyTaskData.CavReceiveCount);
+        Assert.NotEqual("每日任務 11", Task(panel, 0).TitleTxt.text);
+        Assert.Equal(0, StandInPlayer.ErrorCount);
+    }
+
+    [Fact]
+    public void DailyTasksAreFiltered()
+    {
+        var panel = OpenDailyTasks();
+
+        panel.OnClickFilter(3);
+        Assert.Equal(6, panel._ScrollRect.itemCount);
+        Assert.All(PBDatas.DailyTaskData.TempList, t => Assert.True(t.IsActivity));
+        Assert.Equal("已完成", panel.FilterTitleTxt.text);
+        panel.OnClickFilter((int)DailyTaskType.DAY);
+        Assert.Equal(6, panel._ScrollRect.itemCount);
+        Assert.All(PBDatas.DailyTaskData.TempList, t => Assert.False(t.IsActivity));
+        panel.OnClickFilter((int)DailyTaskType.ALL);
+        Assert.Equal(12, panel._ScrollRect.itemCount);
+        Assert.Equal(0, StandInPlayer.ErrorCount);
+    }
+
+    [Fact]
+    public void AMissedLoginDayIsBought()
+    {
+        LogIn();
+        MainControl.Instance.StartCoroutine(MainMenuController.ShowTheme(SID.CityController));
+        StandInPlayer.Run(3f);
+        GamePlayer.Execute("send Canvas/SubUI/CityController OpenLoginReward", TextWriter.Null);
+        StandInPlayer.Run(1f);
+        var panel = Object.FindObjectOfType<LoginRewardPanel>();
+        Assert.NotNull(panel);
+        var got = PBDatas.LoginRewardData.HaveReceiveDay;
+        Assert.Equal("已簽到 " + got + " 天", panel.PrograssTxt.text);
+
+        panel.OnBuy();
+        StandInPlayer.Run(0.5f);
+        Assert.Equal("花費 10 苔光石 補簽第 " + (got + 1) + " 天嗎？", Object.FindObjectOfType<MessageNormal>().Content.text);
+        Object.FindObjectOfType<MessageNormal>().OnEnter();
+        StandInPlayer.Run(1f);
+
+        Assert.InRange(PBDatas.LoginRewardData.HaveReceiveDay, 4, 6);
+        Assert.Equal(0, StandInPlayer.ErrorCount);
+    }
+
+    [Fact]
+    public void DailyTasksAreSortedClaimableFirstThenByTime()
+    {
+        LogIn();
+        var data = PBDatas.DailyTaskData;
+
+        data.SortList();
+
+        var list = data.TempList;
+        Assert.Equal(DailyTaskStatus.Receive, list[0].TaskStatus);
+        for (int i = 1; i < list.Count; i++)
+        {
+            Assert.True(list[i - 1].TaskStatus < list[i].TaskStatus
+                || list[i - 1].TaskStatus == list[i].TaskStatus && list[i - 1].TimeStamp <= list[i].TimeStamp);
+        }
+        data.FilterType = DailyTaskType.None;
+        data.SortList();
+        Assert.Empty(data.TempList);
+    }
+
+    [Fact]
+    public void TheLoginCalendarMarksGotMissingAndComingDays()
+    {
+        LogIn();
+        var data = PBDatas.LoginRewardData;
+
+        data.SetData(Json.Parse("{\"id\":201609,\"d\":6,\"time\":100,\"g\":3}"));
+        Assert.Equal(LoginRewardStatus.GOT, data.GetStatusByDate(3));
+        Assert.Equal(LoginRewardStatus.MISSING, data.GetStatusByDate(4));
+        Assert.Equal(LoginRewardStatus.MISSING, data.GetStatusByDate(6));
+        Assert.Equal(LoginRewardStatus.NOT_YET, data.GetStatusByDate(7));
+        Assert.Equal(3, data.GetCompleteAmount);
+        data.RemoveMissDayFromList(5);
+        Assert.Equal(LoginRewardStatus.GOT, data.GetStatusByDate(5));
+        Assert.Equal(4, data.GetCompleteAmount);
+        Assert.False(data.IsCompleteTillCurrentDay);
+
+        data.SetData(Json.Parse("{\"id\":201609,\"d\":31,\"time\":100,\"g\":28}"));
+        Assert.Equal(28, data.GetCompleteAmount);
+        Assert.True(data.IsComplete);
+        Assert.True(data.IsCompleteTillCurrentDay);
+    }
+}

@@ -1,0 +1,217 @@
+using System.Collections.Generic;
+using System.IO;
+using Common.Data;
+using Engine.AudioV2;
+using UnityEngine;
+using Xunit;
+
+[Collection("game")]
+public class ServicesTests
+{
+    static void LogIn()
+    {
+        GameFixture.Boot();
+        GamePlayer.Execute("send Canvas/LoginController DebugMrJump", TextWriter.Null);
+        Assert.True(GameFixture.RunUntil(() => GameObject.Find("MainCanvas/SystemMsgLayer/MessageNormal") != null));
+        GamePlayer.Execute("send MainCanvas/SystemMsgLayer/MessageNormal OnCancel", TextWriter.Null);
+        Assert.True(GameFixture.RunUntil(() => GameObject.Find("Canvas/SubUI/MapController") != null));
+        StandInPlayer.Run(5f);
+    }
+
+    static SettingPanel OpenSettings()
+    {
+        GamePlayer.Execute("send Canvas/MainMenuController OnClickSettingBtn", TextWriter.Null);
+        StandInPlayer.Run(1f);
+        return Object.FindObjectOfType<SettingPanel>();
+    }
+
+    static string Message()
+    {
+        var message = Object.FindObjectOfType<MessageNormal>();
+        return message == null ? null : message.Content.text;
+    }
+
+    [Fact]
+    public void TheSettingsAreKeptInPlayerPrefs()
+    {
+        LogIn();
+        var panel = OpenSettings();
+        Assert.True(panel.IsFullStaminaToggle.isOn);
+        Assert.True(AudioManagerV2.MusicOn);
+
+        panel.OnStaminaToggle(false);
+        panel.OnSwitchMusic();
+        panel.OnClose();
+        StandInPlayer.Run(0.5f);
+        panel = OpenSettings();
+
+        Assert.False(panel.IsFullStaminaToggle.isOn);
+        Assert.True(panel.IsFullSpringToggle.isOn);
+        Assert.Equal("0", PlayerPrefs.GetString(PlayerPrefsName.StaminaOn));
+        Assert.False(AudioManagerV2.MusicOn);
+        Assert.Equal(-38, panel.TransMusic.localPosition.x);
+        Assert.Equal(38, panel.TransSound.localPosition.x);
+        Assert.Equal(0, StandInPlayer.ErrorCount);
+    }
+
+    static ChangeNamePanel OpenChangeName()
+    {
+        LogIn();
+        OpenSettings().OnClickChangeName();
+        StandInPlayer.Run(0.5f);
+        return Object.FindObjectOfType<ChangeNamePanel>();
+    }
+
+    static void Type(ChangeNamePanel panel, string name)
+    {
+        panel.InputNameObj.OnInputChange(name);
+    }
+
+    [Fact]
+    public void ThePlayerChangesName()
+    {
+        var panel = OpenChangeName();
+        Assert.True(panel.FreeText.activeSelf);
+
+        Type(panel, "新 名字");
+        panel.OnCheckNickName();
+        StandInPlayer.Run(0.5f);
+        Assert.Equal("第一次修改名稱免費，要修改嗎？", Message());
+        Object.FindObjectOfType<MessageNormal>().OnEnter();
+        StandInPlayer.Run(1f);
+
+        Assert.Equal("新名字", PBDatas.UserData.NickName);
+        Assert.False(PBDatas.UserData.IsFirstChangeName);
+        Assert.Equal("名稱修改成功", Message());
+        Assert.Null(Object.FindObjectOfType<ChangeNamePanel>());
+        Assert.Equal(0, StandInPlayer.ErrorCount);
+    }
+
+    [Fact]
+    public void ANameChangeIsRefusedWithTheCodesMessage()
+    {
+        var panel = OpenChangeName();
+
+        Type(panel, "  ");
+        panel.OnCheckNickName();
+        Assert.Equal("請輸入名稱", panel.AlertText.text);
+        Type(panel, "測試玩家");
+        panel.OnCheckNickName();
+        Assert.Equal("名稱與目前相同", panel.AlertText.text);
+        Type(panel, "笨蛋王");
+        panel.OnCheckNickName();
+        Assert.Equal("名稱需為 2 到 8 個字", panel.AlertText.text);
+        PBDatas.UserData.IsFirstChangeName = false;
+        PBDatas.UserData.Gold = 99;
+        Type(panel, "新名字");
+        panel.OnCheckNickName();
+        Assert.Equal("金錢不足", panel.AlertText.text);
+        StandInPlayer.Run(0.5f);
+        Assert.Equal("測試玩家", PBDatas.UserData.NickName);
+    }
+
+    [Fact]
+    public void TheGmToolPanelCallsTheServer()
+    {
+        LogIn();
+        PBDatas.LoginData.IsGmMode = true;
+
+        GamePlayer.Execute("send Canvas/MainMenuController OnLongPressSettingBtn", TextWriter.Null);
+        StandInPlayer.Run(0.5f);
+        var tool = Object.FindObjectOfType<ToolPanel>();
+        Assert.Equal("FeedBack: ABCDEFG", tool._feedBackText.text);
+        tool.OnClickCall();
+        StandInPlayer.Run(0.5f);
+
+        Assert.Equal("FeedBack: ABCDEFG   成功", tool._feedBackText.text);
+        Assert.Equal(0, StandInPlayer.ErrorCount);
+    }
+
+    [Fact]
+    public void TheAdsButtonStaysHiddenWhileNoAdIsReady()
+    {
+        LogIn();
+        MainControl.Instance.StartCoroutine(MainMenuController.ShowTheme(SID.CityController));
+        StandInPlayer.Run(3f);
+        var ads = GameObject.Find("Canvas/SubUI/CityController").GetComponent<CityController>().AdsBtn;
+        Assert.False(PBDatas.UserData.AdsOpen);
+
+        MainControl.Instance.StartCoroutine(MainControl.GetUserAdsCount());
+        StandInPlayer.Run(20f);
+        Assert.True(PBDatas.UserData.AdsOpen);
+        Assert.Equal("6", ads.AdsCountTxt.text);
+        Assert.False(ads.gameObject.activeSelf);
+
+        ads.ShowRewardCheck();
+        StandInPlayer.Run(0.5f);
+        Object.FindObjectOfType<MessageNormal>().OnEnter();
+        StandInPlayer.Run(0.5f);
+        Assert.Equal("今天的廣告次數已用完", Message());
+        Assert.Equal(0, StandInPlayer.ErrorCount);
+    }
+
+    static List<LocalNotificationManager.LocalNotification> Pause()
+    {
+        LocalNotificationManager.Init();
+        StandInPlayer.SendToAll("OnApplicationPause", true);
+        return new List<LocalNotificationManager.LocalNotification>(LocalNotificationManager.Notifications);
+    }
+
+    [Fact]
+    public void PausingSchedulesTheNotificationsFromTheirTexts()
+    {
+        LogIn();
+
+        var scheduled = Pause();
+
+        Assert.Contains(scheduled, n => n.Title == "溫泉開放了" && n.Content == "中午的溫泉開放了。");
+        Assert.Contains(scheduled, n => n.Title == "溫泉開放了" && n.Content == "晚上的溫泉開放了。");
+        Assert.Equal(0, StandInPlayer.ErrorCount);
+    }
+
+    [Fact]
+    public void TheBugReportIsPostedToThisMachineAndAFailureIsReported()
+    {
+        LogIn();
+        var logs = new List<string>();
+        System.Action<string, string, LogType> listen = (message, stack, type) => logs.Add(message);
+        StandInPlayer.LogReceived += listen;
+        var reporter = Reporter.Instance;
+        Debug.LogError("壞掉了");
+        reporter.selectedLog = reporter.logs.Find(l => l.condition == "壞掉了");
+        reporter.show = true;
+
+        var send = typeof(MainControl).GetMethod("SendBug", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance);
+        MainControl.Instance.StartCoroutine((System.Collections.IEnumerator)send.Invoke(MainControl.Instance, null));
+        var deadline = System.DateTime.UtcNow.AddSeconds(20);
+        while (!logs.Exists(m => m.StartsWith("[回報錯誤")) && System.DateTime.UtcNow < deadline)
+        {
+            StandInPlayer.Run(0.1f);
+            System.Threading.Thread.Sleep(10);
+        }
+        Assert.Contains(logs, m => m.StartsWith("[回報錯誤失敗:"));
+        StandInPlayer.LogReceived -= listen;
+
+        Assert.NotNull(CyrevioBugReport.LastSendError);
+        Assert.Equal(0, CyrevioBugReport.LastSuccessId);
+        Assert.True(reporter.show);
+    }
+
+    [Fact]
+    public void TheSpringNotificationsComeAtNoonAndEightAndFollowTheToggles()
+    {
+        LogIn();
+
+        var scheduled = Pause();
+        var noon = scheduled.Find(n => n.Content == "中午的溫泉開放了。").Seconds;
+        var evening = scheduled.Find(n => n.Content == "晚上的溫泉開放了。").Seconds;
+        Assert.InRange(noon, 1, 86400);
+        Assert.InRange(evening, 1, 86400);
+        Assert.InRange(((evening - noon) % 86400 + 86400) % 86400, 8 * 3600 - 1, 8 * 3600 + 1);
+
+        PlayerPrefs.SetString(PlayerPrefsName.SpringOn, "0");
+        PlayerPrefs.SetString(PlayerPrefsName.StaminaOn, "0");
+        scheduled = Pause();
+        Assert.DoesNotContain(scheduled, n => n.Title == "溫泉開放了" || n.Title == "體力已滿");
+    }
+}

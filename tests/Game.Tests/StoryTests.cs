@@ -1,0 +1,194 @@
+using System.Collections.Generic;
+using System.IO;
+using Common.Data;
+using Dialogue;
+using Dialogue.ConditionCheck;
+using static Common.Settings.TablesV3.DialogueTable;
+using Assets.Common.Scripts.Datas.UIData;
+using Engine.Stage;
+using UnityEngine;
+using UnityEngine.UI;
+using Xunit;
+
+[Collection("game")]
+public class StoryTests
+{
+    static void LogIn()
+    {
+        GameFixture.Boot();
+        GamePlayer.Execute("send Canvas/LoginController DebugMrJump", TextWriter.Null);
+        Assert.True(GameFixture.RunUntil(() => GameObject.Find("MainCanvas/SystemMsgLayer/MessageNormal") != null));
+        GamePlayer.Execute("send MainCanvas/SystemMsgLayer/MessageNormal OnCancel", TextWriter.Null);
+        Assert.True(GameFixture.RunUntil(() => GameObject.Find("Canvas/SubUI/MapController") != null));
+        StandInPlayer.Run(5f);
+    }
+
+    static void Show(SID sid)
+    {
+        MainControl.Instance.StartCoroutine(MainMenuController.ShowTheme(sid));
+        StandInPlayer.Run(3f);
+    }
+
+    [Fact]
+    public void EnteringTheCastlePlaysItsDialogueThrough()
+    {
+        LogIn();
+
+        Show(SID.CityController);
+
+        var panel = Object.FindObjectOfType<DialoguePanel>();
+        Assert.NotNull(panel);
+        Assert.Equal("主公，城裡的資源可以收了", panel.TxContext.text);
+        panel.OnClick();
+        StandInPlayer.Run(1f);
+        Assert.Equal("快去城堡看看吧", panel.TxContext.text);
+        panel.OnClick();
+        StandInPlayer.Run(1f);
+        Assert.Null(Object.FindObjectOfType<DialoguePanel>());
+        Assert.Equal(0, StandInPlayer.ErrorCount);
+    }
+
+    [Fact]
+    public void APostStageStoryPlaysOnceAndItsProgressIsSaved()
+    {
+        LogIn();
+        var story = new StoryManager.SubFootholdStoryData(Json.Parse("{\"e\":2}"));
+
+        MainControl.Instance.StartCoroutine(StoryManager.AddJigsawStoryAndShow(StoryProgressType.END, 991101, story, false));
+        StandInPlayer.Run(2f);
+        var panel = Object.FindObjectOfType<DialoguePanel>();
+        Assert.NotNull(panel);
+        Assert.Equal("快去城堡看看吧", panel.TxContext.text);
+        panel.OnClick();
+        StandInPlayer.Run(2f);
+
+        Assert.Null(Object.FindObjectOfType<StoryHeroPanelNew>());
+        Assert.True(PBDatas.UserData.IsInRecord(UserData.RecordType.STORY, 2));
+        MainControl.Instance.StartCoroutine(StoryManager.AddJigsawStoryAndShow(StoryProgressType.END, 991101, story, false));
+        StandInPlayer.Run(2f);
+        Assert.Null(Object.FindObjectOfType<DialoguePanel>());
+        Assert.Equal(0, StandInPlayer.ErrorCount);
+    }
+
+    static GuideEnterName OpenNaming()
+    {
+        LogIn();
+        PBDatas.UserData.TutorialId = TutorialStep.BATTLE_3;
+        Show(SID.MapController);
+        var naming = Object.FindObjectOfType<GuideEnterName>();
+        Assert.NotNull(naming);
+        return naming;
+    }
+
+    static string Message()
+    {
+        var message = Object.FindObjectOfType<MessageNormal>();
+        return message == null ? null : message.Content.text;
+    }
+
+    [Fact]
+    public void TheTutorialNamesThePlayerWithARandomName()
+    {
+        var naming = OpenNaming();
+
+        naming.OnRandomName();
+        StandInPlayer.Run(1f);
+        var name = naming.PlayerName.text;
+        Assert.StartsWith("隨機名稱", name);
+        naming.OnCheckNickName();
+        StandInPlayer.Run(2f);
+
+        Assert.Equal(name, PBDatas.UserData.NickName);
+        Assert.Equal(TutorialStep.NAME, PBDatas.UserData.TutorialId);
+        Assert.False(PBDatas.UserData.NeedTutorialStep);
+        Assert.Null(Object.FindObjectOfType<GuideEnterName>());
+        Assert.Equal(0, StandInPlayer.ErrorCount);
+    }
+
+    [Theory]
+    [InlineData("", "請輸入名稱")]
+    [InlineData("大笨蛋", "名稱含有不當文字或符號")]
+    [InlineData("王者!", "名稱含有不當文字或符號")]
+    public void TheTutorialRefusesABadName(string name, string refusal)
+    {
+        var naming = OpenNaming();
+
+        naming.PlayerName.text = name;
+        naming.OnCheckNickName();
+        StandInPlayer.Run(1f);
+
+        Assert.Equal(refusal, Message());
+        Assert.Equal("測試玩家", PBDatas.UserData.NickName);
+        Assert.NotNull(Object.FindObjectOfType<GuideEnterName>());
+    }
+
+    [Fact]
+    public void TheGuideBookOpensOnItsMainAndSubPage()
+    {
+        LogIn();
+
+        GuideBook.GuideBookController.Show(GuideBook.MainPageType.BATTLE, GuideBook.SubPageType.Battle_Self);
+        StandInPlayer.Run(1f);
+
+        var book = GameObject.Find("Canvas/GuideBookController").GetComponent<GuideBook.GuideBookController>();
+        Assert.Equal(3, book.PageSelector.TotalPage);
+        Assert.Equal(3, book.SubTabBtnScrollRect.itemCount);
+        Assert.Null(GameObject.Find("Canvas/MainMenuController"));
+        book.OnClose();
+        StandInPlayer.Run(1f);
+        Assert.NotNull(GameObject.Find("Canvas/MainMenuController"));
+        Assert.Equal(0, StandInPlayer.ErrorCount);
+    }
+
+    static bool Triggered(DialogueBase condition, params object[] param)
+    {
+        return condition.IsTriggered(param.Length == 0 ? null : param);
+    }
+
+    [Fact]
+    public void EachDialogueConditionHasItsTrueAndFalseCase()
+    {
+        LogIn();
+        var map = (MapUIData)PBDatas.UIDatas.UI(SID.MapController);
+
+        Assert.True(Triggered(new DialogueSingleCardFour(), 1, 4));
+        Assert.False(Triggered(new DialogueSingleCardFour(), 2, 4));
+        Assert.False(Triggered(new DialogueSingleCardFour()));
+        Assert.True(Triggered(new DialogueSingleCardFive(), 1, 5));
+        Assert.False(Triggered(new DialogueSingleCardFive(), 1, 4));
+        Assert.True(Triggered(new DialogueTenCardFour(), 2, 4));
+        Assert.False(Triggered(new DialogueTenCardFour(), 1, 4));
+        Assert.True(Triggered(new DialogueTenCardFive(), 2, 5));
+        Assert.False(Triggered(new DialogueTenCardFive(), 2, 3));
+        Assert.True(Triggered(new DialogueGreeting()));
+        Assert.False(Triggered(new DialogueCastleFriend()));
+        Assert.True(Triggered(new DialogueDailyTask()));
+        Assert.True(Triggered(new DialogueCastleResource()));
+        map.ResData = Json.Parse("{\"g\":0}");
+        Assert.False(Triggered(new DialogueCastleResource()));
+        Assert.False(Triggered(new DialogueCastleLoginReward()));
+        PBDatas.LoginRewardData.SetData(Json.Parse("{\"id\":201609,\"d\":5,\"time\":1,\"g\":3}"));
+        StandInPlayer.Run(2f);
+        Assert.True(Triggered(new DialogueCastleLoginReward()));
+        Assert.False(Triggered(new DialogueMainMapActivity()));
+    }
+
+    [Fact]
+    public void OnceDialoguesComeBeforeConditionalOnesAndThoseBeforeNormalOnes()
+    {
+        LogIn();
+        DialogueManager.CheckAndShowDialogue(SID.RobController);
+        var chain = new OnceChecker(new ConditionChecker(new NormalChecker(null)));
+        var row = new CheckListTable.Row { Priorty1 = "305", Priorty2 = "202", Priorty3 = "304" };
+
+        Assert.IsType<DialogueGreeting>(Assert.Single(chain.CheckPriority(row)));
+        row.Priorty2 = "201";
+        Assert.IsType<DialogueCastleResource>(Assert.Single(chain.CheckPriority(row)));
+        PBDatas.LoginRewardData.SetData(Json.Parse("{\"id\":201609,\"d\":5,\"time\":1,\"g\":3}"));
+        StandInPlayer.Run(2f);
+        Assert.IsType<DialogueCastleLoginReward>(Assert.Single(chain.CheckPriority(row)));
+        Assert.IsType<DialogueCastleResource>(Assert.Single(chain.CheckPriority(row, new List<int> { 305 })));
+        row.Priorty3 = "";
+        Assert.Null(chain.CheckPriority(row, new List<int> { 305 }));
+    }
+}
