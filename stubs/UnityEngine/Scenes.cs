@@ -8,6 +8,9 @@
 //   [Serializable] classes new, as Unity's loading leaves them;
 // - Transform.Find of a missing path under an object built this way makes a blank child;
 // - GetComponent of an engine component (Text, Image, Button, ...) on such an object adds it.
+// The tables' lines can also give what these rules can't know, with marks in place of a component type
+// (see BuildEntry): which objects start inactive, array items, prefab references, wired events, links
+// and texts.
 using System;
 using System.Collections.Generic;
 using System.Reflection;
@@ -83,7 +86,7 @@ namespace UnityEngine
         // "array:<Field>:<n>" gives an array field n blank items, "prefab" takes the object out of
         // the scene as a prefab template (a field that references a prefab), "none" leaves the
         // field that the object was made for empty, "call:<Event>:<Component>.<Method>" wires an event
-        // "ref:<Field>:<path>" links a field to an object of the same prefab or scene and "text:<value>"
+        // as the inspector does, "ref:<Field>:<path>" links a field to an object of the same prefab or scene and "text:<value>"
         // sets a label's text.
         internal static bool IsMark(string component)
         {
