@@ -34,7 +34,7 @@ public class FootholdBuyBuffPanel : FootholdUIBase
 	{
 		UnityEngine.Object o = UnityEngine.Resources.Load("Jigsaw/Prefab/foothold/FootholdBuyBuffPanel", typeof(UnityEngine.GameObject));
 
-		var go = ((UnityEngine.GameObject)o).ExAddChild(parent);
+		var go = parent.ExAddChild((UnityEngine.GameObject)o);
 		go.transform.GetComponent<FootholdBuyBuffPanel>().init(data);
 		return go;
 	}

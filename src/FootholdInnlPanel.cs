@@ -17,7 +17,7 @@ public class FootholdInnlPanel : FootholdUIBase
 	{
 		UnityEngine.Object o = UnityEngine.Resources.Load("Jigsaw/Prefab/foothold/FootholdInnlPanel", typeof(UnityEngine.GameObject));
 
-		var go = ((UnityEngine.GameObject)o).ExAddChild(parent);
+		var go = parent.ExAddChild((UnityEngine.GameObject)o);
 		go.transform.GetComponent<FootholdInnlPanel>().init(data);
 		return go;
 	}

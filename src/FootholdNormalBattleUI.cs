@@ -33,7 +33,7 @@ public class FootholdNormalBattleUI : FootholdBattleUIBase
 	{
 		UnityEngine.Object o = UnityEngine.Resources.Load("Jigsaw/Prefab/foothold/FootholdBattleUI", typeof(UnityEngine.GameObject));
 
-		var go = ((UnityEngine.GameObject)o).ExAddChild(parent);
+		var go = parent.ExAddChild((UnityEngine.GameObject)o);
 		var fbu = go.transform.GetComponent<FootholdNormalBattleUI>();
 		fbu.ActivityObj.SetActive(false);
 		fbu.init(data);

@@ -33,8 +33,9 @@ public class RID92Request : BaseRequestV2
         result.IsArray = true;
         result[0] = (Json)this.Rid;
         result[1] = (Json)0;
-        Json data = new Json();
-        // The reply has only the Rid and the zero at indexes 0 and 1, with nothing at index 2.
+        // The reply holds the bought buff: buff 4 at level 1 with 1800 s left.
+        Json data = Json.Parse("[[32,[4,1,1800]]]");
+        result[2] = data;
         return result;
     }
 }

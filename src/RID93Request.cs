@@ -22,9 +22,6 @@ public class RID93Request : BaseRequestV2
         public override Json GetDebugData()
         {
             Json result = new Json();
-            // This object is marked as an array and then given string keys; the parser decides how
-            // that looks when read.
-            result.IsArray = true;
             result["get"] = Json.Parse("[[44,[11,-12]],[44,[21,-14]],[44,[31,-16]],[44,[41,-18]],[44,[51,-20]]]");
             result["pay"] = Json.Parse("[[32,[1003,2,-1]]]");
             Json result2 = new Json();

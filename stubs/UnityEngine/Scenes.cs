@@ -86,11 +86,11 @@ namespace UnityEngine
         // "array:<Field>:<n>" gives an array field n blank items, "prefab" takes the object out of
         // the scene as a prefab template (a field that references a prefab), "none" leaves the
         // field that the object was made for empty, "call:<Event>:<Component>.<Method>" wires an event
-        // as the inspector does, "ref:<Field>:<path>" links a field to an object of the same prefab or scene and "text:<value>"
-        // sets a label's text.
+        // as the inspector does, "ref:<Field>:<path>" links a field to an object of the same prefab or scene, "text:<value>"
+        // sets a label's text and "value:<Field>:<value>" a string field.
         internal static bool IsMark(string component)
         {
-            return component.StartsWith("tag:") || component.StartsWith("array:") || component == "inactive" || component == "prefab" || component == "none" || component.StartsWith("call:") || component.StartsWith("ref:") || component.StartsWith("text:");
+            return component.StartsWith("tag:") || component.StartsWith("array:") || component == "inactive" || component == "prefab" || component == "none" || component.StartsWith("call:") || component.StartsWith("ref:") || component.StartsWith("text:") || component.StartsWith("value:");
         }
 
         internal static void BuildEntry(List<GameObject> roots, string path, string component)
@@ -199,6 +199,24 @@ namespace UnityEngine
             {
                 // "text:<value>": the text that the label holds in the prefab.
                 t.gameObject.GetComponent<UI.Text>().text = component.Substring(5);
+                return;
+            }
+            if (component.StartsWith("value:"))
+            {
+                // "value:<Field>:<value>": the string field of that object's component holds the value.
+                string[] parts = component.Split(new[] { ':' }, 3);
+                foreach (Component c in t.gameObject.m_Components)
+                {
+                    FieldInfo f = null;
+                    for (Type ct = c.GetType(); ct != null && f == null; ct = ct.BaseType)
+                    {
+                        f = ct.GetField(parts[1], BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
+                    }
+                    if (f != null && f.FieldType == typeof(string))
+                    {
+                        f.SetValue(c, parts[2]);
+                    }
+                }
                 return;
             }
             if (component.StartsWith("ref:"))

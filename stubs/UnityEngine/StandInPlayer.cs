@@ -135,6 +135,7 @@ namespace UnityEngine
             Resources.Clear();
             Time.Reset();
             Prime31.GoogleIAB.Forget();
+            UnityEngine.Advertisements.Advertisement.Forget();
             ActiveScene = new SceneData { name = "", buildIndex = -1 };
             KeptScene = new SceneData { name = "DontDestroyOnLoad", buildIndex = -1 };
             ErrorCount = 0;

@@ -240,6 +240,45 @@ public class BattleTests
     }
 
     [Fact]
+    public void AConditionFormHoldsOnlyWhileEachOfItsConditionsHolds()
+    {
+        LogIn();
+        var battle = StartedBattle();
+        var user = battle.User.UserObj;
+        var condition = BDCondition.Instance(battle.Random);
+        Assert.True(battle.Monster.GetAllMonsters().Count >= 2);
+
+        Assert.True(condition.IsEnough(0, user));
+        Assert.True(condition.IsEnough(1, user));
+        Assert.True(condition.IsEnough(2, user));
+
+        user.Hp = user.MaxHp - 1;
+        Assert.True(condition.IsEnough(1, user));
+        Assert.False(condition.IsEnough(2, user));
+    }
+
+    [Fact]
+    public void APoisonHurtsTwoPercentAndWearsOffAfterItsRound()
+    {
+        LogIn();
+        var battle = StartedBattle();
+        var monster = battle.Monster.GetAllMonsters()[0];
+        var poison = new BDBuffer_Poison(1, monster, 1);
+
+        monster.Buffer.AddBuffer(poison);
+        Assert.Equal(1, monster.Buffer.DebuffCount);
+        Assert.Equal(monster.Hp.ExMultipliedByPercent(2), BDBuffer_Poison.GetHurt(monster.Buffer.GetBuffers(BufferType.Poison)));
+        Assert.Equal(0, BDBuffer_Poison.GetHurt(null));
+
+        // A lifetime of one round is doubled: it wears off on the second life-time update.
+        battle.BattleEvent.DispatchCallback(BattleEventType.BufferUpdateLifeTime);
+        Assert.Contains(poison, monster.Buffer.GetAllBuffers());
+        battle.BattleEvent.DispatchCallback(BattleEventType.BufferUpdateLifeTime);
+        Assert.DoesNotContain(poison, monster.Buffer.GetAllBuffers());
+        Assert.Equal(0, monster.Buffer.DebuffCount);
+    }
+
+    [Fact]
     public void TheSeededRandomRepeatsItsDrawsForASeed()
     {
         var a = new BDRandom(321);
@@ -269,5 +308,109 @@ public class BattleTests
         group.Clear();
         BDMethod_PathFinding.Run(6, group, (from, to) => cells.Contains(to));
         Assert.Empty(group);
+    }
+
+    [Fact]
+    public void AMainSkillOnAChosenMonsterHitsOnlyThatMonster()
+    {
+        var bv = EnterBattle();
+        var battle = bv.BData;
+        Run(bv, bv.RunPutDownShape(BattleBoxType.Main, 0, Place(battle, 0)));
+        var hero = battle.Teams.GetHero(battle.Map.GetAllHeroOrderID()[0]);
+        hero.Gas = hero.MaxGas;
+        var monsters = battle.Monster.GetAllMonsters();
+        var chosen = monsters.Last();
+        var others = monsters.Where(m => m != chosen).ToDictionary(m => m, m => m.Hp);
+        int hp = chosen.Hp;
+        Assert.NotEmpty(others);
+
+        Run(bv, bv.RunMainSkill(hero.OrderId, new List<IBVActionObj> { bv.MonsterManager.GetMonster(chosen.ObjIndex) }));
+
+        Assert.True(chosen.Hp < hp);
+        Assert.All(others, pair => Assert.Equal(pair.Value, pair.Key.Hp));
+        Assert.Equal(0, hero.Gas);
+        Assert.Equal(0, StandInPlayer.ErrorCount);
+    }
+
+    /// <summary>
+    /// Reads a tutorial battle's guide messages through and taps where its hand points.
+    /// </summary>
+    static void FollowGuide()
+    {
+        for (int idle = 0; idle < 8; idle++)
+        {
+            var guide = UnityEngine.Object.FindObjectsOfType<GuideMessage>().FirstOrDefault(g => g.gameObject.activeInHierarchy);
+            var click = UnityEngine.Object.FindObjectOfType<BVTeachClickHerePanel>();
+            if (guide != null)
+            {
+                guide.OnNext();
+                idle = -1;
+            }
+            else if (click != null)
+            {
+                click.OnClick();
+                idle = -1;
+            }
+            StandInPlayer.Run(0.5f);
+        }
+    }
+
+    [Fact]
+    public void TheFirstTutorialBattleFollowsItsGuideToAWinAndSettles()
+    {
+        LogIn();
+        CoroutineV2.StartCoroutine(BVController.GetBattleTeachData(BattleType.TEACH_1));
+        Assert.True(GameFixture.RunUntil(() => BVController.Instance != null && BVController.Instance.BData != null
+            && BVController.Instance.BData.CurrectState == BattleStateType.WaitingForPlayer));
+        var bv = BVController.Instance;
+        var battle = bv.BData;
+        FollowGuide();
+
+        // Each round's tutorial shape goes onto the cells it is made for.
+        foreach (int box in new[] { 1, 0, 1 })
+        {
+            var shape = battle.Box.GetShape(BattleBoxType.Main, box);
+            var put = new Json();
+            for (int cell = 0; cell < BattleConfig.SHAPE_UNIT_NUM; cell++)
+            {
+                if (shape.GetShapeBlock(cell) is BDPositionShapeBlock block)
+                {
+                    put[cell.ToString()] = block.TargetIndex;
+                }
+            }
+            Run(bv, bv.RunPutDownShape(BattleBoxType.Main, box, put));
+            FollowGuide();
+        }
+
+        Assert.Equal(BattleResultType.Win, battle.ResultType);
+        Assert.Equal(TutorialStep.BATTLE_1, Common.Data.PBDatas.UserData.TutorialId);
+        Assert.NotNull(UnityEngine.Object.FindObjectOfType<BVWinMsg>());
+        Assert.Equal("[]", PlayerPrefs.GetString(BVController.PlayerPrefs_BattleData));
+        Assert.Equal(0, StandInPlayer.ErrorCount);
+    }
+
+    [Fact]
+    public void ARankedBattleCountsDownItsTimeAndAsksForMoreWhenItRunsOut()
+    {
+        LogIn();
+        CoroutineV2.StartCoroutine(BVController.GetPVPCrossBattleData(BattleSelectData.PVPCross("1")));
+        Assert.True(GameFixture.RunUntil(() => BVController.Instance != null && BVController.Instance.BData != null
+            && BVController.Instance.BData.CurrectState == BattleStateType.WaitingForPlayer && !BVController.Instance.Mask.activeSelf));
+        var bv = BVController.Instance;
+        var timer = bv.BattleInfoManager.UITime;
+        Func<int> seconds = () => int.Parse(timer.text.Substring(0, 2)) * 60 + int.Parse(timer.text.Substring(3));
+        Assert.True(timer.transform.parent.gameObject.activeSelf);
+        int first = seconds();
+
+        StandInPlayer.Run(3f);
+        int later = seconds();
+        Assert.InRange(later, first - 4, first - 2);
+
+        // At zero the time left is asked again (RID189): ten more seconds, no time-out.
+        StandInPlayer.Run(later + 1.5f);
+        Assert.InRange(seconds(), 8, 10);
+        Assert.False(bv.IsTimeOut);
+        Assert.Equal(BattleResultType.None, bv.BData.ResultType);
+        Assert.Equal(0, StandInPlayer.ErrorCount);
     }
 }

@@ -245,4 +245,148 @@ public class CampaignTests
         Assert.Equal(2011, piece.MapId);
         Assert.Equal(1, piece.JigsawIndex);
     }
+
+    /// <summary>Opens the jigsaw screen and the panel of the foothold on piece <paramref name="jigsawId"/>, which the player gets (the caller logs in).</summary>
+    static FootholdData OpenFoothold(int jigsawId)
+    {
+        GameObject.Find("Canvas/SubUI/MapController/EntryBtnLists/m101").GetComponent<MapStageBtn>().OnClick();
+        StandInPlayer.Run(8f);
+        new Common.MaterialItem.JigSawItemDB(jigsawId, true).AddToResource();
+        MainControl.Instance.StartCoroutine(JigsawController.GetFootholdInfo(new System.Collections.Generic.List<int> { jigsawId }));
+        StandInPlayer.Run(1f);
+        var data = PBDatas.JigsawData.GetSingleJigsawById(jigsawId).FHData;
+        FootholdOpenUI.OpenFootholdUI(data);
+        StandInPlayer.Run(2f);
+        return data;
+    }
+
+    [Fact]
+    public void FootholdInnSellsAHeroAndKeepsTheLockedOneShut()
+    {
+        LogIn();
+        var inn = OpenFoothold(701101);
+        const string Items = "Canvas/SubUI/JigsawController/FootholdInnlPanel(Clone)/LayoutGroup/itemContainer/item ";
+        var locked = GameObject.Find(Items + "[1]").GetComponent<FootholdInnlItem>();
+        Assert.True(locked.LockObj.activeSelf);
+        Assert.False(locked.RecruitBtn.interactable);
+        int heroes = PBDatas.PlayerData.GetPlayerNum;
+
+        GameObject.Find(Items + "[0]").GetComponent<FootholdInnlItem>().OnClickBuy();
+        StandInPlayer.Run(2f);
+
+        Assert.Equal(1, (int)inn.Data[0]);
+        Assert.Equal(heroes + 1, PBDatas.PlayerData.GetPlayerNum);
+        Assert.Equal(0, StandInPlayer.ErrorCount);
+    }
+
+    [Fact]
+    public void FootholdRecruitBuysWhatTheGemsPayFor()
+    {
+        LogIn();
+        OpenFoothold(701102);
+        var recruit = GameObject.Find("Canvas/SubUI/JigsawController/FootholdRecruitPanel(Clone)").GetComponent<FootholdRecruitPanel>();
+        Assert.Equal("可購買4件", recruit.ResourceNum.text);
+        long money = PBDatas.UserData.Money;
+
+        recruit.OnValueChanged(1);
+        recruit.OnBuy();
+        StandInPlayer.Run(2f);
+
+        Assert.Equal(money - 10000, PBDatas.UserData.Money);
+        Assert.Equal("3", recruit.SliderMaxNum.text);
+        Assert.Equal(0, StandInPlayer.ErrorCount);
+    }
+
+    [Fact]
+    public void FootholdRecruitRefusesWithoutTheGems()
+    {
+        LogIn();
+        OpenFoothold(701102);
+        var recruit = GameObject.Find("Canvas/SubUI/JigsawController/FootholdRecruitPanel(Clone)").GetComponent<FootholdRecruitPanel>();
+        PBDatas.UserData.Money = 5000;
+
+        recruit.OnValueChanged(1);
+
+        Assert.False(recruit.BuyButton.interactable);
+        Assert.Equal("沒有足夠的 10000", recruit.CostNum.text);
+        Assert.Equal(0, StandInPlayer.ErrorCount);
+    }
+
+    [Fact]
+    public void FootholdResourceUpgradesALevel()
+    {
+        LogIn();
+        var foothold = OpenFoothold(701103);
+        var panel = GameObject.Find("Canvas/SubUI/JigsawController/FootholdResourcePanel(Clone)").GetComponent<FootholdResourcePanel>();
+        Assert.True(panel.UpgradeBtn.interactable);
+
+        panel.OnUpgrade();
+        StandInPlayer.Run(2f);
+
+        Assert.Equal(2, (int)foothold.Data[0]);
+        Assert.Contains("Lv.2", panel.ResTitle.text);
+        Assert.Equal(0, StandInPlayer.ErrorCount);
+    }
+
+    [Fact]
+    public void FootholdBuffShopSellsATimedBuffThenCountsItDown()
+    {
+        LogIn();
+        OpenFoothold(701104);
+        var shop = GameObject.Find("Canvas/SubUI/JigsawController/FootholdBuyBuffPanel(Clone)").GetComponent<FootholdBuyBuffPanel>();
+        Assert.True(shop.BuyButton.interactable);
+
+        shop.OnBuyBuff();
+        StandInPlayer.Run(2f);
+
+        Assert.Equal(4, PBDatas.BuffData.TempleBuff.Id);
+        Assert.True(shop.CountDownObj.activeSelf);
+        Assert.False(shop.BuyButton.interactable);
+        Assert.Equal(0, StandInPlayer.ErrorCount);
+    }
+
+    [Fact]
+    public void FootholdBuffUpgradesTheLastingBuffOrRefusesWithoutGems()
+    {
+        LogIn();
+        new Common.MaterialItem.BuffItemDB(1003, 1).AddToResource();
+        var money = PBDatas.UserData.Money;
+        PBDatas.UserData.Money = 0;
+        OpenFoothold(701105);
+        const string Path = "Canvas/SubUI/JigsawController/FootholdBuffPanel(Clone)";
+        var panel = GameObject.Find(Path).GetComponent<FootholdBuffPanel>();
+        Assert.False(panel.UpgradeBtn.interactable);
+        Assert.True(GameObject.Find(Path + "/ItemContainer/CommonItemObj(Clone)").GetComponent<Common.UI.CommonItemEx>().Lack.activeSelf);
+
+        panel.OnClose();
+        PBDatas.UserData.Money = money;
+        FootholdOpenUI.OpenFootholdUI(PBDatas.JigsawData.GetSingleJigsawById(701105).FHData);
+        StandInPlayer.Run(1f);
+        panel = GameObject.Find(Path).GetComponent<FootholdBuffPanel>();
+        Assert.True(panel.UpgradeBtn.interactable);
+        panel.OnUpgradeBuilding();
+        StandInPlayer.Run(2f);
+
+        Assert.Equal(2, PBDatas.BuffData.GetBuffById(1003).Level);
+        Assert.Equal("Lv.2 攻擊 +15", panel.BuffTxt.text);
+        Assert.Equal(0, StandInPlayer.ErrorCount);
+    }
+
+    [Fact]
+    public void FootholdBattleListsItsStagesAndOpensBattleReady()
+    {
+        LogIn();
+        OpenFoothold(701106);
+        var stage = GameObject.Find("Canvas/SubUI/JigsawController/FootholdBattleUI(Clone)/LayoutGroup/itemContainer/item [0]").GetComponent<FootholdBattleInfo>();
+        Assert.Equal("第1關 第一場戰鬥", stage.Title.text);
+
+        stage.OnClickStage();
+        StandInPlayer.Run(3f);
+
+        Assert.Null(GameObject.Find("Canvas/SubUI/JigsawController/FootholdBattleUI(Clone)"));
+        Assert.True(StageManager.HasStage(SID.BattleReadyController));
+        Assert.Equal(0, StandInPlayer.ErrorCount);
+        // Back to the map, so no battle ready stage is left for the next boot.
+        Show(SID.MapController);
+    }
 }

@@ -435,4 +435,77 @@ public class SocialTests : System.IDisposable
         Assert.Equal(1, deleted);
         NoErrors();
     }
+
+    [Fact]
+    public void TheChatRowsShowTheFetchedAndTheNotifiedMessages()
+    {
+        LogIn();
+        CreateAlliance();
+        Send(Lobby, "OnClickChat");
+        string rows = In + "/AllianceChatUI(Clone)/LayoutGroup/content";
+        var messages = AllianceConfig.ThisUIData.ChatData.MessageLists;
+        Assert.Equal((string)messages[0].Data[1], TextAt(rows + "/Item 0/Pos/AllianceChatMg(Clone)/ContentTxt"));
+        int fetched = messages.Count;
+
+        Send(In + "/AllianceChatUI(Clone)/InputChatObj", "OnInputChange", "大家好");
+        Send(In + "/AllianceChatUI(Clone)", "OnClickSendMessage");
+        // The server's notice that the chat changed, as the chat socket hands it on.
+        typeof(AllianceChatUI).Assembly.GetType("Assets.Common.Scripts.Net.Request.RequestUpdata").GetMethod("RpcUpdateFlag").Invoke(null, new object[] { Json.Parse("[471]") });
+        StandInPlayer.Run(2f);
+
+        Assert.True(messages.Count > fetched + 1);
+        Assert.Equal(messages.Count, GameObject.Find(rows).transform.childCount);
+        Assert.NotNull(GameObject.Find(rows + "/Item " + fetched + "/Pos/AllianceChatNewHint(Clone)"));
+        Assert.Equal((string)messages[messages.Count - 1].Data[1], TextAt(rows + "/Item " + (messages.Count - 1) + "/Pos/AllianceChatMg(Clone)/ContentTxt"));
+        NoErrors();
+    }
+
+    static DiplomacyController OpenFacebookPage()
+    {
+        LogIn();
+        OpenFromCity("GoDiplomacy");
+        var controller = GameObject.Find(Diplomacy).GetComponent<DiplomacyController>();
+        controller.TabSwitch(GameObject.Find(Diplomacy + "/Button3").GetComponent<Cyrevio.UI.TabButton>());
+        StandInPlayer.Run(2f);
+        return controller;
+    }
+
+    [Fact]
+    public void WithoutFacebookTheBindIsOfferedAndTheLoginRefused()
+    {
+        var controller = OpenFacebookPage();
+        Assert.NotNull(GameObject.Find(Diplomacy + "/FBLoginTip"));
+        int binds = 0;
+        System.Action<string, string, LogType> count = (m, st, t) => binds += m.Contains("Rid[2]") ? 1 : 0;
+        StandInPlayer.LogReceived += count;
+
+        // What the prompt's button does.
+        controller.FBPage.OnClickFBLogin();
+        StandInPlayer.Run(1f);
+        Assert.Equal(Common.Settings.PBSettingsV3.String[16029].Msg, TextAt(Message + "/Content"));
+        Send(Message, "OnEnter");
+        StandInPlayer.LogReceived -= count;
+
+        // The stand-in SDK has no network: the login ends cancelled, so no bind is sent.
+        Assert.Equal(Common.Settings.PBSettingsV3.String[16019].Msg, TextAt(Message + "/Content"));
+        Assert.Equal(0, binds);
+        Assert.NotNull(GameObject.Find(Diplomacy + "/FBLoginTip"));
+        // The manager logs the SDK's error answer as an error; nothing throws.
+        Assert.DoesNotContain("Exception", s_errors);
+    }
+
+    [Fact]
+    public void WithoutFacebookNoFriendGiftCanBeClaimed()
+    {
+        var controller = OpenFacebookPage();
+        Assert.Empty(DiplomacyData.FBFriend.FBFriendDataList);
+
+        controller.FBPage.OpenFBGiftPanel();
+        StandInPlayer.Run(1f);
+
+        var panel = GameObject.Find("Canvas/DiplomacyFBGiftPanel(Clone)").GetComponent<DiplomacyFBGiftPanel>();
+        Assert.False(panel.ReceiveBtn.interactable);
+        Assert.Equal(Common.Settings.PBSettingsV3.String[4211].Msg.ExCombineString(DiplomacyData.FBFriend.FBGiftMax), panel.CantReceiveTxt.text);
+        NoErrors();
+    }
 }
