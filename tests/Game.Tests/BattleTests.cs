@@ -258,6 +258,24 @@ public class BattleTests
     }
 
     [Fact]
+    public void APassiveFiresOnlyAtItsTimingAndWhileItsConditionsHold()
+    {
+        LogIn();
+        var battle = StartedBattle();
+        var user = battle.User.UserObj;
+        var passive = BDPassive.Create(1, user);
+        var stepStart = new List<TimingType> { TimingType.StepStart };
+        var roundOver = new List<TimingType> { TimingType.MyRoundOver };
+
+        Assert.True(passive.IsEnough(stepStart, null));
+        Assert.False(passive.IsEnough(roundOver, null));
+
+        user.Hp = user.MaxHp - 1;
+        Assert.False(passive.IsEnough(stepStart, null));
+        Assert.True(passive.IsEnough(stepStart));
+    }
+
+    [Fact]
     public void APoisonHurtsTwoPercentAndWearsOffAfterItsRound()
     {
         LogIn();

@@ -508,4 +508,63 @@ public class SocialTests : System.IDisposable
         Assert.Equal(Common.Settings.PBSettingsV3.String[4211].Msg.ExCombineString(DiplomacyData.FBFriend.FBGiftMax), panel.CantReceiveTxt.text);
         NoErrors();
     }
+
+    [Fact]
+    public void DonatingACardToTheShrineAddsToItsTotal()
+    {
+        LogIn();
+        CreateAlliance();
+        Send(Lobby, "OnClickShrine");
+        string shrine = In + "/AllianceShrineUI(Clone)/UIPos";
+        Send(shrine + "/AllianceShrineMainUI(Clone)", "OnClickExchange");
+        Send(shrine + "/AllianceShrineExchangeUI(Clone)", "OnClickDonate");
+        string donate = shrine + "/AllianceShrineDonateUI(Clone)";
+        int cards = Common.Data.PBDatas.PlayerData.GetPlayerNum;
+        int total = AllianceConfig.ThisUIData.ShrineData.TotalDonate;
+
+        Send(Row(donate, 0), "OnClick");
+        Send(donate, "OnClickDonate");
+        Assert.Equal("確定捐獻嗎？", TextAt(donate + "/MessageCheckConfirm/Content"));
+        Send(donate + "/MessageCheckConfirm", "OnEnter");
+
+        Assert.True(AllianceConfig.ThisUIData.ShrineData.TotalDonate > total);
+        Assert.Equal(cards - 1, Common.Data.PBDatas.PlayerData.GetPlayerNum);
+        NoErrors();
+    }
+
+    [Fact]
+    public void APreviewedPlayerIsInvitedToTheAlliance()
+    {
+        LogIn();
+        CreateAlliance();
+        CoroutineV2.StartCoroutine(PreviewPlayerInfoPanel.GetThirdInfo(MainControl.NowCanvas, "1001", null));
+        StandInPlayer.Run(2f);
+
+        Send("Canvas/PreviewPlayerInfoPanel(Clone)", "OnClickInviteAlliance");
+
+        Assert.Equal(Common.Settings.PBSettingsV3.League.String[172].Msg, TextAt(Message + "/Content"));
+        NoErrors();
+    }
+
+    [Fact]
+    public void TheFriendListIsSortedAndFilteredByTheChosenRule()
+    {
+        LogIn();
+        OpenFromCity("GoDiplomacy");
+        var page = GameObject.Find(Diplomacy).GetComponent<DiplomacyController>().FriendPage;
+        DiplomacyData._sortFriendData = new SortData(SelectSort.F_STAR, false);
+        page.SortList();
+        Assert.Equal(page._SortList.OrderByDescending(f => f.Player.Star).Select(f => f.Player.Star), page._SortList.Select(f => f.Player.Star));
+        Assert.Equal(page.FriendDataList.Count, page._SortList.Count);
+
+        int kept = (int)page._SortList[0].Player.Attribute;
+        DiplomacyData._sortFriendData.Attribute = new System.Collections.Generic.List<int> { kept };
+        page.SortList();
+        Assert.NotEmpty(page._SortList);
+        Assert.All(page._SortList, f => Assert.Equal(kept, (int)f.Player.Attribute));
+
+        DiplomacyData._sortFriendData.Attribute.Clear();
+        page.SortList();
+        Assert.Empty(page._SortList);
+    }
 }
