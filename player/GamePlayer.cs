@@ -6,6 +6,7 @@ using System.IO;
 using System.Linq;
 using System.Reflection;
 using UnityEngine;
+using UnityEngine.EventSystems;
 using UnityEngine.UI;
 
 /// <summary>
@@ -87,7 +88,11 @@ public static class GamePlayer
                 "Canvas/BVController/MapManager/BlockPanel/SourceBlockObj", "Battle.View.BVMapBlockObj",
                 "Canvas/BVController/BattleMsgManager/ComboMsg", "Battle.View.BVComboMsg",
                 "Canvas/BVController/BattleMsgManager", "ref:ComboMsg:BVController/BattleMsgManager/ComboMsg",
-                "Canvas/BVController/EffectManager/DebugEffectSetting", "Battle.View.DebugEffectSetting") },
+                "Canvas/BVController/EffectManager/DebugEffectSetting", "Battle.View.DebugEffectSetting",
+                "Canvas/BVController/BattleInfoManager/Round/UIRound", "UnityEngine.UI.Text",
+                "Canvas/BVController/BattleInfoManager", "ref:UIRound:BVController/BattleInfoManager/Round/UIRound",
+                "Canvas/BVController/BattleInfoManager/Time/UITime", "UnityEngine.UI.Text",
+                "Canvas/BVController/BattleInfoManager", "ref:UITime:BVController/BattleInfoManager/Time/UITime") },
         };
 
     public const string FirstScene = "Login";
@@ -139,7 +144,7 @@ public static class GamePlayer
         }
         // A path holding spaces is given in double quotes ("item [0]").
         var quoted = System.Text.RegularExpressions.Regex.Replace(line, "\"([^\"]*)\"", m => m.Groups[1].Value.Replace(' ', '\u0001'));
-        var parts = quoted.Split(new[] { ' ' }, 4, StringSplitOptions.RemoveEmptyEntries).Select(x => x.Replace('\u0001', ' ')).ToArray();
+        var parts = quoted.Split(new[] { ' ' }, StringSplitOptions.RemoveEmptyEntries).Select(x => x.Replace('\u0001', ' ')).ToArray();
         switch (parts[0])
         {
             case "quit":
@@ -156,7 +161,7 @@ public static class GamePlayer
             case "send":
                 if (parts.Length > 2)
                 {
-                    Send(parts[1], parts[2], parts.Length > 3 ? parts[3] : null, output);
+                    Send(parts[1], parts[2], parts.Skip(3).ToArray(), output);
                 }
                 break;
             case "wait":
@@ -180,7 +185,7 @@ public static class GamePlayer
             }
             return;
         }
-        var obj = GameObject.Find(path);
+        var obj = Find(path);
         if (obj == null)
         {
             output.WriteLine("not found: " + path);
@@ -238,7 +243,7 @@ public static class GamePlayer
 
     static void Press(string path, TextWriter output)
     {
-        var obj = GameObject.Find(path);
+        var obj = Find(path);
         if (obj == null)
         {
             output.WriteLine("not found: " + path);
@@ -261,15 +266,22 @@ public static class GamePlayer
         {
             toggle.isOn = !toggle.isOn;
         }
+        else if (obj.GetComponents<MonoBehaviour>().OfType<IPointerClickHandler>().Any())
+        {
+            foreach (var handler in obj.GetComponents<MonoBehaviour>().OfType<IPointerClickHandler>())
+            {
+                handler.OnPointerClick(new PointerEventData(EventSystem.current));
+            }
+        }
         else
         {
-            output.WriteLine("no button or toggle: " + path);
+            output.WriteLine("no button, toggle or click handler: " + path);
         }
     }
 
-    static void Send(string path, string method, string arg, TextWriter output)
+    static void Send(string path, string method, string[] arg, TextWriter output)
     {
-        var obj = GameObject.Find(path);
+        var obj = Find(path);
         if (obj == null)
         {
             output.WriteLine("not found: " + path);
@@ -278,12 +290,12 @@ public static class GamePlayer
         foreach (var component in obj.GetComponents<MonoBehaviour>())
         {
             var info = component.GetType().GetMethods(BindingFlags.Public | BindingFlags.Instance)
-                .FirstOrDefault(x => x.Name == method && x.GetParameters().Length == (arg == null ? 0 : 1));
+                .FirstOrDefault(x => x.Name == method && x.GetParameters().Length == arg.Length);
             if (info == null)
             {
                 continue;
             }
-            var args = arg == null ? new object[0] : new[] { Convert(arg, info.GetParameters()[0].ParameterType) };
+            var args = arg.Select((x, i) => Convert(x, info.GetParameters()[i].ParameterType)).ToArray();
             object result;
             try
             {
@@ -305,6 +317,33 @@ public static class GamePlayer
     }
 
     /// <summary>
+    /// GameObject.Find, where a part "name#n" takes the n-th (from 0) active child of that name.
+    /// </summary>
+    static GameObject Find(string path)
+    {
+        if (!path.Contains('#'))
+        {
+            return GameObject.Find(path);
+        }
+        IEnumerable<Transform> level = StandInPlayer.RootObjects.Where(x => x.activeSelf).Select(x => x.transform);
+        Transform found = null;
+        foreach (var part in path.Trim('/').Split('/'))
+        {
+            var at = part.LastIndexOf('#');
+            var name = at < 0 ? part : part.Substring(0, at);
+            var same = level.Where(x => x.gameObject.activeSelf && x.name == name).ToList();
+            var index = at < 0 ? 0 : int.Parse(part.Substring(at + 1), CultureInfo.InvariantCulture);
+            if (index >= same.Count)
+            {
+                return null;
+            }
+            found = same[index];
+            level = Enumerable.Range(0, found.childCount).Select(found.GetChild);
+        }
+        return found == null ? null : found.gameObject;
+    }
+
+    /// <summary>
     /// The component there, if any; unlike GetComponent, it never adds the stand-in content's own.
     /// </summary>
     static T Get<T>(GameObject obj) where T : Component
@@ -317,6 +356,10 @@ public static class GamePlayer
         if (type.IsEnum)
         {
             return Enum.Parse(type, arg);
+        }
+        if (type == typeof(Json))
+        {
+            return Json.Parse(arg);
         }
         return System.Convert.ChangeType(arg, type, CultureInfo.InvariantCulture);
     }

@@ -25,14 +25,20 @@ public class BattleTests
     }
 
     /// <summary>
-    /// Battle ready for stage 101101: the first friend helper, the team check's battle button, up to the
-    /// player's first move in scene BattleV2.
+    /// The map's island 101, its first jigsaw's foothold and stage (battle ready), the first friend
+    /// helper, the team check's battle button, up to the player's first move in scene BattleV2.
     /// </summary>
     static BVController EnterBattle()
     {
         LogIn();
-        BattleReadyController.OpenBattleReadyUI(SID.MapController, BattleSelectData.PVE(101101));
-        StandInPlayer.Run(2f);
+        const string jigsaw = "Canvas/SubUI/JigsawController/JigsawContainer/m1011";
+        GamePlayer.Execute("send Canvas/SubUI/MapController/EntryBtnLists/m101 OnClick", TextWriter.Null);
+        Assert.True(GameFixture.RunUntil(() => GameObject.Find(jigsaw + "/JigsawPuzzleInEffect(Clone)") != null));
+        GamePlayer.Execute("send \"" + jigsaw + "/JigsawPuzzleInEffect(Clone)\" OnMotionComplete", TextWriter.Null);
+        GamePlayer.Execute("click " + jigsaw + "/Jigsaw/p1", TextWriter.Null);
+        Assert.True(GameFixture.RunUntil(() => UnityEngine.Object.FindObjectOfType<FootholdBattleInfo>() != null));
+        UnityEngine.Object.FindObjectOfType<FootholdBattleInfo>().OnClickStage();
+        Assert.True(GameFixture.RunUntil(() => UnityEngine.Object.FindObjectsOfType<BattleReadyFriendInfo>().Length > 0));
         UnityEngine.Object.FindObjectsOfType<BattleReadyFriendInfo>()[0].OnClick();
         StandInPlayer.Run(1f);
         UnityEngine.Object.FindObjectOfType<BattleReadyTeamCheck>().OnGoBattle();
@@ -122,14 +128,14 @@ public class BattleTests
     }
 
     [Fact]
-    public void GivingUpLosesTheBattleAndReturnsToTheMap()
+    public void GivingUpLosesTheBattleAndReturnsToTheJigsaw()
     {
         var bv = EnterBattle();
 
         Run(bv, bv.RunGiveUp());
 
         Assert.Equal(BattleResultType.Lose, bv.BData.ResultType);
-        Assert.True(GameFixture.RunUntil(() => GameObject.Find("Canvas/SubUI/MapController") != null));
+        Assert.True(GameFixture.RunUntil(() => GameObject.Find("Canvas/SubUI/JigsawController") != null));
         Assert.Equal("[]", PlayerPrefs.GetString(BVController.PlayerPrefs_BattleData));
         Assert.Equal(0, StandInPlayer.ErrorCount);
     }

@@ -18,6 +18,8 @@ public class GameFixture
     public static void Boot()
     {
         StandInPlayer.Reset();
+        // A new process starts with no scene to return to; the game's statics outlive a boot here.
+        MainMenuController.LastSceneQueue.Clear();
         var persistent = Path.Combine(Path.GetTempPath(), "game-tests-" + Guid.NewGuid().ToString("N"));
         GamePlayer.Start(persistent);
     }
