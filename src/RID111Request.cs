@@ -3,6 +3,12 @@ using Engine.Net;
 public class RID111Request : BaseRequestV2
 {
     private static int flag = 0;
+
+    /// <summary>
+    /// The step the offline reply gives: a found opponent (RID115) makes it FIGHTING, a fight begun
+    /// (RID181) NORMAL again, as the server's would.
+    /// </summary>
+    public static CrossStep DebugStep = CrossStep.NORMAL;
     
     public RID111Request() : base()
     {
@@ -15,7 +21,7 @@ public class RID111Request : BaseRequestV2
     }
 
     /// <summary>
-    /// Canned reply: the request id, result code 0, then a fixed payload.
+    /// Offline reply: the request id, result code 0, then the step and a fixed payload.
     /// </summary>
     public override Json GetDebugData()
     {
@@ -29,6 +35,7 @@ public class RID111Request : BaseRequestV2
         // 2.result
         Json result = new Json();
         result = Json.Parse ("[1,-1,2000,prg_100000026,50]");
+        result[0] = (int)DebugStep;
         r[2] = result;
 
         return r;

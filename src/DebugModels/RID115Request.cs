@@ -31,6 +31,7 @@ namespace DebugModels {
 			sendJson[1] = 11;
 			} else {
 			sendJson[1] = 0;
+			RID111Request.DebugStep = CrossStep.FIGHTING;
 			}
 			var jsonData = new Json();
 			jsonData["a"] = 1;

@@ -159,6 +159,26 @@ public class CampaignTests
     }
 
     [Fact]
+    public void CitadelAttackOpensItsBattleAndShowsTheResult()
+    {
+        LogIn();
+        Show(SID.CitadelController).GetComponent<CitadelController>().GoTestingBattle();
+        Assert.True(GameFixture.RunUntil(() => Object.FindObjectsOfType<BattleReadyFriendInfo>().Length > 0));
+        Object.FindObjectsOfType<BattleReadyFriendInfo>()[0].OnClick();
+        StandInPlayer.Run(1f);
+        Object.FindObjectOfType<BattleReadyTeamCheck>().OnGoBattle();
+        Assert.True(GameFixture.RunUntil(() => Battle.View.BVController.Instance != null && Battle.View.BVController.Instance.BData != null
+            && Battle.View.BVController.Instance.BData.CurrectState == Battle.Data.BattleStateType.WaitingForPlayer));
+        var bv = Battle.View.BVController.Instance;
+        Assert.Equal(BattleType.PVP_CITADEL, bv.BData.Type);
+
+        MainControl.Instance.StartCoroutine(bv.RunGiveUp());
+        // The result screen follows the RID193 reply (offline: a win), not the local give-up.
+        Assert.True(GameFixture.RunUntil(() => Object.FindObjectOfType<Battle.View.BVWinMsg>() != null));
+        Assert.Equal(0, StandInPlayer.ErrorCount);
+    }
+
+    [Fact]
     public void TimelineShowsTheYearsAndAYearsEvents()
     {
         LogIn();

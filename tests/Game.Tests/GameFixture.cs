@@ -20,6 +20,7 @@ public class GameFixture
         StandInPlayer.Reset();
         // A new process starts with no scene to return to; the game's statics outlive a boot here.
         MainMenuController.LastSceneQueue.Clear();
+        RID111Request.DebugStep = CrossStep.NORMAL;
         var persistent = Path.Combine(Path.GetTempPath(), "game-tests-" + Guid.NewGuid().ToString("N"));
         GamePlayer.Start(persistent);
     }

@@ -128,23 +128,35 @@ public class PvpTests
     }
 
     [Fact]
-    public void CrossFightingStepShowsTheOpponentAndGoesToTheBattleReady()
+    public void CrossFightFromTheFoundOpponentOpensTheBattleAndSendsItsResult()
     {
         LogIn();
-        Run(CrossController.GetCrossBattleTarget(true));
-        CrossData.Step = CrossStep.FIGHTING;
         Show(SID.CrossController);
 
+        Get<CrossMain>(Cross + "/CrossMain(Clone)").OnClickFind();
+        Assert.True(GameFixture.RunUntil(() => GameObject.Find(Cross + "/CrossPrepareInfo(Clone)") != null));
         var prepare = Get<CrossPrepareInfo>(Cross + "/CrossPrepareInfo(Clone)");
         Assert.Equal("別問我是誰", prepare.UserName.text);
         Assert.Equal("目前排名 120", prepare.UserRankTxt.text);
         Assert.Null(GameObject.Find(Cross + "/CrossMain(Clone)"));
 
-        CrossController.GotoPreBattle();
-        StandInPlayer.Run(3f);
-        Assert.True(StageManager.HasStage(SID.BattleReadyController));
+        prepare.OnGoBattle();
+        Assert.True(GameFixture.RunUntil(() => UnityEngine.Object.FindObjectsOfType<BattleReadyFriendInfo>().Length > 0));
+        UnityEngine.Object.FindObjectsOfType<BattleReadyFriendInfo>()[0].OnClick();
+        StandInPlayer.Run(1f);
+        UnityEngine.Object.FindObjectOfType<BattleReadyTeamCheck>().OnGoBattle();
+        Assert.True(GameFixture.RunUntil(() => Battle.View.BVController.Instance != null && Battle.View.BVController.Instance.BData != null
+            && Battle.View.BVController.Instance.BData.CurrectState == Battle.Data.BattleStateType.WaitingForPlayer));
+        var bv = Battle.View.BVController.Instance;
+        Assert.Equal(BattleType.PVP_CROSS, bv.BData.Type);
+        Assert.Equal(CrossStep.NORMAL, CrossData.Step);
+
+        Run(bv.RunGiveUp(), 10f);
+        // The RID191 reply (offline: a loss) is what the result screen shows.
+        var result = UnityEngine.Object.FindObjectOfType<Battle.View.BVLoseMsg>();
+        Assert.NotNull(result);
+        Assert.Contains(result.GetComponentsInChildren<UnityEngine.UI.Text>(), x => x.text == "天梯失敗");
         Assert.Equal(0, StandInPlayer.ErrorCount);
-        Show(SID.MainController);
     }
 
     [Fact]

@@ -31,6 +31,7 @@ namespace Battle.View
             js[0] = Rid;
             js[1] = 0;
             js[2] = GetTestPVPBattleData();
+            RID111Request.DebugStep = CrossStep.NORMAL;
             return js;
         }
 
