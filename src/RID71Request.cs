@@ -35,7 +35,7 @@ public class RID71Request : BaseRequestV2
     }
 
     /// <summary>
-    /// Shared offline jigsaw data, public and static so other code can reuse the same two entries.
+    /// Shared offline jigsaw data, public and static so other code can reuse the same entries.
     /// </summary>
     public static Json GetUserJigsawDatas()
     {
@@ -44,6 +44,11 @@ public class RID71Request : BaseRequestV2
         // Indexing at Count appends, so entries keep their insertion order.
         jsonArray[jsonArray.Count] = Json.Parse("[22,[201101,0]]");
         jsonArray[jsonArray.Count] = Json.Parse("[22,[101101,0]]");
+        // The foothold pieces of map 1011, already placed.
+        foreach (int id in new[] { 101102, 101103, 101105, 101106, 101107, 101108 })
+        {
+            jsonArray[jsonArray.Count] = Json.Parse("[22,[" + id + ",1]]");
+        }
         return jsonArray;
     }
 }

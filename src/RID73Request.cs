@@ -56,13 +56,13 @@ public class RID73Request : BaseRequestV2
         data[5011] = levelJsonObject;
         data[2011] = jigJsonObject;
         data[1] = jigJsonObject;
-        // The jigsaws of RID71's debug reply (no activity), and the foothold pieces of map 7011: the
-        // inn's stock per slot, the resource foothold's level, a battle.
+        // The jigsaws of RID71's debug reply: the battle ones (no activity), the inn's stock per slot and
+        // the resource foothold's level.
         data[101101] = Json.Parse("{ladder:0,info:{10011:[1,[0,1,0]]}}");
         data[201101] = data[101101];
-        data[701101] = Json.Parse("{ladder:0,info:{0:2,1:3}}");
-        data[701103] = Json.Parse("{ladder:0,info:{0:1}}");
-        data[701106] = jigJsonObject;
+        data[101102] = Json.Parse("{ladder:0,info:{0:2,1:3}}");
+        data[101105] = data[101101];
+        data[101107] = Json.Parse("{ladder:0,info:{0:1}}");
         result[2] = data;
         return result;
     }

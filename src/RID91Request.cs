@@ -25,13 +25,14 @@ public class RID91Request : BaseRequestV2
     }
 
     /// <summary>
-    /// Public and static, so other code gets the same empty array shape.
+    /// Public and static, so other code gets the same array.
     /// </summary>
     public static Json GetBuffDatas()
     {
         Json jsonArray = new Json();
         jsonArray.IsArray = true;
-
+        // Lasting buff 1003 at level 1, which the buff foothold of map 1011 raises.
+        jsonArray[0] = Json.Parse("[32,[1003,1,-1]]");
         return jsonArray;
 
     }

@@ -254,11 +254,13 @@ public class CampaignTests
         LogIn();
         var jigsaws = PBDatas.JigsawData;
 
-        // Map 1011 runs from piece 101101 to 101101; RID71 gave that piece.
-        Assert.Equal(1, jigsaws.TotalJigsawNum(1011));
+        // Map 1011 runs from piece 101101 to 101108; RID71 gave all but 101104.
+        Assert.Equal(8, jigsaws.TotalJigsawNum(1011));
         Assert.Equal(101101, jigsaws.GetJigsawIdByMapId(1011, 1));
-        Assert.Equal(0, jigsaws.GetJigsawIdByMapId(1011, 2));
-        Assert.True(jigsaws.IsGetAllJigsaw(1011));
+        Assert.Equal(101108, jigsaws.GetJigsawIdByMapId(1011, 8));
+        Assert.Equal(0, jigsaws.GetJigsawIdByMapId(1011, 9));
+        Assert.True(jigsaws.IsLockedJigsaw(101104));
+        Assert.False(jigsaws.IsGetAllJigsaw(1011));
         Assert.False(jigsaws.IsLockedJigsaw(101101));
         Assert.True(jigsaws.IsLockedJigsaw(301101));
         var piece = jigsaws.GetSingleJigsawById(201101);
@@ -266,25 +268,27 @@ public class CampaignTests
         Assert.Equal(1, piece.JigsawIndex);
     }
 
-    /// <summary>Opens the jigsaw screen and the panel of the foothold on piece <paramref name="jigsawId"/>, which the player gets (the caller logs in).</summary>
-    static FootholdData OpenFoothold(int jigsawId)
+    const string Jigsaw = "Canvas/SubUI/JigsawController/JigsawContainer/m1011";
+
+    /// <summary>Opens island 101's jigsaw map (its new piece placed) and clicks the foothold on piece p<paramref name="piece"/> (the caller logs in).</summary>
+    static FootholdData OpenFoothold(int piece)
     {
-        GameObject.Find("Canvas/SubUI/MapController/EntryBtnLists/m101").GetComponent<MapStageBtn>().OnClick();
-        StandInPlayer.Run(8f);
-        new Common.MaterialItem.JigSawItemDB(jigsawId, true).AddToResource();
-        MainControl.Instance.StartCoroutine(JigsawController.GetFootholdInfo(new System.Collections.Generic.List<int> { jigsawId }));
-        StandInPlayer.Run(1f);
-        var data = PBDatas.JigsawData.GetSingleJigsawById(jigsawId).FHData;
-        FootholdOpenUI.OpenFootholdUI(data);
+        if (GameObject.Find(Jigsaw) == null)
+        {
+            GamePlayer.Execute("send Canvas/SubUI/MapController/EntryBtnLists/m101 OnClick", TextWriter.Null);
+            Assert.True(GameFixture.RunUntil(() => GameObject.Find(Jigsaw + "/JigsawPuzzleInEffect(Clone)") != null));
+            GamePlayer.Execute("send \"" + Jigsaw + "/JigsawPuzzleInEffect(Clone)\" OnMotionComplete", TextWriter.Null);
+        }
+        GamePlayer.Execute("click " + Jigsaw + "/Jigsaw/p" + piece, TextWriter.Null);
         StandInPlayer.Run(2f);
-        return data;
+        return PBDatas.JigsawData.GetSingleJigsawById(101100 + piece).FHData;
     }
 
     [Fact]
     public void FootholdInnSellsAHeroAndKeepsTheLockedOneShut()
     {
         LogIn();
-        var inn = OpenFoothold(701101);
+        var inn = OpenFoothold(2);
         const string Items = "Canvas/SubUI/JigsawController/FootholdInnlPanel(Clone)/LayoutGroup/itemContainer/item ";
         var locked = GameObject.Find(Items + "[1]").GetComponent<FootholdInnlItem>();
         Assert.True(locked.LockObj.activeSelf);
@@ -303,7 +307,7 @@ public class CampaignTests
     public void FootholdRecruitBuysWhatTheGemsPayFor()
     {
         LogIn();
-        OpenFoothold(701102);
+        OpenFoothold(3);
         var recruit = GameObject.Find("Canvas/SubUI/JigsawController/FootholdRecruitPanel(Clone)").GetComponent<FootholdRecruitPanel>();
         Assert.Equal("可購買4件", recruit.ResourceNum.text);
         long money = PBDatas.UserData.Money;
@@ -321,7 +325,7 @@ public class CampaignTests
     public void FootholdRecruitRefusesWithoutTheGems()
     {
         LogIn();
-        OpenFoothold(701102);
+        OpenFoothold(3);
         var recruit = GameObject.Find("Canvas/SubUI/JigsawController/FootholdRecruitPanel(Clone)").GetComponent<FootholdRecruitPanel>();
         PBDatas.UserData.Money = 5000;
 
@@ -336,7 +340,7 @@ public class CampaignTests
     public void FootholdResourceUpgradesALevel()
     {
         LogIn();
-        var foothold = OpenFoothold(701103);
+        var foothold = OpenFoothold(7);
         var panel = GameObject.Find("Canvas/SubUI/JigsawController/FootholdResourcePanel(Clone)").GetComponent<FootholdResourcePanel>();
         Assert.True(panel.UpgradeBtn.interactable);
 
@@ -352,7 +356,7 @@ public class CampaignTests
     public void FootholdBuffShopSellsATimedBuffThenCountsItDown()
     {
         LogIn();
-        OpenFoothold(701104);
+        OpenFoothold(8);
         var shop = GameObject.Find("Canvas/SubUI/JigsawController/FootholdBuyBuffPanel(Clone)").GetComponent<FootholdBuyBuffPanel>();
         Assert.True(shop.BuyButton.interactable);
 
@@ -369,10 +373,9 @@ public class CampaignTests
     public void FootholdBuffUpgradesTheLastingBuffOrRefusesWithoutGems()
     {
         LogIn();
-        new Common.MaterialItem.BuffItemDB(1003, 1).AddToResource();
         var money = PBDatas.UserData.Money;
         PBDatas.UserData.Money = 0;
-        OpenFoothold(701105);
+        OpenFoothold(6);
         const string Path = "Canvas/SubUI/JigsawController/FootholdBuffPanel(Clone)";
         var panel = GameObject.Find(Path).GetComponent<FootholdBuffPanel>();
         Assert.False(panel.UpgradeBtn.interactable);
@@ -380,8 +383,7 @@ public class CampaignTests
 
         panel.OnClose();
         PBDatas.UserData.Money = money;
-        FootholdOpenUI.OpenFootholdUI(PBDatas.JigsawData.GetSingleJigsawById(701105).FHData);
-        StandInPlayer.Run(1f);
+        OpenFoothold(6);
         panel = GameObject.Find(Path).GetComponent<FootholdBuffPanel>();
         Assert.True(panel.UpgradeBtn.interactable);
         panel.OnUpgradeBuilding();
@@ -396,7 +398,7 @@ public class CampaignTests
     public void FootholdBattleListsItsStagesAndOpensBattleReady()
     {
         LogIn();
-        OpenFoothold(701106);
+        OpenFoothold(5);
         var stage = GameObject.Find("Canvas/SubUI/JigsawController/FootholdBattleUI(Clone)/LayoutGroup/itemContainer/item [0]").GetComponent<FootholdBattleInfo>();
         Assert.Equal("第1關 第一場戰鬥", stage.Title.text);
 
