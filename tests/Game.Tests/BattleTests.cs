@@ -25,12 +25,10 @@ public class BattleTests
     }
 
     /// <summary>
-    /// The map's island 101, its first jigsaw's foothold and stage (battle ready), the first friend
-    /// helper, the team check's battle button, up to the player's first move in scene BattleV2.
+    /// The map's island 101 and its first jigsaw's foothold: its stage opens battle ready.
     /// </summary>
-    static BVController EnterBattle()
+    static void OpenStage()
     {
-        LogIn();
         const string jigsaw = "Canvas/SubUI/JigsawController/JigsawContainer/m1011";
         GamePlayer.Execute("send Canvas/SubUI/MapController/EntryBtnLists/m101 OnClick", TextWriter.Null);
         Assert.True(GameFixture.RunUntil(() => GameObject.Find(jigsaw + "/JigsawPuzzleInEffect(Clone)") != null));
@@ -38,6 +36,16 @@ public class BattleTests
         GamePlayer.Execute("click " + jigsaw + "/Jigsaw/p1", TextWriter.Null);
         Assert.True(GameFixture.RunUntil(() => UnityEngine.Object.FindObjectOfType<FootholdBattleInfo>() != null));
         UnityEngine.Object.FindObjectOfType<FootholdBattleInfo>().OnClickStage();
+    }
+
+    /// <summary>
+    /// The stage's battle ready, the first friend helper, the team check's battle button, up to the
+    /// player's first move in scene BattleV2.
+    /// </summary>
+    static BVController EnterBattle()
+    {
+        LogIn();
+        OpenStage();
         Assert.True(GameFixture.RunUntil(() => UnityEngine.Object.FindObjectsOfType<BattleReadyFriendInfo>().Length > 0));
         UnityEngine.Object.FindObjectsOfType<BattleReadyFriendInfo>()[0].OnClick();
         StandInPlayer.Run(1f);
@@ -128,6 +136,30 @@ public class BattleTests
     }
 
     [Fact]
+    public void TheStageQuickSweepSettlesTheStageWithoutPlayingIt()
+    {
+        LogIn();
+        GamePlayer.Execute("send Canvas/MainMenuController OnClickSettingBtn", TextWriter.Null);
+        Assert.True(GameFixture.RunUntil(() => UnityEngine.Object.FindObjectOfType<SettingPanel>() != null));
+        UnityEngine.Object.FindObjectOfType<SettingPanel>().OnBattlePassToggle(true);
+        int souls = Common.Data.PBDatas.UserData.GetUserResourceNumByType(ResourceItemType.SOUL, 11);
+        try
+        {
+            OpenStage();
+
+            // The helper is taken and the battle asked for (RID180), then settled at once (RID199).
+            Assert.True(GameFixture.RunUntil(() => GameObject.Find("Canvas/SubUI/MapController") != null));
+            Assert.NotEqual(SID.BVController, StageManager.GetNowSceneSID);
+            Assert.True(Common.Data.PBDatas.UserData.GetUserResourceNumByType(ResourceItemType.SOUL, 11) > souls);
+            Assert.Equal(0, StandInPlayer.ErrorCount);
+        }
+        finally
+        {
+            GameDefine.IsBattlePass = false;
+        }
+    }
+
+    [Fact]
     public void GivingUpLosesTheBattleAndReturnsToTheJigsaw()
     {
         var bv = EnterBattle();
@@ -171,8 +203,9 @@ public class BattleTests
 
         battle.RunReplay(BattleStateType.PutDownShape, Json.Parse("[0, 0, " + put + "]"));
 
+        // The round's end moves the team, and what it holds, a row up.
         var heroCell = battle.Map.GetAllHeroIndex().Single();
-        Assert.Contains(put.Values.Select(v => (int)v), cell => cell == heroCell);
+        Assert.Contains(put.Values.Select(v => (int)v - BattleConfig.MAP_WIDTH_UNIT_NUM), cell => cell == heroCell);
         Assert.False(battle.Map.IsCanPutDown(heroCell));
         Assert.NotSame(shape, battle.Box.GetShape(BattleBoxType.Main, 0));
         Assert.Equal(2, battle.NowRound);
@@ -379,6 +412,51 @@ public class BattleTests
         }
     }
 
+    /// <summary>
+    /// Follows the guide while the battle plays a move out, until it waits for the player again or ends.
+    /// </summary>
+    static void FollowGuideThroughTheMove(BVController bv)
+    {
+        for (int i = 0; i < 30 && bv.BData.ResultType == BattleResultType.None; i++)
+        {
+            FollowGuide();
+            if (!bv.Mask.activeSelf)
+            {
+                break;
+            }
+        }
+    }
+
+    /// <summary>
+    /// The move the guide's drag hand shows: the factory it starts from (the other factory is
+    /// masked), dragged to the dump or onto the cells its tutorial shape's blocks are made for;
+    /// with no hand up, a shape of factory 0 where it fits (or the dump).
+    /// </summary>
+    static System.Collections.IEnumerator GuidedMove(BVController bv)
+    {
+        var hand = UnityEngine.Object.FindObjectOfType<BVTeachDragShapePanel>();
+        if (hand == null)
+        {
+            var free = Place(bv.BData, 0);
+            return free != null ? bv.RunPutDownShape(BattleBoxType.Main, 0, free) : bv.RunDumpShape(BattleBoxType.Main, 0);
+        }
+        int box = hand.LeftFactoryMask.activeSelf ? 0 : 1;
+        if (hand.UIDragText.activeSelf)
+        {
+            return bv.RunDumpShape(BattleBoxType.Main, box);
+        }
+        var shape = bv.BData.Box.GetShape(BattleBoxType.Main, box);
+        var put = new Json();
+        for (int cell = 0; cell < BattleConfig.SHAPE_UNIT_NUM; cell++)
+        {
+            if (shape.GetShapeBlock(cell) is BDPositionShapeBlock block)
+            {
+                put[cell.ToString()] = block.TargetIndex;
+            }
+        }
+        return bv.RunPutDownShape(BattleBoxType.Main, box, put);
+    }
+
     [Fact]
     public void TheFirstTutorialBattleFollowsItsGuideToAWinAndSettles()
     {
@@ -390,25 +468,49 @@ public class BattleTests
         var battle = bv.BData;
         FollowGuide();
 
-        // Each round's tutorial shape goes onto the cells it is made for.
-        foreach (int box in new[] { 1, 0, 1 })
+        for (int move = 0; move < 40 && battle.ResultType == BattleResultType.None; move++)
         {
-            var shape = battle.Box.GetShape(BattleBoxType.Main, box);
-            var put = new Json();
-            for (int cell = 0; cell < BattleConfig.SHAPE_UNIT_NUM; cell++)
-            {
-                if (shape.GetShapeBlock(cell) is BDPositionShapeBlock block)
-                {
-                    put[cell.ToString()] = block.TargetIndex;
-                }
-            }
-            Run(bv, bv.RunPutDownShape(BattleBoxType.Main, box, put));
-            FollowGuide();
+            bv.StartCoroutine(GuidedMove(bv));
+            FollowGuideThroughTheMove(bv);
         }
+        Assert.True(GameFixture.RunUntil(() => UnityEngine.Object.FindObjectOfType<BVWinMsg>() != null));
 
         Assert.Equal(BattleResultType.Win, battle.ResultType);
+        Assert.Equal(1, battle.Record.DumpNum);
         Assert.Equal(TutorialStep.BATTLE_1, Common.Data.PBDatas.UserData.TutorialId);
         Assert.NotNull(UnityEngine.Object.FindObjectOfType<BVWinMsg>());
+        Assert.Equal("[]", PlayerPrefs.GetString(BVController.PlayerPrefs_BattleData));
+        Assert.Equal(0, StandInPlayer.ErrorCount);
+    }
+
+    [Fact]
+    public void TheSecondTutorialBattleFollowsItsGuideToAWinAndSettles()
+    {
+        LogIn();
+        Assert.NotEqual(TutorialStep.BATTLE_2, Common.Data.PBDatas.UserData.TutorialId);
+        CoroutineV2.StartCoroutine(BVController.GetBattleTeachData(BattleType.TEACH_2));
+        Assert.True(GameFixture.RunUntil(() => BVController.Instance != null && BVController.Instance.BData != null
+            && GameObject.Find("MainCanvas/SystemMsgLayer/MessageNormal") != null));
+        var bv = BVController.Instance;
+        var battle = bv.BData;
+        Assert.IsType<BattleTeach2Data>(battle);
+
+        // The start asks whether to play the tutorial or skip it: play it.
+        GamePlayer.Execute("send MainCanvas/SystemMsgLayer/MessageNormal OnEnter", TextWriter.Null);
+        FollowGuideThroughTheMove(bv);
+        for (int move = 0; move < 40 && battle.ResultType == BattleResultType.None; move++)
+        {
+            bv.StartCoroutine(GuidedMove(bv));
+            FollowGuideThroughTheMove(bv);
+        }
+        Assert.True(GameFixture.RunUntil(() => UnityEngine.Object.FindObjectOfType<BVWinMsg>() != null));
+
+        Assert.Equal(BattleResultType.Win, battle.ResultType);
+        // Its eight scripted rounds ran, the dump and the main skill among them.
+        Assert.Equal(8, battle.NowRound);
+        Assert.Equal(1, battle.Record.DumpNum);
+        Assert.Equal(1, battle.Record.UseMainSkill);
+        Assert.Equal(TutorialStep.BATTLE_2, Common.Data.PBDatas.UserData.TutorialId);
         Assert.Equal("[]", PlayerPrefs.GetString(BVController.PlayerPrefs_BattleData));
         Assert.Equal(0, StandInPlayer.ErrorCount);
     }

@@ -503,8 +503,8 @@ namespace Battle.Data
         #region 地圖移動
 
         /// <summary>
-        /// 隊伍往 direction 前進 shiftNum 格: the contents move the other way, the cells pushed out
-        /// are cleared and come back as the empty cells on the far side. addFloorIndexs receives
+        /// 隊伍往 direction 前進 shiftNum 格: the contents move with it, the cells pushed out ahead
+        /// are cleared and come back as the empty cells behind. addFloorIndexs receives
         /// the cells that got a new floor (none are made here).
         /// </summary>
         public void Move(DirectionType direction, int shiftNum, List<int> addFloorIndexs)

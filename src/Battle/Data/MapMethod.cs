@@ -137,13 +137,13 @@ namespace Battle.Data
         }
 
         /// <summary>
-        /// 隊伍往 direction 前進一格時, 地圖內容往反方向移動的索引差 (Up: 內容往下一排, +7)
+        /// 隊伍往 direction 前進一格時, 地圖內容隨隊伍移動的索引差 (Up: 內容往上一排, -7)
         /// </summary>
         public static int IndexShiftValue(DirectionType direction)
         {
             int stepRow, stepCol;
             GetDirectionStep(direction, out stepRow, out stepCol);
-            return -stepRow * Width - stepCol;
+            return stepRow * Width + stepCol;
         }
 
         /// <summary>隊伍往 direction 前進一格時, 被移出地圖的格子</summary>
@@ -154,7 +154,7 @@ namespace Battle.Data
             GetDirectionStep(direction, out stepRow, out stepCol);
             for (int index = 0; index < BattleConfig.MAP_TOTAL_UNIT_NUM; index++)
             {
-                if (!IsInMap(IndexToRow(index) - stepRow, IndexToCol(index) - stepCol))
+                if (!IsInMap(IndexToRow(index) + stepRow, IndexToCol(index) + stepCol))
                 {
                     result.Add(index);
                 }

@@ -663,6 +663,12 @@ namespace Battle.View
       {
         if (req.Status == 0)
         {
+          // The GM's stage quick sweep (GameDefine.IsBattlePass) settles the stage at once.
+          if (GameDefine.IsBattlePass)
+          {
+            yield return CoroutineV2.Single(GetQuickPVEResult()).Start();
+            yield break;
+          }
           BattleDataV2 bData = null;
           // TEACH_3 needs its own data class. Every other type returned here uses the base class.
           BattleType type = (BattleType)((int)req.Result["type"]);
