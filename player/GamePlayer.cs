@@ -251,6 +251,7 @@ public static class GamePlayer
         }
         var button = Get<Button>(obj);
         var toggle = Get<Toggle>(obj);
+        var handlers = obj.GetComponents<MonoBehaviour>().OfType<IPointerClickHandler>().ToList();
         if (button != null)
         {
             if (button.interactable)
@@ -266,9 +267,9 @@ public static class GamePlayer
         {
             toggle.isOn = !toggle.isOn;
         }
-        else if (obj.GetComponents<MonoBehaviour>().OfType<IPointerClickHandler>().Any())
+        else if (handlers.Count > 0)
         {
-            foreach (var handler in obj.GetComponents<MonoBehaviour>().OfType<IPointerClickHandler>())
+            foreach (var handler in handlers)
             {
                 handler.OnPointerClick(new PointerEventData(EventSystem.current));
             }
@@ -325,7 +326,7 @@ public static class GamePlayer
         {
             return GameObject.Find(path);
         }
-        IEnumerable<Transform> level = StandInPlayer.RootObjects.Where(x => x.activeSelf).Select(x => x.transform);
+        IEnumerable<Transform> level = StandInPlayer.RootObjects.Select(x => x.transform);
         Transform found = null;
         foreach (var part in path.Trim('/').Split('/'))
         {
@@ -340,7 +341,7 @@ public static class GamePlayer
             found = same[index];
             level = Enumerable.Range(0, found.childCount).Select(found.GetChild);
         }
-        return found == null ? null : found.gameObject;
+        return found.gameObject;
     }
 
     /// <summary>

@@ -29,31 +29,21 @@ public class BattleTests
     /// </summary>
     static void OpenStage()
     {
-        const string jigsaw = "Canvas/SubUI/JigsawController/JigsawContainer/m1011";
-        GamePlayer.Execute("send Canvas/SubUI/MapController/EntryBtnLists/m101 OnClick", TextWriter.Null);
-        Assert.True(GameFixture.RunUntil(() => GameObject.Find(jigsaw + "/JigsawPuzzleInEffect(Clone)") != null));
-        GamePlayer.Execute("send \"" + jigsaw + "/JigsawPuzzleInEffect(Clone)\" OnMotionComplete", TextWriter.Null);
-        GamePlayer.Execute("click " + jigsaw + "/Jigsaw/p1", TextWriter.Null);
+        GameFixture.ClickJigsawPiece(1);
         Assert.True(GameFixture.RunUntil(() => UnityEngine.Object.FindObjectOfType<FootholdBattleInfo>() != null));
         UnityEngine.Object.FindObjectOfType<FootholdBattleInfo>().OnClickStage();
     }
 
     /// <summary>
-    /// The stage's battle ready, the first friend helper, the team check's battle button, up to the
-    /// player's first move in scene BattleV2.
+    /// The stage's battle ready, up to the player's first move in scene BattleV2.
     /// </summary>
     static BVController EnterBattle()
     {
         LogIn();
         OpenStage();
-        Assert.True(GameFixture.RunUntil(() => UnityEngine.Object.FindObjectsOfType<BattleReadyFriendInfo>().Length > 0));
-        UnityEngine.Object.FindObjectsOfType<BattleReadyFriendInfo>()[0].OnClick();
-        StandInPlayer.Run(1f);
-        UnityEngine.Object.FindObjectOfType<BattleReadyTeamCheck>().OnGoBattle();
-        Assert.True(GameFixture.RunUntil(() => BVController.Instance != null && BVController.Instance.BData != null
-            && BVController.Instance.BData.CurrectState == BattleStateType.WaitingForPlayer && !BVController.Instance.Mask.activeSelf));
+        var bv = GameFixture.FightFromBattleReady();
         Assert.Equal(SID.BVController, StageManager.GetNowSceneSID);
-        return BVController.Instance;
+        return bv;
     }
 
     /// <summary>
@@ -457,6 +447,19 @@ public class BattleTests
         return bv.RunPutDownShape(BattleBoxType.Main, box, put);
     }
 
+    /// <summary>
+    /// Makes the moves the guide shows, following it through each, until the battle's win screen.
+    /// </summary>
+    static void PlayAsGuided(BVController bv)
+    {
+        for (int move = 0; move < 40 && bv.BData.ResultType == BattleResultType.None; move++)
+        {
+            bv.StartCoroutine(GuidedMove(bv));
+            FollowGuideThroughTheMove(bv);
+        }
+        Assert.True(GameFixture.RunUntil(() => UnityEngine.Object.FindObjectOfType<BVWinMsg>() != null));
+    }
+
     [Fact]
     public void TheFirstTutorialBattleFollowsItsGuideToAWinAndSettles()
     {
@@ -467,13 +470,7 @@ public class BattleTests
         var bv = BVController.Instance;
         var battle = bv.BData;
         FollowGuide();
-
-        for (int move = 0; move < 40 && battle.ResultType == BattleResultType.None; move++)
-        {
-            bv.StartCoroutine(GuidedMove(bv));
-            FollowGuideThroughTheMove(bv);
-        }
-        Assert.True(GameFixture.RunUntil(() => UnityEngine.Object.FindObjectOfType<BVWinMsg>() != null));
+        PlayAsGuided(bv);
 
         Assert.Equal(BattleResultType.Win, battle.ResultType);
         Assert.Equal(1, battle.Record.DumpNum);
@@ -498,12 +495,7 @@ public class BattleTests
         // The start asks whether to play the tutorial or skip it: play it.
         GamePlayer.Execute("send MainCanvas/SystemMsgLayer/MessageNormal OnEnter", TextWriter.Null);
         FollowGuideThroughTheMove(bv);
-        for (int move = 0; move < 40 && battle.ResultType == BattleResultType.None; move++)
-        {
-            bv.StartCoroutine(GuidedMove(bv));
-            FollowGuideThroughTheMove(bv);
-        }
-        Assert.True(GameFixture.RunUntil(() => UnityEngine.Object.FindObjectOfType<BVWinMsg>() != null));
+        PlayAsGuided(bv);
 
         Assert.Equal(BattleResultType.Win, battle.ResultType);
         // Its eight scripted rounds ran, the dump and the main skill among them.

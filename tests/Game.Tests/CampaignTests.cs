@@ -163,13 +163,7 @@ public class CampaignTests
     {
         LogIn();
         Show(SID.CitadelController).GetComponent<CitadelController>().GoTestingBattle();
-        Assert.True(GameFixture.RunUntil(() => Object.FindObjectsOfType<BattleReadyFriendInfo>().Length > 0));
-        Object.FindObjectsOfType<BattleReadyFriendInfo>()[0].OnClick();
-        StandInPlayer.Run(1f);
-        Object.FindObjectOfType<BattleReadyTeamCheck>().OnGoBattle();
-        Assert.True(GameFixture.RunUntil(() => Battle.View.BVController.Instance != null && Battle.View.BVController.Instance.BData != null
-            && Battle.View.BVController.Instance.BData.CurrectState == Battle.Data.BattleStateType.WaitingForPlayer));
-        var bv = Battle.View.BVController.Instance;
+        var bv = GameFixture.FightFromBattleReady();
         Assert.Equal(BattleType.PVP_CITADEL, bv.BData.Type);
 
         MainControl.Instance.StartCoroutine(bv.RunGiveUp());
@@ -268,18 +262,10 @@ public class CampaignTests
         Assert.Equal(1, piece.JigsawIndex);
     }
 
-    const string Jigsaw = "Canvas/SubUI/JigsawController/JigsawContainer/m1011";
-
-    /// <summary>Opens island 101's jigsaw map (its new piece placed) and clicks the foothold on piece p<paramref name="piece"/> (the caller logs in).</summary>
+    /// <summary>Opens the foothold on island 101's piece p<paramref name="piece"/> by its click (the caller logs in).</summary>
     static FootholdData OpenFoothold(int piece)
     {
-        if (GameObject.Find(Jigsaw) == null)
-        {
-            GamePlayer.Execute("send Canvas/SubUI/MapController/EntryBtnLists/m101 OnClick", TextWriter.Null);
-            Assert.True(GameFixture.RunUntil(() => GameObject.Find(Jigsaw + "/JigsawPuzzleInEffect(Clone)") != null));
-            GamePlayer.Execute("send \"" + Jigsaw + "/JigsawPuzzleInEffect(Clone)\" OnMotionComplete", TextWriter.Null);
-        }
-        GamePlayer.Execute("click " + Jigsaw + "/Jigsaw/p" + piece, TextWriter.Null);
+        GameFixture.ClickJigsawPiece(piece);
         StandInPlayer.Run(2f);
         return PBDatas.JigsawData.GetSingleJigsawById(101100 + piece).FHData;
     }

@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using Battle.View;
 using UnityEngine;
 using Xunit;
 
@@ -23,6 +24,38 @@ public class GameFixture
         RID111Request.DebugStep = CrossStep.NORMAL;
         var persistent = Path.Combine(Path.GetTempPath(), "game-tests-" + Guid.NewGuid().ToString("N"));
         GamePlayer.Start(persistent);
+    }
+
+    const string Jigsaw = "Canvas/SubUI/JigsawController/JigsawContainer/m1011";
+
+    /// <summary>
+    /// Opens island 101's jigsaw map from the map, unless it is open (its new piece placed), and
+    /// clicks piece p<paramref name="piece"/>, which opens that piece's foothold.
+    /// </summary>
+    public static void ClickJigsawPiece(int piece)
+    {
+        if (GameObject.Find(Jigsaw) == null)
+        {
+            GamePlayer.Execute("send Canvas/SubUI/MapController/EntryBtnLists/m101 OnClick", TextWriter.Null);
+            Assert.True(RunUntil(() => GameObject.Find(Jigsaw + "/JigsawPuzzleInEffect(Clone)") != null));
+            GamePlayer.Execute("send \"" + Jigsaw + "/JigsawPuzzleInEffect(Clone)\" OnMotionComplete", TextWriter.Null);
+        }
+        GamePlayer.Execute("click " + Jigsaw + "/Jigsaw/p" + piece, TextWriter.Null);
+    }
+
+    /// <summary>
+    /// From battle ready: the first friend helper, the team check's battle button, up to the
+    /// player's first move in scene BattleV2.
+    /// </summary>
+    public static BVController FightFromBattleReady()
+    {
+        Assert.True(RunUntil(() => UnityEngine.Object.FindObjectsOfType<BattleReadyFriendInfo>().Length > 0));
+        UnityEngine.Object.FindObjectsOfType<BattleReadyFriendInfo>()[0].OnClick();
+        StandInPlayer.Run(1f);
+        UnityEngine.Object.FindObjectOfType<BattleReadyTeamCheck>().OnGoBattle();
+        Assert.True(RunUntil(() => BVController.Instance != null && BVController.Instance.BData != null
+            && BVController.Instance.BData.CurrectState == Battle.Data.BattleStateType.WaitingForPlayer && !BVController.Instance.Mask.activeSelf));
+        return BVController.Instance;
     }
 
     /// <summary>

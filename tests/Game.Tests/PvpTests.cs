@@ -141,13 +141,7 @@ public class PvpTests
         Assert.Null(GameObject.Find(Cross + "/CrossMain(Clone)"));
 
         prepare.OnGoBattle();
-        Assert.True(GameFixture.RunUntil(() => UnityEngine.Object.FindObjectsOfType<BattleReadyFriendInfo>().Length > 0));
-        UnityEngine.Object.FindObjectsOfType<BattleReadyFriendInfo>()[0].OnClick();
-        StandInPlayer.Run(1f);
-        UnityEngine.Object.FindObjectOfType<BattleReadyTeamCheck>().OnGoBattle();
-        Assert.True(GameFixture.RunUntil(() => Battle.View.BVController.Instance != null && Battle.View.BVController.Instance.BData != null
-            && Battle.View.BVController.Instance.BData.CurrectState == Battle.Data.BattleStateType.WaitingForPlayer));
-        var bv = Battle.View.BVController.Instance;
+        var bv = GameFixture.FightFromBattleReady();
         Assert.Equal(BattleType.PVP_CROSS, bv.BData.Type);
         Assert.Equal(CrossStep.NORMAL, CrossData.Step);
 
