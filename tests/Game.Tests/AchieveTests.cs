@@ -8,16 +8,6 @@ using Xunit;
 [Collection("game")]
 public class AchieveTests
 {
-    static void LogIn()
-    {
-        GameFixture.Boot();
-        GamePlayer.Execute("send Canvas/LoginController DebugMrJump", TextWriter.Null);
-        Assert.True(GameFixture.RunUntil(() => GameObject.Find("MainCanvas/SystemMsgLayer/MessageNormal") != null));
-        GamePlayer.Execute("send MainCanvas/SystemMsgLayer/MessageNormal OnCancel", TextWriter.Null);
-        Assert.True(GameFixture.RunUntil(() => GameObject.Find("Canvas/SubUI/MapController") != null));
-        StandInPlayer.Run(5f);
-    }
-
     static AchieveUnlock Condition(GameObject panel, int index)
     {
         return panel.transform.Find("ItemContainer/item [" + index + "]").GetComponent<AchieveUnlock>();
@@ -26,7 +16,7 @@ public class AchieveTests
     [Fact]
     public void AnAchievementLockIsOpenedWithResources()
     {
-        LogIn();
+        GameFixture.LogIn();
         var updated = false;
 
         var panel = AchieveCommonLockPanel.addObject(8, () => updated = true);
@@ -46,7 +36,7 @@ public class AchieveTests
     [Fact]
     public void AnAchievementGoesToItsScreen()
     {
-        LogIn();
+        GameFixture.LogIn();
 
         var panel = AchieveCommonLockPanel.addObject(8, null);
         StandInPlayer.Run(0.5f);
@@ -63,7 +53,7 @@ public class AchieveTests
     [Fact]
     public void AnAchievementLinkOpensItsAddressAndTellsTheServer()
     {
-        LogIn();
+        GameFixture.LogIn();
         var logs = new List<string>();
         System.Action<string, string, LogType> listen = (message, stack, type) => logs.Add(message);
         StandInPlayer.LogReceived += listen;

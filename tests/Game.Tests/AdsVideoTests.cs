@@ -9,16 +9,6 @@ using Xunit;
 [Collection("game")]
 public class AdsVideoTests
 {
-    static void LogIn()
-    {
-        GameFixture.Boot();
-        GamePlayer.Execute("send Canvas/LoginController DebugMrJump", TextWriter.Null);
-        Assert.True(GameFixture.RunUntil(() => GameObject.Find("MainCanvas/SystemMsgLayer/MessageNormal") != null));
-        GamePlayer.Execute("send MainCanvas/SystemMsgLayer/MessageNormal OnCancel", TextWriter.Null);
-        Assert.True(GameFixture.RunUntil(() => GameObject.Find("Canvas/SubUI/MapController") != null));
-        StandInPlayer.Run(5f);
-    }
-
     static string Message()
     {
         var message = UnityEngine.Object.FindObjectOfType<MessageNormal>();
@@ -29,7 +19,7 @@ public class AdsVideoTests
     // that the ad network ends with the given result.
     static PBAds WatchAd(ShowResult result, out int armyPoints)
     {
-        LogIn();
+        GameFixture.LogIn();
         armyPoints = PBDatas.UserData.GetOfficePointNum(OfficePointItemType.ARMY);
         MainControl.Instance.StartCoroutine(MainMenuController.ShowTheme(SID.CityController));
         StandInPlayer.Run(3f);

@@ -12,19 +12,6 @@ using Xunit;
 public class BattleTests
 {
     /// <summary>
-    /// The offline login from the Login scene, declining the battle-restore offer, up to the map.
-    /// </summary>
-    static void LogIn()
-    {
-        GameFixture.Boot();
-        GamePlayer.Execute("send Canvas/LoginController DebugMrJump", TextWriter.Null);
-        Assert.True(GameFixture.RunUntil(() => GameObject.Find("MainCanvas/SystemMsgLayer/MessageNormal") != null));
-        GamePlayer.Execute("send MainCanvas/SystemMsgLayer/MessageNormal OnCancel", TextWriter.Null);
-        Assert.True(GameFixture.RunUntil(() => GameObject.Find("Canvas/SubUI/MapController") != null));
-        StandInPlayer.Run(5f);
-    }
-
-    /// <summary>
     /// The map's island 101 and its first jigsaw's foothold: its stage opens battle ready.
     /// </summary>
     static void OpenStage()
@@ -39,7 +26,7 @@ public class BattleTests
     /// </summary>
     static BVController EnterBattle()
     {
-        LogIn();
+        GameFixture.LogIn();
         OpenStage();
         var bv = GameFixture.FightFromBattleReady();
         Assert.Equal(SID.BVController, StageManager.GetNowSceneSID);
@@ -128,7 +115,7 @@ public class BattleTests
     [Fact]
     public void TheStageQuickSweepSettlesTheStageWithoutPlayingIt()
     {
-        LogIn();
+        GameFixture.LogIn();
         GamePlayer.Execute("send Canvas/MainMenuController OnClickSettingBtn", TextWriter.Null);
         Assert.True(GameFixture.RunUntil(() => UnityEngine.Object.FindObjectOfType<SettingPanel>() != null));
         UnityEngine.Object.FindObjectOfType<SettingPanel>().OnBattlePassToggle(true);
@@ -186,7 +173,7 @@ public class BattleTests
     [Fact]
     public void APlacedShapeLeavesItsHeroOnTheMapAndADumpedOneItsFactory()
     {
-        LogIn();
+        GameFixture.LogIn();
         var battle = StartedBattle();
         var shape = battle.Box.GetShape(BattleBoxType.Main, 0);
         var put = Place(battle, 0);
@@ -209,7 +196,7 @@ public class BattleTests
     [Fact]
     public void TheUnitsHitTheMonstersAheadAndTheMonstersHitBack()
     {
-        LogIn();
+        GameFixture.LogIn();
         var battle = StartedBattle();
         int monsterHp = battle.Monster.GetAllMonsters().Sum(m => m.Hp);
         int userHp = battle.User.UserObj.Hp;
@@ -228,7 +215,7 @@ public class BattleTests
     [Fact]
     public void AMainSkillHurtsTheMonstersAndNeedsAFullGauge()
     {
-        LogIn();
+        GameFixture.LogIn();
         var battle = StartedBattle();
         battle.RunReplay(BattleStateType.PutDownShape, Json.Parse("[0, 0, " + Place(battle, 0) + "]"));
         var hero = battle.Teams.GetHero(battle.Map.GetAllHeroOrderID()[0]);
@@ -249,7 +236,7 @@ public class BattleTests
     [Fact]
     public void VerifyReplaysAGoodHandleListAndRefusesStepsAfterTheEnd()
     {
-        LogIn();
+        GameFixture.LogIn();
         var start = Handle(BattleStateType.BattleStart, null);
         var put = Handle(BattleStateType.PutDownShape, Json.Parse("[0, 0, " + Place(StartedBattle(), 0) + "]"));
 
@@ -271,7 +258,7 @@ public class BattleTests
     [Fact]
     public void AConditionFormHoldsOnlyWhileEachOfItsConditionsHolds()
     {
-        LogIn();
+        GameFixture.LogIn();
         var battle = StartedBattle();
         var user = battle.User.UserObj;
         var condition = BDCondition.Instance(battle.Random);
@@ -289,7 +276,7 @@ public class BattleTests
     [Fact]
     public void APassiveFiresOnlyAtItsTimingAndWhileItsConditionsHold()
     {
-        LogIn();
+        GameFixture.LogIn();
         var battle = StartedBattle();
         var user = battle.User.UserObj;
         var passive = BDPassive.Create(1, user);
@@ -307,7 +294,7 @@ public class BattleTests
     [Fact]
     public void APoisonHurtsTwoPercentAndWearsOffAfterItsRound()
     {
-        LogIn();
+        GameFixture.LogIn();
         var battle = StartedBattle();
         var monster = battle.Monster.GetAllMonsters()[0];
         var poison = new BDBuffer_Poison(1, monster, 1);
@@ -463,7 +450,7 @@ public class BattleTests
     [Fact]
     public void TheFirstTutorialBattleFollowsItsGuideToAWinAndSettles()
     {
-        LogIn();
+        GameFixture.LogIn();
         CoroutineV2.StartCoroutine(BVController.GetBattleTeachData(BattleType.TEACH_1));
         Assert.True(GameFixture.RunUntil(() => BVController.Instance != null && BVController.Instance.BData != null
             && BVController.Instance.BData.CurrectState == BattleStateType.WaitingForPlayer));
@@ -483,7 +470,7 @@ public class BattleTests
     [Fact]
     public void TheSecondTutorialBattleFollowsItsGuideToAWinAndSettles()
     {
-        LogIn();
+        GameFixture.LogIn();
         Assert.NotEqual(TutorialStep.BATTLE_2, Common.Data.PBDatas.UserData.TutorialId);
         CoroutineV2.StartCoroutine(BVController.GetBattleTeachData(BattleType.TEACH_2));
         Assert.True(GameFixture.RunUntil(() => BVController.Instance != null && BVController.Instance.BData != null
@@ -510,7 +497,7 @@ public class BattleTests
     [Fact]
     public void ARankedBattleCountsDownItsTimeAndAsksForMoreWhenItRunsOut()
     {
-        LogIn();
+        GameFixture.LogIn();
         CoroutineV2.StartCoroutine(BVController.GetPVPCrossBattleData(BattleSelectData.PVPCross("1")));
         Assert.True(GameFixture.RunUntil(() => BVController.Instance != null && BVController.Instance.BData != null
             && BVController.Instance.BData.CurrectState == BattleStateType.WaitingForPlayer && !BVController.Instance.Mask.activeSelf));

@@ -16,16 +16,6 @@ public class CampaignTests
 {
     const string Rows = "Canvas/SubUI/TechnologyController/_TechnologyMain/TechnologyContainer/TechnologyRow(Clone)";
 
-    static void LogIn()
-    {
-        GameFixture.Boot();
-        GamePlayer.Execute("send Canvas/LoginController DebugMrJump", TextWriter.Null);
-        Assert.True(GameFixture.RunUntil(() => GameObject.Find("MainCanvas/SystemMsgLayer/MessageNormal") != null));
-        GamePlayer.Execute("send MainCanvas/SystemMsgLayer/MessageNormal OnCancel", TextWriter.Null);
-        Assert.True(GameFixture.RunUntil(() => GameObject.Find("Canvas/SubUI/MapController") != null));
-        StandInPlayer.Run(5f);
-    }
-
     static GameObject Show(SID sid, float seconds = 3f)
     {
         MainControl.Instance.StartCoroutine(MainMenuController.ShowTheme(sid));
@@ -46,7 +36,7 @@ public class CampaignTests
     [Fact]
     public void TechnologyUnlocksAnArmyWithItsChips()
     {
-        LogIn();
+        GameFixture.LogIn();
         var screen = Show(SID.TechnologyController);
         Assert.Equal("2/3", screen.GetComponent<TechnologyController>()._unlockAmount.text);
 
@@ -62,7 +52,7 @@ public class CampaignTests
     [Fact]
     public void TechnologyRefusesAnUnlockWithoutChips()
     {
-        LogIn();
+        GameFixture.LogIn();
         Show(SID.TechnologyController);
 
         var panel = Confirm(1);
@@ -76,7 +66,7 @@ public class CampaignTests
     [Fact]
     public void TechnologyEnhancesThenEvolvesAnArmy()
     {
-        LogIn();
+        GameFixture.LogIn();
         Show(SID.TechnologyController);
         PBDatas.UserData.AddArmyChipItem(11, 10);
         PBDatas.UserData.Money = 1000;
@@ -97,7 +87,7 @@ public class CampaignTests
     [Fact]
     public void TechnologyStatusFollowsUnlockLevelAndStep()
     {
-        LogIn();
+        GameFixture.LogIn();
         var user = PBDatas.UserData;
         var locked = new TechnologyMainStruct(1016);
         var army = new TechnologyMainStruct(1001);
@@ -124,7 +114,7 @@ public class CampaignTests
     [Fact]
     public void MailListsAndClaimsOneThenAll()
     {
-        LogIn();
+        GameFixture.LogIn();
         var mail = Show(SID.MailController).GetComponent<MailController>();
         Assert.Equal(2, mail.MailData.MailList.Count);
         Assert.Equal("卡坦感恩測試包", GameObject.Find("Canvas/SubUI/MailController/_scrollV2/itemContainer/item [0]/_txtTItle").GetComponent<Text>().text);
@@ -143,7 +133,7 @@ public class CampaignTests
     [Fact]
     public void CitadelSavesTheSwappedDefenseTeamOnLeaving()
     {
-        LogIn();
+        GameFixture.LogIn();
         var citadel = Show(SID.CitadelController).GetComponent<CitadelController>();
         string first = (string)PBDatas.PlayerData.DefenseTeamPIDs[0];
         string second = (string)PBDatas.PlayerData.DefenseTeamPIDs[1];
@@ -161,7 +151,7 @@ public class CampaignTests
     [Fact]
     public void CitadelAttackOpensItsBattleAndShowsTheResult()
     {
-        LogIn();
+        GameFixture.LogIn();
         Show(SID.CitadelController).GetComponent<CitadelController>().GoTestingBattle();
         var bv = GameFixture.FightFromBattleReady();
         Assert.Equal(BattleType.PVP_CITADEL, bv.BData.Type);
@@ -175,7 +165,7 @@ public class CampaignTests
     [Fact]
     public void TimelineShowsTheYearsAndAYearsEvents()
     {
-        LogIn();
+        GameFixture.LogIn();
         var timeline = Show(SID.TimelineController).GetComponent<TimelineController>();
         Assert.Equal("16", timeline.TimelineRing.TxCurrentYear.text);
 
@@ -189,7 +179,7 @@ public class CampaignTests
     [Fact]
     public void TimelineYearsAreOrderedWithTheCenturyYears()
     {
-        LogIn();
+        GameFixture.LogIn();
         var data = new TimelineUIData();
         // Achieved years "16,2-4" and century row 2 still to claim.
         data.SetData(Json.Parse("['16,2-4', 0, '', '2']"));
@@ -213,7 +203,7 @@ public class CampaignTests
     [Fact]
     public void JigsawMapPlacesTheNewPieceAndAsksItsFootholds()
     {
-        LogIn();
+        GameFixture.LogIn();
         Assert.False(PBDatas.JigsawData.GetSingleJigsawById(101101).Display);
 
         GameObject.Find("Canvas/SubUI/MapController/EntryBtnLists/m101").GetComponent<MapStageBtn>().OnClick();
@@ -228,7 +218,7 @@ public class CampaignTests
     [Fact]
     public void JigsawRumoursPastTheirTimeAreRefusedWithTheCodesMessage()
     {
-        LogIn();
+        GameFixture.LogIn();
         GameObject.Find("Canvas/SubUI/MapController/EntryBtnLists/m101").GetComponent<MapStageBtn>().OnClick();
         StandInPlayer.Run(8f);
 
@@ -245,7 +235,7 @@ public class CampaignTests
     [Fact]
     public void JigsawPiecesAreFoundByMapAndIndex()
     {
-        LogIn();
+        GameFixture.LogIn();
         var jigsaws = PBDatas.JigsawData;
 
         // Map 1011 runs from piece 101101 to 101108; RID71 gave all but 101104.
@@ -273,7 +263,7 @@ public class CampaignTests
     [Fact]
     public void FootholdInnSellsAHeroAndKeepsTheLockedOneShut()
     {
-        LogIn();
+        GameFixture.LogIn();
         var inn = OpenFoothold(2);
         const string Items = "Canvas/SubUI/JigsawController/FootholdInnlPanel(Clone)/LayoutGroup/itemContainer/item ";
         var locked = GameObject.Find(Items + "[1]").GetComponent<FootholdInnlItem>();
@@ -292,7 +282,7 @@ public class CampaignTests
     [Fact]
     public void FootholdRecruitBuysWhatTheGemsPayFor()
     {
-        LogIn();
+        GameFixture.LogIn();
         OpenFoothold(3);
         var recruit = GameObject.Find("Canvas/SubUI/JigsawController/FootholdRecruitPanel(Clone)").GetComponent<FootholdRecruitPanel>();
         Assert.Equal("可購買4件", recruit.ResourceNum.text);
@@ -310,7 +300,7 @@ public class CampaignTests
     [Fact]
     public void FootholdRecruitRefusesWithoutTheGems()
     {
-        LogIn();
+        GameFixture.LogIn();
         OpenFoothold(3);
         var recruit = GameObject.Find("Canvas/SubUI/JigsawController/FootholdRecruitPanel(Clone)").GetComponent<FootholdRecruitPanel>();
         PBDatas.UserData.Money = 5000;
@@ -325,7 +315,7 @@ public class CampaignTests
     [Fact]
     public void FootholdResourceUpgradesALevel()
     {
-        LogIn();
+        GameFixture.LogIn();
         var foothold = OpenFoothold(7);
         var panel = GameObject.Find("Canvas/SubUI/JigsawController/FootholdResourcePanel(Clone)").GetComponent<FootholdResourcePanel>();
         Assert.True(panel.UpgradeBtn.interactable);
@@ -341,7 +331,7 @@ public class CampaignTests
     [Fact]
     public void FootholdBuffShopSellsATimedBuffThenCountsItDown()
     {
-        LogIn();
+        GameFixture.LogIn();
         OpenFoothold(8);
         var shop = GameObject.Find("Canvas/SubUI/JigsawController/FootholdBuyBuffPanel(Clone)").GetComponent<FootholdBuyBuffPanel>();
         Assert.True(shop.BuyButton.interactable);
@@ -358,7 +348,7 @@ public class CampaignTests
     [Fact]
     public void FootholdBuffUpgradesTheLastingBuffOrRefusesWithoutGems()
     {
-        LogIn();
+        GameFixture.LogIn();
         var money = PBDatas.UserData.Money;
         PBDatas.UserData.Money = 0;
         OpenFoothold(6);
@@ -383,7 +373,7 @@ public class CampaignTests
     [Fact]
     public void FootholdBattleListsItsStagesAndOpensBattleReady()
     {
-        LogIn();
+        GameFixture.LogIn();
         OpenFoothold(5);
         var stage = GameObject.Find("Canvas/SubUI/JigsawController/FootholdBattleUI(Clone)/LayoutGroup/itemContainer/item [0]").GetComponent<FootholdBattleInfo>();
         Assert.Equal("第1關 第一場戰鬥", stage.Title.text);

@@ -26,6 +26,19 @@ public class GameFixture
         GamePlayer.Start(persistent);
     }
 
+    /// <summary>
+    /// The offline login from the Login scene, declining the battle-restore offer, up to the map.
+    /// </summary>
+    public static void LogIn()
+    {
+        Boot();
+        GamePlayer.Execute("send Canvas/LoginController DebugMrJump", TextWriter.Null);
+        Assert.True(RunUntil(() => GameObject.Find("MainCanvas/SystemMsgLayer/MessageNormal") != null));
+        GamePlayer.Execute("send MainCanvas/SystemMsgLayer/MessageNormal OnCancel", TextWriter.Null);
+        Assert.True(RunUntil(() => GameObject.Find("Canvas/SubUI/MapController") != null));
+        StandInPlayer.Run(5f);
+    }
+
     const string Jigsaw = "Canvas/SubUI/JigsawController/JigsawContainer/m1011";
 
     /// <summary>

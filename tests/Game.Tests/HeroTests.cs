@@ -14,16 +14,6 @@ public class HeroTests
 {
     const string Sub = "Canvas/SubUI/";
 
-    static void LogIn()
-    {
-        GameFixture.Boot();
-        GamePlayer.Execute("send Canvas/LoginController DebugMrJump", TextWriter.Null);
-        Assert.True(GameFixture.RunUntil(() => GameObject.Find("MainCanvas/SystemMsgLayer/MessageNormal") != null));
-        GamePlayer.Execute("send MainCanvas/SystemMsgLayer/MessageNormal OnCancel", TextWriter.Null);
-        Assert.True(GameFixture.RunUntil(() => GameObject.Find("Canvas/SubUI/MapController") != null));
-        StandInPlayer.Run(5f);
-    }
-
     static void Open(SID sid)
     {
         GamePlayer.Execute("send Canvas/MainMenuController GoToUI " + sid, TextWriter.Null);
@@ -58,7 +48,7 @@ public class HeroTests
     [InlineData(SID.HeroExchangeController)]
     public void EachHeroScreenOpensFromTheHomeScreen(SID sid)
     {
-        LogIn();
+        GameFixture.LogIn();
 
         Open(sid);
 
@@ -70,7 +60,7 @@ public class HeroTests
     [Fact]
     public void ASwappedHeroIsSavedWhenTheTeamScreenIsLeft()
     {
-        LogIn();
+        GameFixture.LogIn();
         Open(SID.EditController);
         string edit = Sub + "EditController";
         Send(edit + "/EditMainUI/HeroContainers1/EditHeroCard(Clone)", "BtnHero");
@@ -89,7 +79,7 @@ public class HeroTests
     [Fact]
     public void ATeamTabChoosesTheTeamNumberSavedOnLeaving()
     {
-        LogIn();
+        GameFixture.LogIn();
         Open(SID.EditController);
         Assert.Equal(0, PlayerData.CurrectTeamNum);
 
@@ -104,7 +94,7 @@ public class HeroTests
     [Fact]
     public void FoodRaisesTheChosenHerosLevel()
     {
-        LogIn();
+        GameFixture.LogIn();
         Open(SID.EnhanceController);
         Send(Item(SID.EnhanceController, 0), "OnClick");
         var eater = GameObject.Find(Sub + "EnhanceController").GetComponent<EnhanceMain>().EaterCard.PID;
@@ -121,7 +111,7 @@ public class HeroTests
     [Fact]
     public void OpeningEnhanceTurnsTheExchangedFoodIntoAttributeFood()
     {
-        LogIn();
+        GameFixture.LogIn();
         int food = UserData.GetEnhanceFoodItemNum(1);
 
         Open(SID.EnhanceController);
@@ -133,7 +123,7 @@ public class HeroTests
     [Fact]
     public void AnItemGrantRaisesTheHerosEnhancedHp()
     {
-        LogIn();
+        GameFixture.LogIn();
         Open(SID.GrantController);
         string pid = GameObject.Find(Item(SID.GrantController, 0)).GetComponent<BoxSmallCard>().PID;
         Send(Item(SID.GrantController, 0), "OnClick");
@@ -151,7 +141,7 @@ public class HeroTests
     [Fact]
     public void AHeroAtItsLevelCapIsRebornByEatingAnother()
     {
-        LogIn();
+        GameFixture.LogIn();
         string eater = PlayerData.AllPlayers.Keys.First(k => !PlayerData.IsInTeam(k) && !PlayerData.IsInDefanceTeam(k));
         PlayerData.ResetPlayerLevel(eater, 5);
         int heroes = PlayerData.GetPlayerNum;
@@ -172,7 +162,7 @@ public class HeroTests
     [Fact]
     public void EvolvingWithNoMaterialIsRefusedWithItsMessage()
     {
-        LogIn();
+        GameFixture.LogIn();
         string eater = PlayerData.AllPlayers.Keys.First(k => !PlayerData.IsInTeam(k) && !PlayerData.IsInDefanceTeam(k));
         PlayerData.ResetPlayerLevel(eater, 5);
         Open(SID.EvolutionController);
@@ -187,7 +177,7 @@ public class HeroTests
     [Fact]
     public void SoldHeroesLeaveTheListForGold()
     {
-        LogIn();
+        GameFixture.LogIn();
         int heroes = PlayerData.GetPlayerNum;
         Open(SID.FireController);
         Send(Item(SID.FireController, 0), "OnClick");
@@ -205,7 +195,7 @@ public class HeroTests
     [Fact]
     public void EnoughChipsAreExchangedForTheHero()
     {
-        LogIn();
+        GameFixture.LogIn();
         int heroes = PlayerData.GetPlayerNum;
         Open(SID.HeroExchangeController);
         Send(Sub + "HeroExchangeController/_ScrollRect/itemContainer/item [0]", "OnExchange");
@@ -220,7 +210,7 @@ public class HeroTests
     [Fact]
     public void TheBigCardLocksAndUnlocksItsHero()
     {
-        LogIn();
+        GameFixture.LogIn();
         Open(SID.FireController);
         string card = Item(SID.FireController, 0) + "/Position/RRContainer/Content/PlayerSmallCardV2(Clone)";
         string pid = GameObject.Find(Item(SID.FireController, 0)).GetComponent<BoxSmallCard>().PID;
@@ -239,7 +229,7 @@ public class HeroTests
     [Fact]
     public void TheEnhanceCostFollowsTheExpGapToTheTargetLevel()
     {
-        LogIn();
+        GameFixture.LogIn();
         Open(SID.EnhanceController);
         Send(Item(SID.EnhanceController, 0), "OnClick");
         string up = Sub + "EnhanceController/_EnhanceUpController";
@@ -257,7 +247,7 @@ public class HeroTests
     [Fact]
     public void AnEvolutionCostsItsBornsPricePerMaterial()
     {
-        LogIn();
+        GameFixture.LogIn();
         string eater = PlayerData.AllPlayers.Keys.First(k => !PlayerData.IsInTeam(k) && !PlayerData.IsInDefanceTeam(k));
         PlayerData.ResetPlayerLevel(eater, 5);
         int money = UserData.Money;
@@ -273,7 +263,7 @@ public class HeroTests
     [Fact]
     public void TheHeroListIsFilteredByAttributeAndSortedByStar()
     {
-        LogIn();
+        GameFixture.LogIn();
         var ids = PlayerData.AllPlayers.Keys.Where(k => PlayerData.GetPlayerByPlayerId(k).Kind == PlayerKind.HERO).ToList();
 
         var byStar = SortCardMethod.GetFilterList(ids, new SortData(SelectSort.STAR, false));
@@ -315,7 +305,7 @@ public class HeroTests
     [Fact]
     public void AHerosAbilitiesGrowWithLevelAndEnhancement()
     {
-        LogIn();
+        GameFixture.LogIn();
         string pid = PlayerData.AllPlayers.Keys.First();
         var hero = PlayerData.GetPlayerByPlayerId(pid);
         int hp = hero.Hp, atk = hero.Atk, def = hero.Def;

@@ -8,19 +8,6 @@ using Xunit;
 [Collection("game")]
 public class LoginTests
 {
-    /// <summary>
-    /// The offline login from the Login scene, declining the battle-restore offer, up to the map.
-    /// </summary>
-    static void LogIn()
-    {
-        GameFixture.Boot();
-        GamePlayer.Execute("send Canvas/LoginController DebugMrJump", TextWriter.Null);
-        Assert.True(GameFixture.RunUntil(() => GameObject.Find("MainCanvas/SystemMsgLayer/MessageNormal") != null));
-        GamePlayer.Execute("send MainCanvas/SystemMsgLayer/MessageNormal OnCancel", TextWriter.Null);
-        Assert.True(GameFixture.RunUntil(() => GameObject.Find("Canvas/SubUI/MapController") != null));
-        StandInPlayer.Run(5f);
-    }
-
     static void Show(SID sid)
     {
         MainControl.Instance.StartCoroutine(MainMenuController.ShowTheme(sid));
@@ -30,7 +17,7 @@ public class LoginTests
     [Fact]
     public void OfflineLoginReachesTheHomeScreen()
     {
-        LogIn();
+        GameFixture.LogIn();
 
         Assert.Equal(SID.MainMenuController, StageManager.GetNowSceneSID);
         Assert.True(NetManager.IsConnectToServer());
@@ -41,7 +28,7 @@ public class LoginTests
     [Fact]
     public void BackToLoginDropsTheSessionAndShowsTheLoginScene()
     {
-        LogIn();
+        GameFixture.LogIn();
 
         MainControl.OnBackToLogin();
         StandInPlayer.Run(3f);
@@ -55,7 +42,7 @@ public class LoginTests
     [Fact]
     public void ALockedScreenIsRefusedWithItsMessage()
     {
-        LogIn();
+        GameFixture.LogIn();
         Common.Data.PBDatas.UserData.Level = 1;
 
         Show(SID.AllianceController);
@@ -69,7 +56,7 @@ public class LoginTests
     [Fact]
     public void StagesStackAndTheLastSceneIsRestored()
     {
-        LogIn();
+        GameFixture.LogIn();
 
         Show(SID.CityController);
         Assert.True(StageManager.HasStage(SID.CityController));

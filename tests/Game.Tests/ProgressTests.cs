@@ -7,19 +7,9 @@ using Xunit;
 [Collection("game")]
 public class ProgressTests
 {
-    static void LogIn()
-    {
-        GameFixture.Boot();
-        GamePlayer.Execute("send Canvas/LoginController DebugMrJump", TextWriter.Null);
-        Assert.True(GameFixture.RunUntil(() => GameObject.Find("MainCanvas/SystemMsgLayer/MessageNormal") != null));
-        GamePlayer.Execute("send MainCanvas/SystemMsgLayer/MessageNormal OnCancel", TextWriter.Null);
-        Assert.True(GameFixture.RunUntil(() => GameObject.Find("Canvas/SubUI/MapController") != null));
-        StandInPlayer.Run(5f);
-    }
-
     static DailyTaskPanel OpenDailyTasks()
     {
-        LogIn();
+        GameFixture.LogIn();
         GamePlayer.Execute("send Canvas/SubUI/MapController OpenDailyTask", TextWriter.Null);
         StandInPlayer.Run(1f);
         return Object.FindObjectOfType<DailyTaskPanel>();
@@ -71,7 +61,7 @@ public class ProgressTests
     [Fact]
     public void AMissedLoginDayIsBought()
     {
-        LogIn();
+        GameFixture.LogIn();
         MainControl.Instance.StartCoroutine(MainMenuController.ShowTheme(SID.CityController));
         StandInPlayer.Run(3f);
         GamePlayer.Execute("send Canvas/SubUI/CityController OpenLoginReward", TextWriter.Null);
@@ -94,7 +84,7 @@ public class ProgressTests
     [Fact]
     public void DailyTasksAreSortedClaimableFirstThenByTime()
     {
-        LogIn();
+        GameFixture.LogIn();
         var data = PBDatas.DailyTaskData;
 
         data.SortList();
@@ -114,7 +104,7 @@ public class ProgressTests
     [Fact]
     public void TheLoginCalendarMarksGotMissingAndComingDays()
     {
-        LogIn();
+        GameFixture.LogIn();
         var data = PBDatas.LoginRewardData;
 
         data.SetData(Json.Parse("{\"id\":201609,\"d\":6,\"time\":100,\"g\":3}"));

@@ -8,16 +8,6 @@ using Xunit;
 [Collection("game")]
 public class ServicesTests
 {
-    static void LogIn()
-    {
-        GameFixture.Boot();
-        GamePlayer.Execute("send Canvas/LoginController DebugMrJump", TextWriter.Null);
-        Assert.True(GameFixture.RunUntil(() => GameObject.Find("MainCanvas/SystemMsgLayer/MessageNormal") != null));
-        GamePlayer.Execute("send MainCanvas/SystemMsgLayer/MessageNormal OnCancel", TextWriter.Null);
-        Assert.True(GameFixture.RunUntil(() => GameObject.Find("Canvas/SubUI/MapController") != null));
-        StandInPlayer.Run(5f);
-    }
-
     static SettingPanel OpenSettings()
     {
         GamePlayer.Execute("send Canvas/MainMenuController OnClickSettingBtn", TextWriter.Null);
@@ -34,7 +24,7 @@ public class ServicesTests
     [Fact]
     public void TheSettingsAreKeptInPlayerPrefs()
     {
-        LogIn();
+        GameFixture.LogIn();
         var panel = OpenSettings();
         Assert.True(panel.IsFullStaminaToggle.isOn);
         Assert.True(AudioManagerV2.MusicOn);
@@ -56,7 +46,7 @@ public class ServicesTests
 
     static ChangeNamePanel OpenChangeName()
     {
-        LogIn();
+        GameFixture.LogIn();
         OpenSettings().OnClickChangeName();
         StandInPlayer.Run(0.5f);
         return Object.FindObjectOfType<ChangeNamePanel>();
@@ -113,7 +103,7 @@ public class ServicesTests
     [Fact]
     public void TheGmToolPanelCallsTheServer()
     {
-        LogIn();
+        GameFixture.LogIn();
         PBDatas.LoginData.IsGmMode = true;
 
         GamePlayer.Execute("send Canvas/MainMenuController OnLongPressSettingBtn", TextWriter.Null);
@@ -130,7 +120,7 @@ public class ServicesTests
     [Fact]
     public void TheAdsButtonStaysHiddenWhileNoAdIsReady()
     {
-        LogIn();
+        GameFixture.LogIn();
         MainControl.Instance.StartCoroutine(MainMenuController.ShowTheme(SID.CityController));
         StandInPlayer.Run(3f);
         var ads = GameObject.Find("Canvas/SubUI/CityController").GetComponent<CityController>().AdsBtn;
@@ -160,7 +150,7 @@ public class ServicesTests
     [Fact]
     public void PausingSchedulesTheNotificationsFromTheirTexts()
     {
-        LogIn();
+        GameFixture.LogIn();
 
         var scheduled = Pause();
 
@@ -172,7 +162,7 @@ public class ServicesTests
     [Fact]
     public void TheBugReportIsPostedToThisMachineAndAFailureIsReported()
     {
-        LogIn();
+        GameFixture.LogIn();
         var logs = new List<string>();
         System.Action<string, string, LogType> listen = (message, stack, type) => logs.Add(message);
         StandInPlayer.LogReceived += listen;
@@ -200,7 +190,7 @@ public class ServicesTests
     [Fact]
     public void TheSpringNotificationsComeAtNoonAndEightAndFollowTheToggles()
     {
-        LogIn();
+        GameFixture.LogIn();
 
         var scheduled = Pause();
         var noon = scheduled.Find(n => n.Content == "中午的溫泉開放了。").Seconds;

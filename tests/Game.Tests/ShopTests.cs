@@ -16,16 +16,6 @@ public class ShopTests
 {
     const string Deposit = "Canvas/SubUI/MarketDepositController";
 
-    static void LogIn()
-    {
-        GameFixture.Boot();
-        GamePlayer.Execute("send Canvas/LoginController DebugMrJump", TextWriter.Null);
-        Assert.True(GameFixture.RunUntil(() => GameObject.Find("MainCanvas/SystemMsgLayer/MessageNormal") != null));
-        GamePlayer.Execute("send MainCanvas/SystemMsgLayer/MessageNormal OnCancel", TextWriter.Null);
-        Assert.True(GameFixture.RunUntil(() => GameObject.Find("Canvas/SubUI/MapController") != null));
-        StandInPlayer.Run(5f);
-    }
-
     static string TextAt(string path)
     {
         return GameObject.Find(path).GetComponent<Text>().text;
@@ -64,7 +54,7 @@ public class ShopTests
     [Fact]
     public void AnUnpaidDepositPurchaseEndsInItsFailedPath()
     {
-        LogIn();
+        GameFixture.LogIn();
         int gold = UserData.Gold;
 
         Assert.Equal(0, BuyFirstDepositProduct());
@@ -77,7 +67,7 @@ public class ShopTests
     [Fact]
     public void APaidDepositPurchaseSendsItsReceiptAndShowsTheGrant()
     {
-        LogIn();
+        GameFixture.LogIn();
         int gold = UserData.Gold;
         GoogleIAB.StandInMarkPaid("gold_1");
 
@@ -91,7 +81,7 @@ public class ShopTests
     [Fact]
     public void CardPacksAreListedAndDrawOneAndTenCards()
     {
-        LogIn();
+        GameFixture.LogIn();
         Send("Canvas/SubUI/MapController", "OnCardPack");
         const string Packs = "Canvas/SubUI/CardPackController/_ScrollRect/itemContainer/";
         Assert.Equal("苔光石10 抽", TextAt(Packs + "item [0]/OneResourceNum"));
@@ -111,7 +101,7 @@ public class ShopTests
     [Fact]
     public void ADrawBeyondThePlayersStonesShowsTheSmallMarket()
     {
-        LogIn();
+        GameFixture.LogIn();
         Send("Canvas/SubUI/MapController", "OnCardPack");
         int cards = PlayerData.GetPlayerNum;
 
@@ -125,7 +115,7 @@ public class ShopTests
     [Fact]
     public void TheMarketShowsThePromotionAndBuysAndUsesItems()
     {
-        LogIn();
+        GameFixture.LogIn();
         Send("Canvas/SubUI/MapController", "OpenCity");
         Send("Canvas/SubUI/CityController", "GoMarket");
         const string Promotion = "Canvas/SubUI/MarketController/PromotionPage/_PromotionItem/";
@@ -155,7 +145,7 @@ public class ShopTests
     [Fact]
     public void TheOfficeTurntableSendsAWorkerAndMovesOne()
     {
-        LogIn();
+        GameFixture.LogIn();
         Send("Canvas/SubUI/MapController", "OpenCity");
         Send("Canvas/SubUI/CityController", "GoOffice");
         const string Turntable = "Canvas/SubUI/OfficeController/MainTurntablePanelNew";
@@ -179,7 +169,7 @@ public class ShopTests
     [Fact]
     public void TheOfficeMallListsBuysAndResets()
     {
-        LogIn();
+        GameFixture.LogIn();
         Send("Canvas/SubUI/MapController", "OpenCity");
         Send("Canvas/SubUI/CityController", "GoOffice");
         Send("Canvas/SubUI/OfficeController", "ShowMallPage");
@@ -198,7 +188,7 @@ public class ShopTests
     [Fact]
     public void TheHotSpringRefillsStamina()
     {
-        LogIn();
+        GameFixture.LogIn();
         int stamina = UserData.Stamina;
 
         Send("Canvas/SubUI/MapController/HotSpringPanel", "ClickReceiveHotSpring");
@@ -213,7 +203,7 @@ public class ShopTests
     [Fact]
     public void TheBagShowsTheResourcesAndTheBuffsPanelItsState()
     {
-        LogIn();
+        GameFixture.LogIn();
         Send("Canvas/SubUI/MapController", "OpenCity");
 
         Send("Canvas/SubUI/CityController", "CheckResouceBag");
@@ -227,7 +217,7 @@ public class ShopTests
     [Fact]
     public void ServerEntriesBecomeTheItemsOfTheirTypeAndAnUnmappedTypeIsRefused()
     {
-        LogIn();
+        GameFixture.LogIn();
         int gold = UserData.Gold;
 
         var goldItem = ResourceManager.AddResourceItemFromServer(Json.Parse("[1,500]"));

@@ -19,11 +19,10 @@ public class SocialTests : System.IDisposable
     static string s_errors = "";
 
     /// <summary>
-    /// Leaves no screen queued to return to, so the next login opens on the map.
+    /// Leaves RID450's debug reply at "no alliance" for the other tests' logins.
     /// </summary>
     public void Dispose()
     {
-        MainMenuController.LastSceneQueue.Clear();
         RID450Request.newCreate = false;
     }
 
@@ -47,14 +46,7 @@ public class SocialTests : System.IDisposable
         s_errors = "";
         // The debug reply of RID450 answers "no alliance" until its first call, as in a fresh run.
         RID450Request.newCreate = false;
-        // The home screen opens on the screens queued to return to in the process: none at first.
-        MainMenuController.LastSceneQueue.Clear();
-        GameFixture.Boot();
-        Send("Canvas/LoginController", "DebugMrJump");
-        Assert.True(GameFixture.RunUntil(() => GameObject.Find(Message) != null));
-        Send(Message, "OnCancel");
-        Assert.True(GameFixture.RunUntil(() => GameObject.Find("Canvas/SubUI/MapController") != null));
-        StandInPlayer.Run(5f);
+        GameFixture.LogIn();
     }
 
     static void Send(string path, string method, string arg = null)

@@ -13,16 +13,6 @@ using Xunit;
 [Collection("game")]
 public class StoryTests
 {
-    static void LogIn()
-    {
-        GameFixture.Boot();
-        GamePlayer.Execute("send Canvas/LoginController DebugMrJump", TextWriter.Null);
-        Assert.True(GameFixture.RunUntil(() => GameObject.Find("MainCanvas/SystemMsgLayer/MessageNormal") != null));
-        GamePlayer.Execute("send MainCanvas/SystemMsgLayer/MessageNormal OnCancel", TextWriter.Null);
-        Assert.True(GameFixture.RunUntil(() => GameObject.Find("Canvas/SubUI/MapController") != null));
-        StandInPlayer.Run(5f);
-    }
-
     static void Show(SID sid)
     {
         MainControl.Instance.StartCoroutine(MainMenuController.ShowTheme(sid));
@@ -32,7 +22,7 @@ public class StoryTests
     [Fact]
     public void EnteringTheCastlePlaysItsDialogueThrough()
     {
-        LogIn();
+        GameFixture.LogIn();
 
         Show(SID.CityController);
 
@@ -51,7 +41,7 @@ public class StoryTests
     [Fact]
     public void APostStageStoryPlaysOnceAndItsProgressIsSaved()
     {
-        LogIn();
+        GameFixture.LogIn();
         var story = new StoryManager.SubFootholdStoryData(Json.Parse("{\"e\":2}"));
 
         MainControl.Instance.StartCoroutine(StoryManager.AddJigsawStoryAndShow(StoryProgressType.END, 991101, story, false));
@@ -72,7 +62,7 @@ public class StoryTests
 
     static GuideEnterName OpenNaming()
     {
-        LogIn();
+        GameFixture.LogIn();
         PBDatas.UserData.TutorialId = TutorialStep.BATTLE_3;
         Show(SID.MapController);
         var naming = Object.FindObjectOfType<GuideEnterName>();
@@ -125,7 +115,7 @@ public class StoryTests
     [Fact]
     public void TheGuideBookOpensOnItsMainAndSubPage()
     {
-        LogIn();
+        GameFixture.LogIn();
 
         GuideBook.GuideBookController.Show(GuideBook.MainPageType.BATTLE, GuideBook.SubPageType.Battle_Self);
         StandInPlayer.Run(1f);
@@ -148,7 +138,7 @@ public class StoryTests
     [Fact]
     public void EachDialogueConditionHasItsTrueAndFalseCase()
     {
-        LogIn();
+        GameFixture.LogIn();
         var map = (MapUIData)PBDatas.UIDatas.UI(SID.MapController);
 
         Assert.True(Triggered(new DialogueSingleCardFour(), 1, 4));
@@ -176,7 +166,7 @@ public class StoryTests
     [Fact]
     public void OnceDialoguesComeBeforeConditionalOnesAndThoseBeforeNormalOnes()
     {
-        LogIn();
+        GameFixture.LogIn();
         DialogueManager.CheckAndShowDialogue(SID.RobController);
         var chain = new OnceChecker(new ConditionChecker(new NormalChecker(null)));
         var row = new CheckListTable.Row { Priorty1 = "305", Priorty2 = "202", Priorty3 = "304" };
