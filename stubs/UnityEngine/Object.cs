@@ -250,7 +250,8 @@ namespace UnityEngine
         }
 
         // Game classes copy what Unity serializes; the engine's own classes copy their plain state
-        // (values and object references) and keep their own fresh containers and events.
+        // (values and object references) and their events' inspector wiring, and keep their own fresh
+        // containers.
         private static void CopyFields(object from, object to, Dictionary<Object, Object> map)
         {
             for (Type t = from.GetType(); t != null && t != typeof(MonoBehaviour) && t != typeof(Behaviour) && t != typeof(Component) && t != typeof(Object) && t != typeof(object); t = t.BaseType)
@@ -264,7 +265,7 @@ namespace UnityEngine
                     }
                     if (engine)
                     {
-                        if (f.FieldType.IsValueType || f.FieldType == typeof(string) || typeof(Object).IsAssignableFrom(f.FieldType))
+                        if (f.FieldType.IsValueType || f.FieldType == typeof(string) || typeof(Object).IsAssignableFrom(f.FieldType) || typeof(Events.UnityEventBase).IsAssignableFrom(f.FieldType))
                         {
                             f.SetValue(to, MapValue(f.GetValue(from), map, 0));
                         }
