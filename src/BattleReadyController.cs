@@ -215,7 +215,7 @@ public class BattleReadyController : BaseUIStage
         BattleReadyUIData uiData = (BattleReadyUIData)PBDatas.UIDatas.UI(SID.BattleReadyController);
         uiData.SetFromAndSelectData(fromsid, selectData);
         uiData.NowUIType = uiType;
-        CoroutineV2.StartCoroutine(MainMenuController.ShowTheme(SID.BattleReadyController, new object[] { fromsid }));
+        CoroutineV2.StartCoroutine(MainMenuController.ShowTheme(SID.BattleReadyController, fromsid));
     }
 
     /// <summary>

@@ -86,7 +86,6 @@ public class BattleReadyFriendHelpChoice : MonoBehaviour
 
         _callBack = callback;
         _returnCallBack = returnCallBack;
-        LayoutGroup.onItemUpdate.AddListener(SetFriendInfoBox);
         RequestFriendListsData();
     }
     /// <summary>

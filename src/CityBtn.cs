@@ -6,7 +6,7 @@ using Common.Data;
 using static Common.Data.PBDatas;
 
 /// <summary>
-/// The city entry is usable only when PBDatas.UserData.Level &gt;= the City lock level. The state is
+/// The city entry is usable only when UserData.Level &gt;= the City lock level. The state is
 /// refreshed on each OnEnable, not while the button stays active.
 /// </summary>
 public class CityBtn : MonoBehaviour

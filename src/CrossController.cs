@@ -7,7 +7,6 @@ using Engine.Message;
 using Engine.Resource;
 using Common.Resource;
 using Common.Data;
-using Common.Utility;
 using System;
 using Common.Audio;
 using static Common.Data.UserData;

@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using Common.Players;
 using Common.Resource;
-using Common.Utility;
 using Engine.Utility;
 using UnityEngine;
 

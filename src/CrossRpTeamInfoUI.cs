@@ -7,7 +7,6 @@ using Common.Data;
 using Common.Players;
 using Common.Resource;
 using Common.Settings;
-using Common.Utility;
 using Engine.Utility;
 using HeavyDutyInspector;
 using Json = System.Collections.Generic.Dictionary<string, object>;

@@ -6,7 +6,6 @@ using Common.Data;
 using Common.Players;
 using Common.Resource;
 using Common.Settings;
-using Common.Utility;
 using Engine.Utility;
 using HeavyDutyInspector;
 using JsonArray = Json;

@@ -3,7 +3,6 @@ using UnityEngine;
 using UnityEngine.UI;
 using System.Collections.Generic;
 using Common.Data;
-using Common.Utility;
 using Assets.Common.Scripts.Datas.UIData;
 using HeavyDutyInspector;
 

@@ -5,7 +5,6 @@ using Common.Settings;
 using Engine.Net;
 using System.Collections;
 using System;
-using Common.Utility;
 using Common.Data;
 using Common.Audio;
 using HeavyDutyInspector;

@@ -6,7 +6,7 @@ using Common.Data;
 using static Common.Data.PBDatas;
 
 /// <summary>
-/// The fight entry is usable only when PBDatas.UserData.Level &gt;= the Fight lock level. It is refreshed
+/// The fight entry is usable only when UserData.Level &gt;= the Fight lock level. It is refreshed
 /// on each OnEnable.
 /// </summary>
 public class FightBtn : MonoBehaviour

@@ -2,7 +2,6 @@ using static Common.Data.PBDatas;
 using Common.MaterialItem;
 using Common.Settings.TablesV3;
 using Common.UI;
-using Common.Utility;
 using UnityEngine;
 using UnityEngine.UI;
 

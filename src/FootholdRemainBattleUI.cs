@@ -1,7 +1,6 @@
 using System;
 using Common.Data;
 using Common.Settings;
-using Common.Utility;
 using Engine.Utility;
 using UnityEngine;
 using UnityEngine.UI;

@@ -4,7 +4,6 @@ using Common.GameDatas;
 
 using Engine.Resource;
 using Common.Settings;
-using Common.Utility;
 
 using Engine.Utility;
 using Common.Audio;

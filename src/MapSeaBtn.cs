@@ -1,6 +1,4 @@
-using HeavyDutyInspector;
 using UnityEngine;
-using UnityEngine.UI;
 using Common.Data;
 
 /// <summary>
@@ -8,12 +6,6 @@ using Common.Data;
 /// </summary>
 public class MapSeaBtn : MonoBehaviour
 {
-    [Comment("鎖頭", CommentType.Info)]
-    public GameObject LockIcon;
-
-    [Comment("海域入口", CommentType.Info)]
-    public Button Btn;
-
     public static float LockLV
     {
         get { return PBDatas.UpdateData.GetLockLevel(UpdateData.LockSystemType.Sea); }
@@ -22,24 +14,5 @@ public class MapSeaBtn : MonoBehaviour
     public static bool UnLockYet
     {
         get { return PBDatas.UserData.Level >= LockLV; }
-    }
-
-    private void OnEnable()
-    {
-        if (!Engine.Net.NetManager.IsConnectToServer())
-        {
-            return;
-        }
-
-        if (Btn)
-        {
-            Btn.interactable = UnLockYet;
-        }
-
-        if (LockIcon)
-        {
-            LockIcon.SetActive(!UnLockYet);
-            LockIcon.GetComponentInChildren<Text>().text = PBDatas.UpdateData.GetLockTitle(UpdateData.LockSystemType.Sea);
-        }
     }
 }

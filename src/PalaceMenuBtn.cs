@@ -6,7 +6,7 @@ using Common.Data;
 using static Common.Data.PBDatas;
 
 /// <summary>
-/// The palace menu entry is usable only when PBDatas.UserData.Level &gt;= the PalaceMenu lock level. It is
+/// The palace menu entry is usable only when UserData.Level &gt;= the PalaceMenu lock level. It is
 /// refreshed on each OnEnable.
 /// </summary>
 public class PalaceMenuBtn : MonoBehaviour

@@ -1,7 +1,6 @@
 using UnityEngine;
 using Common.MaterialItem;
 using Common.Players;
-using Common.Utility;
 using HeavyDutyInspector;
 using UnityEngine.UI;
 

@@ -41,7 +41,7 @@ public class RID221Request : BaseRequestV2
         mData[0] = Rid;
         mData[1] = 0;
 
-        // Only "item" is random, while "pay" and "get" are fixed. The pay entry carries a negative
+        // "pay", "get" and "item" are fixed. The pay entry carries a negative
         // amount of -100.
         mData[2] = new Dictionary<string, object>
         {

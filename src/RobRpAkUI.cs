@@ -14,7 +14,6 @@ using Common.Players;
 using Common.Settings;
 using Settings = Common.Settings;
 using Common.Settings.TablesV3;
-using Common.Utility;
 using Common.UI;
 
 /// <summary>

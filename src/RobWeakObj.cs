@@ -10,7 +10,6 @@ using Common.Data;
 using Common.Settings;
 using Settings = Common.Settings;
 using Common.Settings.TablesV3;
-using Common.Utility;
 using Assets.Common.Scripts.Datas.UIData;
 
 

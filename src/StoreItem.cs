@@ -3,7 +3,6 @@ using Common.Settings;
 using Common.Settings.TablesV3;
 using Common.Data;
 using Assets.Common.Scripts.Datas.UIData;
-using Common.Utility;
 /// <summary>
 /// User所擁有的市集道具
 /// </summary>

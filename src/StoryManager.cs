@@ -8,7 +8,6 @@ using Common.Data;
 using Common.Settings;
 using Common;
 using static Common.Settings.TablesV3.DialogueTable;
-using Common.Utility;
 using Engine.Utility;
 using Engine.AudioV2;
 using Engine.Datas;

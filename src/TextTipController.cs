@@ -1,4 +1,3 @@
-using Common.Utility;
 using System.Linq;
 using Common.Data;
 

@@ -3,7 +3,6 @@ using static Common.Data.PBDatas;
 using Common.Players;
 using Common.Settings;
 using static Common.Settings.TablesV3.DialogueTable;
-using Common.Utility;
 using Dialogue.ConditionCheck;
 using System;
 using System.Collections;

@@ -40,19 +40,9 @@ namespace UnityEngine
             get { return StandInPlayer.PersistentDataPath; }
         }
 
-        public static string temporaryCachePath
-        {
-            get { return StandInPlayer.PersistentDataPath + "/Cache"; }
-        }
-
         public static bool isPlaying
         {
             get { return true; }
-        }
-
-        public static bool isEditor
-        {
-            get { return false; }
         }
 
         // The game is built for Android.
@@ -79,11 +69,6 @@ namespace UnityEngine
         {
             SceneManagement.SceneManager.LoadScene(name);
         }
-
-        public static AsyncOperation LoadLevelAsync(string name)
-        {
-            return SceneManagement.SceneManager.LoadSceneAsync(name);
-        }
     }
 
     // Each frame advances the clock by StandInPlayer.FrameTime (scaled by timeScale for game time);
@@ -96,8 +81,6 @@ namespace UnityEngine
 
         public static float timeScale { get; set; } = 1f;
 
-        public static float fixedDeltaTime { get; set; } = 0.02f;
-
         public static float time
         {
             get { return (float)s_Time; }
@@ -106,16 +89,6 @@ namespace UnityEngine
         public static float deltaTime
         {
             get { return StandInPlayer.FrameTime * timeScale; }
-        }
-
-        public static float unscaledTime
-        {
-            get { return (float)s_Unscaled; }
-        }
-
-        public static float unscaledDeltaTime
-        {
-            get { return StandInPlayer.FrameTime; }
         }
 
         public static float realtimeSinceStartup
@@ -157,11 +130,6 @@ namespace UnityEngine
         public static void Log(object message, Object context)
         {
             Log(message);
-        }
-
-        public static void LogFormat(string format, params object[] args)
-        {
-            Log(string.Format(format, args));
         }
 
         public static void LogWarning(object message)
@@ -249,17 +217,6 @@ namespace UnityEngine
             Set(key, 'i', value.ToString(CultureInfo.InvariantCulture));
         }
 
-        public static float GetFloat(string key, float defaultValue = 0f)
-        {
-            string v = Get(key, 'f');
-            return v != null ? float.Parse(v, CultureInfo.InvariantCulture) : defaultValue;
-        }
-
-        public static void SetFloat(string key, float value)
-        {
-            Set(key, 'f', value.ToString("R", CultureInfo.InvariantCulture));
-        }
-
         public static string GetString(string key, string defaultValue = "")
         {
             return Get(key, 's') ?? defaultValue;
@@ -268,11 +225,6 @@ namespace UnityEngine
         public static void SetString(string key, string value)
         {
             Set(key, 's', value ?? "");
-        }
-
-        public static bool HasKey(string key)
-        {
-            return s_Values.ContainsKey(key);
         }
 
         public static void DeleteKey(string key)

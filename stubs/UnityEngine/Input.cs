@@ -28,12 +28,6 @@ namespace UnityEngine
 
         // Seconds before the display dims, or a SleepTimeout value.
         public static int sleepTimeout { get; set; } = SleepTimeout.SystemSetting;
-
-        public static void SetResolution(int width, int height, bool fullscreen)
-        {
-            Screen.width = width;
-            Screen.height = height;
-        }
     }
 
     public static class SleepTimeout

@@ -57,11 +57,6 @@ namespace UnityEngine
 
         public HideFlags hideFlags { get; set; }
 
-        public int GetInstanceID()
-        {
-            return m_InstanceID;
-        }
-
         public override string ToString()
         {
             return name + " (" + GetType().FullName + ")";
@@ -126,16 +121,6 @@ namespace UnityEngine
         public static void DestroyObject(Object obj, float t)
         {
             Destroy(obj, t);
-        }
-
-        public static void DestroyImmediate(Object obj)
-        {
-            StandInPlayer.DestroyNow(obj);
-        }
-
-        public static void DestroyImmediate(Object obj, bool allowDestroyingAssets)
-        {
-            StandInPlayer.DestroyNow(obj);
         }
 
         public static void DontDestroyOnLoad(Object target)

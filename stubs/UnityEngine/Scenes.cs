@@ -481,30 +481,10 @@ namespace UnityEngine.SceneManagement
         {
             get { return m_Data != null ? m_Data.buildIndex : -1; }
         }
-
-        public bool isLoaded
-        {
-            get { return m_Data != null; }
-        }
-
-        public bool IsValid()
-        {
-            return m_Data != null;
-        }
-
-        public GameObject[] GetRootGameObjects()
-        {
-            return m_Data != null ? m_Data.roots.ToArray() : new GameObject[0];
-        }
     }
 
     public static class SceneManager
     {
-        public static Scene GetActiveScene()
-        {
-            return new Scene(StandInPlayer.ActiveScene);
-        }
-
         public static void LoadScene(string sceneName)
         {
             StandInPlayer.QueueLoad(sceneName);

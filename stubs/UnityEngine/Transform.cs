@@ -198,18 +198,6 @@ namespace UnityEngine
             return Find(name);
         }
 
-        public bool IsChildOf(Transform parent)
-        {
-            for (Transform t = this; t != null; t = t.m_Parent)
-            {
-                if (t == parent)
-                {
-                    return true;
-                }
-            }
-            return false;
-        }
-
         public Vector3 localPosition
         {
             get { return m_LocalPosition; }
@@ -324,18 +312,6 @@ namespace UnityEngine
             Vertical = 1
         }
 
-        public Vector2 anchorMin
-        {
-            get { return m_AnchorMin; }
-            set { m_AnchorMin = value; }
-        }
-
-        public Vector2 anchorMax
-        {
-            get { return m_AnchorMax; }
-            set { m_AnchorMax = value; }
-        }
-
         public Vector2 sizeDelta
         {
             get { return m_SizeDelta; }
@@ -355,12 +331,6 @@ namespace UnityEngine
             set { m_LocalPosition = new Vector3(value.x, value.y, m_LocalPosition.z); }
         }
 
-        public Vector3 anchoredPosition3D
-        {
-            get { return m_LocalPosition; }
-            set { m_LocalPosition = value; }
-        }
-
         // Size from the size delta plus the anchors' share of the parent's size.
         public Rect rect
         {
@@ -376,30 +346,6 @@ namespace UnityEngine
             RectTransform p = m_Parent as RectTransform;
             Vector2 ps = p != null ? p.Size() : Vector2.zero;
             return new Vector2(m_SizeDelta.x + (m_AnchorMax.x - m_AnchorMin.x) * ps.x, m_SizeDelta.y + (m_AnchorMax.y - m_AnchorMin.y) * ps.y);
-        }
-
-        public void SetSizeWithCurrentAnchors(Axis axis, float size)
-        {
-            RectTransform p = m_Parent as RectTransform;
-            Vector2 ps = p != null ? p.Size() : Vector2.zero;
-            int i = (int)axis;
-            if (i == 0)
-            {
-                m_SizeDelta.x = size - (m_AnchorMax.x - m_AnchorMin.x) * ps.x;
-            }
-            else
-            {
-                m_SizeDelta.y = size - (m_AnchorMax.y - m_AnchorMin.y) * ps.y;
-            }
-        }
-
-        public void GetWorldCorners(Vector3[] fourCornersArray)
-        {
-            Rect r = rect;
-            fourCornersArray[0] = TransformPoint(new Vector3(r.x, r.y, 0f));
-            fourCornersArray[1] = TransformPoint(new Vector3(r.x, r.y + r.height, 0f));
-            fourCornersArray[2] = TransformPoint(new Vector3(r.x + r.width, r.y + r.height, 0f));
-            fourCornersArray[3] = TransformPoint(new Vector3(r.x + r.width, r.y, 0f));
         }
 
         internal override void CopyFrom(Transform other)

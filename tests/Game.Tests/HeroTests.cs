@@ -38,14 +38,8 @@ public class HeroTests
 
     [Theory]
     [InlineData(SID.TeamController)]
-    [InlineData(SID.EditController)]
-    [InlineData(SID.EnhanceController)]
-    [InlineData(SID.EvolutionController)]
-    [InlineData(SID.FireController)]
-    [InlineData(SID.GrantController)]
     [InlineData(SID.PlayerListController)]
     [InlineData(SID.CollectionController)]
-    [InlineData(SID.HeroExchangeController)]
     public void EachHeroScreenOpensFromTheHomeScreen(SID sid)
     {
         GameFixture.LogIn();

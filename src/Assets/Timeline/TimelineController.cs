@@ -1,7 +1,6 @@
 using Common.Audio;
 using Common.Data;
 using Common.Settings;
-using Common.Utility;
 using System;
 using System.Collections;
 using System.Collections.Generic;

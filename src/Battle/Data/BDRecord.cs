@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using Common;
 using Common.Settings;
-using Common.Utility;
 using UnityEngine;
 
 namespace Battle.Data

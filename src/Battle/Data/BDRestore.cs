@@ -1,5 +1,4 @@
 using Common;
-using Common.Utility;
 
 namespace Battle.Data
 {

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using Common;
-using Common.Utility;
 using UnityEngine;
 
 namespace Battle.Data

@@ -629,12 +629,12 @@ namespace Battle.View
       {
         CoroutineV2.StartCoroutine(StoryManager.AddJigsawStoryAndShow(StoryProgressType.END, id, BData.Info.StoryData, false, string.Empty,
           () => {
-            CoroutineV2.StartCoroutine(MainMenuController.ShowTheme(SID.MapController, new object[] { SID.BVController }));
+            CoroutineV2.StartCoroutine(MainMenuController.ShowTheme(SID.MapController, SID.BVController));
           }));
       }
       else
       {
-        CoroutineV2.StartCoroutine(MainMenuController.ShowTheme(SID.MapController, new object[] { SID.BVController }));
+        CoroutineV2.StartCoroutine(MainMenuController.ShowTheme(SID.MapController, SID.BVController));
       }
     }
 
@@ -1167,7 +1167,7 @@ namespace Battle.View
         }
       }
       // The game returns to the map whatever the outcome, including when the request itself fails.
-      CoroutineV2.StartCoroutine(MainMenuController.ShowTheme(SID.MapController, new object[] { SID.BVController }));
+      CoroutineV2.StartCoroutine(MainMenuController.ShowTheme(SID.MapController, SID.BVController));
     }
 
     #endregion 快速擊潰

@@ -4,9 +4,6 @@ namespace UnityEngine
 {
     public class Canvas : Behaviour
     {
-        public bool overrideSorting { get; set; }
-
-        public int sortingOrder { get; set; }
     }
 
     public class CanvasGroup : Behaviour

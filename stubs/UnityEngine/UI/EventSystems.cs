@@ -59,10 +59,6 @@ namespace UnityEngine.EventSystems
 
         public Vector2 delta { get; set; }
 
-        public Vector2 pressPosition { get; set; }
-
-        public int clickCount { get; set; }
-
         public InputButton button { get; set; }
     }
 

@@ -34,12 +34,6 @@ namespace UnityEngine.UI
             set { m_Content = value; }
         }
 
-        public RectTransform viewport
-        {
-            get { return m_Viewport; }
-            set { m_Viewport = value; }
-        }
-
         public bool horizontal { get; set; } = true;
 
         public bool vertical { get; set; } = true;

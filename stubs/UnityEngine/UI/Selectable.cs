@@ -189,19 +189,6 @@ namespace UnityEngine.UI
             }
         }
 
-        public bool wholeNumbers
-        {
-            get { return m_WholeNumbers; }
-            set
-            {
-                if (m_WholeNumbers != value)
-                {
-                    m_WholeNumbers = value;
-                    Set(m_Value);
-                }
-            }
-        }
-
         public virtual float value
         {
             get { return m_WholeNumbers ? (float)Math.Round(m_Value, MidpointRounding.ToEven) : m_Value; }
@@ -256,18 +243,6 @@ namespace UnityEngine.UI
         private int m_CharacterLimit;
 
         public OnChangeEvent onValueChanged = new OnChangeEvent();
-
-        public Text textComponent
-        {
-            get { return m_TextComponent; }
-            set { m_TextComponent = value; }
-        }
-
-        public int characterLimit
-        {
-            get { return m_CharacterLimit; }
-            set { m_CharacterLimit = Math.Max(0, value); }
-        }
 
         // Cut to characterLimit (0: none); a change fires onValueChanged. The label shows the text.
         public string text
