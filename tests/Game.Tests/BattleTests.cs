@@ -94,7 +94,13 @@ public class BattleTests
         var bv = EnterBattle();
         var battle = bv.BData;
 
+        // A hero's opening skill gives the user the buffer that lays 2 to 3 floors on the new cells of each move.
+        BDBaseOpen.Create(1, battle.Teams.GetHero(0)).RunAction();
         Run(bv, bv.RunPutDownShape(BattleBoxType.Main, 0, Place(battle, 0)));
+        var floors = Enumerable.Range(0, BattleConfig.MAP_TOTAL_UNIT_NUM).Where(i => battle.Map.GetMapObj<BDMapFloorObj>(i) != null).ToList();
+        Assert.InRange(floors.Count, 2, 3);
+        Assert.All(floors, i => Assert.Equal(BattleConfig.MAP_HEIGHT_UNIT_NUM, MapMethod.IndexToRow(i)));
+        Assert.All(floors, i => Assert.NotNull(bv.MapManager.FloorPanel.GetMapObj(i)));
         Run(bv, bv.RunPutDownShape(BattleBoxType.Main, 1, Place(battle, 1)));
         Assert.Equal(3, battle.NowRound);
         Assert.Contains("\"h\":[[1,", PlayerPrefs.GetString(BVController.PlayerPrefs_BattleData));

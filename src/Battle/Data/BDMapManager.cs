@@ -504,8 +504,8 @@ namespace Battle.Data
 
         /// <summary>
         /// 隊伍往 direction 前進 shiftNum 格: the contents move with it, the cells pushed out ahead
-        /// are cleared and come back as the empty cells behind. addFloorIndexs receives
-        /// the cells that got a new floor (none are made here).
+        /// are cleared and come back as the empty cells behind. The user's NewBlockAddFloor buffer,
+        /// if any, then puts its Num floors on those new cells; addFloorIndexs receives their indexes.
         /// </summary>
         public void Move(DirectionType direction, int shiftNum, List<int> addFloorIndexs)
         {
@@ -514,6 +514,7 @@ namespace Battle.Data
                 return;
             }
 
+            var newBlocks = new List<BDMapBlock>();
             int shift = MapMethod.IndexShiftValue(direction);
             for (int n = 0; n < shiftNum; n++)
             {
@@ -526,6 +527,7 @@ namespace Battle.Data
                     {
                         block.RemoveAllMapObj();
                         outBlocks.Add(block);
+                        newBlocks.Add(block);
                     }
                     else
                     {
@@ -544,6 +546,16 @@ namespace Battle.Data
                     }
                 }
                 _blocks = moved;
+            }
+
+            var buffer = BDBuffer_NewBlockAddFloor.GetData(BData.User.UserObj.Buffer.GetBuffers(BufferType.NewBlockAddFloor));
+            if (buffer != null)
+            {
+                foreach (var block in BData.Random.GetMultiNoRepeat(buffer.Num, newBlocks))
+                {
+                    block.OnAddFloor(new BDMapFloorObj(buffer.FloorId));
+                    addFloorIndexs.Add(block.Index);
+                }
             }
 
             UpdateArrays();
