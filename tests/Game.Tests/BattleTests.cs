@@ -159,7 +159,7 @@ public class BattleTests
     public void AcceptingTheRestoreOfferAtLoginReplaysTheSavedHandlesInBattle()
     {
         GameFixture.Boot();
-        PlayerPrefs.SetString(BVController.PlayerPrefs_BattleData, "{\"s\":321,\"h\":[[1,null],[2,[0,0,{\"4\":38}]]]}");
+        PlayerPrefs.SetString(BVController.PlayerPrefs_BattleData, "{\"s\":321,\"h\":[[1,null],[3,[0,0]],[7,null]]}");
         GamePlayer.Execute("send Canvas/LoginController DebugMrJump", TextWriter.Null);
         Assert.True(GameFixture.RunUntil(() => GameObject.Find("MainCanvas/SystemMsgLayer/MessageNormal") != null));
         GamePlayer.Execute("send MainCanvas/SystemMsgLayer/MessageNormal OnEnter", TextWriter.Null);
@@ -169,7 +169,7 @@ public class BattleTests
         Assert.Equal(SID.BVController, StageManager.GetNowSceneSID);
         Assert.Equal(1, BVController.Instance.BData.NowRound);
 
-        // The last move replays in view once the player has read the tip.
+        // The last move, a declined dump skill, replays in view once the player has read the tip.
         Assert.True(GameFixture.RunUntil(() => GameObject.Find("MainCanvas/SystemMsgLayer/MessageNormal") != null));
         GamePlayer.Execute("send MainCanvas/SystemMsgLayer/MessageNormal OnEnter", TextWriter.Null);
         Assert.True(GameFixture.RunUntil(() => BVController.Instance.BData.NowRound == 2 && !BVController.Instance.Mask.activeSelf));

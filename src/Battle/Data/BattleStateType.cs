@@ -4,7 +4,9 @@ namespace Battle.Data
     /// 戰鬥狀態。
     /// Handles are saved as [(int)state, param], so the values are fixed: BattleStart 1, PutDownShape 2,
     /// DumpShape 3, SelectTarget 4 and MainSkill 5 (BattleDataV2.STATE_DATA, BDRestore.AddHandle).
-    /// Every state a player move records lies above Nil and below 13, the range RunReplay accepts.
+    /// Every state a player move records lies above Nil and below 13, the range BattleDataV2.RunReplay
+    /// accepts. BVController.RunReplay accepts them by name, the dump skill, continue and give-up
+    /// moves by their old flow names.
     /// </summary>
     public enum BattleStateType
     {
@@ -24,6 +26,12 @@ namespace Battle.Data
         JumpStep = 10,
         BattleWin = 11,
         StepStart = 12,
+
+        // 舊流程的名稱
+        Trigger = EnterDumpSkill,
+        EnemyActive = CancelDumpSkill,
+        ContinueOrNot = Continue,
+        Syste = GiveUp,
 
         // 流程
         Restore = 13,
@@ -45,11 +53,5 @@ namespace Battle.Data
         SelfDead = 29,
         EnemyDead = 30,
         BattleLose = 31,
-
-        // 舊流程 (沒有對應的狀態)
-        Trigger = 32,
-        EnemyActive = 33,
-        ContinueOrNot = 34,
-        Syste = 35,
     }
 }
