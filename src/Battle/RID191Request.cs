@@ -32,7 +32,7 @@ namespace Battle
         public override Json GetDebugData()
         {
             Json result = new Json();
-            result["type"] = 0;
+            result["type"] = SingleValue[0];
             result["k"] = 3;
             result["r"] = 15;
             result["hp"] = 60;

@@ -31,9 +31,9 @@ namespace Battle
         public override Json GetDebugData()
         {
             Json result = new Json();
-            result["type"] = 1;
-            result["k"] = 3;
-            result["r"] = 15;
+            result["type"] = SingleValue[0];
+            result["k"] = SingleValue[1];
+            result["r"] = SingleValue[2];
             result["hp"] = 60;
             Json js = new Json();
             js.IsArray = true;

@@ -157,8 +157,10 @@ public class CampaignTests
         Assert.Equal(BattleType.PVP_CITADEL, bv.BData.Type);
 
         MainControl.Instance.StartCoroutine(bv.RunGiveUp());
-        // The result screen follows the RID193 reply (offline: a win), not the local give-up.
-        Assert.True(GameFixture.RunUntil(() => Object.FindObjectOfType<Battle.View.BVWinMsg>() != null));
+        // The RID193 reply settles the given-up fight as a loss in its first round.
+        Assert.True(GameFixture.RunUntil(() => Object.FindObjectOfType<Battle.View.BVPVPResultMsg>() != null));
+        Assert.NotNull(Object.FindObjectOfType<Battle.View.BVLoseMsg>());
+        Assert.Equal("1", Object.FindObjectOfType<Battle.View.BVPVPResultMsg>().UIRound.text);
         Assert.Equal(0, StandInPlayer.ErrorCount);
     }
 

@@ -140,11 +140,16 @@ public class PvpTests
         Assert.Equal(BattleType.PVP_CROSS, bv.BData.Type);
         Assert.Equal(CrossStep.NORMAL, CrossData.Step);
 
-        Run(bv.RunGiveUp(), 10f);
-        // The RID191 reply (offline: a loss) is what the result screen shows.
-        var result = UnityEngine.Object.FindObjectOfType<Battle.View.BVLoseMsg>();
+        Run(bv.RunPutDownShape(Battle.Data.BattleBoxType.Main, 0, Json.Parse("{\"1\":30,\"4\":37}")), 10f);
+        Run(bv.RunPutDownShape(Battle.Data.BattleBoxType.Main, 1, Json.Parse("{\"1\":32,\"4\":39}")), 10f);
+        var hero = bv.BData.Teams.GetHero(bv.BData.Map.GetAllHeroOrderID()[0]);
+        hero.Gas = hero.MaxGas;
+        Run(bv.RunMainSkill(hero.OrderId, new System.Collections.Generic.List<Battle.View.IBVActionObj>()), 15f);
+        // The RID191 reply settles the won fight, and the result screen shows it.
+        Assert.Equal(BattleResultType.Win, bv.BData.ResultType);
+        var result = UnityEngine.Object.FindObjectOfType<Battle.View.BVWinMsg>();
         Assert.NotNull(result);
-        Assert.Contains(result.GetComponentsInChildren<UnityEngine.UI.Text>(), x => x.text == "天梯失敗");
+        Assert.Contains(result.GetComponentsInChildren<UnityEngine.UI.Text>(), x => x.text == "天梯勝利");
         Assert.Equal(0, StandInPlayer.ErrorCount);
     }
 
