@@ -109,6 +109,15 @@ public class BattleTests
         Assert.Equal(BattleResultType.Win, battle.ResultType);
         Assert.Equal("[]", PlayerPrefs.GetString(BVController.PlayerPrefs_BattleData));
         Assert.NotNull(UnityEngine.Object.FindObjectOfType<BVWinMsg>());
+
+        // Tapped past the award panel, the bonus's awakening shows its result.
+        Assert.True(GameFixture.RunUntil(() =>
+        {
+            UnityEngine.Object.FindObjectsOfType<BVBaseWinSubMsg>().ToList().ForEach(panel => panel.OnNext());
+            return UnityEngine.Object.FindObjectOfType<EvolutionAwakeInfoSP>() != null;
+        }));
+        StandInPlayer.Run(5f);
+        Assert.StartsWith("覺醒 1：", UnityEngine.Object.FindObjectOfType<EvolutionAwakeInfoSP>().TitleTxt.text);
         Assert.Equal(0, StandInPlayer.ErrorCount);
     }
 
