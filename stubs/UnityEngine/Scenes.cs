@@ -238,7 +238,7 @@ namespace UnityEngine
                         object old = f.GetValue(c);
                         GameObject blank = old is Component k ? k.gameObject : old as GameObject;
                         f.SetValue(c, f.FieldType == typeof(GameObject) ? (object)target.gameObject : target.gameObject.GetComponent(f.FieldType));
-                        if (blank != null && blank.transform.m_Parent == t)
+                        if (blank != null && blank != target.gameObject && blank.transform.m_Parent == t)
                         {
                             blank.transform.Detach();
                         }

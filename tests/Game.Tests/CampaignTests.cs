@@ -138,8 +138,12 @@ public class CampaignTests
         string first = (string)PBDatas.PlayerData.DefenseTeamPIDs[0];
         string second = (string)PBDatas.PlayerData.DefenseTeamPIDs[1];
 
-        // What a drag of slot 0 onto slot 1 sends upwards.
-        citadel.GetComponentInChildren<TeamDefenseInfo>().OnExchangeDefecseHero(0, 1, 0);
+        // Slot 0's hero list: slot 1's hero picked twice swaps the two.
+        citadel.OnClickOpenChooseUI();
+        StandInPlayer.Run(1f);
+        var card = citadel.GetComponentsInChildren<EditCitadelCard>().First(c => c._pid == second);
+        card.OnClick();
+        card.OnClick();
         citadel.OnReturn();
         StandInPlayer.Run(3f);
 
