@@ -51,6 +51,9 @@ public static class GamePlayer
                 "Canvas/MainMenuController/MainMenuTop/AddObjs3", "TopBarStaminaObj",
                 "Canvas/MainMenuController/MainMenuTop", "Assets.Main.Scripts.MainMenuTop",
                 "Canvas/MainMenuController/MainMenuTop", "array:AddObjs:4",
+                // The bottom bar's card pack button.
+                "Canvas/MainMenuController/BottomPanel/Button_CardPack", "UnityEngine.UI.ButtonEx",
+                "Canvas/MainMenuController/BottomPanel/Button_CardPack", "call:m_OnClick:MainMenuController.GoDrawCard",
                 "Canvas/SubUI", "") },
             { "BattleV2", Scene("Canvas", "tag:MainCanvas", "Canvas/BVController", "BVController",
                 // The tray prefab and its two factories, the player's core and the team prefabs.

@@ -459,8 +459,11 @@ public class BattleTests
     [Fact]
     public void TheFirstTutorialBattleFollowsItsGuideToAWinAndSettles()
     {
-        GameFixture.LogIn();
-        CoroutineV2.StartCoroutine(BVController.GetBattleTeachData(BattleType.TEACH_1));
+        GameFixture.Boot();
+        int exceptions = 0;
+        Action<string, string, LogType> listen = (message, stack, type) => exceptions += message.Contains("Exception") ? 1 : 0;
+        StandInPlayer.LogReceived += listen;
+        GamePlayer.Execute("send Canvas/LoginController DebugBattle", TextWriter.Null);
         Assert.True(GameFixture.RunUntil(() => BVController.Instance != null && BVController.Instance.BData != null
             && BVController.Instance.BData.CurrectState == BattleStateType.WaitingForPlayer));
         var bv = BVController.Instance;
@@ -473,6 +476,17 @@ public class BattleTests
         Assert.Equal(TutorialStep.BATTLE_1, Common.Data.PBDatas.UserData.TutorialId);
         Assert.NotNull(UnityEngine.Object.FindObjectOfType<BVWinMsg>());
         Assert.Equal("[]", PlayerPrefs.GetString(BVController.PlayerPrefs_BattleData));
+
+        // Past the win screen, the map's guide leads on to the second tutorial battle.
+        Assert.True(GameFixture.RunUntil(() =>
+        {
+            UnityEngine.Object.FindObjectsOfType<BVBaseWinSubMsg>().ToList().ForEach(panel => panel.OnNext());
+            return UnityEngine.Object.FindObjectOfType<GuideMessage>() != null;
+        }));
+        FollowGuide();
+        Assert.True(GameFixture.RunUntil(() => BVController.Instance != null && BVController.Instance.BData is BattleTeach2Data));
+        StandInPlayer.LogReceived -= listen;
+        Assert.Equal(0, exceptions);
         Assert.Equal(0, StandInPlayer.ErrorCount);
     }
 

@@ -63,8 +63,16 @@ public class StoryTests
     static GuideEnterName OpenNaming()
     {
         GameFixture.LogIn();
-        PBDatas.UserData.TutorialId = TutorialStep.BATTLE_3;
+        // After the second tutorial battle, the map's guide: the card pack's button, then its talks.
+        PBDatas.UserData.TutorialId = TutorialStep.BATTLE_2;
         Show(SID.MapController);
+        GamePlayer.Execute("click \"Canvas/GuideUI(Clone)/GuideTarget(Clone)/Button_CardPack(Clone)\"", TextWriter.Null);
+        for (int talk = 0; talk < 4; talk++)
+        {
+            Assert.True(GameFixture.RunUntil(() => Object.FindObjectOfType<GuideMessage>() != null));
+            Object.FindObjectOfType<GuideMessage>().OnNext();
+            StandInPlayer.Run(1f);
+        }
         var naming = Object.FindObjectOfType<GuideEnterName>();
         Assert.NotNull(naming);
         return naming;
