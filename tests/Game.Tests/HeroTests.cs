@@ -117,6 +117,9 @@ public class HeroTests
         Open(SID.EnhanceController);
 
         Assert.Equal(food + 100, UserData.GetEnhanceFoodItemNum(1));
+        var column = GameObject.Find("Canvas/ExpExchangePanel(Clone)/ExchangeItem").GetComponent<ExpExchangeItem>();
+        Assert.Equal("+100", column.TotalTxt.text);
+        Assert.Equal((food + 100).ToString(), column.MainAmountTxt.text);
         Assert.Equal(0, StandInPlayer.ErrorCount);
     }
 
