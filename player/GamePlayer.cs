@@ -31,6 +31,7 @@ public static class GamePlayer
                 "Canvas/LoginController/MainCanvas/MainSourceManager", "array:AttributeBigIconSetting.SourceIcon:5",
                 "Canvas/LoginController/MainCanvas/MainSourceManager", "array:AttributeJgBgIconSetting.SourceIcon:5",
                 "Canvas/LoginController/MainCanvas/MainSourceManager", "array:SingleBigStarIconSetting.SourceRotationIcon:9",
+                "Canvas/LoginController/MainCanvas/MainSourceManager", "array:CardPackIconSetting.SourceIcon:9",
                 "Canvas/LoginController/MainCanvas/MainSourceManager", "array:EnhanceIconSetting.SourceIcon:4",
                 "Canvas/LoginController/MainCanvas/MainSourceManager", "array:GrantIconSetting.SourceIcon:4",
                 "Canvas/LoginController/MainCanvas/MainSourceManager", "array:BreakAwakeStoneIconSetting.AwakeIcon:5",

@@ -91,10 +91,13 @@ public class ShopTests
         Send(Packs + "item [0]", "OnSendBuyCardPack");
         Assert.Equal(cards + 1, PlayerData.GetPlayerNum);
         Send(Packs + "item [0]", "OnSendBuyTenCardPack");
+        Assert.Equal(money - 10 - 90, UserData.Money);
 
         // The ten cards join the album as the player reveals them on the second panel.
-        Assert.Equal(2, Object.FindObjectsOfType<DrawCardPanelV2>().Length);
-        Assert.Equal(money - 10 - 90, UserData.Money);
+        Send("Canvas/DrawCardPanelV2(Clone)#1", "PlayFirstEndingEffect");
+        StandInPlayer.Run(5f);
+        Assert.NotNull(Object.FindObjectOfType<DrawCardPanelTen>());
+        Assert.Equal(cards + 11, PlayerData.GetPlayerNum);
         Assert.Equal(0, StandInPlayer.ErrorCount);
     }
 
