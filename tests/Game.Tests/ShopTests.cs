@@ -125,16 +125,18 @@ public class ShopTests
         Assert.Equal("促銷3", TextAt(Promotion + "UIDescription"));
         int money = UserData.Money;
         int stamina = UserData.Stamina;
-        var market = (MarketUIData)UIDatas.UI(SID.MarketController);
 
         Send(Promotion.TrimEnd('/'), "OnBuy");
         GamePlayer.Execute("click Canvas/SubUI/MarketController/Tabs/Button2/NormalButton", TextWriter.Null);
         StandInPlayer.Run(3f);
         Assert.Equal("商品1", TextAt("Canvas/SubUI/MarketController/GeneralPage/MarketItemObj/UIName"));
-        MainControl.Instance.StartCoroutine(MainControl.Instance.BuyItem(market.StoreItemList.First(x => x.Id == 3)));
-        StandInPlayer.Run(2f);
-        MainControl.Instance.StartCoroutine(MainControl.Instance.UseItem(market.StoreItemList.First(x => x.Id == 1)));
-        StandInPlayer.Run(2f);
+        var items = Object.FindObjectsOfType<MarketItem>();
+        items.First(x => x.Info.Id == 3).OnBuy();
+        Assert.Equal("確定要購買 商品3 嗎？", Object.FindObjectOfType<MessageConfirm>().Content.text);
+        Send("Canvas/MessageConfirm", "OnEnter");
+        items.First(x => x.Info.Id == 1).OnUse();
+        Assert.Equal("確定要使用 商品1 嗎？", Object.FindObjectOfType<MessageConfirm>().Content.text);
+        Send("Canvas/MessageConfirm", "OnEnter");
 
         Assert.Equal(money - 100, UserData.Money);
         Assert.Equal(stamina + 10 + 10 + 1, UserData.Stamina);
