@@ -176,9 +176,9 @@ public class OfficeProductItem : MonoBehaviour
             int get = PBSettingsV3.OfficeMall[ItemStruct.ItemID].CostItem(c);
 
 
-            // Example: type 2, item 5, quantity 20 gives "[2,[5,20]]". A second slot is appended
+            // Example: type 2, item 5, quantity 20 gives "[2,[5,-20]]". A second slot is appended
             // after a comma.
-            string costStr = "[" + typeNum + ",[" + get + "," + cost + "]]";
+            string costStr = "[" + typeNum + ",[" + get + "," + -cost + "]]";
             resultStr = c <= 1 ? resultStr + costStr : resultStr + "," + costStr;
         }
         DebugEx.Log(resultStr);
@@ -187,7 +187,7 @@ public class OfficeProductItem : MonoBehaviour
 
             {"lv",Json.Parse("[2,2,2,2,2]")},
             {"pay",Json.Parse("[" + resultStr + "]")},
-            {"get",Json.Parse("[" + resultStr + "]")},
+            {"get",Json.Parse("[[17,[3,50]],[17,[2,20]]]")},
             {"item",Json.Parse("[[1,[[17,1,100]]],[12,[[17,2,100]]],[26,[[17,3,50]]]]")},
         };
 

@@ -30,7 +30,7 @@ public class RID211Request : BaseRequestV2
 		int num = 2;
 		Dictionary<string, object> dictionary2 = new Dictionary<string, object>();
 		dictionary2.Add("player", Json.Parse("[61,[1204,1,1,0,0,0,0,0,0,1004],4,2]"));
-		dictionary2.Add("pay", Json.Parse("[[19,1]]"));
+		dictionary2.Add("pay", Json.Parse("[[19,-1]]"));
 		json[num] = dictionary2;
 
 		return json4;

@@ -279,7 +279,7 @@ public class TurntablePanelNew : MonoBehaviour
 			},
 			{
 				"pay",
-				Json.Parse("[[19,1]]")
+				Json.Parse("[[19,-1]]")
 			},
 			{
 				"info",

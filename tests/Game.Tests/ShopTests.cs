@@ -156,6 +156,7 @@ public class ShopTests
         const string Turntable = "Canvas/SubUI/OfficeController/MainTurntablePanelNew";
         Assert.Equal("派遣武將 3/4", TextAt(Turntable + "/_btnTurntableTopTxt"));
         int gold = UserData.Gold;
+        int internalPoints = UserData.Internal;
 
         Send(Turntable, "ClickTurntableTopBtn");
         Assert.Equal(4, Office.TurntableData.TurntablePlayerList.Count);
@@ -168,6 +169,8 @@ public class ShopTests
         Assert.Equal(3, Office.TurntableData.TurntablePlayerList.Count);
         Assert.DoesNotContain(Office.TurntableData.TurntablePlayerList, x => x.PID == "60");
         Assert.Equal(gold + 10, UserData.Gold);
+        // Sending and moving cost an internal point each.
+        Assert.Equal(internalPoints - 2, UserData.Internal);
         Assert.Equal(0, StandInPlayer.ErrorCount);
     }
 
@@ -181,8 +184,10 @@ public class ShopTests
         const string Mall = "Canvas/SubUI/OfficeController/MainOfficeMallCentre";
         Assert.Equal("[治安] 官房商品12", TextAt(Mall + "/_officeProductItem1/_txtTitle"));
         int internalPoints = UserData.Internal;
+        int police = UserData.GetOfficePointNum(OfficePointItemType.POLICE);
 
         Send(Mall + "/_officeProductItem0", "BuyCallBack");
+        Assert.Equal(police - 100, UserData.GetOfficePointNum(OfficePointItemType.POLICE));
         Send(Mall, "ResetProduct");
 
         Assert.Equal(3, Office.MallData.ProductList.Count);
