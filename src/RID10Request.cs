@@ -108,6 +108,9 @@ public class RID10Request : Engine.Net.BaseRequestV2
         dataStorage[dataStorage.Count] = Json.Parse("[35,[1101,10]]");
         dataStorage[dataStorage.Count] = Json.Parse("[35,[1102,6]]");
         dataStorage[dataStorage.Count] = Json.Parse("[33,[3,5]]");
+        // Army chips of racial 1: step 1 chips for an unlock and enhancements, step 2 chips for an evolution.
+        dataStorage[dataStorage.Count] = Json.Parse("[30,[11,50]]");
+        dataStorage[dataStorage.Count] = Json.Parse("[30,[12,20]]");
         // Office skill levels [38, [point type, level]] for the five producing points.
         for (int i = 1; i <= 5; i++)
             dataStorage[dataStorage.Count] = Json.Parse("[38,[" + i + ",1]]");

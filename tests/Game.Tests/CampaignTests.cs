@@ -40,7 +40,7 @@ public class CampaignTests
         var screen = Show(SID.TechnologyController);
         Assert.Equal("2/3", screen.GetComponent<TechnologyController>()._unlockAmount.text);
 
-        PBDatas.UserData.AddArmyChipItem(11, 10);
+        // The chips come with the login.
         Confirm(1);
 
         Assert.Equal(1, PBDatas.PlayerData.GetStepByTecID(1016));
@@ -54,6 +54,7 @@ public class CampaignTests
     {
         GameFixture.LogIn();
         Show(SID.TechnologyController);
+        PBDatas.UserData.AddArmyChipItem(11, -PBDatas.UserData.GetArmyChipItemNum(11));
 
         var panel = Confirm(1);
 
@@ -68,14 +69,12 @@ public class CampaignTests
     {
         GameFixture.LogIn();
         Show(SID.TechnologyController);
-        PBDatas.UserData.AddArmyChipItem(11, 10);
         PBDatas.UserData.Money = 1000;
 
         Confirm(0);
         Assert.Equal(2, PBDatas.PlayerData.GetLvByTecID(1001));
 
         PBDatas.PlayerData.SetTechnologyLV(1001, 5);
-        PBDatas.UserData.AddArmyChipItem(12, 20);
         GameObject.Find("Canvas/TechnologyPanel(Clone)").GetComponent<TechnologyPanel>().OnEnter();
         StandInPlayer.Run(3f);
 
@@ -92,6 +91,8 @@ public class CampaignTests
         var locked = new TechnologyMainStruct(1016);
         var army = new TechnologyMainStruct(1001);
         user.Money = 1000;
+        user.AddArmyChipItem(11, -user.GetArmyChipItemNum(11));
+        user.AddArmyChipItem(12, -user.GetArmyChipItemNum(12));
         Assert.Equal(TechnologyStatus.LOCK, locked.TecStatus);
         Assert.Equal(TechnologyStatus.EHANCE_NOT_YET, army.TecStatus);
 
