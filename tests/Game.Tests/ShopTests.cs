@@ -91,10 +91,13 @@ public class ShopTests
         Send(Packs + "item [0]", "OnSendBuyCardPack");
         Assert.Equal(cards + 1, PlayerData.GetPlayerNum);
         Send(Packs + "item [0]", "OnSendBuyTenCardPack");
+        Assert.Equal(money - 10 - 90, UserData.Money);
 
         // The ten cards join the album as the player reveals them on the second panel.
-        Assert.Equal(2, Object.FindObjectsOfType<DrawCardPanelV2>().Length);
-        Assert.Equal(money - 10 - 90, UserData.Money);
+        Send("Canvas/DrawCardPanelV2(Clone)#1", "PlayFirstEndingEffect");
+        StandInPlayer.Run(5f);
+        Assert.NotNull(Object.FindObjectOfType<DrawCardPanelTen>());
+        Assert.Equal(cards + 11, PlayerData.GetPlayerNum);
         Assert.Equal(0, StandInPlayer.ErrorCount);
     }
 
@@ -122,16 +125,18 @@ public class ShopTests
         Assert.Equal("促銷3", TextAt(Promotion + "UIDescription"));
         int money = UserData.Money;
         int stamina = UserData.Stamina;
-        var market = (MarketUIData)UIDatas.UI(SID.MarketController);
 
         Send(Promotion.TrimEnd('/'), "OnBuy");
         GamePlayer.Execute("click Canvas/SubUI/MarketController/Tabs/Button2/NormalButton", TextWriter.Null);
         StandInPlayer.Run(3f);
         Assert.Equal("商品1", TextAt("Canvas/SubUI/MarketController/GeneralPage/MarketItemObj/UIName"));
-        MainControl.Instance.StartCoroutine(MainControl.Instance.BuyItem(market.StoreItemList.First(x => x.Id == 3)));
-        StandInPlayer.Run(2f);
-        MainControl.Instance.StartCoroutine(MainControl.Instance.UseItem(market.StoreItemList.First(x => x.Id == 1)));
-        StandInPlayer.Run(2f);
+        var items = Object.FindObjectsOfType<MarketItem>();
+        items.First(x => x.Info.Id == 3).OnBuy();
+        Assert.Equal("確定要購買 商品3 嗎？", Object.FindObjectOfType<MessageConfirm>().Content.text);
+        Send("Canvas/MessageConfirm", "OnEnter");
+        items.First(x => x.Info.Id == 1).OnUse();
+        Assert.Equal("確定要使用 商品1 嗎？", Object.FindObjectOfType<MessageConfirm>().Content.text);
+        Send("Canvas/MessageConfirm", "OnEnter");
 
         Assert.Equal(money - 100, UserData.Money);
         Assert.Equal(stamina + 10 + 10 + 1, UserData.Stamina);
@@ -151,6 +156,7 @@ public class ShopTests
         const string Turntable = "Canvas/SubUI/OfficeController/MainTurntablePanelNew";
         Assert.Equal("派遣武將 3/4", TextAt(Turntable + "/_btnTurntableTopTxt"));
         int gold = UserData.Gold;
+        int internalPoints = UserData.Internal;
 
         Send(Turntable, "ClickTurntableTopBtn");
         Assert.Equal(4, Office.TurntableData.TurntablePlayerList.Count);
@@ -163,6 +169,8 @@ public class ShopTests
         Assert.Equal(3, Office.TurntableData.TurntablePlayerList.Count);
         Assert.DoesNotContain(Office.TurntableData.TurntablePlayerList, x => x.PID == "60");
         Assert.Equal(gold + 10, UserData.Gold);
+        // Sending and moving cost an internal point each.
+        Assert.Equal(internalPoints - 2, UserData.Internal);
         Assert.Equal(0, StandInPlayer.ErrorCount);
     }
 
@@ -176,8 +184,10 @@ public class ShopTests
         const string Mall = "Canvas/SubUI/OfficeController/MainOfficeMallCentre";
         Assert.Equal("[治安] 官房商品12", TextAt(Mall + "/_officeProductItem1/_txtTitle"));
         int internalPoints = UserData.Internal;
+        int police = UserData.GetOfficePointNum(OfficePointItemType.POLICE);
 
         Send(Mall + "/_officeProductItem0", "BuyCallBack");
+        Assert.Equal(police - 100, UserData.GetOfficePointNum(OfficePointItemType.POLICE));
         Send(Mall, "ResetProduct");
 
         Assert.Equal(3, Office.MallData.ProductList.Count);
