@@ -452,6 +452,7 @@ public class MainControl : MonoBehaviour
             MapController.GetMapData(null),
             GetBuffData(),
             askGuidMissionId(),
+            GetUserAdsCount(),
             AchieveManager.GetAchieveLockCondition(null),
             AchieveManager.GetSolveAchieveId(),
             CrossController.GetCrossStep(),

@@ -15,18 +15,16 @@ public class AdsVideoTests
         return message == null ? null : message.Content.text;
     }
 
-    // The city's ads button with the day's count fetched (RID480), after the player confirms an ad
-    // that the ad network ends with the given result.
+    // The city's ads button with the day's count that the login fetched (RID480), once its
+    // cooldown is over, after the player confirms an ad that the ad network ends with the given result.
     static PBAds WatchAd(ShowResult result, out int armyPoints)
     {
         GameFixture.LogIn();
         armyPoints = PBDatas.UserData.GetOfficePointNum(OfficePointItemType.ARMY);
-        MainControl.Instance.StartCoroutine(MainMenuController.ShowTheme(SID.CityController));
-        StandInPlayer.Run(3f);
-        var ads = GameObject.Find("Canvas/SubUI/CityController").GetComponent<CityController>().AdsBtn;
         Advertisement.StandInNextAd(result);
-        MainControl.Instance.StartCoroutine(MainControl.GetUserAdsCount());
+        MainControl.Instance.StartCoroutine(MainMenuController.ShowTheme(SID.CityController));
         StandInPlayer.Run(20f);
+        var ads = GameObject.Find("Canvas/SubUI/CityController").GetComponent<CityController>().AdsBtn;
         Assert.True(ads.gameObject.activeSelf);
 
         ads.ShowRewardCheck();
