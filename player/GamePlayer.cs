@@ -23,8 +23,10 @@ public static class GamePlayer
         new Dictionary<string, IList<KeyValuePair<string, string>>>
         {
             { "Login", Scene("Canvas", "tag:MainCanvas", "Canvas/LoginController", "LoginController",
-                // The inspector's MainCanvas is the MainControl prefab, whose loading page starts hidden.
+                // The inspector's MainCanvas is the MainControl prefab, whose loading page and video skip panel
+                // start hidden.
                 "Canvas/LoginController/MainCanvas/FullLoadingMask", "inactive",
+                "Canvas/LoginController/MainCanvas/videoPlayer/skipPanel", "inactive",
                 "Canvas/LoginController/MainCanvas/FullLoadingMask", "array:FloorBgs:5",
                 "Canvas/LoginController/MainCanvas/MainSourceManager", "array:StarIconSetting.SourceIcon:9",
                 "Canvas/LoginController/MainCanvas/MainSourceManager", "array:AttributeIconSetting.SourceIcon:5",
