@@ -1,10 +1,14 @@
+using System.Collections;
 using System.Collections.Generic;
 using System.IO;
+using System.Linq;
+using System.Reflection;
 using Common.Data;
 using Dialogue;
 using Dialogue.ConditionCheck;
 using static Common.Settings.TablesV3.DialogueTable;
 using Assets.Common.Scripts.Datas.UIData;
+using Engine.Net;
 using Engine.Stage;
 using UnityEngine;
 using UnityEngine.UI;
@@ -38,25 +42,48 @@ public class StoryTests
         Assert.Equal(0, StandInPlayer.ErrorCount);
     }
 
+    // The offline server, noting the requests it answers.
+    class RecordingControl : NetDebugControl
+    {
+        public readonly List<INetRequest> Sent = new List<INetRequest>();
+
+        public RecordingControl() : base(string.Empty)
+        {
+        }
+
+        public override IEnumerator SendRequests(RequestBuf buffer)
+        {
+            Sent.AddRange(buffer.Requests);
+            return base.SendRequests(buffer);
+        }
+    }
+
     [Fact]
-    public void APostStageStoryPlaysOnceAndItsProgressIsSaved()
+    public void AHeroStagesStoryPlaysBeforeItsBattleAndSendsTheStoryProgress()
     {
         GameFixture.LogIn();
-        var story = new StoryManager.SubFootholdStoryData(Json.Parse("{\"e\":2}"));
+        var control = typeof(NetManager).GetField("_control", BindingFlags.NonPublic | BindingFlags.Static);
+        var offline = (NetBaseControl)control.GetValue(null);
+        var server = new RecordingControl();
+        server.LoginSuccess(offline.Ssid, offline.Session);
+        control.SetValue(null, server);
 
-        MainControl.Instance.StartCoroutine(StoryManager.AddJigsawStoryAndShow(StoryProgressType.END, 991101, story, false));
-        StandInPlayer.Run(2f);
-        var panel = Object.FindObjectOfType<DialoguePanel>();
-        Assert.NotNull(panel);
-        Assert.Equal("快去城堡看看吧", panel.TxContext.text);
-        panel.OnClick();
-        StandInPlayer.Run(2f);
+        GameFixture.ClickJigsawPiece(1);
+        Assert.True(GameFixture.RunUntil(() => Object.FindObjectOfType<FootholdBattleInfo>() != null));
+        Object.FindObjectOfType<FootholdBattleInfo>().OnClickStage();
+        Assert.True(GameFixture.RunUntil(() => Object.FindObjectsOfType<BattleReadyFriendInfo>().Length > 1));
+        Object.FindObjectsOfType<BattleReadyFriendInfo>()[1].OnClick();
+        StandInPlayer.Run(1f);
+        Object.FindObjectOfType<BattleReadyTeamCheck>().OnGoBattle();
+        Assert.True(GameFixture.RunUntil(() => Object.FindObjectOfType<DialoguePanel>() != null
+            && Object.FindObjectOfType<DialoguePanel>().TxContext.text == "前方就是敵軍的營地了"));
 
+        // Hero 1201's stage on difficulty 1, its start: (1 - 1) * 2 + 1.
+        var progress = Assert.Single(server.Sent.OfType<RID393Request>());
+        Assert.Equal("[3,1201,1]", progress.SingleValue.ToString());
+        Assert.True(PBDatas.UserData.IsInRecord(UserData.RecordType.STORY, 3));
+        Assert.True(GameFixture.RunUntil(() => StageManager.GetNowSceneSID == SID.BVController));
         Assert.Null(Object.FindObjectOfType<StoryHeroPanelNew>());
-        Assert.True(PBDatas.UserData.IsInRecord(UserData.RecordType.STORY, 2));
-        MainControl.Instance.StartCoroutine(StoryManager.AddJigsawStoryAndShow(StoryProgressType.END, 991101, story, false));
-        StandInPlayer.Run(2f);
-        Assert.Null(Object.FindObjectOfType<DialoguePanel>());
         Assert.Equal(0, StandInPlayer.ErrorCount);
     }
 
