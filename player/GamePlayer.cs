@@ -23,6 +23,8 @@ public static class GamePlayer
         new Dictionary<string, IList<KeyValuePair<string, string>>>
         {
             { "Login", Scene("Canvas", "tag:MainCanvas", "Canvas/LoginController", "LoginController",
+                // The log viewer, kept across scenes.
+                "Reporter", "Reporter",
                 // The inspector's MainCanvas is the MainControl prefab, whose loading page and video skip panel
                 // start hidden.
                 "Canvas/LoginController/MainCanvas/FullLoadingMask", "inactive",
@@ -165,6 +167,11 @@ public static class GamePlayer
                 {
                     Send(parts[1], parts[2], parts.Skip(3).ToArray(), output);
                 }
+                break;
+            case "pause":
+            case "resume":
+                // As the device does when the game goes to the background and comes back.
+                StandInPlayer.SendToAll("OnApplicationPause", parts[0] == "pause");
                 break;
             case "wait":
                 StandInPlayer.Run(parts.Length > 1 ? float.Parse(parts[1], CultureInfo.InvariantCulture) : 1f);

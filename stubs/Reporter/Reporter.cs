@@ -46,6 +46,12 @@ public class Reporter : MonoBehaviour
 
     private void Awake()
     {
+        // As the viewer does: one is kept across scenes, a later copy (the first scene loaded again) goes.
+        if (_instance != null && _instance != this)
+        {
+            Destroy(gameObject);
+            return;
+        }
         _instance = this;
         DontDestroyOnLoad(gameObject);
         StandInPlayer.LogReceived += CaptureLog;
@@ -54,6 +60,19 @@ public class Reporter : MonoBehaviour
     private void OnDestroy()
     {
         StandInPlayer.LogReceived -= CaptureLog;
+    }
+
+    // The viewer's list: the player picks the log at that index (from 0, oldest first).
+    public void SelectLog(int index)
+    {
+        selectedLog = logs[index];
+    }
+
+    // The viewer's send button: the game's report (MainControl on its "MainCanvas" object) takes
+    // it as the SendBug message.
+    public void SendBug()
+    {
+        GameObject.Find("MainCanvas").SendMessage("SendBug");
     }
 
     private void CaptureLog(string condition, string stacktrace, LogType type)

@@ -67,6 +67,12 @@ namespace UnityEngine
         // coroutines, then the destroys that are due.
         public static void Frame()
         {
+            // In the engine a frame lasts its time: while a download is on the network, the frames go no
+            // faster than the game clock, so a wait lets its reply come.
+            if (WWW.Fetching > 0)
+            {
+                System.Threading.Thread.Sleep(1000 / FrameRate);
+            }
             Time.Advance();
             LoadPendingScenes();
             bool started = true;

@@ -14,6 +14,8 @@ namespace UnityEngine
     {
         private static readonly HttpClient s_Http = new HttpClient();
 
+        private static int s_Fetching;
+
         private volatile bool m_Done;
         private byte[] m_Bytes = new byte[0];
         private string m_Error;
@@ -40,6 +42,7 @@ namespace UnityEngine
             }
             else if (url.StartsWith("http:", StringComparison.OrdinalIgnoreCase) || url.StartsWith("https:", StringComparison.OrdinalIgnoreCase))
             {
+                System.Threading.Interlocked.Increment(ref s_Fetching);
                 Task.Run(() => Fetch(url, postData, headers));
             }
             else
@@ -220,6 +223,13 @@ namespace UnityEngine
                 m_Error = e.Message;
             }
             m_Done = true;
+            System.Threading.Interlocked.Decrement(ref s_Fetching);
+        }
+
+        // The http downloads still on the network.
+        internal static int Fetching
+        {
+            get { return System.Threading.Volatile.Read(ref s_Fetching); }
         }
     }
 

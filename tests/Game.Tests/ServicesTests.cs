@@ -1,5 +1,8 @@
 using System.Collections.Generic;
 using System.IO;
+using System.Net;
+using System.Text;
+using System.Threading.Tasks;
 using Common.Data;
 using Engine.AudioV2;
 using UnityEngine;
@@ -124,9 +127,9 @@ public class ServicesTests
         MainControl.Instance.StartCoroutine(MainMenuController.ShowTheme(SID.CityController));
         StandInPlayer.Run(3f);
         var ads = GameObject.Find("Canvas/SubUI/CityController").GetComponent<CityController>().AdsBtn;
+        // The day's count from the login (RID480) comes with a cooldown.
         Assert.False(PBDatas.UserData.AdsOpen);
 
-        MainControl.Instance.StartCoroutine(MainControl.GetUserAdsCount());
         StandInPlayer.Run(20f);
         Assert.True(PBDatas.UserData.AdsOpen);
         Assert.Equal("6", ads.AdsCountTxt.text);
@@ -140,61 +143,23 @@ public class ServicesTests
         Assert.Equal(0, StandInPlayer.ErrorCount);
     }
 
+    // The game to the background and back, as the start's pause and resume commands do it.
     static List<LocalNotificationManager.LocalNotification> Pause()
     {
         LocalNotificationManager.Init();
-        StandInPlayer.SendToAll("OnApplicationPause", true);
+        GamePlayer.Execute("pause", TextWriter.Null);
+        GamePlayer.Execute("resume", TextWriter.Null);
         return new List<LocalNotificationManager.LocalNotification>(LocalNotificationManager.Notifications);
     }
 
     [Fact]
-    public void PausingSchedulesTheNotificationsFromTheirTexts()
+    public void PausingSchedulesTheSpringNotificationsAtNoonAndEightAsTheTogglesAllow()
     {
         GameFixture.LogIn();
 
         var scheduled = Pause();
-
-        Assert.Contains(scheduled, n => n.Title == "溫泉開放了" && n.Content == "中午的溫泉開放了。");
-        Assert.Contains(scheduled, n => n.Title == "溫泉開放了" && n.Content == "晚上的溫泉開放了。");
-        Assert.Equal(0, StandInPlayer.ErrorCount);
-    }
-
-    [Fact]
-    public void TheBugReportIsPostedToThisMachineAndAFailureIsReported()
-    {
-        GameFixture.LogIn();
-        var logs = new List<string>();
-        System.Action<string, string, LogType> listen = (message, stack, type) => logs.Add(message);
-        StandInPlayer.LogReceived += listen;
-        var reporter = Reporter.Instance;
-        Debug.LogError("壞掉了");
-        reporter.selectedLog = reporter.logs.Find(l => l.condition == "壞掉了");
-        reporter.show = true;
-
-        var send = typeof(MainControl).GetMethod("SendBug", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance);
-        MainControl.Instance.StartCoroutine((System.Collections.IEnumerator)send.Invoke(MainControl.Instance, null));
-        var deadline = System.DateTime.UtcNow.AddSeconds(20);
-        while (!logs.Exists(m => m.StartsWith("[回報錯誤")) && System.DateTime.UtcNow < deadline)
-        {
-            StandInPlayer.Run(0.1f);
-            System.Threading.Thread.Sleep(10);
-        }
-        Assert.Contains(logs, m => m.StartsWith("[回報錯誤失敗:"));
-        StandInPlayer.LogReceived -= listen;
-
-        Assert.NotNull(CyrevioBugReport.LastSendError);
-        Assert.Equal(0, CyrevioBugReport.LastSuccessId);
-        Assert.True(reporter.show);
-    }
-
-    [Fact]
-    public void TheSpringNotificationsComeAtNoonAndEightAndFollowTheToggles()
-    {
-        GameFixture.LogIn();
-
-        var scheduled = Pause();
-        var noon = scheduled.Find(n => n.Content == "中午的溫泉開放了。").Seconds;
-        var evening = scheduled.Find(n => n.Content == "晚上的溫泉開放了。").Seconds;
+        var noon = scheduled.Find(n => n.Title == "溫泉開放了" && n.Content == "中午的溫泉開放了。").Seconds;
+        var evening = scheduled.Find(n => n.Title == "溫泉開放了" && n.Content == "晚上的溫泉開放了。").Seconds;
         Assert.InRange(noon, 1, 86400);
         Assert.InRange(evening, 1, 86400);
         Assert.InRange(((evening - noon) % 86400 + 86400) % 86400, 8 * 3600 - 1, 8 * 3600 + 1);
@@ -203,5 +168,51 @@ public class ServicesTests
         PlayerPrefs.SetString(PlayerPrefsName.StaminaOn, "0");
         scheduled = Pause();
         Assert.DoesNotContain(scheduled, n => n.Title == "溫泉開放了" || n.Title == "體力已滿");
+        Assert.Equal(0, StandInPlayer.ErrorCount);
+    }
+
+    [Fact]
+    public async Task TheLogViewersSendPostsTheBugReportToThisMachine()
+    {
+        GameFixture.LogIn();
+        // GAME_HOST (default 127.0.0.1) points the report's host at this machine.
+        using var listener = new HttpListener();
+        listener.Prefixes.Add("http://127.0.0.1:8080/");
+        listener.Start();
+        var post = listener.GetContextAsync();
+        var logs = new List<string>();
+        System.Action<string, string, LogType> listen = (message, stack, type) => logs.Add(message);
+        StandInPlayer.LogReceived += listen;
+        var reporter = Reporter.Instance;
+        Debug.LogError("壞掉了");
+
+        GamePlayer.Execute("send Reporter SelectLog " + reporter.logs.FindIndex(l => l.condition == "壞掉了"), TextWriter.Null);
+        GamePlayer.Execute("send Reporter SendBug", TextWriter.Null);
+        Assert.True(RunUntil(() => post.IsCompleted));
+        var context = await post;
+        var request = context.Request;
+        Assert.Equal("POST", request.HttpMethod);
+        Assert.Equal("/SBMobile/apps/SB/bug_report/report.php", request.Url.AbsolutePath);
+        Assert.Contains("壞掉了", new StreamReader(request.InputStream, Encoding.UTF8).ReadToEnd());
+        context.Response.OutputStream.Write(Encoding.UTF8.GetBytes("7"));
+        context.Response.Close();
+        Assert.True(RunUntil(() => logs.Exists(m => m.StartsWith("[回報錯誤"))));
+        StandInPlayer.LogReceived -= listen;
+
+        Assert.Contains("[回報錯誤成功:7]", logs);
+        Assert.Equal(7, CyrevioBugReport.LastSuccessId);
+        Assert.True(reporter.show);
+    }
+
+    // Runs frames while the condition waits on this machine's network, for up to 20 s.
+    static bool RunUntil(System.Func<bool> condition)
+    {
+        var deadline = System.DateTime.UtcNow.AddSeconds(20);
+        while (!condition() && System.DateTime.UtcNow < deadline)
+        {
+            StandInPlayer.Run(0.1f);
+            System.Threading.Thread.Sleep(10);
+        }
+        return condition();
     }
 }
