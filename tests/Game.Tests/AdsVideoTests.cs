@@ -94,12 +94,13 @@ public class AdsVideoTests
         UnityEngine.SceneManagement.SceneManager.LoadScene(GamePlayer.FirstScene);
         Assert.True(GameFixture.RunUntil(() => Message() != null));
         Assert.Equal("要觀看宣傳影片嗎？", Message());
+        var player = MainControl.Instance.videoPlayer;
+        Assert.False(player.skipPanel.activeSelf);
 
         UnityEngine.Object.FindObjectOfType<MessageNormal>().OnEnter();
         StandInPlayer.Run(0.2f);
         var video = UnityEngine.Object.FindObjectOfType<MediaPlayerCtrl>();
         Assert.Equal("http://127.0.0.1/promo.mp4", video.m_strFileName);
-        var player = MainControl.Instance.videoPlayer;
         Assert.True(player.skipPanel.activeSelf);
 
         StandInPlayer.Run(3f);
