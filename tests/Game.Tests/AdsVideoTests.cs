@@ -15,18 +15,16 @@ public class AdsVideoTests
         return message == null ? null : message.Content.text;
     }
 
-    // The city's ads button with the day's count fetched (RID480), after the player confirms an ad
-    // that the ad network ends with the given result.
+    // The city's ads button with the day's count that the login fetched (RID480), once its
+    // cooldown is over, after the player confirms an ad that the ad network ends with the given result.
     static PBAds WatchAd(ShowResult result, out int armyPoints)
     {
         GameFixture.LogIn();
         armyPoints = PBDatas.UserData.GetOfficePointNum(OfficePointItemType.ARMY);
-        MainControl.Instance.StartCoroutine(MainMenuController.ShowTheme(SID.CityController));
-        StandInPlayer.Run(3f);
-        var ads = GameObject.Find("Canvas/SubUI/CityController").GetComponent<CityController>().AdsBtn;
         Advertisement.StandInNextAd(result);
-        MainControl.Instance.StartCoroutine(MainControl.GetUserAdsCount());
+        MainControl.Instance.StartCoroutine(MainMenuController.ShowTheme(SID.CityController));
         StandInPlayer.Run(20f);
+        var ads = GameObject.Find("Canvas/SubUI/CityController").GetComponent<CityController>().AdsBtn;
         Assert.True(ads.gameObject.activeSelf);
 
         ads.ShowRewardCheck();
@@ -96,12 +94,13 @@ public class AdsVideoTests
         UnityEngine.SceneManagement.SceneManager.LoadScene(GamePlayer.FirstScene);
         Assert.True(GameFixture.RunUntil(() => Message() != null));
         Assert.Equal("要觀看宣傳影片嗎？", Message());
+        var player = MainControl.Instance.videoPlayer;
+        Assert.False(player.skipPanel.activeSelf);
 
         UnityEngine.Object.FindObjectOfType<MessageNormal>().OnEnter();
         StandInPlayer.Run(0.2f);
         var video = UnityEngine.Object.FindObjectOfType<MediaPlayerCtrl>();
         Assert.Equal("http://127.0.0.1/promo.mp4", video.m_strFileName);
-        var player = MainControl.Instance.videoPlayer;
         Assert.True(player.skipPanel.activeSelf);
 
         StandInPlayer.Run(3f);
