@@ -58,7 +58,9 @@ public class LoginTests
     {
         GameFixture.LogIn();
 
+        Show(SID.FightMenuController);
         Show(SID.CityController);
+        Assert.Null(GameObject.Find("Canvas/SubUI/FightMenuController"));
         Assert.True(StageManager.HasStage(SID.CityController));
         Assert.NotNull(GameObject.Find("Canvas/SubUI/CityController"));
 
