@@ -123,7 +123,7 @@ public class CampaignTests
         StandInPlayer.Run(2f);
         Assert.Equal("未領取的信件 1 封", mail._txtNotReceive.text);
 
-        mail.OnClickAllBtn();
+        GamePlayer.Execute("click Canvas/SubUI/MailController/_btnAll", TextWriter.Null);
         StandInPlayer.Run(2f);
         Assert.Empty(mail.MailData.MailList);
         Assert.False(mail._btnAll.interactable);
