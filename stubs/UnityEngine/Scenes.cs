@@ -87,7 +87,7 @@ namespace UnityEngine
         // the scene as a prefab template (a field that references a prefab), "none" leaves the
         // field that the object was made for empty, "call:<Event>:<Component>.<Method>" wires an event
         // as the inspector does, "ref:<Field>:<path>" links a field to an object of the same prefab or scene, "text:<value>"
-        // sets a label's text and "value:<Field>:<value>" a string field.
+        // sets a label's text and "value:<Field>:<value>" a string or int field.
         internal static bool IsMark(string component)
         {
             return component.StartsWith("tag:") || component.StartsWith("array:") || component == "inactive" || component == "prefab" || component == "none" || component.StartsWith("call:") || component.StartsWith("ref:") || component.StartsWith("text:") || component.StartsWith("value:");
@@ -203,7 +203,7 @@ namespace UnityEngine
             }
             if (component.StartsWith("value:"))
             {
-                // "value:<Field>:<value>": the string field of that object's component holds the value.
+                // "value:<Field>:<value>": the string or int field of that object's component holds the value.
                 string[] parts = component.Split(new[] { ':' }, 3);
                 foreach (Component c in t.gameObject.m_Components)
                 {
@@ -212,9 +212,9 @@ namespace UnityEngine
                     {
                         f = ct.GetField(parts[1], BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
                     }
-                    if (f != null && f.FieldType == typeof(string))
+                    if (f != null && (f.FieldType == typeof(string) || f.FieldType == typeof(int)))
                     {
-                        f.SetValue(c, parts[2]);
+                        f.SetValue(c, Convert.ChangeType(parts[2], f.FieldType, System.Globalization.CultureInfo.InvariantCulture));
                     }
                 }
                 return;

@@ -54,6 +54,22 @@ public class LoginTests
     }
 
     [Fact]
+    public void ChangeWorldShowsTheWorldsIslandsAndClosesOnAPick()
+    {
+        GameFixture.LogIn();
+        Assert.Equal(0, MapController.ThisUIData.IslandIndex);
+
+        GamePlayer.Execute("send Canvas/SubUI/MapController OpenChangeWorld", TextWriter.Null);
+        StandInPlayer.Run(1f);
+        GamePlayer.Execute("click \"Canvas/WorldTransport(Clone)/Pos/World1(Clone)/IslandBtn1\"", TextWriter.Null);
+        StandInPlayer.Run(1f);
+
+        Assert.Null(GameObject.Find("Canvas/WorldTransport(Clone)"));
+        Assert.Equal(1, MapController.ThisUIData.IslandIndex);
+        Assert.Equal(0, StandInPlayer.ErrorCount);
+    }
+
+    [Fact]
     public void StagesStackAndTheLastSceneIsRestored()
     {
         GameFixture.LogIn();
