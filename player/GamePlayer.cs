@@ -23,6 +23,9 @@ public static class GamePlayer
         new Dictionary<string, IList<KeyValuePair<string, string>>>
         {
             { "Login", Scene("Canvas", "tag:MainCanvas", "Canvas/LoginController", "LoginController",
+                // The test-user button: each copy logs in as the user it names.
+                "Canvas/LoginController/TestUserBtn", "UnityEngine.UI.Button",
+                "Canvas/LoginController/TestUserBtn", "call:m_OnClick:LoginController.OnLoginTestUser:LoginController/TestUserBtn",
                 // The inspector's MainCanvas is the MainControl prefab, whose loading page starts hidden.
                 "Canvas/LoginController/MainCanvas/FullLoadingMask", "inactive",
                 "Canvas/LoginController/MainCanvas/FullLoadingMask", "array:FloorBgs:5",
@@ -296,7 +299,16 @@ public static class GamePlayer
             {
                 continue;
             }
-            var args = arg.Select((x, i) => Convert(x, info.GetParameters()[i].ParameterType)).ToArray();
+            object[] args;
+            try
+            {
+                args = arg.Select((x, i) => Convert(x, info.GetParameters()[i].ParameterType)).ToArray();
+            }
+            catch (Exception e)
+            {
+                output.WriteLine("argument not converted for " + method + ": " + e.Message);
+                return;
+            }
             object result;
             try
             {
@@ -361,6 +373,17 @@ public static class GamePlayer
         if (type == typeof(Json))
         {
             return Json.Parse(arg);
+        }
+        if (type == typeof(GameObject) || typeof(Component).IsAssignableFrom(type))
+        {
+            // An object by its path, as for the commands; a component as the one of that type there.
+            var obj = Find(arg);
+            var found = obj == null ? null : type == typeof(GameObject) ? obj : (object)obj.GetComponents<Component>().FirstOrDefault(type.IsInstanceOfType);
+            if (found == null)
+            {
+                throw new ArgumentException("no " + type.Name + " at " + arg);
+            }
+            return found;
         }
         return System.Convert.ChangeType(arg, type, CultureInfo.InvariantCulture);
     }

@@ -27,12 +27,13 @@ public class GameFixture
     }
 
     /// <summary>
-    /// The offline login from the Login scene, declining the battle-restore offer, up to the map.
+    /// The offline login from the Login scene (by the given command), declining the battle-restore
+    /// offer, up to the map.
     /// </summary>
-    public static void LogIn()
+    public static void LogIn(string login = "send Canvas/LoginController DebugMrJump")
     {
         Boot();
-        GamePlayer.Execute("send Canvas/LoginController DebugMrJump", TextWriter.Null);
+        GamePlayer.Execute(login, TextWriter.Null);
         Assert.True(RunUntil(() => GameObject.Find("MainCanvas/SystemMsgLayer/MessageNormal") != null));
         GamePlayer.Execute("send MainCanvas/SystemMsgLayer/MessageNormal OnCancel", TextWriter.Null);
         Assert.True(RunUntil(() => GameObject.Find("Canvas/SubUI/MapController") != null));

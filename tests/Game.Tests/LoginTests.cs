@@ -17,8 +17,9 @@ public class LoginTests
     [Fact]
     public void OfflineLoginReachesTheHomeScreen()
     {
-        GameFixture.LogIn();
+        GameFixture.LogIn("click Canvas/LoginController/TestUserPanel/ScrollPanel/Content/TestUserBtn(Clone)#4");
 
+        Assert.Equal("QA05", Common.Data.PBDatas.LoginData.Account);
         Assert.Equal(SID.MainMenuController, StageManager.GetNowSceneSID);
         Assert.True(NetManager.IsConnectToServer());
         Assert.Equal("測試玩家", Common.Data.PBDatas.UserData.NickName);

@@ -1,6 +1,8 @@
 // Stand-in for UnityEngine.Events (UnityEvent and UnityAction): listeners added at run time are kept and called.
 using System;
 using System.Collections.Generic;
+using System.Linq.Expressions;
+using System.Reflection;
 
 namespace UnityEngine.Events
 {
@@ -40,20 +42,22 @@ namespace UnityEngine.Events
             Calls.Remove(call);
         }
 
-        // Listeners wired in the inspector: a target object and a method name, copied with the object.
+        // Listeners wired in the inspector: a target object, a method name and the object given as its
+        // argument, if any; copied with the object.
         [Serializable]
         internal class PersistentCall
         {
             public Object target;
             public string methodName;
+            public Object argument;
         }
 
         [SerializeField]
         private List<PersistentCall> m_PersistentCalls = new List<PersistentCall>();
 
-        internal void AddPersistentListener(Object target, string methodName)
+        internal void AddPersistentListener(Object target, string methodName, Object argument)
         {
-            m_PersistentCalls.Add(new PersistentCall { target = target, methodName = methodName });
+            m_PersistentCalls.Add(new PersistentCall { target = target, methodName = methodName, argument = argument });
         }
 
         // A copy of the listeners (inspector-wired ones first), so listeners added or removed during
@@ -66,7 +70,15 @@ namespace UnityEngine.Events
                 Type type = GetType().GetMethod("AddListener").GetParameters()[0].ParameterType;
                 foreach (PersistentCall call in m_PersistentCalls)
                 {
-                    if (call.target != null)
+                    if (call.target != null && call.argument != null)
+                    {
+                        // As in Unity, a call wired with an object argument gets that object, not the
+                        // event's own arguments.
+                        MethodInfo method = call.target.GetType().GetMethod(call.methodName, new[] { call.argument.GetType() });
+                        ParameterExpression[] args = Array.ConvertAll(type.GetMethod("Invoke").GetParameters(), p => Expression.Parameter(p.ParameterType));
+                        calls.Add(Expression.Lambda(type, Expression.Call(Expression.Constant(call.target), method, Expression.Constant(call.argument)), args).Compile());
+                    }
+                    else if (call.target != null)
                     {
                         calls.Add(Delegate.CreateDelegate(type, call.target, call.methodName));
                     }
