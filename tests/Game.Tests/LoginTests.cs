@@ -17,8 +17,9 @@ public class LoginTests
     [Fact]
     public void OfflineLoginReachesTheHomeScreen()
     {
-        GameFixture.LogIn();
+        GameFixture.LogIn("click Canvas/LoginController/TestUserPanel/ScrollPanel/Content/TestUserBtn(Clone)#4");
 
+        Assert.Equal("QA05", Common.Data.PBDatas.LoginData.Account);
         Assert.Equal(SID.MainMenuController, StageManager.GetNowSceneSID);
         Assert.True(NetManager.IsConnectToServer());
         Assert.Equal("測試玩家", Common.Data.PBDatas.UserData.NickName);
@@ -54,11 +55,29 @@ public class LoginTests
     }
 
     [Fact]
+    public void ChangeWorldShowsTheWorldsIslandsAndClosesOnAPick()
+    {
+        GameFixture.LogIn();
+        Assert.Equal(0, MapController.ThisUIData.IslandIndex);
+
+        GamePlayer.Execute("send Canvas/SubUI/MapController OpenChangeWorld", TextWriter.Null);
+        StandInPlayer.Run(1f);
+        GamePlayer.Execute("click \"Canvas/WorldTransport(Clone)/Pos/World1(Clone)/IslandBtn1\"", TextWriter.Null);
+        StandInPlayer.Run(1f);
+
+        Assert.Null(GameObject.Find("Canvas/WorldTransport(Clone)"));
+        Assert.Equal(1, MapController.ThisUIData.IslandIndex);
+        Assert.Equal(0, StandInPlayer.ErrorCount);
+    }
+
+    [Fact]
     public void StagesStackAndTheLastSceneIsRestored()
     {
         GameFixture.LogIn();
 
+        Show(SID.FightMenuController);
         Show(SID.CityController);
+        Assert.Null(GameObject.Find("Canvas/SubUI/FightMenuController"));
         Assert.True(StageManager.HasStage(SID.CityController));
         Assert.NotNull(GameObject.Find("Canvas/SubUI/CityController"));
 
