@@ -27,7 +27,7 @@ public class RID251Request : BaseRequestV2
 		int num = 2;
 		Dictionary<string, object> dictionary2 = new Dictionary<string, object>();
 		dictionary2.Add("n", Json.Parse("20002"));
-		dictionary2.Add("r", Json.Parse("[[1, 0, 1], [2, 0, 10]]"));
+		dictionary2.Add("r", Json.Parse("[[1, 1], [2, 10]]"));
 		json2[num] = dictionary2;
 
 		return json;

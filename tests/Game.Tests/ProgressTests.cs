@@ -59,6 +59,26 @@ public class ProgressTests
     }
 
     [Fact]
+    public void AGuideMissionIsClaimedAndTheNextOneShown()
+    {
+        GameFixture.LogIn();
+        GamePlayer.Execute("send Canvas/SubUI/MapController OnGuideMission", TextWriter.Null);
+        StandInPlayer.Run(1f);
+        var mission = Object.FindObjectOfType<MapGuideMission>();
+        Assert.Equal("10/10", mission.TxtProgress.text);
+        var gold = PBDatas.UserData.Gold;
+
+        mission.OnClickReceive();
+        StandInPlayer.Run(1f);
+
+        Assert.Equal(gold + 1, PBDatas.UserData.Gold);
+        Assert.True(mission.gameObject.activeSelf);
+        Assert.Equal("0/10", mission.TxtProgress.text);
+        Assert.False(mission.BtnReceive.gameObject.activeSelf);
+        Assert.Equal(0, StandInPlayer.ErrorCount);
+    }
+
+    [Fact]
     public void AMissedLoginDayIsBought()
     {
         GameFixture.LogIn();
