@@ -46,13 +46,14 @@ public class ProgressTests
     {
         var panel = OpenDailyTasks();
 
-        panel.OnClickFilter(3);
+        panel.OnClickFilter(2);
         Assert.Equal(6, panel._ScrollRect.itemCount);
         Assert.All(PBDatas.DailyTaskData.TempList, t => Assert.True(t.IsActivity));
-        Assert.Equal("已完成", panel.FilterTitleTxt.text);
+        Assert.Equal("活動", panel.FilterTitleTxt.text);
         panel.OnClickFilter((int)DailyTaskType.DAY);
         Assert.Equal(6, panel._ScrollRect.itemCount);
         Assert.All(PBDatas.DailyTaskData.TempList, t => Assert.False(t.IsActivity));
+        Assert.Equal("每日", panel.FilterTitleTxt.text);
         panel.OnClickFilter((int)DailyTaskType.ALL);
         Assert.Equal(12, panel._ScrollRect.itemCount);
         Assert.Equal(0, StandInPlayer.ErrorCount);

@@ -6,10 +6,10 @@ namespace Common.GameDatas
     /// </summary>
     public enum DailyTaskType
     {
-        None = 0,
-        ALL = 1,
+        None = -1,
+        ALL = 0,
         /// <summary>每日任務</summary>
-        DAY = 2,
+        DAY = 1,
     }
 
     /// <summary>
