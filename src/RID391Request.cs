@@ -21,7 +21,7 @@ public class RID391Request : BaseRequestV2
 		json.IsArray = true;
 		json[0] = Rid;
 		json[1] = 0;
-		json[2] = Json.Parse("['1-5,11,13,16', 14890]");
+		json[2] = Json.Parse("['1-5,11,13,16', 14890, '', '2']");
 		return json;
 	}
 }

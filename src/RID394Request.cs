@@ -28,6 +28,7 @@ public class RID394Request : BaseRequestV2
 		json.IsArray = true;
 		json[0] = Rid;
 		json[1] = 0;
+		json[2] = Json.Parse("[]");
 
 		return json;
 	}

@@ -25,6 +25,7 @@ public class RID395Request : BaseRequestV2
 		json.IsArray = true;
 		json[0] = Rid;
 		json[1] = 0;
+		json[2] = Json.Parse("[[1, 100]]");
 
 		return json;
 	}

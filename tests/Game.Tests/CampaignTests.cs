@@ -173,6 +173,18 @@ public class CampaignTests
         StandInPlayer.Run(1f);
 
         Assert.Equal("初始之島", GameObject.Find("Canvas/SubUI/TimelineController/EventList/itemContainer/item [0]/TxName").GetComponent<Text>().text);
+
+        // Year 5's century event (row 2, still to claim) is claimed from its book with RID395.
+        var gold = PBDatas.UserData.Gold;
+        timeline.OnTimelineAskYearData(5);
+        StandInPlayer.Run(3f);
+        timeline.OnChoseEventType((int)TimelineEventType.CENTURY);
+        StandInPlayer.Run(1f);
+        timeline.OnClickTimelineItem(0);
+        StandInPlayer.Run(2f);
+
+        Assert.Equal("金幣 100", timeline.GObjEventDetail.ObjReward.GetComponentInChildren<Text>().text);
+        Assert.Equal(gold + 100, PBDatas.UserData.Gold);
         Assert.Equal(0, StandInPlayer.ErrorCount);
     }
 
