@@ -29,9 +29,7 @@ public class RID66Request : BaseRequestV2
         result[0] = (Json)this.Rid;
         result[1] = (Json)0;
         Json data = new Json();
-        // The offline reply is parsed from a fixed string; whatever the parser yields becomes the
-        // payload.
-        data = Json.Parse("[ [2,[0,-1]]],[22,[1,1]]]");
+        data = Json.Parse("[[2,-10]]");
         result[2] = data;
         return result;
     }

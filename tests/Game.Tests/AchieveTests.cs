@@ -17,19 +17,23 @@ public class AchieveTests
     public void AnAchievementLockIsOpenedWithResources()
     {
         GameFixture.LogIn();
-        var updated = false;
-
-        var panel = AchieveCommonLockPanel.addObject(8, () => updated = true);
+        // The inn's locked hero (piece p2) opens its lock panel: achievement 8.
+        GameFixture.ClickJigsawPiece(2);
+        StandInPlayer.Run(3f);
+        GameObject.Find("Canvas/SubUI/JigsawController/FootholdInnlPanel(Clone)/LayoutGroup/itemContainer/item [1]").GetComponent<FootholdInnlItem>().OnClickAchieveInfo();
         StandInPlayer.Run(0.5f);
+        var panel = Object.FindObjectOfType<AchieveCommonLockPanel>().gameObject;
         var spend = Condition(panel, 1);
+        Assert.StartsWith("消耗 10 個苔光石 (", spend.ConditionText2.text);
         Assert.True(spend.ResourceBtn.interactable);
         Assert.False(PBDatas.AchieveData.GetAchieveStatus(8, 1));
+        var money = PBDatas.UserData.Money;
         spend.OnClickResource();
         StandInPlayer.Run(1f);
 
         Assert.True(PBDatas.AchieveData.GetAchieveStatus(8, 1));
+        Assert.Equal(money - 10, PBDatas.UserData.Money);
         Assert.False(spend.ResourceBtn.gameObject.activeSelf);
-        Assert.False(updated);
         Assert.Equal(0, StandInPlayer.ErrorCount);
     }
 
