@@ -211,6 +211,19 @@ public class ShopTests
 
         Assert.True(Object.FindObjectOfType<ResourceBag>().ItemContainer.transform.childCount > 0);
         Assert.Equal("目前沒有增益效果", Object.FindObjectOfType<MapBuffState>().NoBuffTxt.text);
+
+        // A buff bought at the jigsaw map's buff shop (piece p8) shows with that piece.
+        Send("Canvas/MapBuffState(Clone)", "OnClose");
+        Send("Canvas/MainMenuController", "OnClickMainBtn");
+        GameFixture.ClickJigsawPiece(8);
+        StandInPlayer.Run(3f);
+        Send("Canvas/SubUI/JigsawController/FootholdBuyBuffPanel(Clone)", "OnBuyBuff");
+        Send("Canvas/MainMenuController", "GoToUI CityController");
+        Send("Canvas/SubUI/CityController", "OpenBuff");
+
+        var state = Object.FindObjectOfType<MapBuffState>();
+        Assert.Equal("初始拼圖", state.JgNameTxt.text);
+        Assert.Equal("第8塊", state.JsIndexTxt.text);
         Assert.Equal(0, StandInPlayer.ErrorCount);
     }
 
