@@ -46,15 +46,36 @@ public class ProgressTests
     {
         var panel = OpenDailyTasks();
 
-        panel.OnClickFilter(3);
+        panel.OnClickFilter(2);
         Assert.Equal(6, panel._ScrollRect.itemCount);
         Assert.All(PBDatas.DailyTaskData.TempList, t => Assert.True(t.IsActivity));
-        Assert.Equal("已完成", panel.FilterTitleTxt.text);
+        Assert.Equal("活動", panel.FilterTitleTxt.text);
         panel.OnClickFilter((int)DailyTaskType.DAY);
         Assert.Equal(6, panel._ScrollRect.itemCount);
         Assert.All(PBDatas.DailyTaskData.TempList, t => Assert.False(t.IsActivity));
+        Assert.Equal("每日", panel.FilterTitleTxt.text);
         panel.OnClickFilter((int)DailyTaskType.ALL);
         Assert.Equal(12, panel._ScrollRect.itemCount);
+        Assert.Equal(0, StandInPlayer.ErrorCount);
+    }
+
+    [Fact]
+    public void AGuideMissionIsClaimedAndTheNextOneShown()
+    {
+        GameFixture.LogIn();
+        GamePlayer.Execute("send Canvas/SubUI/MapController OnGuideMission", TextWriter.Null);
+        StandInPlayer.Run(1f);
+        var mission = Object.FindObjectOfType<MapGuideMission>();
+        Assert.Equal("10/10", mission.TxtProgress.text);
+        var gold = PBDatas.UserData.Gold;
+
+        mission.OnClickReceive();
+        StandInPlayer.Run(1f);
+
+        Assert.Equal(gold + 1, PBDatas.UserData.Gold);
+        Assert.True(mission.gameObject.activeSelf);
+        Assert.Equal("0/10", mission.TxtProgress.text);
+        Assert.False(mission.BtnReceive.gameObject.activeSelf);
         Assert.Equal(0, StandInPlayer.ErrorCount);
     }
 
