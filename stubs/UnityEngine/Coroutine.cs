@@ -76,7 +76,8 @@ namespace UnityEngine
     }
 
     // A running coroutine. It steps its routine (and the routines that routine yields, nested) up to
-    // the next wait; the frame loop resumes it when the wait is over.
+    // the next wait; the frame loop resumes it when the wait is over. As in Unity, starting a routine
+    // that ends in its first step gives no handle (null), so a caller yielding it waits a frame.
     public sealed class Coroutine : YieldInstruction
     {
         private static List<Coroutine> s_Running = new List<Coroutine>();
@@ -102,7 +103,7 @@ namespace UnityEngine
             co.m_Stack.Push(routine);
             s_Running.Add(co);
             co.Step();
-            return co;
+            return co.m_Done ? null : co;
         }
 
         private void Step()

@@ -212,6 +212,13 @@ public class CampaignTests
         Assert.True(StageManager.HasStage(SID.JigsawController));
         Assert.Equal("普通", GameObject.Find("Canvas/SubUI/JigsawController/DegreeTxt").GetComponent<Text>().text);
         Assert.True(PBDatas.JigsawData.GetSingleJigsawById(101101).Display);
+
+        // Back to the world map and in again: the placed pieces are laid out with their pictures.
+        GameObject.Find("Canvas/SubUI/JigsawController/TitlePos/UITitle(Clone)").GetComponent<UITitle>().OnClickReturn();
+        StandInPlayer.Run(3f);
+        GameObject.Find("Canvas/SubUI/MapController/EntryBtnLists/m101").GetComponent<MapStageBtn>().OnClick();
+        StandInPlayer.Run(8f);
+        Assert.NotNull(GameObject.Find("Canvas/SubUI/JigsawController/JigsawContainer/m1011/Jigsaw/p7/JigsawPosition/jigsaw7(Clone)"));
         Assert.Equal(0, StandInPlayer.ErrorCount);
     }
 
