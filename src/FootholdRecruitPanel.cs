@@ -131,7 +131,7 @@ public class FootholdRecruitPanel : FootholdUIBase {
         SliderObj.maxValue = _canBuyNum;
         SliderMinmum.text = 0.ToString();
         SliderMaxNum.text = _canBuyNum.ToString();
-        updateBtnStatus();
+        updateSelectNum();
     }
 
     /// <summary>

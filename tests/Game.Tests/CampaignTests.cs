@@ -295,12 +295,14 @@ public class CampaignTests
         Assert.Equal("可購買4件", recruit.ResourceNum.text);
         long money = PBDatas.UserData.Money;
 
-        recruit.OnValueChanged(1);
+        recruit.Increase();
+        Assert.Equal("1", recruit.SelectNum.text);
         recruit.OnBuy();
         StandInPlayer.Run(2f);
 
         Assert.Equal(money - 10000, PBDatas.UserData.Money);
         Assert.Equal("3", recruit.SliderMaxNum.text);
+        Assert.Equal("可購買3件", recruit.ResourceNum.text);
         Assert.Equal(0, StandInPlayer.ErrorCount);
     }
 
