@@ -41,9 +41,8 @@ public class RID233Request : BaseRequestV2
         mData.IsArray = true;
         mData[0] = Rid;
         mData[1] = 0;
-        // Without fackDatas, the payload is an empty Json object.
-        Json mData2 = new Json();
-        mData[2] = mData2;
+        // Without fackDatas, the payload is the friendship left after the delete: a stranger.
+        mData[2] = (int)FriendshipType.STRENGE;
         return mData;
     }
 }

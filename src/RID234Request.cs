@@ -21,7 +21,7 @@ public class RID234Request : BaseRequestV2
 		json.IsArray = true;
 		json[0] = Rid;
 		json[1] = 0;
-		Json json2 = Json.Parse("[80]");
+		Json json2 = Json.Parse("80");
 		json[2] = json2;
 
 		return json;

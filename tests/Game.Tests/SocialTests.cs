@@ -396,6 +396,7 @@ public class SocialTests : System.IDisposable
         Assert.NotEmpty(shown);
         Assert.Equal("好友 " + shown.Count + "/" + Common.Data.PBDatas.UserData.FriendMax, TextAt(Diplomacy + "/SubTitleTxt"));
         Assert.Equal(shown.Count, GameObject.Find(Diplomacy + "/FriendPage/_ScrollRect/itemContainer").transform.childCount);
+        Assert.Equal("80%", GameObject.Find(Diplomacy).GetComponent<DiplomacyController>()._txtSelfPuzzle.text);
         NoErrors();
     }
 
@@ -411,6 +412,7 @@ public class SocialTests : System.IDisposable
         Assert.True(page.SearchMode, s_errors);
         Assert.Equal(DiplomacyData.SearchDataList.Count, page._SortList.Count);
         var found = page._SortList[0];
+        string title = TextAt(Diplomacy + "/SubTitleTxt");
 
         // What a row's click does: the check panel of that player.
         page.OnClickItem(found);
@@ -425,6 +427,8 @@ public class SocialTests : System.IDisposable
         Send("Canvas/DiplomacyCheckItem(Clone)", "OnClickDeleteFriend");
         StandInPlayer.LogReceived -= count;
         Assert.Equal(1, deleted);
+        Assert.Equal(FriendshipType.STRENGE, found.Friendship);
+        Assert.Equal(title, TextAt(Diplomacy + "/SubTitleTxt"));
         NoErrors();
     }
 
