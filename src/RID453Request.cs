@@ -71,6 +71,12 @@ public class RID453Request : Engine.Net.BaseRequestV2
                     + RandomEx.GetInt(0, 100000)
                     + "]");
         list.AddItem(johnson);
+        // The player's own alliance (id 1 once RID450's offline reply has given it) lists the
+        // player too, as a member.
+        if (RID450Request.newCreate && (int)SingleValue == 1)
+        {
+            list.AddItem(Json.Parse(new object[] { Common.Data.PBDatas.UserData.Id, Common.Data.PBDatas.UserData.NickName, Common.Data.PBDatas.UserData.Level.ToString(), (int)Assets.Alliance.Scripts.Enums.PositionType.MEMBER, 0 }));
+        }
         return list;
     }
 }

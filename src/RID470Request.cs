@@ -22,6 +22,9 @@ public class RID470Request : BaseRequestV2
         json.IsArray = true;
         json[0] = Rid;
         json[1] = 0;
+        // The offline server keeps the line, and the chat server tells the alliance to fetch it.
+        RID471Request.AddDebugLine((string)SingleValue);
+        Assets.Common.Scripts.RPC.RPCComponent.Instance.Notify(471);
 
         Json debugInfo = new Json();
         json[2] = debugInfo;

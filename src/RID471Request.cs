@@ -1,3 +1,5 @@
+using System.Collections.Generic;
+using Common.Data;
 using Engine.Net;
 
 /// <summary>
@@ -5,6 +7,28 @@ using Engine.Net;
 /// </summary>
 public class RID471Request : BaseRequestV2
 {
+    // The offline server's alliance chat: the members' lines it starts with, then the lines sent
+    // with RID470. A reply's serial is the number of lines; it holds the lines past the serial sent.
+    static readonly List<Json> DebugLines = new List<Json>();
+
+    /// <summary>
+    /// Keeps a line the player sent (RID470) in the offline server's chat.
+    /// </summary>
+    public static void AddDebugLine(string message)
+    {
+        Json info = new Json();
+        info.IsArray = true;
+        info[0] = TimerEx.Add(0);
+        info[1] = 0;
+        Json speaker = new Json();
+        speaker.IsArray = true;
+        speaker[0] = PBDatas.UserData.NickName;
+        speaker[1] = message;
+        speaker[2] = PBDatas.UserData.Id;
+        info[2] = speaker;
+        DebugLines.Add(info);
+    }
+
     public RID471Request(string sn)
     {
         SingleValue = sn;
@@ -22,9 +46,24 @@ public class RID471Request : BaseRequestV2
         json.IsArray = true;
         json[0] = Rid;
         json[1] = 0;
+        if (DebugLines.Count == 0)
+        {
+            foreach (var line in GetChatInfo())
+            {
+                DebugLines.Add(line.Value);
+            }
+        }
+        int sn;
+        int.TryParse((string)SingleValue, out sn);
+        Json lines = new Json();
+        lines.IsArray = true;
+        for (int i = sn; i < DebugLines.Count; i++)
+        {
+            lines.AddItem(DebugLines[i]);
+        }
         Json debugInfo = new Json();
-        debugInfo[0] = RandomEx.GetInt(1, 10000);
-        debugInfo[1] = GetChatInfo();
+        debugInfo[0] = DebugLines.Count.ToString();
+        debugInfo[1] = lines;
         json[2] = debugInfo;
 
         return json;

@@ -433,7 +433,7 @@ public class SocialTests : System.IDisposable
     }
 
     [Fact]
-    public void TheChatRowsShowTheFetchedAndTheNotifiedMessages()
+    public void TheChatRowsShowTheFetchedAndTheSentMessages()
     {
         LogIn();
         CreateAlliance();
@@ -443,16 +443,14 @@ public class SocialTests : System.IDisposable
         Assert.Equal((string)messages[0].Data[1], TextAt(rows + "/Item 0/Pos/AllianceChatMg(Clone)/ContentTxt"));
         int fetched = messages.Count;
 
-        Send(In + "/AllianceChatUI(Clone)/InputChatObj", "OnInputChange", "大家好");
+        // The sent line brings the chat server's notice, and the fetch it asks for shows the line.
+        Send(In + "/AllianceChatUI(Clone)/InputChatObj", "OnInputChange", "明早集合");
         Send(In + "/AllianceChatUI(Clone)", "OnClickSendMessage");
-        // The server's notice that the chat changed, as the chat socket hands it on.
-        typeof(AllianceChatUI).Assembly.GetType("Assets.Common.Scripts.Net.Request.RequestUpdata").GetMethod("RpcUpdateFlag").Invoke(null, new object[] { Json.Parse("[471]") });
-        StandInPlayer.Run(2f);
 
-        Assert.True(messages.Count > fetched + 1);
+        Assert.Equal(fetched + 2, messages.Count);
         Assert.Equal(messages.Count, GameObject.Find(rows).transform.childCount);
         Assert.NotNull(GameObject.Find(rows + "/Item " + fetched + "/Pos/AllianceChatNewHint(Clone)"));
-        Assert.Equal((string)messages[messages.Count - 1].Data[1], TextAt(rows + "/Item " + (messages.Count - 1) + "/Pos/AllianceChatMg(Clone)/ContentTxt"));
+        Assert.Equal("明早集合", TextAt(rows + "/Item " + (fetched + 1) + "/Pos/AllianceChatMgSelf(Clone)/ContentTxt"));
         NoErrors();
     }
 
