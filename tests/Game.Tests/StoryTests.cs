@@ -117,13 +117,20 @@ public class StoryTests
     {
         GameFixture.LogIn();
 
-        GuideBook.GuideBookController.Show(GuideBook.MainPageType.BATTLE, GuideBook.SubPageType.Battle_Self);
+        GuideBook.GuideBookController.Show(GuideBook.MainPageType.WORLD, GuideBook.SubPageType.JigsawType);
         StandInPlayer.Run(1f);
 
         var book = GameObject.Find("Canvas/GuideBookController").GetComponent<GuideBook.GuideBookController>();
         Assert.Equal(3, book.PageSelector.TotalPage);
-        Assert.Equal(3, book.SubTabBtnScrollRect.itemCount);
+        Assert.Equal(2, book.SubTabBtnScrollRect.itemCount);
         Assert.Null(GameObject.Find("Canvas/MainMenuController"));
+
+        // The main tab of fights, then its second sub tab (Cross, 3 pages; Citadel has 2).
+        GameObject.Find("Canvas/GuideBookController/Button5/NormalButton").GetComponent<Button>().onClick.Invoke();
+        StandInPlayer.Run(1f);
+        Assert.Equal(2, book.PageSelector.TotalPage);
+        GameObject.Find("Canvas/GuideBookController/SubTabBtnScrollRect/itemContainer/item [1]").GetComponent<Button>().onClick.Invoke();
+        Assert.Equal(3, book.PageSelector.TotalPage);
         book.OnClose();
         StandInPlayer.Run(1f);
         Assert.NotNull(GameObject.Find("Canvas/MainMenuController"));
