@@ -24,7 +24,8 @@ public class RID453Request : Engine.Net.BaseRequestV2
     {
         get
         {
-            // MemberInfo appends one extra row, so the member list holds memberNum + 1 entries.
+            // MemberInfo appends one extra row, so the member list holds memberNum + 1 entries
+            // (memberNum + 2 for the player's own alliance, which lists the player too).
             int memberNum = RandomEx.GetInt(1, 51);
             // Same five-field layout as the search-all rows, but the fourth field is fixed at 20.
             Json alliance = Json.Parse("[" + RandomEx.GetInt(1, 10000) + ",聯盟機器人," + 1 + ",20," + RandomEx.GetInt(0, 100000) + "]");
@@ -44,7 +45,7 @@ public class RID453Request : Engine.Net.BaseRequestV2
     }
     private const string member1 = "一一一一一▉▉▉▉▉一一一一一▉▉▉請團員們立即加入FB社團保持團隊的策略\n請勿擅自加入其他人，有需要先私訊息喔\n現在你會發現標點符號有多重要有夠難讀\n整段可寫一百字，每行二十字。兜蝦兜蝦";
     /// <summary>
-    /// Each generated row takes its fourth field from 1, 2, 9 or 10; the appended final row always
+    /// Each generated row takes its fourth field from 1, 2, 9 or 10; the appended 香蕉你的大俠 row always
     /// uses 1.
     /// </summary>
     private Json MemberInfo(int memberNum)
