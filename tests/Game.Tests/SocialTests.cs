@@ -396,6 +396,7 @@ public class SocialTests : System.IDisposable
         Assert.NotEmpty(shown);
         Assert.Equal("好友 " + shown.Count + "/" + Common.Data.PBDatas.UserData.FriendMax, TextAt(Diplomacy + "/SubTitleTxt"));
         Assert.Equal(shown.Count, GameObject.Find(Diplomacy + "/FriendPage/_ScrollRect/itemContainer").transform.childCount);
+        Assert.Equal("80%", GameObject.Find(Diplomacy).GetComponent<DiplomacyController>()._txtSelfPuzzle.text);
         NoErrors();
     }
 
@@ -411,6 +412,7 @@ public class SocialTests : System.IDisposable
         Assert.True(page.SearchMode, s_errors);
         Assert.Equal(DiplomacyData.SearchDataList.Count, page._SortList.Count);
         var found = page._SortList[0];
+        string title = TextAt(Diplomacy + "/SubTitleTxt");
 
         // What a row's click does: the check panel of that player.
         page.OnClickItem(found);
@@ -425,11 +427,13 @@ public class SocialTests : System.IDisposable
         Send("Canvas/DiplomacyCheckItem(Clone)", "OnClickDeleteFriend");
         StandInPlayer.LogReceived -= count;
         Assert.Equal(1, deleted);
+        Assert.Equal(FriendshipType.STRENGE, found.Friendship);
+        Assert.Equal(title, TextAt(Diplomacy + "/SubTitleTxt"));
         NoErrors();
     }
 
     [Fact]
-    public void TheChatRowsShowTheFetchedAndTheNotifiedMessages()
+    public void TheChatRowsShowTheFetchedAndTheSentMessages()
     {
         LogIn();
         CreateAlliance();
@@ -439,16 +443,14 @@ public class SocialTests : System.IDisposable
         Assert.Equal((string)messages[0].Data[1], TextAt(rows + "/Item 0/Pos/AllianceChatMg(Clone)/ContentTxt"));
         int fetched = messages.Count;
 
-        Send(In + "/AllianceChatUI(Clone)/InputChatObj", "OnInputChange", "大家好");
+        // The sent line brings the chat server's notice, and the fetch it asks for shows the line.
+        Send(In + "/AllianceChatUI(Clone)/InputChatObj", "OnInputChange", "明早集合");
         Send(In + "/AllianceChatUI(Clone)", "OnClickSendMessage");
-        // The server's notice that the chat changed, as the chat socket hands it on.
-        typeof(AllianceChatUI).Assembly.GetType("Assets.Common.Scripts.Net.Request.RequestUpdata").GetMethod("RpcUpdateFlag").Invoke(null, new object[] { Json.Parse("[471]") });
-        StandInPlayer.Run(2f);
 
-        Assert.True(messages.Count > fetched + 1);
+        Assert.Equal(fetched + 2, messages.Count);
         Assert.Equal(messages.Count, GameObject.Find(rows).transform.childCount);
         Assert.NotNull(GameObject.Find(rows + "/Item " + fetched + "/Pos/AllianceChatNewHint(Clone)"));
-        Assert.Equal((string)messages[messages.Count - 1].Data[1], TextAt(rows + "/Item " + (messages.Count - 1) + "/Pos/AllianceChatMg(Clone)/ContentTxt"));
+        Assert.Equal("明早集合", TextAt(rows + "/Item " + (fetched + 1) + "/Pos/AllianceChatMgSelf(Clone)/ContentTxt"));
         NoErrors();
     }
 
