@@ -174,14 +174,14 @@ public class BattleTests
         GamePlayer.Execute("send MainCanvas/SystemMsgLayer/MessageNormal OnEnter", TextWriter.Null);
 
         Assert.True(GameFixture.RunUntil(() => BVController.Instance != null && BVController.Instance.BData != null
-            && BVController.Instance.BData.CurrectState == BattleStateType.WaitingForPlayer));
+            && GameObject.Find("MainCanvas/SystemMsgLayer/MessageNormal") != null));
         Assert.Equal(SID.BVController, StageManager.GetNowSceneSID);
         Assert.Equal(1, BVController.Instance.BData.NowRound);
 
         // The last move, a declined dump skill, replays in view once the player has read the tip.
-        Assert.True(GameFixture.RunUntil(() => GameObject.Find("MainCanvas/SystemMsgLayer/MessageNormal") != null));
         GamePlayer.Execute("send MainCanvas/SystemMsgLayer/MessageNormal OnEnter", TextWriter.Null);
-        Assert.True(GameFixture.RunUntil(() => BVController.Instance.BData.NowRound == 2 && !BVController.Instance.Mask.activeSelf));
+        Assert.True(GameFixture.RunUntil(() => BVController.Instance.BData.NowRound == 2 && !BVController.Instance.Mask.activeSelf
+            && BVController.Instance.BData.CurrectState == BattleStateType.WaitingForPlayer));
         Assert.Equal(0, StandInPlayer.ErrorCount);
     }
 
