@@ -235,14 +235,6 @@ namespace UnityEngine
 
         public T GetComponentInChildren<T>(bool includeInactive)
         {
-            // As in Unity 5, the object's own component is found even while it is inactive.
-            foreach (Component c in m_Components)
-            {
-                if (c is T)
-                {
-                    return (T)(object)c;
-                }
-            }
             List<T> found = new List<T>();
             Collect(m_Transform, includeInactive, true, found);
             return found.Count > 0 ? found[0] : default(T);
@@ -301,9 +293,11 @@ namespace UnityEngine
             return found.ToArray();
         }
 
-        private static void Collect<T>(Transform t, bool includeInactive, bool first, List<T> found)
+        // As in Unity 5, the object searched from is always searched, and its children by their own
+        // active flags: an inactive object's active children are found, an inactive child's are not.
+        private static void Collect<T>(Transform t, bool includeInactive, bool first, List<T> found, bool from = true)
         {
-            if (!includeInactive && !t.gameObject.activeInOwnHierarchy)
+            if (!includeInactive && !from && !t.gameObject.m_ActiveSelf)
             {
                 return;
             }
@@ -320,7 +314,7 @@ namespace UnityEngine
             }
             foreach (Transform child in t.m_Children.ToArray())
             {
-                Collect(child, includeInactive, first, found);
+                Collect(child, includeInactive, first, found, false);
                 if (first && found.Count > 0)
                 {
                     return;

@@ -69,6 +69,8 @@ public class HeroTests
         panel.OnClickSmallCard(new object[] { picked });
         panel.OnClickChange();
         StandInPlayer.Run(1f);
+        // The slot rebuilt while the team view was hidden keeps its one card.
+        Assert.Equal(1, GameObject.Find(edit + "/EditMainUI/HeroContainers1").transform.childCount);
 
         Open(SID.MapController);
 
