@@ -55,9 +55,8 @@ public class FireMain : BaseUIStage
         if (NetManager.IsConnectToServer())
         {
             UITitle.CreateTitle(this.gameObject, PBSettingsV3.String[1251].Msg, OnReturn);
-            // The selection exists before the list asks each cell whether it is picked.
-            _selectPlayerIDList = new List<string>();
             setPlayerList();
+            _selectPlayerIDList = new List<string>();
         }
         PBAudio.Play(AudioID.BG_EditPage);
         updateSellMoney();

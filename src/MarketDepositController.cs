@@ -137,10 +137,10 @@ public class MarketDepositController : BaseUIStage
 
     public override System.Collections.IEnumerator ShowStage(SID fromSid, params object[] param)
     {
-        // Every opening starts on the gold tab; the object is activated first, as SwitchType finds
-        // its parts among the active children.
-        gameObject.SetActive(true);
+        // Every opening starts on the gold tab, and the list is built before the object is
+        // activated.
         SwitchType(InAppPurchaseType.GOLD);
+        gameObject.SetActive(true);
         yield break;
     }
 
@@ -203,7 +203,7 @@ public class MarketDepositController : BaseUIStage
         // Pages are found by rounding up: 6 items give 1 page, 7 give 2, and 13 give 3. An empty
         // list gives (-1 / 6) + 1 = 1, because integer division truncates toward zero.
         int totalPage = ((iapTypeData.IAPDataList.Count - 1) / MAX_ITEMS_IN_PAGE) + 1;
-        CommonPageSelector pageSelector = _PageSelectorSpace.GetComponentInChildren<CommonPageSelector>(true);
+        CommonPageSelector pageSelector = _PageSelectorSpace.GetComponentInChildren<CommonPageSelector>();
         pageSelector.TotalPage = totalPage;
         pageSelector.CurrentPage = 1;
         _PageSelectorSpace.gameObject.SetActive(totalPage > 1);
@@ -231,7 +231,7 @@ public class MarketDepositController : BaseUIStage
         _displayList.Clear();
         int totalItems = ThisUIData.GetDataByType(_currenPage).IAPDataList.Count;
         int displayIndex = 0;
-        int currentPage = _PageSelectorSpace.GetComponentInChildren<CommonPageSelector>(true).CurrentPage;
+        int currentPage = _PageSelectorSpace.GetComponentInChildren<CommonPageSelector>().CurrentPage;
         IList<InAppPurchaseData> list = ThisUIData.GetDataByType(_currenPage).IAPDataList;
         for (int i = 0; i < MAX_ITEMS_IN_PAGE; i++)
         {

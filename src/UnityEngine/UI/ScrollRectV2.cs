@@ -7,7 +7,8 @@ namespace UnityEngine.UI
 {
     /// <summary>
     /// 無限捲軸: one cell per item, copied from itemPrototype into itemContainer and named
-    /// "item [n]"; onItemUpdate fills cell n. Nothing is drawn, so every item gets its cell.
+    /// "item [n]"; onItemUpdate fills cell n. Nothing is drawn, so every item gets its cell. As a
+    /// scroll list does, it lays out its cells on its own update after itemCount changes, not at once.
     /// </summary>
     public class ScrollRectV2 : UIBehaviour
     {
@@ -59,6 +60,7 @@ namespace UnityEngine.UI
 
         private readonly List<GameObject> _items = new List<GameObject>();
         private int _itemCount;
+        private bool _refillDue;
 
         public int currentPageIndex { get; private set; }
 
@@ -68,7 +70,7 @@ namespace UnityEngine.UI
             set
             {
                 _itemCount = Mathf.Max(0, value);
-                Refill();
+                _refillDue = true;
             }
         }
 
@@ -80,6 +82,15 @@ namespace UnityEngine.UI
 
         public void StopMovement()
         {
+        }
+
+        private void LateUpdate()
+        {
+            if (_refillDue)
+            {
+                _refillDue = false;
+                Refill();
+            }
         }
 
         private void Refill()
