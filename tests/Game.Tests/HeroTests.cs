@@ -184,6 +184,8 @@ public class HeroTests
         Open(SID.FireController);
         Send(Item(SID.FireController, 0), "OnClick");
         Send(Item(SID.FireController, 1), "OnClick");
+        Send(Item(SID.FireController, 2), "OnClick");
+        Send(Item(SID.FireController, 2), "OnClick");
         Assert.Equal("200", GameObject.Find(Sub + "FireController/SellMoney").GetComponent<Text>().text);
 
         Send(Sub + "FireController", "OnSell");
