@@ -249,34 +249,25 @@ public static class GamePlayer
             output.WriteLine("not found: " + path);
             return;
         }
-        var button = Get<Button>(obj);
-        var toggle = Get<Toggle>(obj);
+        // As a pointer click in Unity: every pointer-click handler of the object gets the click (a
+        // Button's raises onClick, a Toggle's switches it), each deciding for itself what it does.
         var handlers = obj.GetComponents<MonoBehaviour>().OfType<IPointerClickHandler>().ToList();
-        if (button != null)
+        if (handlers.Count == 0)
         {
-            if (button.interactable)
-            {
-                button.onClick.Invoke();
-            }
-            else
-            {
-                output.WriteLine("not interactable: " + path);
-            }
+            output.WriteLine("no button, toggle or click handler: " + path);
+            return;
         }
-        else if (toggle != null)
+        var control = Get<Selectable>(obj);
+        if (control != null && !control.IsInteractable())
         {
-            toggle.isOn = !toggle.isOn;
+            output.WriteLine("not interactable: " + path);
         }
-        else if (handlers.Count > 0)
+        foreach (var handler in handlers)
         {
-            foreach (var handler in handlers)
+            if (((Behaviour)handler).isActiveAndEnabled)
             {
                 handler.OnPointerClick(new PointerEventData(EventSystem.current));
             }
-        }
-        else
-        {
-            output.WriteLine("no button, toggle or click handler: " + path);
         }
     }
 
