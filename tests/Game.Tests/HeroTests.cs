@@ -103,6 +103,7 @@ public class HeroTests
         string up = Sub + "EnhanceController/_EnhanceUpController";
 
         Send(up, "Increase");
+        Assert.Equal("2", GameObject.Find(up + "/_EnhancePage/_txtLV1").GetComponent<Text>().text);
         Send(up, "GoEnhance");
 
         Assert.Equal(2, PlayerData.GetPlayerByPlayerId(eater).Level);
@@ -137,6 +138,10 @@ public class HeroTests
 
         Assert.Equal(1, PlayerData.GetPlayerByPlayerId(pid).EnhanceHp);
         Assert.True(PlayerData.GetPlayerByPlayerId(pid).Hp > hp);
+        // A full grant moves the page on to the next stat that can still take items.
+        Send(panel, "OnGoMax");
+        Send(panel, "GoEnhance");
+        Assert.Equal(2, GameObject.Find(panel + "/_GrantPage").GetComponent<GrantSliderPage>().CurrentResource);
         Assert.Equal(0, StandInPlayer.ErrorCount);
     }
 
