@@ -63,6 +63,8 @@ public class HeroTests
         panel.OnClickSmallCard(new object[] { picked });
         panel.OnClickChange();
         StandInPlayer.Run(1f);
+        // The slot rebuilt while the team view was hidden keeps its one card.
+        Assert.Equal(1, GameObject.Find(edit + "/EditMainUI/HeroContainers1").transform.childCount);
 
         Open(SID.MapController);
 
@@ -95,6 +97,7 @@ public class HeroTests
         string up = Sub + "EnhanceController/_EnhanceUpController";
 
         Send(up, "Increase");
+        Assert.Equal("2", GameObject.Find(up + "/_EnhancePage/_txtLV1").GetComponent<Text>().text);
         Send(up, "GoEnhance");
 
         Assert.Equal(2, PlayerData.GetPlayerByPlayerId(eater).Level);
@@ -132,6 +135,10 @@ public class HeroTests
 
         Assert.Equal(1, PlayerData.GetPlayerByPlayerId(pid).EnhanceHp);
         Assert.True(PlayerData.GetPlayerByPlayerId(pid).Hp > hp);
+        // A full grant moves the page on to the next stat that can still take items.
+        Send(panel, "OnGoMax");
+        Send(panel, "GoEnhance");
+        Assert.Equal(2, GameObject.Find(panel + "/_GrantPage").GetComponent<GrantSliderPage>().CurrentResource);
         Assert.Equal(0, StandInPlayer.ErrorCount);
     }
 
@@ -179,6 +186,8 @@ public class HeroTests
         Open(SID.FireController);
         Send(Item(SID.FireController, 0), "OnClick");
         Send(Item(SID.FireController, 1), "OnClick");
+        Send(Item(SID.FireController, 2), "OnClick");
+        Send(Item(SID.FireController, 2), "OnClick");
         Assert.Equal("200", GameObject.Find(Sub + "FireController/SellMoney").GetComponent<Text>().text);
 
         Send(Sub + "FireController", "OnSell");
