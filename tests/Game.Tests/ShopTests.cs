@@ -87,6 +87,9 @@ public class ShopTests
         Assert.Equal("苔光石10 抽", TextAt(Packs + "item [0]/OneResourceNum"));
         int cards = PlayerData.GetPlayerNum;
         int money = UserData.Money;
+        // The header follows the pack in view: its stones and the cards held.
+        Assert.Equal(money.ToString(), TextAt("Canvas/SubUI/CardPackController/StoneTxt"));
+        Assert.Equal(cards + "/" + UserData.MaxCardSlot, TextAt("Canvas/SubUI/CardPackController/HoldCardAmountTxt"));
 
         Send(Packs + "item [0]", "OnSendBuyCardPack");
         Assert.Equal(cards + 1, PlayerData.GetPlayerNum);

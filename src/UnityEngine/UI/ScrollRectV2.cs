@@ -52,6 +52,8 @@ namespace UnityEngine.UI
         public Vector2 itemSize;
         public AxisSturct scrolling = new AxisSturct(true, true);
         public ItemEvent onItemUpdate = new ItemEvent();
+        // The item in view (currentPageIndex), told after a fill and after a scroll to an item.
+        public ItemEvent onCurrentItemUpdate = new ItemEvent();
 
         /// <summary>
         /// 捲動起點: the first item in view.
@@ -78,6 +80,7 @@ namespace UnityEngine.UI
         {
             currentPageIndex = Mathf.Clamp(index, 0, Mathf.Max(0, _itemCount - 1));
             itemIndexOffset = currentPageIndex;
+            UpdateCurrentItem();
         }
 
         public void StopMovement()
@@ -123,6 +126,15 @@ namespace UnityEngine.UI
             if (currentPageIndex >= _itemCount)
             {
                 currentPageIndex = Mathf.Max(0, _itemCount - 1);
+            }
+            UpdateCurrentItem();
+        }
+
+        private void UpdateCurrentItem()
+        {
+            if (currentPageIndex < _items.Count)
+            {
+                onCurrentItemUpdate.Invoke(currentPageIndex, _items[currentPageIndex]);
             }
         }
     }
