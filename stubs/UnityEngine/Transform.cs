@@ -301,8 +301,6 @@ namespace UnityEngine
 
     public partial class RectTransform : Transform
     {
-        internal Vector2 m_AnchorMin = new Vector2(0.5f, 0.5f);
-        internal Vector2 m_AnchorMax = new Vector2(0.5f, 0.5f);
         internal Vector2 m_SizeDelta = new Vector2(100f, 100f);
         internal Vector2 m_Pivot = new Vector2(0.5f, 0.5f);
 
@@ -331,21 +329,13 @@ namespace UnityEngine
             set { m_LocalPosition = new Vector3(value.x, value.y, m_LocalPosition.z); }
         }
 
-        // Size from the size delta plus the anchors' share of the parent's size.
+        // The anchors sit together at the centre, so the size is the size delta.
         public Rect rect
         {
             get
             {
-                Vector2 size = Size();
-                return new Rect(-m_Pivot.x * size.x, -m_Pivot.y * size.y, size.x, size.y);
+                return new Rect(-m_Pivot.x * m_SizeDelta.x, -m_Pivot.y * m_SizeDelta.y, m_SizeDelta.x, m_SizeDelta.y);
             }
-        }
-
-        private Vector2 Size()
-        {
-            RectTransform p = m_Parent as RectTransform;
-            Vector2 ps = p != null ? p.Size() : Vector2.zero;
-            return new Vector2(m_SizeDelta.x + (m_AnchorMax.x - m_AnchorMin.x) * ps.x, m_SizeDelta.y + (m_AnchorMax.y - m_AnchorMin.y) * ps.y);
         }
 
         internal override void CopyFrom(Transform other)
@@ -354,8 +344,6 @@ namespace UnityEngine
             RectTransform r = other as RectTransform;
             if (r != null)
             {
-                m_AnchorMin = r.m_AnchorMin;
-                m_AnchorMax = r.m_AnchorMax;
                 m_SizeDelta = r.m_SizeDelta;
                 m_Pivot = r.m_Pivot;
             }
