@@ -1,5 +1,6 @@
 // Stand-in for the Unity in-game log viewer asset (Reporter): records every log message so a bug report
-// can be built from them (it listens to the engine stand-in's log hook). The viewer itself is not drawn.
+// can be built from them (it listens to the engine stand-in's log hook). The viewer itself is not drawn:
+// SelectLog (picking a log) and SendBug (sending it) stand in for the viewer's own buttons.
 using System.Collections.Generic;
 using UnityEngine;
 

@@ -57,16 +57,7 @@ namespace UnityEngine
                 {
                     DestroyNow(root);
                 }
-                int index = 0;
-                foreach (string key in s_SceneTable.Keys)
-                {
-                    if (key == load.name)
-                    {
-                        break;
-                    }
-                    index++;
-                }
-                ActiveScene = new SceneData { name = load.name, buildIndex = index };
+                ActiveScene = new SceneData();
                 List<GameObject> roots = new List<GameObject>();
                 foreach (KeyValuePair<string, string> entry in s_SceneTable[load.name])
                 {
@@ -463,32 +454,6 @@ namespace UnityEngine
 
 namespace UnityEngine.SceneManagement
 {
-    public enum LoadSceneMode
-    {
-        Single = 0,
-        Additive = 1
-    }
-
-    public struct Scene
-    {
-        private StandInPlayer.SceneData m_Data;
-
-        internal Scene(StandInPlayer.SceneData data)
-        {
-            m_Data = data;
-        }
-
-        public string name
-        {
-            get { return m_Data != null ? m_Data.name : null; }
-        }
-
-        public int buildIndex
-        {
-            get { return m_Data != null ? m_Data.buildIndex : -1; }
-        }
-    }
-
     public static class SceneManager
     {
         public static void LoadScene(string sceneName)

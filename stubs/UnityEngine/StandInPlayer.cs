@@ -13,8 +13,6 @@ namespace UnityEngine
     {
         internal sealed class SceneData
         {
-            public string name;
-            public int buildIndex;
             public List<GameObject> roots = new List<GameObject>();
         }
 
@@ -26,8 +24,8 @@ namespace UnityEngine
         private static string s_DataPath = "";
         private static string s_PersistentDataPath = "";
         private static IDictionary<string, IList<KeyValuePair<string, string>>> s_SceneTable = new Dictionary<string, IList<KeyValuePair<string, string>>>();
-        internal static SceneData ActiveScene = new SceneData { name = "", buildIndex = -1 };
-        internal static SceneData KeptScene = new SceneData { name = "DontDestroyOnLoad", buildIndex = -1 };
+        internal static SceneData ActiveScene = new SceneData();
+        internal static SceneData KeptScene = new SceneData();
         private static List<MonoBehaviour> s_Behaviours = new List<MonoBehaviour>();
         private static List<KeyValuePair<Object, float>> s_Destroys = new List<KeyValuePair<Object, float>>();
         private static Dictionary<KeyValuePair<Type, string>, MethodInfo> s_Methods = new Dictionary<KeyValuePair<Type, string>, MethodInfo>();
@@ -142,8 +140,8 @@ namespace UnityEngine
             Time.Reset();
             Prime31.GoogleIAB.Forget();
             UnityEngine.Advertisements.Advertisement.Forget();
-            ActiveScene = new SceneData { name = "", buildIndex = -1 };
-            KeptScene = new SceneData { name = "DontDestroyOnLoad", buildIndex = -1 };
+            ActiveScene = new SceneData();
+            KeptScene = new SceneData();
             ErrorCount = 0;
             QuitRequested = false;
         }

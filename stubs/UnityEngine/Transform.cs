@@ -304,12 +304,6 @@ namespace UnityEngine
         internal Vector2 m_SizeDelta = new Vector2(100f, 100f);
         internal Vector2 m_Pivot = new Vector2(0.5f, 0.5f);
 
-        public enum Axis
-        {
-            Horizontal = 0,
-            Vertical = 1
-        }
-
         public Vector2 sizeDelta
         {
             get { return m_SizeDelta; }

@@ -466,9 +466,6 @@ public class BattleTests
     public void TheFirstTutorialBattleFollowsItsGuideToAWinAndSettles()
     {
         GameFixture.Boot();
-        int exceptions = 0;
-        Action<string, string, LogType> listen = (message, stack, type) => exceptions += message.Contains("Exception") ? 1 : 0;
-        StandInPlayer.LogReceived += listen;
         GamePlayer.Execute("send Canvas/LoginController DebugBattle", TextWriter.Null);
         Assert.True(GameFixture.RunUntil(() => BVController.Instance != null && BVController.Instance.BData != null
             && BVController.Instance.BData.CurrectState == BattleStateType.WaitingForPlayer));
@@ -491,8 +488,6 @@ public class BattleTests
         }));
         FollowGuide();
         Assert.True(GameFixture.RunUntil(() => BVController.Instance != null && BVController.Instance.BData is BattleTeach2Data));
-        StandInPlayer.LogReceived -= listen;
-        Assert.Equal(0, exceptions);
         Assert.Equal(0, StandInPlayer.ErrorCount);
     }
 

@@ -188,7 +188,7 @@ public class ServicesTests
 
         GamePlayer.Execute("send Reporter SelectLog " + reporter.logs.FindIndex(l => l.condition == "壞掉了"), TextWriter.Null);
         GamePlayer.Execute("send Reporter SendBug", TextWriter.Null);
-        Assert.True(RunUntil(() => post.IsCompleted));
+        Assert.True(GameFixture.RunUntil(() => post.Wait(10), 200f));
         var context = await post;
         var request = context.Request;
         Assert.Equal("POST", request.HttpMethod);
@@ -196,23 +196,16 @@ public class ServicesTests
         Assert.Contains("壞掉了", new StreamReader(request.InputStream, Encoding.UTF8).ReadToEnd());
         context.Response.OutputStream.Write(Encoding.UTF8.GetBytes("7"));
         context.Response.Close();
-        Assert.True(RunUntil(() => logs.Exists(m => m.StartsWith("[回報錯誤"))));
+        // Frames run while this machine's network answers.
+        Assert.True(GameFixture.RunUntil(() =>
+        {
+            System.Threading.Thread.Sleep(10);
+            return logs.Exists(m => m.StartsWith("[回報錯誤"));
+        }, 200f));
         StandInPlayer.LogReceived -= listen;
 
         Assert.Contains("[回報錯誤成功:7]", logs);
         Assert.Equal(7, CyrevioBugReport.LastSuccessId);
         Assert.True(reporter.show);
-    }
-
-    // Runs frames while the condition waits on this machine's network, for up to 20 s.
-    static bool RunUntil(System.Func<bool> condition)
-    {
-        var deadline = System.DateTime.UtcNow.AddSeconds(20);
-        while (!condition() && System.DateTime.UtcNow < deadline)
-        {
-            StandInPlayer.Run(0.1f);
-            System.Threading.Thread.Sleep(10);
-        }
-        return condition();
     }
 }

@@ -84,6 +84,14 @@ public class StoryTests
         Assert.True(PBDatas.UserData.IsInRecord(UserData.RecordType.STORY, 3));
         Assert.True(GameFixture.RunUntil(() => StageManager.GetNowSceneSID == SID.BVController));
         Assert.Null(Object.FindObjectOfType<StoryHeroPanelNew>());
+        Assert.Null(Object.FindObjectOfType<DialoguePanel>());
+
+        // The stage's story, once shown, doesn't play again.
+        var info = Battle.View.BVController.Instance.BData.Info;
+        CoroutineV2.StartCoroutine(StoryManager.AddJigsawStoryAndShow(StoryProgressType.START, info.JigsawId, info.StoryData, false, string.Empty));
+        StandInPlayer.Run(2f);
+        Assert.Null(Object.FindObjectOfType<DialoguePanel>());
+        Assert.Single(server.Sent.OfType<RID393Request>());
         Assert.Equal(0, StandInPlayer.ErrorCount);
     }
 

@@ -8,7 +8,7 @@ namespace UnityEngine.UI
     /// <summary>
     /// 無限捲軸: one cell per item, copied from itemPrototype into itemContainer and named
     /// "item [n]"; onItemUpdate fills cell n. Nothing is drawn, so every item gets its cell. As a
-    /// scroll list does, it lays out its cells on its own update after itemCount changes, not at once.
+    /// scroll list does, it lays out its cells on its own update after itemCount changes.
     /// </summary>
     public class ScrollRectV2 : UIBehaviour
     {

@@ -25,10 +25,6 @@ namespace UnityEngine.UI
         public float spacing { get; set; }
     }
 
-    public class HorizontalLayoutGroup : HorizontalOrVerticalLayoutGroup
-    {
-    }
-
     public class VerticalLayoutGroup : HorizontalOrVerticalLayoutGroup
     {
     }
