@@ -270,4 +270,21 @@ public class ShopTests
 
         Assert.Equal(new[] { 2, 3, 1 }, promotions.Select(x => x.Id));
     }
+
+    [Fact]
+    public void ATechnologyElementTabShowsThatElementsArmies()
+    {
+        GameFixture.LogIn();
+        Send("Canvas/SubUI/MapController", "OpenCity");
+        Send("Canvas/SubUI/CityController", "GoTechnology");
+
+        GamePlayer.Execute("click Canvas/SubUI/TechnologyController/_TechnologyMain/Tabs/Button3/NormalButton", TextWriter.Null);
+        StandInPlayer.Run(2f);
+
+        // The green tab: the player's one green army, in the archers' row.
+        var card = Assert.Single(Object.FindObjectsOfType<TechnologyArmyCard>());
+        Assert.Equal(PlayerAttribute.Green, card.TecStruct.SettingsData.Attribute);
+        Assert.Equal("弓手", card.GetComponentInParent<TechnologyRow>().Name.text);
+        Assert.Equal(0, StandInPlayer.ErrorCount);
+    }
 }
