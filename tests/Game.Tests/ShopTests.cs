@@ -287,4 +287,22 @@ public class ShopTests
         Assert.Equal("弓手", card.GetComponentInParent<TechnologyRow>().Name.text);
         Assert.Equal(0, StandInPlayer.ErrorCount);
     }
+
+    [Fact]
+    public void TheSmallMarketListsTheStoreItemsAndBuysOne()
+    {
+        GameFixture.LogIn();
+        Send("Canvas/SubUI/MapController", "OnCardPack");
+        Send("Canvas/SubUI/CardPackController/_ScrollRect/itemContainer/item [2]", "OnSendBuyTenCardPack");
+        const string Row = "Canvas/SimpleMarket(Clone)/ScrollRect/itemContainer/item [3]";
+        Assert.Equal("商品11", TextAt(Row + "/UIName"));
+        int money = UserData.Money;
+
+        GamePlayer.Execute("click \"" + Row + "/UIBuyBtn\"", TextWriter.Null);
+        Assert.Equal("確定要購買 商品11 嗎？", Object.FindObjectOfType<MessageConfirm>().Content.text);
+        Send("Canvas/MessageConfirm", "OnEnter");
+
+        Assert.Equal(money - 100, UserData.Money);
+        Assert.Equal(0, StandInPlayer.ErrorCount);
+    }
 }
