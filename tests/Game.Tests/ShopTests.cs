@@ -270,4 +270,39 @@ public class ShopTests
 
         Assert.Equal(new[] { 2, 3, 1 }, promotions.Select(x => x.Id));
     }
+
+    [Fact]
+    public void ATechnologyElementTabShowsThatElementsArmies()
+    {
+        GameFixture.LogIn();
+        Send("Canvas/SubUI/MapController", "OpenCity");
+        Send("Canvas/SubUI/CityController", "GoTechnology");
+
+        GamePlayer.Execute("click Canvas/SubUI/TechnologyController/_TechnologyMain/Tabs/Button3/NormalButton", TextWriter.Null);
+        StandInPlayer.Run(2f);
+
+        // The green tab: the player's one green army, in the archers' row.
+        var card = Assert.Single(Object.FindObjectsOfType<TechnologyArmyCard>());
+        Assert.Equal(PlayerAttribute.Green, card.TecStruct.SettingsData.Attribute);
+        Assert.Equal("弓手", card.GetComponentInParent<TechnologyRow>().Name.text);
+        Assert.Equal(0, StandInPlayer.ErrorCount);
+    }
+
+    [Fact]
+    public void TheSmallMarketListsTheStoreItemsAndBuysOne()
+    {
+        GameFixture.LogIn();
+        Send("Canvas/SubUI/MapController", "OnCardPack");
+        Send("Canvas/SubUI/CardPackController/_ScrollRect/itemContainer/item [2]", "OnSendBuyTenCardPack");
+        const string Row = "Canvas/SimpleMarket(Clone)/ScrollRect/itemContainer/item [3]";
+        Assert.Equal("商品11", TextAt(Row + "/UIName"));
+        int money = UserData.Money;
+
+        GamePlayer.Execute("click \"" + Row + "/UIBuyBtn\"", TextWriter.Null);
+        Assert.Equal("確定要購買 商品11 嗎？", Object.FindObjectOfType<MessageConfirm>().Content.text);
+        Send("Canvas/MessageConfirm", "OnEnter");
+
+        Assert.Equal(money - 100, UserData.Money);
+        Assert.Equal(0, StandInPlayer.ErrorCount);
+    }
 }
