@@ -144,4 +144,15 @@ public class ProgressTests
         Assert.True(data.IsComplete);
         Assert.True(data.IsCompleteTillCurrentDay);
     }
+
+    [Fact]
+    public void TheRecruitCountdownShowsTheTimeLeft()
+    {
+        GameFixture.LogIn();
+        GameFixture.ClickJigsawPiece(3);
+        StandInPlayer.Run(4f);
+        var recruit = Object.FindObjectOfType<FootholdRecruitPanel>();
+        Assert.Matches(@"^00:00:\d\d後獲得1單位招募資源$", recruit.CountTimeTxt.text);
+        Assert.Equal(0, StandInPlayer.ErrorCount);
+    }
 }
