@@ -325,4 +325,24 @@ public class HeroTests
         Assert.True(hero.Hp > hp);
         Assert.Equal(atk, hero.Atk);
     }
+
+    [Fact]
+    public void ASwappedArmyIsSavedWhenTheTeamScreenIsLeft()
+    {
+        GameFixture.LogIn();
+        Open(SID.EditController);
+        string edit = Sub + "EditController";
+        Send(edit + "/EditMainUI/HeroContainers1/EditHeroCard(Clone)", "BtnArmy");
+        string card = edit + "/EditArmyPanel(Clone)/LayoutGroup/itemContainer/item [1]";
+        int picked = GameObject.Find(card).GetComponent<EditArmyCard>().TecID;
+        string btn = "click \"" + card + "/ArmyPoint/RRContainer/Content/PlayerSmallCardV2(Clone)/UIBtn\"";
+        GamePlayer.Execute(btn, TextWriter.Null);
+        GamePlayer.Execute(btn, TextWriter.Null);
+        StandInPlayer.Run(1f);
+
+        Open(SID.MapController);
+
+        Assert.Equal(picked, (int)PlayerData.GetPlayerTeamDatas(PlayerData.CurrectTeamNum).TecId[1]);
+        Assert.Equal(0, StandInPlayer.ErrorCount);
+    }
 }
