@@ -345,4 +345,24 @@ public class HeroTests
         Assert.Equal(picked, (int)PlayerData.GetPlayerTeamDatas(PlayerData.CurrectTeamNum).TecId[1]);
         Assert.Equal(0, StandInPlayer.ErrorCount);
     }
+
+    [Fact]
+    public void TheAwakeningInfoShowsARowAStarAndSwitchesTabs()
+    {
+        GameFixture.LogIn();
+        Open(SID.FireController);
+        int star = PlayerData.GetPlayerByPlayerId(GameObject.Find(Item(SID.FireController, 0)).GetComponent<BoxSmallCard>().PID).Star;
+        Send(Item(SID.FireController, 0) + "/Position/RRContainer/Content/PlayerSmallCardV2(Clone)", "OnLongPressDown");
+        Send("Canvas/RRContainer/Content/PlayerBigCardV2(Clone)", "OnClickBreakStone");
+        string info = "Canvas/BreakthroughEvolution(Clone)", rows = info + "/UIObj0/Scroll/itemContainer";
+        Assert.Equal(star, GameObject.Find(rows).transform.childCount);
+        Assert.Contains(star.ToString(), GameObject.Find(rows + "/item [" + (star - 1) + "]/TitleTxt").GetComponent<Text>().text);
+
+        GamePlayer.Execute("click " + info + "/Tabs/Button2/NormalButton", TextWriter.Null);
+
+        var panels = GameObject.Find(info).GetComponent<PlayerAwakeInfo>().UIObj;
+        Assert.False(panels[0].activeSelf);
+        Assert.True(panels[1].activeSelf);
+        Assert.Equal(0, StandInPlayer.ErrorCount);
+    }
 }
