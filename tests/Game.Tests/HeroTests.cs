@@ -325,4 +325,44 @@ public class HeroTests
         Assert.True(hero.Hp > hp);
         Assert.Equal(atk, hero.Atk);
     }
+
+    [Fact]
+    public void TheHeroListDevelopAndCollectionGoWhenAnotherScreenOpens()
+    {
+        GameFixture.LogIn();
+        foreach (SID sid in new[] { SID.PlayerListController, SID.DevelopController, SID.CollectionController })
+        {
+            Open(sid);
+            Open(SID.CityController);
+            Assert.Null(GameObject.Find(Sub + sid));
+        }
+        Assert.Equal(0, StandInPlayer.ErrorCount);
+    }
+
+    [Fact]
+    public void TheCollectionShowsEachStarsCollectedMissingAndPercent()
+    {
+        GameFixture.LogIn();
+
+        Send(Sub + "MapController", "OnCollection");
+
+        var texts = Enumerable.Range(1, 5).Select(s => GameObject.Find(Sub + "CollectionController/StarTxt" + s).GetComponent<Text>().text);
+        Assert.Equal(new[] { "1 / 1 / 50%", "2 / 1 / 66%", "10 / 48 / 17%", "4 / 0 / 100%", "1 / 0 / 100%" }, texts);
+        Assert.Equal(0, StandInPlayer.ErrorCount);
+    }
+
+    [Fact]
+    public void TheHeroListShowsTheHeroesInTheChosenSort()
+    {
+        GameFixture.LogIn();
+        string pid = PlayerData.GetHeroList.Last();
+        PlayerData.ResetPlayerLevel(pid, 5);
+        ((PlayerListUIData)UIDatas.UI(SID.PlayerListController)).FilterData.Type = SelectSort.LEVEL;
+
+        Open(SID.PlayerListController);
+
+        Assert.Equal(pid, GameObject.Find(Item(SID.PlayerListController, 0)).GetComponent<BoxSmallCard>().PID);
+        Assert.Equal(PlayerData.GetHeroList.Count, GameObject.Find(Sub + "PlayerListController/LayoutGroup/itemContainer").transform.childCount);
+        Assert.Equal(0, StandInPlayer.ErrorCount);
+    }
 }
