@@ -43,6 +43,8 @@ public static class GamePlayer
                 "Canvas/LoginController/MainCanvas/MainSourceManager", "array:GrantIconSetting.SourceIcon:4",
                 "Canvas/LoginController/MainCanvas/MainSourceManager", "array:BreakAwakeStoneIconSetting.AwakeIcon:5",
                 "Canvas/LoginController/MainCanvas/MainSourceManager/SourceIconBreak", "SourceIcon.SourceIconBreak",
+                "Canvas/LoginController/MainCanvas/MainSourceManager/SourceIconCh", "SourceIcon.SourceIconCh",
+                "Canvas/LoginController/MainCanvas/MainSourceManager/SourceIconGas", "SourceIcon.SourceIconGas",
                 "Canvas/LoginController/MainCanvas/MainSourceManager", "array:SepIconSetting.SourceIcon:6",
                 "Canvas/LoginController/MainCanvas/MainSourceManager", "array:BuffIconSetting.SourceIcon:4",
                 "Canvas/LoginController/MainCanvas/MainSourceManager", "array:OfficePointIconSetting.SourceIcon:6",

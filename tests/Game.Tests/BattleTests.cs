@@ -547,4 +547,19 @@ public class BattleTests
         Assert.Equal(BattleResultType.None, bv.BData.ResultType);
         Assert.Equal(0, StandInPlayer.ErrorCount);
     }
+
+    [Fact]
+    public void TheInfoPanelShowsAHeroFromItsHeadAndAMonsterWithItsBuffs()
+    {
+        var bv = EnterBattle();
+        GamePlayer.Execute("send \"Canvas/BVController/PlayManager/PlayerTeamPoint/SourcePlayerTeam(Clone)#1\" OnShowInfoMsg", TextWriter.Null);
+        Assert.True(GameFixture.RunUntil(() => UnityEngine.Object.FindObjectOfType<BVInfoHeroMsg>() != null));
+
+        var monster = UnityEngine.Object.FindObjectOfType<BVMonsterObj>();
+        monster.MonsterObj.Buffer.AddBuffer(new BDBuffer_Poison(1, monster.MonsterObj, 1));
+        monster.OnShowInfo();
+        Assert.True(GameFixture.RunUntil(() => UnityEngine.Object.FindObjectsOfType<BVBufferList>().Length == 1));
+        Assert.Same(bv.Source.BufIconSetting.SourceIcon[0], UnityEngine.Object.FindObjectOfType<BVBufferList>().UIIcon.sprite);
+        Assert.Equal(0, StandInPlayer.ErrorCount);
+    }
 }
