@@ -85,7 +85,7 @@ namespace UnityEngine
         // a component type, "tag:<Tag>" sets the object's tag, "inactive" makes it start inactive,
         // "array:<Field>:<n>" gives an array field n blank items, "prefab" takes the object out of
         // the scene as a prefab template (a field that references a prefab), "none" leaves the
-        // field that the object was made for empty, "call:<Event>:<Component>.<Method>[:<path>]" wires an
+        // field that the object was made for empty, "call:<Event>:<Component>.<Method>[:<path or int>]" wires an
         // event as the inspector does, "ref:<Field>:<path>" links a field to an object of the same prefab or scene, "text:<value>"
         // sets a label's text and "value:<Field>:<value>" a string or int field.
         internal static bool IsMark(string component)
@@ -248,13 +248,16 @@ namespace UnityEngine
             }
             if (component.StartsWith("call:"))
             {
-                // "call:<Event>:<Component>.<Method>[:<path>]": the event field of that object's component calls
+                // "call:<Event>:<Component>.<Method>[:<path or int>]": the event field of that object's component calls
                 // the method of the named component on the object or a parent, as the inspector wires it;
-                // with a path, the method gets the object at the path under the root as its argument.
+                // with a path, the method gets the object at the path under the root as its argument; with a
+                // whole number in its place, that int.
                 string[] parts = component.Split(':');
                 int dot = parts[2].LastIndexOf('.');
-                Transform argument = parts.Length > 3 ? t.root : null;
-                foreach (string name in parts.Length > 3 ? parts[3].Split(new[] { '/' }, StringSplitOptions.RemoveEmptyEntries) : new string[0])
+                int number;
+                int? intArgument = parts.Length > 3 && int.TryParse(parts[3], out number) ? number : (int?)null;
+                Transform argument = parts.Length > 3 && intArgument == null ? t.root : null;
+                foreach (string name in argument != null ? parts[3].Split(new[] { '/' }, StringSplitOptions.RemoveEmptyEntries) : new string[0])
                 {
                     argument = argument.m_Children.Find(c => c.name == name);
                 }
@@ -272,7 +275,7 @@ namespace UnityEngine
                     }
                     if (f != null && f.GetValue(c) is Events.UnityEventBase e)
                     {
-                        e.AddPersistentListener(target, parts[2].Substring(dot + 1), argument != null ? argument.gameObject : null);
+                        e.AddPersistentListener(target, parts[2].Substring(dot + 1), argument != null ? argument.gameObject : null, intArgument);
                     }
                 }
                 return;

@@ -325,4 +325,26 @@ public class HeroTests
         Assert.True(hero.Hp > hp);
         Assert.Equal(atk, hero.Atk);
     }
+
+    [Fact]
+    public void TheSortPanelReSortsAndFiltersTheListItOpensFrom()
+    {
+        GameFixture.LogIn();
+        Open(SID.EnhanceController);
+        Send(Sub + "EnhanceController", "OnClickFilter");
+        foreach (string button in new[] { "Sort5", "Attribute2", "BtnOk" })
+        {
+            GamePlayer.Execute("click Canvas/PlayerClassifyUI(Clone)/" + button, TextWriter.Null);
+        }
+        StandInPlayer.Run(2f);
+
+        var rows = GameObject.Find(Sub + "EnhanceController/LayoutGroup/itemContainer").GetComponentsInChildren<BoxSmallCard>()
+            .Select(c => PlayerData.GetPlayerByPlayerId(c.PID)).ToList();
+        Assert.Equal(PlayerData.GetHeroList.Count(p => PlayerData.GetPlayerByPlayerId(p).Attribute != PlayerAttribute.Red), rows.Count);
+        Assert.DoesNotContain(rows, h => h.Attribute == PlayerAttribute.Red);
+        var rest = rows.Where(h => !PlayerData.IsInNowTeam(h.PlayerId)).ToList();
+        Assert.Equal(rest.OrderByDescending(h => h.Kind).ThenByDescending(h => h.Atk).Select(h => h.Atk), rest.Select(h => h.Atk));
+        Assert.Null(GameObject.Find("Canvas/PlayerClassifyUI(Clone)"));
+        Assert.Equal(0, StandInPlayer.ErrorCount);
+    }
 }

@@ -42,22 +42,24 @@ namespace UnityEngine.Events
             Calls.Remove(call);
         }
 
-        // Listeners wired in the inspector: a target object, a method name and the object given as its
-        // argument, if any; copied with the object.
+        // Listeners wired in the inspector: a target object, a method name and the object or the int
+        // given as its argument, if any; copied with the object.
         [Serializable]
         internal class PersistentCall
         {
             public Object target;
             public string methodName;
             public Object argument;
+            public bool hasIntArgument;
+            public int intArgument;
         }
 
         [SerializeField]
         private List<PersistentCall> m_PersistentCalls = new List<PersistentCall>();
 
-        internal void AddPersistentListener(Object target, string methodName, Object argument)
+        internal void AddPersistentListener(Object target, string methodName, Object argument, int? intArgument = null)
         {
-            m_PersistentCalls.Add(new PersistentCall { target = target, methodName = methodName, argument = argument });
+            m_PersistentCalls.Add(new PersistentCall { target = target, methodName = methodName, argument = argument, hasIntArgument = intArgument.HasValue, intArgument = intArgument.GetValueOrDefault() });
         }
 
         // A copy of the listeners (inspector-wired ones first), so listeners added or removed during
@@ -70,13 +72,14 @@ namespace UnityEngine.Events
                 Type type = GetType().GetMethod("AddListener").GetParameters()[0].ParameterType;
                 foreach (PersistentCall call in m_PersistentCalls)
                 {
-                    if (call.target != null && call.argument != null)
+                    if (call.target != null && (call.argument != null || call.hasIntArgument))
                     {
-                        // As in Unity, a call wired with an object argument gets that object, not the
+                        // As in Unity, a call wired with an object or an int argument gets that, not the
                         // event's own arguments.
-                        MethodInfo method = call.target.GetType().GetMethod(call.methodName, new[] { call.argument.GetType() });
+                        object argument = call.argument != null ? (object)call.argument : call.intArgument;
+                        MethodInfo method = call.target.GetType().GetMethod(call.methodName, new[] { argument.GetType() });
                         ParameterExpression[] args = Array.ConvertAll(type.GetMethod("Invoke").GetParameters(), p => Expression.Parameter(p.ParameterType));
-                        calls.Add(Expression.Lambda(type, Expression.Call(Expression.Constant(call.target), method, Expression.Constant(call.argument)), args).Compile());
+                        calls.Add(Expression.Lambda(type, Expression.Call(Expression.Constant(call.target), method, Expression.Constant(argument)), args).Compile());
                     }
                     else if (call.target != null)
                     {
