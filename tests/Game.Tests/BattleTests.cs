@@ -544,16 +544,17 @@ public class BattleTests
     }
 
     [Fact]
-    public void TheInfoPanelShowsAHeroFromItsHeadAndAMonsterWithItsBuffs()
+    public void TheInfoPanelShowsAHeroFromItsHeadAndOnTheBoardWithItsOpeningBuff()
     {
         var bv = EnterBattle();
         GamePlayer.Execute("send \"Canvas/BVController/PlayManager/PlayerTeamPoint/SourcePlayerTeam(Clone)#1\" OnShowInfoMsg", TextWriter.Null);
         Assert.True(GameFixture.RunUntil(() => UnityEngine.Object.FindObjectOfType<BVInfoHeroMsg>() != null));
 
-        var monster = UnityEngine.Object.FindObjectOfType<BVMonsterObj>();
-        monster.MonsterObj.Buffer.AddBuffer(new BDBuffer_Poison(1, monster.MonsterObj, 1));
-        monster.OnShowInfo();
+        // The army trait's opening skill gives each hero buffer 1, which its cell takes once placed.
+        Run(bv, bv.RunPutDownShape(BattleBoxType.Main, 0, Place(bv.BData, 0)));
+        bv.MapManager.BlockPanel.GetMapObj(bv.BData.Map.GetAllHeroIndex()[0]).OnShowInfo();
         Assert.True(GameFixture.RunUntil(() => UnityEngine.Object.FindObjectsOfType<BVBufferList>().Length == 1));
+        Assert.Equal("防禦力+10%", UnityEngine.Object.FindObjectOfType<BVBufferList>().UIDescribe.text);
         Assert.Same(bv.Source.BufIconSetting.SourceIcon[0], UnityEngine.Object.FindObjectOfType<BVBufferList>().UIIcon.sprite);
         Assert.Equal(0, StandInPlayer.ErrorCount);
     }
