@@ -4,7 +4,8 @@ using UnityEngine;
 
 /// <summary>
 /// 卡片排序與篩選面版: edits the caller's SortData (sort type, attribute and class filters).
-/// OK keeps the changes and runs the callback; cancel puts the old values back.
+/// Only the sorts of the caller's SortMsgType show. OK keeps the changes and runs the callback;
+/// cancel puts the old values back.
 /// </summary>
 public class PlayerClassifyUI : MonoBehaviour
 {
@@ -29,6 +30,17 @@ public class PlayerClassifyUI : MonoBehaviour
         _oldType = data.Type;
         _oldAttribute = new List<int>(data.Attribute);
         _oldSep = new List<int>(data.Sep);
+        // Each caller's list handles one group of sorts (the tens of SelectSort): NORMAL the hero
+        // sorts 1-7, the friend lists 21-25, ARMY 31-33, STAR 41-47 and NONE none.
+        int group = type == SortMsgType.NORMAL ? 0 : type == SortMsgType.FRIEND || type == SortMsgType.FRIEND_BATTLE ? 2
+            : type == SortMsgType.ARMY ? 3 : type == SortMsgType.STAR ? 4 : -1;
+        foreach (Transform child in transform)
+        {
+            if (child.name.StartsWith("Sort"))
+            {
+                child.gameObject.SetActive(int.Parse(child.name.Substring(4)) / 10 == group);
+            }
+        }
     }
 
     /// <summary>

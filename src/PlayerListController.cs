@@ -20,9 +20,22 @@ public class PlayerListController : BaseUIStage
 
     public override IEnumerator ShowStage(SID fromSid, object[] param)
     {
+        FilterList();
+        yield break;
+    }
+
+    void FilterList()
+    {
         _nowList = SortCardMethod.GetFilterList(PBDatas.PlayerData.GetHeroList, ThisUIData.FilterData);
         LayoutGroup.itemCount = _nowList.Count;
-        yield break;
+    }
+
+    /// <summary>
+    /// 排序: the sort panel edits FilterData, and OK lists the heroes again.
+    /// </summary>
+    public void OnClickFilter()
+    {
+        PlayerClassifyUI.Show(ThisUIData.FilterData, FilterList, SortMsgType.NORMAL);
     }
 
     public void SetCardBox(int index, GameObject go)

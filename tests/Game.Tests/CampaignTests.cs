@@ -28,7 +28,7 @@ public class CampaignTests
     {
         GameObject.Find(Rows + "/AmyContainerList" + cell + "/ArmyItem(Clone)").GetComponent<TechnologyArmyCard>().OnClick();
         var panel = GameObject.Find("Canvas/TechnologyPanel(Clone)").GetComponent<TechnologyPanel>();
-        panel.OnEnter();
+        GamePlayer.Execute("click Canvas/TechnologyPanel(Clone)/_btnEnter", TextWriter.Null);
         StandInPlayer.Run(3f);
         return panel;
     }
@@ -80,6 +80,8 @@ public class CampaignTests
 
         Assert.Equal(2, PBDatas.PlayerData.GetStepByTecID(1001));
         Assert.Equal(1, PBDatas.PlayerData.GetLvByTecID(1001));
+        GamePlayer.Execute("click Canvas/TechnologyPanel(Clone)/_btnCancel", TextWriter.Null);
+        Assert.Null(GameObject.Find("Canvas/TechnologyPanel(Clone)"));
         Assert.Equal(0, StandInPlayer.ErrorCount);
     }
 

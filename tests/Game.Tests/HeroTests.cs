@@ -335,10 +335,10 @@ public class HeroTests
         Send(edit + "/EditMainUI/HeroContainers1/EditHeroCard(Clone)", "BtnArmy");
         string card = edit + "/EditArmyPanel(Clone)/LayoutGroup/itemContainer/item [1]";
         int picked = GameObject.Find(card).GetComponent<EditArmyCard>().TecID;
-        string btn = "click \"" + card + "/ArmyPoint/RRContainer/Content/PlayerSmallCardV2(Clone)/UIBtn\"";
-        GamePlayer.Execute(btn, TextWriter.Null);
-        GamePlayer.Execute(btn, TextWriter.Null);
+        GamePlayer.Execute("click \"" + card + "/ArmyPoint/RRContainer/Content/PlayerSmallCardV2(Clone)/UIBtn\"", TextWriter.Null);
+        GamePlayer.Execute("click " + edit + "/EditArmyPanel(Clone)/SelectBtn", TextWriter.Null);
         StandInPlayer.Run(1f);
+        Assert.Null(GameObject.Find(edit + "/EditArmyPanel(Clone)"));
 
         Open(SID.MapController);
 
@@ -376,6 +376,8 @@ public class HeroTests
         var panels = GameObject.Find(info).GetComponent<PlayerAwakeInfo>().UIObj;
         Assert.False(panels[0].activeSelf);
         Assert.True(panels[1].activeSelf);
+        GamePlayer.Execute("click " + info + "/BtnClose", TextWriter.Null);
+        Assert.Null(GameObject.Find(info));
         Assert.Equal(0, StandInPlayer.ErrorCount);
     }
 
@@ -397,12 +399,34 @@ public class HeroTests
         GameFixture.LogIn();
         string pid = PlayerData.GetHeroList.Last();
         PlayerData.ResetPlayerLevel(pid, 5);
-        ((PlayerListUIData)UIDatas.UI(SID.PlayerListController)).FilterData.Type = SelectSort.LEVEL;
 
         Open(SID.PlayerListController);
+        Send(Sub + "PlayerListController", "OnClickFilter");
+        foreach (string button in new[] { "Sort2", "BtnOk" })
+        {
+            GamePlayer.Execute("click Canvas/PlayerClassifyUI(Clone)/" + button, TextWriter.Null);
+        }
+        StandInPlayer.Run(2f);
 
         Assert.Equal(pid, GameObject.Find(Item(SID.PlayerListController, 0)).GetComponent<BoxSmallCard>().PID);
         Assert.Equal(PlayerData.GetHeroList.Count, GameObject.Find(Sub + "PlayerListController/LayoutGroup/itemContainer").transform.childCount);
+        Assert.Equal(0, StandInPlayer.ErrorCount);
+    }
+
+    [Fact]
+    public void TheSortPanelShowsOnlyTheSortsOfTheListItOpensFrom()
+    {
+        GameFixture.LogIn();
+        var opened = new List<string>();
+        foreach (var (sid, sort) in new[] { (SID.FireController, "OnClickFilter"), (SID.DiplomacyController, "OnSortList"), (SID.HeroExchangeController, "OnSortList") })
+        {
+            Open(sid);
+            Send(Sub + sid, sort);
+            var panel = GameObject.Find("Canvas/PlayerClassifyUI(Clone)").transform;
+            opened.Add(string.Join(" ", panel.Cast<Transform>().Where(t => t.gameObject.activeSelf && t.name.StartsWith("Sort")).Select(t => t.name)));
+            Send("Canvas/PlayerClassifyUI(Clone)", "OnClickCancel");
+        }
+        Assert.Equal(new[] { "Sort1 Sort2 Sort3 Sort4 Sort5 Sort6 Sort7", "Sort21 Sort22 Sort23 Sort24 Sort25", "" }, opened);
         Assert.Equal(0, StandInPlayer.ErrorCount);
     }
 

@@ -105,7 +105,7 @@ public class ShopTests
     }
 
     [Fact]
-    public void ADrawBeyondThePlayersStonesShowsTheSmallMarket()
+    public void ADrawBeyondThePlayersStonesShowsTheSmallMarketThatBuysOne()
     {
         GameFixture.LogIn();
         Send("Canvas/SubUI/MapController", "OnCardPack");
@@ -115,6 +115,15 @@ public class ShopTests
 
         Assert.Equal(cards, PlayerData.GetPlayerNum);
         Assert.Equal("苔光石不足", Object.FindObjectOfType<SimpleMarket>()._txtDescribt.text);
+        const string Row = "Canvas/SimpleMarket(Clone)/ScrollRect/itemContainer/item [3]";
+        Assert.Equal("商品11", TextAt(Row + "/UIName"));
+        int money = UserData.Money;
+
+        GamePlayer.Execute("click \"" + Row + "/UIBuyBtn\"", TextWriter.Null);
+        Assert.Equal("確定要購買 商品11 嗎？", Object.FindObjectOfType<MessageConfirm>().Content.text);
+        Send("Canvas/MessageConfirm", "OnEnter");
+
+        Assert.Equal(money - 100, UserData.Money);
         Assert.Equal(0, StandInPlayer.ErrorCount);
     }
 
@@ -183,14 +192,15 @@ public class ShopTests
         GameFixture.LogIn();
         Send("Canvas/SubUI/MapController", "OpenCity");
         Send("Canvas/SubUI/CityController", "GoOffice");
+        // The offline login gives each office point a random amount; police gets its own 150.
+        UserData.AddOfficePoint((int)OfficePointItemType.POLICE, 150 - UserData.GetOfficePointNum(OfficePointItemType.POLICE));
         Send("Canvas/SubUI/OfficeController", "ShowMallPage");
         const string Mall = "Canvas/SubUI/OfficeController/MainOfficeMallCentre";
         Assert.Equal("[治安] 官房商品12", TextAt(Mall + "/_officeProductItem1/_txtTitle"));
         int internalPoints = UserData.Internal;
-        int police = UserData.GetOfficePointNum(OfficePointItemType.POLICE);
 
         Send(Mall + "/_officeProductItem0", "BuyCallBack");
-        Assert.Equal(police - 100, UserData.GetOfficePointNum(OfficePointItemType.POLICE));
+        Assert.Equal(50, UserData.GetOfficePointNum(OfficePointItemType.POLICE));
         Send(Mall, "ResetProduct");
 
         Assert.Equal(3, Office.MallData.ProductList.Count);
@@ -285,24 +295,6 @@ public class ShopTests
         var card = Assert.Single(Object.FindObjectsOfType<TechnologyArmyCard>());
         Assert.Equal(PlayerAttribute.Green, card.TecStruct.SettingsData.Attribute);
         Assert.Equal("弓手", card.GetComponentInParent<TechnologyRow>().Name.text);
-        Assert.Equal(0, StandInPlayer.ErrorCount);
-    }
-
-    [Fact]
-    public void TheSmallMarketListsTheStoreItemsAndBuysOne()
-    {
-        GameFixture.LogIn();
-        Send("Canvas/SubUI/MapController", "OnCardPack");
-        Send("Canvas/SubUI/CardPackController/_ScrollRect/itemContainer/item [2]", "OnSendBuyTenCardPack");
-        const string Row = "Canvas/SimpleMarket(Clone)/ScrollRect/itemContainer/item [3]";
-        Assert.Equal("商品11", TextAt(Row + "/UIName"));
-        int money = UserData.Money;
-
-        GamePlayer.Execute("click \"" + Row + "/UIBuyBtn\"", TextWriter.Null);
-        Assert.Equal("確定要購買 商品11 嗎？", Object.FindObjectOfType<MessageConfirm>().Content.text);
-        Send("Canvas/MessageConfirm", "OnEnter");
-
-        Assert.Equal(money - 100, UserData.Money);
         Assert.Equal(0, StandInPlayer.ErrorCount);
     }
 }
