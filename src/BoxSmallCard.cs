@@ -24,7 +24,10 @@ public class BoxSmallCard : MonoBehaviour
 
     public string PID { get; private set; }
 
-    public PlayerDB PlayerInfo { get; private set; }
+    /// <summary>
+    /// The card's current record: a reply that replaces the record shows here at once.
+    /// </summary>
+    public PlayerDB PlayerInfo { get { return PID == null ? null : PlayerData.GetPlayerByPlayerId(PID); } }
 
     public bool IsSelect { get; private set; }
 
@@ -32,7 +35,6 @@ public class BoxSmallCard : MonoBehaviour
     {
         PID = pid;
         _click = click;
-        PlayerInfo = PlayerData.GetPlayerByPlayerId(pid);
         InTeamLabel.SetActive(isInTeam);
         SetSelect(isSelect);
         UpdateCard();
@@ -66,7 +68,6 @@ public class BoxSmallCard : MonoBehaviour
         {
             return;
         }
-        PlayerInfo = PlayerData.GetPlayerByPlayerId(PID);
         if (_card == null)
         {
             _card = PlayerInfo.AddSmallCardObj(Position);
@@ -84,7 +85,6 @@ public class BoxSmallCard : MonoBehaviour
     public void ResetCard()
     {
         PID = null;
-        PlayerInfo = null;
         _click = null;
         Position.ExRemoveAllChildren();
         _card = null;

@@ -37,13 +37,27 @@ namespace DebugModels
             sendJson.IsArray = true;
             sendJson[0] = this.Rid;
             sendJson[1] = 0;
-            // The host is reborn at level 1 with the rest of its record kept; no break step.
+            // Each material of the host's card, or god beast, breaks the host once, up to its star.
+            var hostPlayer = Common.Data.PBDatas.PlayerData.GetPlayerByPlayerId(HostPlayerId);
+            int breaks = 0;
+            foreach (var id in SacrificePlayerId)
+            {
+                var material = Common.Data.PBDatas.PlayerData.GetPlayerByPlayerId(id);
+                if (material.CardId == hostPlayer.CardId || material.Kind == PlayerKind.GODBEAST)
+                    breaks++;
+            }
+            breaks = Math.Min(breaks, hostPlayer.Star - hostPlayer.Break);
             Json host = Json.Parse(Common.Data.PBDatas.PlayerData.AllPlayers[HostPlayerId].ToString());
-            host[1] = 1;
-            host[2] = (int)host[2] + 1;
+            host[(int)PlayerAbility.BREAK] = hostPlayer.Break + breaks;
+            // Below its rebirth cap the host is also reborn at level 1; at the cap only the break is applied.
+            if (hostPlayer.Born < Common.Settings.PBSettingsV3.Fixed.GetEvolutionMaxBornLv(hostPlayer.Star))
+            {
+                host[(int)PlayerAbility.Lv] = 1;
+                host[(int)PlayerAbility.Born] = hostPlayer.Born + 1;
+            }
             sendJson[2] = new Dictionary<string, object>()
             {
-                { "r", 0 },
+                { "r", breaks },
                 { "h", host },
                 { "c", GetCommonResource() },
             };

@@ -159,7 +159,36 @@ public class HeroTests
         Assert.Equal(2, PlayerData.GetPlayerByPlayerId(eater).Born);
         Assert.Equal(1, PlayerData.GetPlayerByPlayerId(eater).Level);
         Assert.Equal(heroes - 1, PlayerData.GetPlayerNum);
-        Assert.NotNull(GameObject.Find("Canvas/EvolutionResultPanel(Clone)"));
+        var result = GameObject.Find("Canvas/EvolutionResultPanel(Clone)").GetComponent<EvolutionResultPanel>();
+        Assert.Equal(("轉生 1", "轉生 2"), (result.beforeBornTxt.text, result.bfterBornTxt.text));
+        Assert.Equal(0, StandInPlayer.ErrorCount);
+    }
+
+    [Theory]
+    [InlineData(false)]
+    [InlineData(true)]
+    public void ATeamHeroAtItsLevelCapIsBrokenByItsTwinAndRebornBelowItsRebirthCap(bool atRebirthCap)
+    {
+        GameFixture.LogIn();
+        string eater = PlayerData.AllPlayers.Keys.First(k => PlayerData.IsInTeam(k));
+        int cap = Common.Settings.PBSettingsV3.Fixed.GetEvolutionMaxBornLv(PlayerData.GetPlayerByPlayerId(eater).Star), born = atRebirthCap ? cap : 1;
+        PlayerData.AllPlayers[eater][(int)PlayerAbility.Born] = born;
+        PlayerData.ResetPlayerLevel(eater, Common.Settings.PBSettingsV3.Fixed.GetMaxBornLevel(born));
+        Open(SID.EvolutionController);
+        Send(Item(SID.EvolutionController, 0), "OnClick");
+        Send(Item(SID.EvolutionController, 0), "OnClick");
+        Assert.StartsWith("1 生命力+10%", GameObject.Find(Sub + "EvolutionController/StatusTxt").GetComponent<Text>().text);
+
+        Send(Sub + "EvolutionController", "OnEvolution");
+        Send("MainCanvas/SystemMsgLayer/MessageNormal", "OnEnter");
+        StandInPlayer.Run(4f);
+
+        var hero = PlayerData.GetPlayerByPlayerId(eater);
+        Assert.Equal((atRebirthCap ? cap : 2, 1), (hero.Born, hero.Break));
+        Assert.True(hero.BasicHPWithoutBuff > Common.Settings.PBSettingsV3.Card[hero.CardId].GetBasicHpWithoutBuff(hero.Level, hero.Born, 0, hero.EnhanceHp));
+        var result = GameObject.Find("Canvas/EvolutionResultPanel(Clone)").GetComponent<EvolutionResultPanel>();
+        Assert.Equal(atRebirthCap ? "" : "轉生 2", result.bfterBornTxt.text ?? "");
+        Assert.Equal(("生命力", "10%"), (result.SPPanel.AttributeTitleTxts[0].text, result.SPPanel.AttributeTxts[0].text));
         Assert.Equal(0, StandInPlayer.ErrorCount);
     }
 
@@ -370,6 +399,7 @@ public class HeroTests
         string info = "Canvas/BreakthroughEvolution(Clone)", rows = info + "/UIObj0/Scroll/itemContainer";
         Assert.Equal(star, GameObject.Find(rows).transform.childCount);
         Assert.Contains(star.ToString(), GameObject.Find(rows + "/item [" + (star - 1) + "]/TitleTxt").GetComponent<Text>().text);
+        Assert.Equal(("生命力", "+10%"), (GameObject.Find(rows + "/item [0]/SkillTxt").GetComponent<Text>().text, GameObject.Find(rows + "/item [0]/UpgradeTxt").GetComponent<Text>().text));
 
         GamePlayer.Execute("click " + info + "/Tabs/Button2/NormalButton", TextWriter.Null);
 
