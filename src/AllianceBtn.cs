@@ -57,7 +57,7 @@ public class AllianceBtn : MonoBehaviour
             LockIcon.SetActive( !UnLockYet );
 
             // GetComponentInChildren also searches LockIcon itself.
-            LockIcon.GetComponentInChildren<Text>().text = PBDatas.UpdateData.GetLockTitle( LockSystemType.Alliance );
+            LockIcon.GetComponentInChildren<Text>( true ).text = PBDatas.UpdateData.GetLockTitle( LockSystemType.Alliance );
         }
     }
 }
