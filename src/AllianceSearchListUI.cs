@@ -238,7 +238,11 @@ public class AllianceSearchListUI : MonoBehaviour
             return;    
         }
 
-        _searchData.PageIndex += 1;
+        // A page that is still unfetched is asked for again instead of moving on.
+        if (!isNeedGetListFromServer)
+        {
+            _searchData.PageIndex += 1;
+        }
 		GetAllianceLists();
     }
 
