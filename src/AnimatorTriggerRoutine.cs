@@ -122,8 +122,8 @@ public class AnimatorTriggerRoutine : BaseEnumerator
 			case TriggerState.WaitForTrigger:
 			{
 				// The trigger counts as taken only once layer 0 is transitioning and the trigger
-				// bool is still set.
-				if( animator.IsInTransition( 0 ) == true && animator.GetBool( _triggerName ) == true )
+				// bool has been consumed.
+				if( animator.IsInTransition( 0 ) == true && animator.GetBool( _triggerName ) == false )
 				{
 					AnimatorStateInfo info = animator.GetNextAnimatorStateInfo( 0 );
 
