@@ -621,7 +621,7 @@ namespace Assets.Common.Scripts.Datas.UIData
 
                 // Emptied before the first page, so every page adds to a fresh map.
                 FBFriendNameMap.Clear();
-                string query = "me/friends?limit=" + FBOnePageAreaLimit + "&offset=" + nextPageIndex;
+                string query = "me/friends?limit=" + FBOnePageAreaLimit + "&offset=" + nextPageIndex * FBOnePageAreaLimit;
                 FacebookManager.API(query, HttpMethod.GET, RecieveFBFriendList);
             }
 
@@ -664,7 +664,7 @@ namespace Assets.Common.Scripts.Datas.UIData
 
                 // Other pages are requested while less than one full page of names has been
                 // gathered and more than one page exists.
-                if (FBFriendNameMap.Count < FBOnePageAreaLimit && _fbPageCount > 1)
+                if (FBFriendNameMap.Count < FBOnePageAreaLimit && _fbPageCount > 1 && _fbOffsetPage.Count < _fbPageCount)
                 {
                     List<int> remainder = new List<int>();
                     for (int i = 0; i < _fbPageCount; i++)
@@ -679,7 +679,8 @@ namespace Assets.Common.Scripts.Datas.UIData
                     }
                     int nextPageIndex = RandomEx.GetInt(0, remainder.Count);
                     int nextPageValue = remainder[nextPageIndex];
-                    string query = "me/friends?limit=" + FBOnePageAreaLimit + "&offset=" + nextPageValue;
+                    _fbOffsetPage.Add(nextPageValue);
+                    string query = "me/friends?limit=" + FBOnePageAreaLimit + "&offset=" + nextPageValue * FBOnePageAreaLimit;
                     FacebookManager.API(query, HttpMethod.GET, RecieveFBFriendList);
                 }
                 else
