@@ -149,7 +149,7 @@ namespace Assets.Common.Scripts.Datas.UIData
         /// <summary>
         /// Each set starts a countdown that writes the remaining seconds every second. At the end
         /// it zeroes the value, removes all timers of this object, clears PromotionUpdateFlag and
-        /// sends TIMES_UP. The Event getter must have been read first so _event exists.
+        /// sends TIMES_UP.
         /// </summary>
         public int PromoAlive
         {
@@ -164,7 +164,7 @@ namespace Assets.Common.Scripts.Datas.UIData
                         _alive = 0;
                         TimerEx.RemoveTimer(this);
                         PromotionUpdateFlag = false;
-                        _event.DispatchCallback(PromotionEventType.TIMES_UP);
+                        Event.DispatchCallback(PromotionEventType.TIMES_UP);
                     }).Start(0f);
             }
         }
