@@ -164,12 +164,18 @@ namespace Assets.Common.Scripts.Datas.UIData {
 
             int[] tableIds = PBSettingsV3.Timeline.Select(x => x.Id).ToArray();
 
+            HashSet<int> clearedYears = new HashSet<int>();
+
             foreach (int id in tableIds) {
                 DateTime dt = DateTime.ParseExact(PBSettingsV3.Timeline[id].Time, DATE_FORMAT, CultureInfo.InvariantCulture);
                 int year = (new TimeSpan(dt.Ticks - centuryStart.Ticks).Days) + 1;
 
                 if (!_yearData.ContainsKey(year)) {
                     _yearData.Add(year, new TimelineYearData(year));
+                }
+
+                if (clearedYears.Add(year)) {
+                    _yearData[year].EventItemInfo.RemoveAll(x => x.Type == TimelineEventType.Century);
                 }
 
                 _yearData[year].SetCenturyData(id, rewardIds);
@@ -180,7 +186,7 @@ namespace Assets.Common.Scripts.Datas.UIData {
                     _centuryData.Add(year, id);
                 }
 
-                if (rewardIds.Contains(year)) {
+                if (rewardIds.Contains(id)) {
                     _yearData[year].SetReward(true);
                 }
             }
