@@ -362,11 +362,18 @@ namespace Assets.Timeline
         /// </summary>
         public void UpdateThisYearReward()
         {
-            // Strips the colour tags to get the plain year. Convert.ToInt32 throws if the label is
-            // not a plain number.
+            // Strips the colour tags to get the plain year. A label that is not a plain number
+            // (blank or end-of-list text) is left as it is.
             string strYear = TxYear[CurrentIdxTx].text.Replace(ColorTagHead, string.Empty).Replace(ColorTagEnd, string.Empty);
 
-            var data = _uiData.GetYearEventDetail(System.Convert.ToInt32(strYear));
+            int yearValue;
+            if (!int.TryParse(strYear, out yearValue))
+            {
+                TxCurrentYear.text = TxYear[CurrentIdxTx].text;
+                return;
+            }
+
+            var data = _uiData.GetYearEventDetail(yearValue);
 
             bool hasReward = data != null && data.HasReward;
 
