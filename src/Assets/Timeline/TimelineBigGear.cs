@@ -335,6 +335,10 @@ namespace Assets.Timeline
             // Target angle of the label: label 1 is 342 degrees and label 0 is 360.
             float finalz = (NODE - nowPoint) * UnitAngle;
             float temp = finalz - ChildGroup.transform.eulerAngles.z;
+            if (temp > 180)
+                temp -= 360;
+            else if (temp < -180)
+                temp += 360;
 
             float animateTime = 0.1f;
             bool moreBounce = false;
