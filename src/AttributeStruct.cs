@@ -130,6 +130,9 @@ public class AttributeStruct {
   /// 扣除屬性平衡
   /// </summary>
   private int Balance(int value, int rate, int denominator) {
+    if (denominator == 0) {
+      return rate;
+    }
     return (rate - value * ((float)rate / (float)denominator)).ExRound();
   }
 
