@@ -279,11 +279,9 @@ namespace Battle.Data
         {
             if (type == FilterAttributeType.All)
             {
-                // With All, this empties the caller's own list and returns that same instance,
-                // unlike the other branches, which return a new list and leave the input
-                // untouched.
-                objs.Clear();
-                return objs;
+                // With All, no unit is left, so an empty new list is returned and, as in the
+                // other branches, the input is left untouched.
+                return new List<T>();
             }
 
             var attribute = ToAttribute(self, type);
@@ -365,6 +363,8 @@ namespace Battle.Data
         public static List<T> FilterLeastHP<T>(List<T> objs) where T : IBDActionObj
         {
             // 找出血最少的
+            if (objs.Count == 0)
+                return new List<T>();
             var obj = objs.OrderBy(data => (int)(data.Hp * 100).ExToDivide(data.MaxHp)).ToList()[0];
 
             var list = new List<T>();
