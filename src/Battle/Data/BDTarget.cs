@@ -342,7 +342,8 @@ namespace Battle.Data
                         return A + B * crosses.Where(x => FilterMethodV2.IsEqualAttribute(x, (FilterAttributeType)D)).Count();
                     }
                 case 8:
-                    List<IBDActionObj> array2 = self.GetArray().GetAllObjs<IBDActionObj>();
+                    BDArray ownArray = self.GetArray();
+                    List<IBDActionObj> array2 = ownArray != null ? ownArray.GetAllObjs<IBDActionObj>() : new List<IBDActionObj>();
                     return A + B * FilterMethodV2.FilterObjs(array2, (FilterAttributeType)C, (FilterSepType)D, (FilterKindType)E).Count();
             }
             return 1;
