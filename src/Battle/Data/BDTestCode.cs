@@ -154,8 +154,16 @@ namespace Battle.Data
                         var mapObj = ((BDMapBlock)SelfObj).GetMapObj<BDMapPlayerObj>();
                         // Summons from the army of the hero standing on this block, found by
                         // casting its player object to BDHeroObj and using that player's OrderId.
-                        IsWork = TargetObj.OnCall(BData.Teams.GetArmy(((BDHeroObj)mapObj.BDPlayerObj).Player.OrderId),
-                        SelectMethodV2.Attribute(((SelectAttributeType)row.ParamA), SelfObj));
+                        var hero = mapObj?.BDPlayerObj as BDHeroObj;
+                        if (hero != null)
+                        {
+                            IsWork = TargetObj.OnCall(BData.Teams.GetArmy(hero.Player.OrderId),
+                            SelectMethodV2.Attribute(((SelectAttributeType)row.ParamA), SelfObj));
+                        }
+                        else
+                        {
+                            IsWork = false;
+                        }
                     }
                     else
                     {
