@@ -15,7 +15,7 @@ namespace Battle.Data
         /// <summary>
         /// 各步驟會用到的參數設置
         /// </summary>
-        public static Json STATE_DATA = Json.Parse("[[1,null],[2,[0,0,{\"3\":32,\"4\":33,\"5\":34,\"6\":39,\"8\":41}]][3,[0,1]],[5,{\"0\":5,\"1\":[]}],[4,1],[2,[0,1,{\"0\":25,\"1\":26,\"2\":27,\"3\":32,\"6\":39}]]]");
+        public static Json STATE_DATA = Json.Parse("[[1,null],[2,[0,0,{\"3\":32,\"4\":33,\"5\":34,\"6\":39,\"8\":41}]],[3,[0,1]],[5,{\"0\":5,\"1\":[]}],[4,1],[2,[0,1,{\"0\":25,\"1\":26,\"2\":27,\"3\":32,\"6\":39}]]]");
 
         /// <summary>
         /// Lookup table for GetState. A state type must be added here before Run can reach it.
