@@ -67,7 +67,7 @@ namespace Battle.Data
 					switch (arrayType)
 					{
 						case ShapeArrayType.ONE_ONE:
-							return 1;
+							return order;
 
 						case ShapeArrayType.TWO_TWO:
 							// Cycle 0→2→3→1→0, so four R90 steps return each cell to its start.
