@@ -57,12 +57,14 @@ namespace Battle.View
             // Only Active entries whose condition is met for the caster are collected.
             SkillTable.AtkSTable.Row data = Common.Settings.PBSettingsV3.Skill.AtkS[_skillId];
             List<SkillDataStruct> active= data.GetStructs();
+            int activeNum = 0;
 
             foreach (SkillDataStruct tableData in active)
             {
                 switch (tableData.Type)
                 {
                     case ActionType.Active:
+                        activeNum++;
                         SkillTable.ActiveTable.Row condition = Common.Settings.PBSettingsV3.Skill.Active[tableData.Id];
                         if (BDCondition.Instance(BController.Random).IsEnough(condition.ConditionId, _selfObj))
                         {
@@ -73,7 +75,7 @@ namespace Battle.View
             }
 
             // 檢查條件不足
-            if (active.Count != _actives.Count)
+            if (activeNum != _actives.Count)
             {
                 _actives.Clear();
             }
