@@ -600,6 +600,7 @@ namespace Battle.View
         case BattleStateType.ContinueOrNot:
         case BattleStateType.JumpStep:
         case BattleStateType.Syste:
+        case BattleStateType.BattleWin:
           return this.Run(type, param);
 
         default:
