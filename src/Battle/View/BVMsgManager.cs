@@ -62,7 +62,8 @@ namespace Battle.View
                 if (data.Value != null)
                 {
                     data.Value.Initial()
-                        .Single();
+                        .Single()
+                        .Start();
                 }
             }
         }
