@@ -83,7 +83,7 @@ public class BattleReadyFriendInfo : MonoBehaviour
 
         // Cross and citadel helpers hide points and last-online time.
         bool isPvPnCitadel = IsPVPnCitadel(db);
-        if (isPvPnCitadel)
+        if (isPvPnCitadel && Point)
         {
             Point.text = string.Empty;
         }
