@@ -85,7 +85,6 @@ public class ChangePageRectDemo : MonoBehaviour
 	{
 		if (!_canChange)
 			return;
-		_canChange = false;
 	}
 
 	public IEnumerator MoveTween(Transform target, Vector3 oldPos,Vector3 targetPos)
