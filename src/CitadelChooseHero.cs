@@ -73,6 +73,7 @@ public class CitadelChooseHero  : MonoBehaviour {
 		TeamEditHero teamEditHero = gameObject.GetComponent<TeamEditHero>();
 		// Cleared so the first selection after Show only compares and never swaps.
 		_changePid = string.Empty;
+		SelectBtn.interactable = false;
 		teamEditHero.init(ThisUIData.FilterData, list, new Action<object[]>(OnClickSmallCard), returnCall);
 
 	}
