@@ -35,6 +35,7 @@ namespace Common.Data
 		{
 			TimerEx.RemoveTimer(this);
 			_buffLists.Clear();
+			_templeBuff = null;
 		}
 
 		//計時buff是直接這樣!
@@ -104,6 +105,7 @@ namespace Common.Data
 				// A newly added timed buff replaces the earlier timed buff, which is removed from
 				// the list.
 				ClearTempleBuff ();
+				_buffLists[buff.Id] = buff;
 				_templeBuff = buff;
 				SetTimeCount();
 			}
