@@ -60,9 +60,13 @@ namespace Common.Data
         public void Clear()
         {
             _shineCount = 0;
-            // Removes every callback on _event, including the STOP_SHINE handler added in the
-            // constructor. _shineCause is left unchanged.
+            _shineCause.Clear();
+            // Removes every callback on _event, then adds back the STOP_SHINE handler added in the
+            // constructor, and the daily task handler that DailyTaskData.Clear, run just before,
+            // removed. _shineCause is emptied.
             _event.RemoveAllCallbacks();
+            this.Event.AddCallback(MainMenuEventType.STOP_SHINE, OnStopShine);
+            PBDatas.DailyTaskData.DailyInfoEvent.AddCallback(GameDatas.DailyTaskEvenType.Update_Flag, OnUpdateDailyTask);
         }
 
         private void OnShine(MainMenuBtnShineType type)
