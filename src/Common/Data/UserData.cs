@@ -781,7 +781,7 @@ namespace Common.Data
             if (spend > Gold)
             {
                 DebugEx.LogError("要扣的Gold超過了擁有的金額[ ", spend, " ]");
-                Gold = 0;
+                spend = Gold;
             }
             Gold -= spend;
         }
@@ -796,7 +796,7 @@ namespace Common.Data
             if (spend > Money)
             {
                 DebugEx.LogError("要扣的Money超過了擁有的金額[ ", spend, " ]");
-                Money = 0;
+                spend = Money;
             }
             Money -= spend;
         }
