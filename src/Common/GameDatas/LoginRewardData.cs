@@ -235,11 +235,12 @@ namespace Common.GameDatas
             {
                 //登入獎勵如果式拿到道具要先加入道具(包含屬性卡片)
                 IResourceItem[] thisReward = Engine.Resource.ResourceManager.AddResourceItemsFromServer(datas["get"]);
+                FinalPID = null;
                 //檢查是否有屬性獎勵卡片
                 foreach(IResourceItem item in thisReward)
                 {
                     // FinalPID is assigned only when a card matches Attendance[1]. Otherwise it
-                    // keeps the value from an earlier call.
+                    // stays null.
                     if(item.ResourceType == ResourceItemType.CARD)
                     {
                         //依照共同獎勵id找到該漢子的圖片
