@@ -96,6 +96,8 @@ namespace Common.GameDatas
         public void Clear()
         {
             _technologyMap.Clear();
+            _technologyStepData.Clear();
+            _technologyLVData.Clear();
             _allTeamData.Clear();
 
             _allPlayers = null;
