@@ -123,7 +123,7 @@ namespace Common.MaterialItem
         {
             if (CheckBuffType(FootholdBuffType.HeroUpAbility))
             {
-                return SettingsData.GetUnit(type, hero.Sep, hero.Attribute, PlayerRacial.Nil, Level, baseValue);
+                return SettingsData.GetUnit(type, hero.Sep, hero.Attribute, hero.Racial, Level, baseValue);
             }
             return 0;
         }
