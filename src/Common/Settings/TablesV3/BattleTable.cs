@@ -850,7 +850,7 @@ namespace Common.Settings.TablesV3
 
         /// <summary>
         /// Reads row 200 + comboNum, e.g. combo 5 reads row 205. A missing row gives 1f. Otherwise
-        /// the result is 1 plus the integer Value, so Value 0 also gives 1f.
+        /// the result is 1 plus the percent Value converted to a rate, so Value 0 also gives 1f.
         /// </summary>
         public float ComboRate(int comboNum)
         {
@@ -858,7 +858,7 @@ namespace Common.Settings.TablesV3
             if (this[index] == null)
                 return 1f;
             else
-                return 1 + this[index].Value;
+                return 1 + this[index].Value.ExPercentToRate();
         }
 
         /// <summary>
