@@ -148,10 +148,10 @@ public class CrossMain : MonoBehaviour
     private int updateCount = 0;
     private void CheckQueue(object[] obj = null)
     {
-        if (updateCount == 0)
-            GetUIInfo();
-
         updateCount++;
+
+        if (updateCount == 1)
+            GetUIInfo();
     }
 
 
