@@ -206,7 +206,7 @@ namespace Cyrevio.Timer.Core
 							break;
 
 						case CounterType.CircleInterval:
-							float circle3 = circlePass >= circleSec ? circlePass % (circleSec + 1) : circlePass;
+							float circle3 = circlePass >= circleSec ? circlePass % circleSec : circlePass;
 							// After the total is reached, the circle countdown reports 0.
 							circle3 = totalPass >= totalSeconds ? circleSec : circle3;
 							circle3 = circleSec - circle3;
@@ -316,7 +316,7 @@ namespace Cyrevio.Timer.Core
 		/// <param name="sec">Sec.</param>
 		public ITimer Circle(float sec)
 		{
-			float circleDiff = circleSec - sec;
+			float circleDiff = circleSec - ((sec <= 0f || sec > totalSeconds) ? totalSeconds : sec);
 
 			// A circle of 0 or less, or one longer than the total, falls back to the total.
 			circleSec = (sec <= 0f || sec > totalSeconds) ? totalSeconds : sec;
