@@ -110,8 +110,8 @@ public static class CyrevioBugReport
 					break;
 			}
 
-			var header = r.condition.Replace("\n", "<br>");
-			var details = string.Format("{0}<br>{1}", header, r.stacktrace.Replace("\n","<br>"));
+			var header = EscapeHtml(r.condition).Replace("\n", "<br>");
+			var details = string.Format("{0}<br>{1}", header, EscapeHtml(r.stacktrace).Replace("\n","<br>"));
 
 			// Only the selected log's row gets the id "occurred". Every other row gets an empty
 			// id.
@@ -120,7 +120,7 @@ public static class CyrevioBugReport
 
 		// "screenshot.png" matches the file name of files[1], so the page links to the uploaded
 		// image.
-		string html = string.Format(TMP_HTML, name, id, DateTime.Now, trs.ToArray().ExJoin(string.Empty), "screenshot.png");
+		string html = string.Format(TMP_HTML, EscapeHtml(name), EscapeHtml(id), DateTime.Now, trs.ToArray().ExJoin(string.Empty), "screenshot.png");
 		WWWForm form = new WWWForm ();
 		form.AddField ("project", project.ToString().ToLower());
 		form.AddField ("name", name);
@@ -166,5 +166,12 @@ public static class CyrevioBugReport
 		// full-screen texture behind.
 		UnityEngine.Object.Destroy(texture);
 		return bytes;
+	}
+
+	private static string EscapeHtml(string s)
+	{
+		if (s == null)
+			return s;
+		return s.Replace("&", "&amp;").Replace("<", "&lt;").Replace(">", "&gt;").Replace("\"", "&quot;").Replace("'", "&#39;");
 	}
 }
