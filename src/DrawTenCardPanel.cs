@@ -18,7 +18,7 @@ public class DrawTenCardPanel : MonoBehaviour {
 
 	public static GameObject Show(IResourceItem[] cards) {
 		GameObject prefab = Resources.Load("CardPack/Prefab/DrawTenCardPanel") as GameObject;
-		GameObject go = prefab.ExAddChild(MainControl.NowCanvas);
+		GameObject go = MainControl.NowCanvas.ExAddChild(prefab);
 		go.transform.FindChild("PopPanel").GetComponent<DrawTenCardPanel>().init(cards);
 		return go;
 	}
