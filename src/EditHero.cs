@@ -145,8 +145,11 @@ public class EditHero : MonoBehaviour
             tempTeamData.PlayerId[ThisUIData.ChangeIndex] = sourcePlayerId;
             tempTeamData.TecId[ThisUIData.ChangeIndex] = PlayerData.GetPlayerByPlayerId(sourcePlayerId).PlayerTecID;
 
-            tempTeamData.PlayerId[matchPlayerIndex] = destPlayerId;
-            tempTeamData.TecId[matchPlayerIndex] = PlayerData.GetPlayerByPlayerId(destPlayerId).PlayerTecID;
+            if (matchPlayerIndex != ThisUIData.ChangeIndex)
+            {
+                tempTeamData.PlayerId[matchPlayerIndex] = destPlayerId;
+                tempTeamData.TecId[matchPlayerIndex] = PlayerData.GetPlayerByPlayerId(destPlayerId).PlayerTecID;
+            }
         }
         else
         {
