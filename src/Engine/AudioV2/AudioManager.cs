@@ -116,6 +116,7 @@ namespace Engine.AudioV2 {
         /// Stop().
         /// </summary>
         private List<AudioSource> _sources = new List<AudioSource>();
+        private HashSet<AudioSource> _fadingOut = new HashSet<AudioSource>();
 
         internal AudioPlayer() { }
 
@@ -212,7 +213,7 @@ namespace Engine.AudioV2 {
                 var old = _sources[_sources.Count - 1];
                 // Matching is by clip name only. Asking again for the music already playing leaves
                 // it running instead of restarting it.
-                if(old.isPlaying && old.clip.name == sound.name) {
+                if(old.isPlaying && old.clip.name == sound.name && !_fadingOut.Contains(old)) {
                     return;
                 }
                 // With fades on, the old track fades out while the new one fades in, so the two
@@ -305,7 +306,9 @@ namespace Engine.AudioV2 {
             // Only a playing source fades; it stays in _sources, and stays the last one, until the
             // fade completes.
             if(source.isPlaying && fadeInOut) {
+                _fadingOut.Add(source);
                 source.DOFade(0, AudioConfig.instance.StopFadeOutTime).OnComplete(() => {
+                    _fadingOut.Remove(source);
                     source.Stop();
                     // Rewinding to 0 makes the source match the free rule, so it leaves _sources
                     // and returns to the pool.
