@@ -186,6 +186,7 @@ namespace Engine.Net
         public Json GetRequestPacketProtocol()
         {
             Json json = new Json();
+            json.IsArray = true;
             json[0] = new Json(this.Rid);
 
             if (this.SingleValue == null)
