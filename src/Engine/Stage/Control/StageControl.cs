@@ -118,6 +118,12 @@ namespace Engine.Stage.Control
                 yield return preload.PreloadAndSetImages();
                 MainControl.Instance.HideLoadingResMask();
             }
+            if (HasStage(request.Sid))
+            {
+                DebugEx.LogWarning("AddStage : 重複加入一個stage : ", request.Sid);
+                UnityEngine.GameObject.Destroy(objPrefab);
+                yield break;
+            }
             objPrefab.SetActive(true);
             var baseStage = objPrefab.GetComponent<BaseStage>();
 
