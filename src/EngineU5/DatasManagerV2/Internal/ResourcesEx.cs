@@ -75,7 +75,7 @@ namespace EngineU5.DatasManagerV2.Internal
 		{
 			// Sprites are loaded synchronously with LoadAll, which returns every object at the
 			// path including sub-assets. LoadAsync gives only one asset.
-			if( _assets == null && typeof( TUnityAsset ) == typeof( Sprite ) ) {
+			if( typeof( TUnityAsset ) == typeof( Sprite ) && GetAsset<TUnityAsset>( name ) == null ) {
 				var assets = Resources.LoadAll( url );
 				if( assets != null && assets.Length > 0 ) {
 					_assets = assets.Select( a => new WeakReference( a ) ).ToArray();
@@ -108,13 +108,13 @@ namespace EngineU5.DatasManagerV2.Internal
 				return null;
 			}
 
-			// Matching is by exact name only.
+			// Matching is by exact name; a null name takes the first asset of the type.
 			return
 				_assets
 				.Where( w => w.IsAlive )
 				.Select( w => w.Target )
 				.OfType<TUnityAsset>()
-				.FirstOrDefault( a => a != null && a.name == name );
+				.FirstOrDefault( a => a != null && ( name == null || a.name == name ) );
 		}
 
 		IEnumerable<UnityEngine.Object> IInternalAssetCollection.GetAliveAssets()
