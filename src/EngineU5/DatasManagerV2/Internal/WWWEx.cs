@@ -84,6 +84,7 @@ namespace EngineU5.DatasManagerV2.Internal
 			// WWW's error.
 			if( error != null ) {
 				if( StartWWW() ) {
+					isDone = false;
 					return true;
 				}
 			}
@@ -170,6 +171,7 @@ namespace EngineU5.DatasManagerV2.Internal
 				progress = 1;
 
 				WWWMgr.RemoveDownloading( url );
+				WWWMgr.NextDownload();
 			}
 		}
 	}
