@@ -72,11 +72,15 @@ namespace EngineU5.DatasManagerV2
 
 		internal static void RemoveDownloading( string url )
 		{
-			// Drops every version of this url that has no references left. Waiting entries are not
-			// touched.
+			// Drops every version of this url that has no references left. Waiting entries are
+			// dropped too.
 			var keys = _wwwCaches.Where( kv => kv.Value.url == url && kv.Value.refCount <= 0 ).Select( kv => kv.Key ).ToList();
 			foreach( var key in keys ) {
 				_wwwCaches.Remove( key );
+			}
+			var waitingKeys = _wwwWaitings.Where( kv => kv.Value.url == url && kv.Value.refCount <= 0 ).Select( kv => kv.Key ).ToList();
+			foreach( var key in waitingKeys ) {
+				_wwwWaitings.Remove( key );
 			}
 		}
 	}
