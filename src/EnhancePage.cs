@@ -173,7 +173,7 @@ public class EnhancePage : AttributeInfo, IEnhanceUp {
     }
 
     /// <summary>
-    /// After a full-slider enhance, tries the other elements in turn, with Yellow wrapping to Red.
+    /// After a full-slider enhance, tries the other elements in turn, with Yellow wrapping to Blue.
     /// It switches to the first tab whose material gives at least one more level. It returns false
     /// when none does or the loop comes back to the starting element.
     /// </summary>
@@ -182,7 +182,7 @@ public class EnhancePage : AttributeInfo, IEnhanceUp {
         if (player == null) { return false; }
         PlayerAttribute next = ResourceType;
         for (int i = 1; i <= 4; i++) {
-            next = next != PlayerAttribute.Yellow ? ResourceType + i : PlayerAttribute.Red;
+            next = next != PlayerAttribute.Yellow ? next + 1 : PlayerAttribute.Blue;
             if (next == ResourceType) { return false; }
             int extraExp = PBDatas.UserData.GetEnhanceFoodItemNum((int)next);
             bool isExtraExp = EnhanceUpData.SelectPlayer.Attribute == next;
@@ -224,7 +224,7 @@ public class EnhancePage : AttributeInfo, IEnhanceUp {
 
     private int MaxLV {
         get {
-            return PBSettingsV3.Fixed.GetMaxBornLevel(EnhanceUpData.SelectPlayer.Star);
+            return PBSettingsV3.Fixed.GetMaxBornLevel(EnhanceUpData.SelectPlayer.Born);
         }
     }
 
@@ -342,9 +342,6 @@ public class EnhancePage : AttributeInfo, IEnhanceUp {
         int level = (int)_EnhanceUpController._Slider.value + EnhanceUpData.SelectPlayer.Level;
         int nextLevelExp = PBSettingsV3.Level.GetExp(playerDB.Born, playerDB.Level + level);
         int plusExp = GetCurrentCostExpByBar() * -1;
-        if (EnhanceUpData.SelectPlayer.Attribute == ResourceType) {
-            plusExp = Mathf.CeilToInt(plusExp / 1.5f);
-        }
         int plusMoney = GetCoinCost() * -1;
         string expJson = "[" + 27 + ",[" + (int)this.ResourceType + "," + plusExp + "]]";
         string moneyJson = "[" + 2 + "," + plusMoney + "]";
