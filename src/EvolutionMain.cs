@@ -136,8 +136,8 @@ public class EvolutionMain : Assets.Common.Scripts.Stage.BaseUIStage
 			else
 			{
 				// A pure break needs no energy. Every other status needs the summed material
-				// energy to reach the goal.
-				var enough = GetFoodsEvolutionRate >= GerNeedEvolutionValue(EaterCard.PlayerInfo);
+				// energy plus the eater's EvolutionBase to reach the goal.
+				var enough = GetFoodsEvolutionRate + EaterCard.PlayerInfo.EvolutionBase >= GerNeedEvolutionValue(EaterCard.PlayerInfo);
 				EvolutionBtn.interactable = enough;
 			}
 			int moneyLimit = PBDatas.UserData.Money;
@@ -603,7 +603,7 @@ public class EvolutionMain : Assets.Common.Scripts.Stage.BaseUIStage
 		{
 			var need = GerNeedEvolutionValue(EaterCard.PlayerInfo);
 			int evoBase = EaterCard.PlayerInfo.EvolutionBase;
-			// EvolutionBase counts toward the goal here, but not in updateEvoBtn. Once the goal is
+			// EvolutionBase counts toward the goal here, as in updateEvoBtn. Once the goal is
 			// met, only same-card or GODBEAST material is still taken, as a break after a confirm.
 			if (GetFoodsEvolutionRate + evoBase >= need)
 			{
