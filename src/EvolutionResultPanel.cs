@@ -184,7 +184,7 @@ public class EvolutionResultPanel : MonoBehaviour
                 beforeBornTxt.text = PBSettingsV3.String[1112].Msg.ExCombineString((Player.Born - 1).ToString());
                 bfterBornTxt.text = PBSettingsV3.String[1112].Msg.ExCombineString(Player.Born);
                 UpdatePanel();
-                heroNameTxt.transform.position = new Vector3(0, NameTextY[0]);
+                heroNameTxt.transform.localPosition = new Vector3(0, NameTextY[0]);
                 LightEffect.SetActive(false);
                 // _resultStatus keeps the original result, so this branch only runs as the first
                 // stage of Evo_Break.
@@ -210,7 +210,7 @@ public class EvolutionResultPanel : MonoBehaviour
                 titleImage[1].gameObject.SetActive(true);
                 BornUp.SetActive(false);
                 BreakItem.SetInfoWithAnima(Player, NewBreak);
-                heroNameTxt.transform.position = new Vector3(0, NameTextY[1]);
+                heroNameTxt.transform.localPosition = new Vector3(0, NameTextY[1]);
                 animatorShow.Play(ANIMATION_NORMAL);
                 AwakeGlowBall.SetActive(false);
                 LightEffect.SetActive(true);
@@ -229,7 +229,7 @@ public class EvolutionResultPanel : MonoBehaviour
                 PBAudio.Play(AudioID.Awake);
                 titleImage.ForEach(c => c.gameObject.SetActive(false));
                 titleImage[2].gameObject.SetActive(true);
-                heroNameTxt.transform.position = new Vector3(0, NameTextY[2]);
+                heroNameTxt.transform.localPosition = new Vector3(0, NameTextY[2]);
                 BornUp.SetActive(false);
                 BreakItem.SetInfoWithAwakeAnima(Player, NewBreak, AwakeAnimationDelay, AwakeGlowBall);
                 animatorShow.Play(ANIMATION_AWAKE);
