@@ -142,8 +142,7 @@ public class FootholdBattleUIBase : FootholdUIBase
 
     private void OnDisable()
     {
-        // When offline, nothing below runs and no listener or timer event is removed.
-        if (!NetManager.IsConnectToServer()) return;
+        // When offline, the temporary jigsaw data is kept; listeners and timer events are still removed.
         if (_timer != null)
         {
             _timer.RemoveEvent(ShowActivityTimer);
@@ -152,7 +151,8 @@ public class FootholdBattleUIBase : FootholdUIBase
 
         AllBuildStatus.BattleActivityUpdateInfo.RemoveListener(this, listernerUpdate);
 
-        GetJigsawUIData.ClearTempData();
+        if (NetManager.IsConnectToServer())
+            GetJigsawUIData.ClearTempData();
         if (Common.Data.PBDatas.UserData.UserEvent.CheckCallBackIsExist(UpdateUserData.Event.UpdateUserDataType.STAMINA))
          Common.Data.PBDatas.UserData.UserEvent.RemoveCallback(UpdateUserData.Event.UpdateUserDataType.STAMINA, OnUpdateStamina);
     }
