@@ -46,7 +46,7 @@ public class GrantBtn : MonoBehaviour
         if ((bool)LockIcon)
         {
             LockIcon.SetActive(!UnLockYet);
-            LockIcon.GetComponentInChildren<Text>().text = PBDatas.UpdateData.GetLockTitle(UpdateData.LockSystemType.Grant);
+            LockIcon.GetComponentInChildren<Text>(true).text = PBDatas.UpdateData.GetLockTitle(UpdateData.LockSystemType.Grant);
         }
     }
     void OnDisable()
