@@ -181,7 +181,7 @@ public class GuideTarget : MonoBehaviour {
 			btn.onClick.AddListener(OnClick);
 			break;
 		case 10:
-			CoroutineV2.Single(addButtonComponent(obj,clickResource));
+			CoroutineV2.Single(addButtonComponent(obj,clickResource)).Start(this);
 			break;
 		case 11:
 			Destroy(obj.transform.FindChild("MapGray").gameObject);
@@ -224,7 +224,7 @@ public class GuideTarget : MonoBehaviour {
 			CoroutineV2.Single(addButtonComponent(obj,OnClick1101109Jg)).Start(this);
 			break;
 		case 105:
-			CoroutineV2.Single(addButtonComponent(obj,clickResource2));
+			CoroutineV2.Single(addButtonComponent(obj,clickResource2)).Start(this);
 			break;
 		case 106:
 			Destroy(obj.transform.GetComponent<JigsawGrayClick>());
