@@ -36,6 +36,8 @@ public class ItemUpPage: AttributeInfo, IEnhanceUp
 
     private IEnumerator _effectRoutine;
 
+    private float _grantedAmount;
+
     public override void Initial()
     {
         _EnhanceUpController._coinObj[1].SetActive(false);
@@ -230,6 +232,7 @@ public class ItemUpPage: AttributeInfo, IEnhanceUp
                 UpdatelCalculate();
 
                 // The routine is kept so that RemoveEffect can stop it when the page is hidden.
+                _grantedAmount = cost;
                 _effectRoutine = ShowUseEffect();
                 CoroutineV2.StartCoroutine(_effectRoutine);
             }
@@ -262,7 +265,7 @@ public class ItemUpPage: AttributeInfo, IEnhanceUp
         GameObject tip = effect.transform.FindChild("Container/Tip0").gameObject;
         Text txt = tip.transform.ExBindComponent<Text>("Text");
         txt.gameObject.SetActive(true);
-        txt.text = string.Format("+{0}", this.GetAttributeName + " " + this._EnhanceUpController._Slider.value.ToString());
+        txt.text = string.Format("+{0}", this.GetAttributeName + " " + this._grantedAmount.ToString());
         effect.SetActive(true);
         this._effectShowing = effect;
 
