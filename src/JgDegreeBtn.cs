@@ -81,12 +81,12 @@ public class JgDegreeBtn : MonoBehaviour
     public void OnClick()
     {
         // The close callback runs first on both paths. A locked map then opens the lock panel with
-        // updateUI as its callback; an unlocked map opens that map.
+        // a callback that runs updateUI if this button still exists; an unlocked map opens that map.
         _closeCallBack();
 
         if ( _islock )
         {
-            AchieveCommonLockPanel.addObject( _achieveId, updateUI );
+            AchieveCommonLockPanel.addObject( _achieveId, () => { if ( this != null ) updateUI(); } );
         }
         else
         {
