@@ -26,6 +26,10 @@ public class JigsawTime : MonoBehaviour {
 		// Reset so the flicker can play again for new data.
 		_setMotion = false;
 		this.gameObject.SetActive (true);
+		if (_timer != null) {
+			_timer.RemoveEvent (ShowActivityTimer);
+			_timer.RemoveEvent (ActivityTimeOut);
+		}
 		if (jigsaw.ActivityTimer != null) {
 			_timer = jigsaw.ActivityTimer.On1Second(ShowActivityTimer).OnCompleted(ActivityTimeOut).Start(0);
 		} 
