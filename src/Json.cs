@@ -463,7 +463,7 @@ public class Json : IEnumerable, IConvertible, IEnumerable<KeyValuePair<string, 
 
 		else if (obj is TimeSpan) return new Json(((TimeSpan)obj).Ticks);
 		else if (obj is Guid) return new Json(obj.ToString());
-		else if (obj is DateTime) return new Json(((DateTime)obj).ToString(DATE_TIME_FORMAT));
+		else if (obj is DateTime) return new Json(((DateTime)obj).ToString(DATE_TIME_FORMAT, CultureInfo.InvariantCulture));
 		else if (obj is Type) return new Json(((Type)obj).AssemblyQualifiedName);
 
 		else if ((obj is string) || (obj is int) || (obj is long) || (obj is float) ||
@@ -838,8 +838,8 @@ public class Json : IEnumerable, IConvertible, IEnumerable<KeyValuePair<string, 
 			}
 			else if (json.ForceNumber || (jsonValue is int) || (jsonValue is long) || (jsonValue is float) || (jsonValue is double))
 			{
-				// Uses the value's ToString, so numbers are formatted with the current culture.
-				string n = jsonValue.ToString().Trim();
+				// Formatted with the invariant culture, so the decimal separator is always a dot.
+				string n = Convert.ToString(jsonValue, CultureInfo.InvariantCulture).Trim();
 				if ((n == string.Empty) || (n == "0"))
 				{
 					sb.Append(0);
@@ -1338,7 +1338,7 @@ public class Json : IEnumerable, IConvertible, IEnumerable<KeyValuePair<string, 
 
 	public void Remove(Func<Json, bool> func)
 	{
-		if (_map.Count > 0)
+		if (_map != null && _map.Count > 0)
 		{
 			var removeKeys = new List<string>();
 			// Keys are collected first because removing from a Dictionary while enumerating it
@@ -1475,9 +1475,8 @@ public class Json : IEnumerable, IConvertible, IEnumerable<KeyValuePair<string, 
 		if (value is float) return (float)value;
 		else if (value is bool) return ((bool)value == false) ? 0 : 1;
 		float result;
-		// Parsed with the current culture and without exponent support, so "1e3" gives 0.
-		// Unparsable text also gives 0.
-		float.TryParse(value.ToString(), NumberStyles.Number, CultureInfo.CurrentCulture, out result);
+		// Parsed with the invariant culture, exponents included. Unparsable text gives 0.
+		float.TryParse(value.ToString(), NumberStyles.Number | NumberStyles.AllowExponent, CultureInfo.InvariantCulture, out result);
 		return result;
 	}
 
@@ -1493,7 +1492,7 @@ public class Json : IEnumerable, IConvertible, IEnumerable<KeyValuePair<string, 
 		if (value is double) return (double)value;
 		else if (value is bool) return ((bool)value == false) ? 0 : 1;
 		double result;
-		double.TryParse(value.ToString(), NumberStyles.Number, CultureInfo.CurrentCulture, out result);
+		double.TryParse(value.ToString(), NumberStyles.Number | NumberStyles.AllowExponent, CultureInfo.InvariantCulture, out result);
 		return result;
 	}
 
