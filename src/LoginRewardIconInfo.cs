@@ -14,8 +14,10 @@ public class LoginRewardIconInfo : MonoBehaviour
 
     #endregion
 
+    private bool subscribed;
+
     /// <summary>
-    /// Subscribes only while connected to the server; OnDisable checks the same condition, so every
+    /// Subscribes only while connected to the server; OnDisable removes the callback whenever it was added, so every
     /// AddCallback has a matching RemoveCallback.
     /// </summary>
     public void OnEnable()
@@ -24,6 +26,7 @@ public class LoginRewardIconInfo : MonoBehaviour
             return;
 
         Common.Data.PBDatas.LoginRewardData.LoginRewardInfoEvent.AddCallback(LoginRewardEvenType.Update_Flag, CallBack);
+        subscribed = true;
         UpdateStatus();
     }
 
@@ -40,10 +43,11 @@ public class LoginRewardIconInfo : MonoBehaviour
 
     public void OnDisable()
     {
-        if(!NetManager.IsConnectToServer())
+        if(!subscribed)
             return;
 
         Common.Data.PBDatas.LoginRewardData.LoginRewardInfoEvent.RemoveCallback(LoginRewardEvenType.Update_Flag, CallBack);
+        subscribed = false;
     }
 
 }
