@@ -42,7 +42,7 @@ public class MainInMidPanel : MonoBehaviour
         {
             // Heads step 120 down from y 285. The selected head drops 20 more and later heads 40
             // more, e.g. with head 1 selected: 285, 145, 5, -115.
-            _heads[i].transform.position = new Vector2(300, 285-(i*120 + getGap(i)));
+            _heads[i].transform.localPosition = new Vector2(300, 285-(i*120 + getGap(i)));
         }
     }
 
