@@ -86,7 +86,6 @@ public class MainRobCount : MonoBehaviour {
 
     void OnDisable()
     {
-        if (!NetManager.IsConnectToServer()) return;
         clearData();
     }
 
@@ -94,7 +93,9 @@ public class MainRobCount : MonoBehaviour {
     {
         // Reset so the next Init registers the callback again.
         _initFalg = true;
-        uiData.RobEvent.RemoveCallback(RobDataType.ROB_STEP_UPDATE, stepUpdate);
+        var data = uiData;
+        if (data != null)
+            data.RobEvent.RemoveCallback(RobDataType.ROB_STEP_UPDATE, stepUpdate);
         clearTimer();
     }
 
