@@ -161,7 +161,7 @@ public class MainSourceManager : BaseSourceManager
     }
     public SourceIcon.SourceIconBreak SetIconBreak(GameObject parent, int breakNum, int awakeNum = 0)
     {
-        SourceIcon.SourceIconBreak barent = parent.GetComponentInChildren<SourceIcon.SourceIconBreak>();
+        SourceIcon.SourceIconBreak barent = parent.GetComponentInChildren<SourceIcon.SourceIconBreak>(true);
 
         //不存在 重新建置
         if (barent == null)
