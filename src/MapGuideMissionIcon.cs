@@ -14,13 +14,16 @@ public class MapGuideMissionIcon : MonoBehaviour
     [Comment("更新提示 LIGHT Icon", CommentType.Info)]
     public GameObject LightIcon;
 
+    private bool callbacksAdded;
+
     public void OnEnable()
     {
-        // When offline, no listeners are added and the icon keeps its last state. OnDisable skips
-        // removal under the same check.
+        // When offline, no listeners are added and the icon keeps its last state. OnDisable removes
+        // only the listeners that were added.
         if (!NetManager.IsConnectToServer()) return;
         PBDatas.AchieveData.Event.AddCallback(AchieveEventType.COMPLETE, OnCompleteAchieve);
         PBDatas.MainMenuData.Event.AddCallback(MainMenuEventType.STOP_SHINE, OnStopShine);
+        callbacksAdded = true;
         UpdateIcon();
     }
 
@@ -35,7 +38,7 @@ public class MapGuideMissionIcon : MonoBehaviour
     void OnCompleteAchieve(object[] param)
     {
         int achieveId = mapUIData.GuideMissionAchieveId ;
-        bool isComplete = mapUIData.AchieveInfo.Solve;
+        bool isComplete = mapUIData.AchieveInfo != null ? mapUIData.AchieveInfo.Solve : false;
         // Only the current guide achievement lights the icon, and only while the mission panel is
         // not shown.
         if ((int)param[0] == achieveId)
@@ -60,7 +63,8 @@ public class MapGuideMissionIcon : MonoBehaviour
 
     public void OnDisable()
     {
-        if (!NetManager.IsConnectToServer()) return;
+        if (!callbacksAdded) return;
+        callbacksAdded = false;
         PBDatas.AchieveData.Event.RemoveCallback(AchieveEventType.COMPLETE, OnCompleteAchieve);
         PBDatas.MainMenuData.Event.RemoveCallback(MainMenuEventType.STOP_SHINE, OnStopShine);
     }
