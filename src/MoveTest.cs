@@ -35,8 +35,9 @@ public class MoveTest : MonoBehaviour ,IDragHandler, IPointerDownHandler,IPointe
     {
         Vector3 worldPos = new Vector3();
         Vector3 mousePosition = Input.mousePosition;
-        // ScreenToWorldPoint keeps the mouse z of zero, so with a perspective camera the point
-        // lands at the camera's own position.
+        // ScreenToWorldPoint needs a depth, so the object's own depth from the camera is used
+        // to keep it at its current distance.
+        mousePosition.z = Camera.main.WorldToScreenPoint(transform.position).z;
         worldPos = Camera.main.ScreenToWorldPoint(mousePosition);
         transform.position = worldPos;
     }

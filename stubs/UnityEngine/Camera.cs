@@ -43,6 +43,18 @@ namespace UnityEngine
             return transform.position + transform.rotation * local;
         }
 
+        // The inverse of ScreenToWorldPoint: z is the point's distance in front of the camera.
+        public Vector3 WorldToScreenPoint(Vector3 position)
+        {
+            Vector3 local = Quaternion.Inverse(transform.rotation) * (position - transform.position);
+            float halfHeight = orthographic ? orthographicSize : MathF.Tan(fieldOfView * 0.5f * Mathf.Deg2Rad) * local.z;
+            float halfWidth = halfHeight * pixelWidth / pixelHeight;
+            return new Vector3(
+                (local.x / halfWidth + 1f) * 0.5f * pixelWidth,
+                (local.y / halfHeight + 1f) * 0.5f * pixelHeight,
+                local.z);
+        }
+
         // Starts on the near plane; runs through the screen point away from the camera.
         public Ray ScreenPointToRay(Vector3 position)
         {
