@@ -55,7 +55,7 @@ public class OfficeBtn : MonoBehaviour
         {
             LockIcon.SetActive(!UnLockYet);
             // Expects a Text somewhere under LockIcon.
-            LockIcon.GetComponentInChildren<Text>().text = PBDatas.UpdateData.GetLockTitle(LockSystemType.Office);
+            LockIcon.GetComponentInChildren<Text>(true).text = PBDatas.UpdateData.GetLockTitle(LockSystemType.Office);
         }
     }
     void OnDisable()
