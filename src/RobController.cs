@@ -119,6 +119,10 @@ public class RobController : BaseUIStage
             _robPointTimer = TimerEx.Countdown(PBDatas.UserData.RobPointTotalDuration).
                 On1Second(updateRobPoint).OnCompleted(clearRobPointTimer).Start();
         }
+        else
+        {
+            updateRobPoint(0);
+        }
     }
 
     /// <summary>
