@@ -79,8 +79,8 @@ public class RobWeakObj : MonoBehaviour
     /// </summary>
     private void init()
     {
-        // With no connection, nothing is registered or shown; OnDisable checks the same condition
-        // before unregistering.
+        // With no connection, nothing is registered or shown; OnDisable unregisters whenever the
+        // rob data is available.
         if ( !NetManager.IsConnectToServer() )
             return;
         RobUIData data = PBDatas.UIDatas.UI(SID.RobController) as RobUIData;
@@ -244,10 +244,10 @@ public class RobWeakObj : MonoBehaviour
 
     private void OnDisable()
     {
-        if (!NetManager.IsConnectToServer())
-            return;
         clearTimerEvent();
-        UIData.RobEvent.RemoveCallback(RobDataType.ROB_STATUS_UPDATE, updateUI);
+        var uiData = UIData;
+        if (uiData != null)
+            uiData.RobEvent.RemoveCallback(RobDataType.ROB_STATUS_UPDATE, updateUI);
     }
 
 }
