@@ -476,7 +476,7 @@ public class ScrollViewPage_SomeItem : MonoBehaviour, IBeginDragHandler, IEndDra
         {
             _scrollItems[i].Panel.transform.localPosition = offsetList[i];
             // Left, center and right indices wrap. Example: pageNum 5 and num 0 give 4, 0, 1.
-            _scrollItems[i].Index = (num + i - 1 + pageNum)%pageNum;
+            _scrollItems[i].Index = pageNum > 0 ? (num + i - 1 + pageNum)%pageNum : 0;
         }
 
         // Without looping, a missing neighbour is moved to y = StageHeight so no wrapped page
