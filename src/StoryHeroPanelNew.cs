@@ -176,7 +176,8 @@ public class StoryHeroPanelNew : MonoBehaviour, IStory
 
         // The preload finishes before activation so the background is ready on the first visible
         // frame.
-        yield return CoroutineV2.StartCoroutine(RawImageExtension.Preload(StoryManager.PIC_URL + Struct.BG.Filename, Struct.BG.Filename, Struct.BG.Version));
+        if (Struct.BG != null)
+            yield return CoroutineV2.StartCoroutine(RawImageExtension.Preload(StoryManager.PIC_URL + Struct.BG.Filename, Struct.BG.Filename, Struct.BG.Version));
 
         gameObject.SetActive(true);
 
@@ -197,7 +198,7 @@ public class StoryHeroPanelNew : MonoBehaviour, IStory
             // so position 3 lands at y = 58.
             var delta = (frameSize.y - _BGFrameHeight) / _MaxBGPosition;
             var startY = - (Background.rectTransform.sizeDelta.y - _BGFrameHeight) / 2 - _BGStartY;
-            Background.transform.position = new Vector3(0, startY + delta * (position - 1));
+            Background.transform.localPosition = new Vector3(0, startY + delta * (position - 1));
         }
 
         // Other canvas objects are moved off the canvas only after the panel has been activated.
