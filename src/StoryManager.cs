@@ -145,11 +145,15 @@ public class StoryManager
                 StoryList.Add(new StoryItem(CurrentType, storyId, forceShow, time));
             }
             // The map end story is only queued when not forced; on this path the caller's
-            // finishCallBack is never queued.
+            // finishCallBack is queued only when forced.
             if (forceShow == false)
             {
                 StoryList.Add(new StoryItem(StoryType.MAP, PBSettingsV3.Map[mapEndId].StoryEnd, forceShow, time, () => FinishCallBack(forceShow), mapEndId));
                 CoroutineV2.StartCoroutine(SendStoryDataToServer(StoryType.MAP, jigsawId, progressType, forceShow, PBSettingsV3.Map[mapEndId].StoryEnd)); 
+            }
+            else
+            {
+                StoryList.Add(new StoryItem(StoryType.NONE, 0, forceShow, time, finishCallBack));
             }
             CoroutineV2.StartCoroutine(MainMenuController.ClearLastScene());
             CoroutineV2.StartCoroutine(SendStoryDataToServer(CurrentType, jigsawId, progressType, forceShow, storyId));
@@ -321,8 +325,7 @@ public class StoryManager
         // The head stays in the list until StopCoroutineAndCallBack removes it.
         var showItem = StoryList[0];
 
-        // Each new head overwrites this, so only the callback of the item that empties the queue
-        // is ever run.
+        // Each new head overwrites this; callbacks of earlier items are run as they are removed.
         _finishCallBack = showItem.FinishCallBack;
 
         //劇情
@@ -458,6 +461,8 @@ public class StoryManager
         // 若  StoryList 還有 Item ，就把他播完
         if (StoryList.Count > 0)
         {
+            if (storyItem.FinishCallBack != null)
+                storyItem.FinishCallBack();
             // The next item is played with fadeout as its forceShow, not with its own ForceShow.
             CheckAndPlayStory(fadeout);
             yield break;
