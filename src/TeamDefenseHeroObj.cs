@@ -41,10 +41,11 @@ public class TeamDefenseHeroObj : MonoBehaviour, IDragHandler, IPointerDownHandl
         _player = player;
         _id = id;
         Position.ExRemoveAllChildren();
-        // An empty slot only loses its doll; the doll holder and info container keep their active
-        // state.
+        // An empty slot loses its doll, shows the empty doll holder and hides the info container.
         if (player == null)
         {
+            Position.SetActive(true);
+            DefanseHeroInfoContainer.SetActive(false);
             return;
         }
         //DollObj
