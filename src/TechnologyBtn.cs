@@ -44,7 +44,7 @@ public class TechnologyBtn : MonoBehaviour
         {
             LockIcon.SetActive(!UnLockYet);
             // The title is written even when the lock icon is hidden.
-            LockIcon.GetComponentInChildren<Text>().text = Common.Data.PBDatas.UpdateData.GetLockTitle(Common.Data.UpdateData.LockSystemType.Tec);
+            LockIcon.GetComponentInChildren<Text>(true).text = Common.Data.PBDatas.UpdateData.GetLockTitle(Common.Data.UpdateData.LockSystemType.Tec);
         }
     }
 }
