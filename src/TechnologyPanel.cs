@@ -130,7 +130,7 @@ public class TechnologyPanel : MonoBehaviour
 
         _btnEnter.interactable = iStruct.BtnMode;
         _btnEnter.GetComponentInChildren<Text>().text = iStruct.BtnName;
-        _attributeSingleBG.SetActive(iStruct.PanelType != TecPanelType.ENHANCE);
+        _attributeSingleBG.SetActive(iStruct.PanelType == TecPanelType.ENHANCE);
 
         _txtdescrib.text = iStruct.StrDistance;
 
