@@ -73,7 +73,7 @@ public class TechnologyRow : UnityEngine.MonoBehaviour
         {
             if (ArmyList.Count > indexMax + i)
             {
-                var instance = AmyContainerList[i].GetComponentInChildren<TechnologyArmyCard>();
+                var instance = AmyContainerList[i].GetComponentInChildren<TechnologyArmyCard>(true);
                 // A card is created once per cell and reused on later pages.
                 if (instance == null )
                 {
