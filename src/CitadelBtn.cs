@@ -44,7 +44,7 @@ public class CitadelBtn  : MonoBehaviour {
 		}
 		if (LockIcon) {
 			// Runs for every SIDType, so LockIcon must have a Text child whenever it is assigned.
-			LockIcon.GetComponentInChildren<Text>().text = Common.Data.PBDatas.UpdateData.GetLockTitle(Common.Data.UpdateData.LockSystemType.Citadel);
+			LockIcon.GetComponentInChildren<Text>(true).text = Common.Data.PBDatas.UpdateData.GetLockTitle(Common.Data.UpdateData.LockSystemType.Citadel);
 		}
 	}
 

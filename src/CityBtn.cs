@@ -51,7 +51,7 @@ public class CityBtn : MonoBehaviour
         {
             LockIcon.SetActive(!UnLockYet);
             // LockIcon needs a Text child to show the lock title.
-            LockIcon.GetComponentInChildren<Text>().text = PBDatas.UpdateData.GetLockTitle(Common.Data.UpdateData.LockSystemType.City);
+            LockIcon.GetComponentInChildren<Text>(true).text = PBDatas.UpdateData.GetLockTitle(Common.Data.UpdateData.LockSystemType.City);
         }
     }
 

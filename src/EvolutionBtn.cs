@@ -40,7 +40,7 @@ public class EvolutionBtn : MonoBehaviour
         {
             LockIcon.SetActive(!UnLockYet);
             // LockIcon needs a Text child to show the lock title.
-            LockIcon.GetComponentInChildren<UnityEngine.UI.Text>().text = PBDatas.UpdateData.GetLockTitle(UpdateData.LockSystemType.Evolution);
+            LockIcon.GetComponentInChildren<UnityEngine.UI.Text>(true).text = PBDatas.UpdateData.GetLockTitle(UpdateData.LockSystemType.Evolution);
         }
     }
 

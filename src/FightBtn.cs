@@ -51,7 +51,7 @@ public class FightBtn : MonoBehaviour
         {
             LockIcon.SetActive(!UnLockYet);
             // LockIcon needs a Text child for the lock title.
-            LockIcon.GetComponentInChildren<Text>().text = PBDatas.UpdateData.GetLockTitle(Common.Data.UpdateData.LockSystemType.Fight);
+            LockIcon.GetComponentInChildren<Text>(true).text = PBDatas.UpdateData.GetLockTitle(Common.Data.UpdateData.LockSystemType.Fight);
         }
     }
 }
