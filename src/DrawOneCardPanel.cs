@@ -28,7 +28,7 @@ public class DrawOneCardPanel : MonoBehaviour {
 
 	public static GameObject Show(IResourceItem cards, object[] param = null) {
 		GameObject prefab = Resources.Load("CardPack/Prefab/DrawOneCardPanel") as GameObject;
-		GameObject go = prefab.ExAddChild(MainControl.NowCanvas);
+		GameObject go = MainControl.NowCanvas.ExAddChild(prefab);
 		go.transform.FindChild("Content").GetComponent<DrawOneCardPanel>().init(cards, param);
 		return go;
 	}
