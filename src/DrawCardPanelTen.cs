@@ -61,8 +61,8 @@ public class DrawCardPanelTen : MonoBehaviour
         // 因為多兩張牌，後兩張要動一下
         if (cards.Length <= 10)
         {
-            CardsObj[8].transform.position = new Vector3(-129, -250, 1);
-            CardsObj[9].transform.position = new Vector3(131, -250, 1);
+            CardsObj[8].transform.localPosition = new Vector3(-129, -250, 1);
+            CardsObj[9].transform.localPosition = new Vector3(131, -250, 1);
         }
         StartOpenCard();
     }
