@@ -99,7 +99,8 @@ public class AllianceInvitUI : MonoBehaviour {
         // positive y.
         if (!PageData.EndFlag)return;
         if (pos.y <= 0)return;
-        PageData.AddPage();
+        // A page that is still unfetched is asked for again instead of moving on.
+        if (!PageData.GetDataFromServer) PageData.AddPage();
         GetAllianceInviteLists();
     }
 
