@@ -123,10 +123,10 @@ public class RobProtectObj : MonoBehaviour
 
     void OnDisable()
     {
+        clearTimerEvent();
         if (!NetManager.IsConnectToServer())
             return;
 
-        clearTimerEvent();
         UIData.RobEvent.RemoveCallback(RobDataType.ROB_STATUS_UPDATE, updateUI);
     }
 }
