@@ -98,10 +98,32 @@ public class HeroTests
 
         Send(up, "Increase");
         Assert.Equal("2", GameObject.Find(up + "/_EnhancePage/_txtLV1").GetComponent<Text>().text);
+        int food = UserData.GetEnhanceFoodItemNum(1), cost = int.Parse(GameObject.Find(up + "/_costTxt0").GetComponent<Text>().text);
         Send(up, "GoEnhance");
 
         Assert.Equal(2, PlayerData.GetPlayerByPlayerId(eater).Level);
         Assert.Equal("Lv2", GameObject.Find(up + "/_EnhancePage/_txtLV0").GetComponent<Text>().text);
+        // Food of the hero's own attribute is taken as the cost shows it.
+        Assert.Equal(food - cost, UserData.GetEnhanceFoodItemNum(1));
+        Assert.Equal(0, StandInPlayer.ErrorCount);
+    }
+
+    [Fact]
+    public void AFullEnhanceOnTheYellowFoodTabMovesOnToTheBlueTab()
+    {
+        GameFixture.LogIn();
+        Open(SID.EnhanceController);
+        UserData.SetEnhanceFoodItem((int)PlayerAttribute.Yellow, 150);
+        Send(Item(SID.EnhanceController, 0), "OnClick");
+        string up = Sub + "EnhanceController/_EnhanceUpController";
+        GamePlayer.Execute("click " + up + "/_EnhancePage/Tabs/Button4/NormalButton", TextWriter.Null);
+
+        Send(up, "OnGoMax");
+        Send(up, "GoEnhance");
+
+        // The yellow food runs out short of the level cap, and the page wraps round to the blue food.
+        Assert.Equal(30, UserData.GetEnhanceFoodItemNum((int)PlayerAttribute.Yellow));
+        Assert.Equal((int)PlayerAttribute.Blue, GameObject.Find(up + "/_EnhancePage").GetComponent<EnhancePage>().CurrentResource);
         Assert.Equal(0, StandInPlayer.ErrorCount);
     }
 
