@@ -156,6 +156,30 @@ public class CampaignTests
     }
 
     [Fact]
+    public void CitadelHeroListReopenedWithNoHeroShownKeepsItsSelectButtonOff()
+    {
+        GameFixture.LogIn();
+        var citadel = Show(SID.CitadelController).GetComponent<CitadelController>();
+        const string Chooser = "Canvas/SubUI/CitadelController/Container/CitadelChooseHeroPf(Clone)";
+
+        // The list opens with its first hero picked; a filter without any attribute empties it.
+        citadel.OnClickOpenChooseUI();
+        StandInPlayer.Run(1f);
+        GamePlayer.Execute("send " + Chooser + " OnClickFilter", TextWriter.Null);
+        foreach (string button in new[] { "Attribute1", "Attribute2", "Attribute3", "Attribute4", "Attribute5", "BtnOk" })
+        {
+            GamePlayer.Execute("click Canvas/PlayerClassifyUI(Clone)/" + button, TextWriter.Null);
+        }
+        citadel.OnReturn();
+
+        // Reopened with no hero to pick, Select does nothing.
+        citadel.OnClickOpenChooseUI();
+        StandInPlayer.Run(1f);
+        GamePlayer.Execute("click " + Chooser + "/SelectBtn", TextWriter.Null);
+        Assert.Equal(0, StandInPlayer.ErrorCount);
+    }
+
+    [Fact]
     public void CitadelAttackOpensItsBattleAndShowsTheResult()
     {
         GameFixture.LogIn();

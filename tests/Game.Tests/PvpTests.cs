@@ -215,6 +215,21 @@ public class PvpTests
     }
 
     [Fact]
+    public void CrossScreenRedrawsOnEachStepReply()
+    {
+        LogIn();
+        Show(SID.CrossController);
+
+        // The first step reply finds nothing stale and redraws at once; the next, in the rewards
+        // step, still fetches the rewards and opens their popup.
+        Run(CrossController.GetCrossStep());
+        RID111Request.DebugStep = CrossStep.REWARDS;
+        Run(CrossController.GetCrossStep());
+        Assert.NotNull(UnityEngine.Object.FindObjectOfType<CrossReceiveAwardsUI>());
+        Assert.Equal(0, StandInPlayer.ErrorCount);
+    }
+
+    [Fact]
     public void CrossLadderTiersAndAreas()
     {
         LogIn();
@@ -259,6 +274,8 @@ public class PvpTests
         var main = Get<RobMain>(Rob + "/RobMain(Clone)");
         Assert.Equal(RobStep.NORMAL, RobController.ThisUIData.Step);
         Assert.Equal("掠奪目標機器人", main.TargetNameTxt.text);
+        // The points are full: no recovery countdown runs, and the points show at once.
+        Assert.Equal("50", Get<RobController>("Canvas/SubUI/RobController").RobPointText.text);
         Assert.NotNull(main.DefensePos.GetComponentInChildren<TeamDefense>());
         Assert.True(main.RpBtn.interactable);
         Assert.False(RobController.ThisUIData.AfterBattleUpdate.Tag);
