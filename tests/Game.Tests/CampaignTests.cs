@@ -236,6 +236,8 @@ public class CampaignTests
         var century = data.GetYearEventDetail(5).GetEventItemInfoByType(TimelineEventType.CENTURY).Single();
         Assert.Equal(100, century.Gold);
         Assert.Equal(TimelineSeason.NONE, century.Season);
+        // Row 2's gold to claim marks its year 5, so the timeline shows a reward.
+        Assert.True(data.HasAnyReward);
 
         // A year's events (RID392) keep its century event and mark the gold to claim.
         data.SetYearData(5, Json.Parse("[[2, 1, [1011, 0], 0]]"));
@@ -243,6 +245,10 @@ public class CampaignTests
         Assert.True(data.GetYearEventDetail(5).HasReward);
         Assert.False(data.NeedUpdateYearData(5));
         Assert.True(data.NeedUpdateYearData(16));
+
+        // The year list fetched again (RID391) keeps year 5's one century event.
+        data.SetData(Json.Parse("['16,2-4', 0, '', '2']"));
+        Assert.Equal(new[] { TimelineEventType.FINISH, TimelineEventType.CENTURY }, data.GetYearEventDetail(5).EventItemInfo.Select(e => e.Type).ToArray());
     }
 
     [Fact]

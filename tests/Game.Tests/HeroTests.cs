@@ -351,6 +351,16 @@ public class HeroTests
     }
 
     [Fact]
+    public void ACardOfOnePureElementKeepsItsWholeShareThroughABreakthrough()
+    {
+        // As a card row's element shares get its breakthrough bonus on its main element.
+        var rates = new AttributeStruct(100, 0, 0, 0);
+        rates.AddAttribute(PlayerAttribute.Blue, 10);
+
+        Assert.Equal((100, 0, 0, 0), (rates.BlueRate, rates.RedRate, rates.GreenRate, rates.YellowRate));
+    }
+
+    [Fact]
     public void OnlyTheThreeBaseAbilitiesHaveARate()
     {
         Assert.Equal(PlayerAbilityRate.Hp, PlayerAbilityMethod.To(PlayerAbility.Hp));
