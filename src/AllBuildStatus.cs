@@ -112,10 +112,9 @@ public class AllBuildStatus
 			{
 
 				processData(req.Result);
-
-				_requestIng = false;
-				CheckWaitQueue();
 			}
+			_requestIng = false;
+			CheckWaitQueue();
 		}
 		else
 		{

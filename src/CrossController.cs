@@ -315,10 +315,10 @@ public class CrossController : Assets.Common.Scripts.Stage.BaseUIStage
 		}
 		RequestQueue.Add(req.Rid);
 		yield return NetManager.Send(req);
+		RequestQueue.Remove(req.Rid);
 
 		if (req.IsResultCorrect())
 		{
-			RequestQueue.Remove(req.Rid);
 			if (req.Status == 0)
 			{
 				var data = req.Result;
@@ -365,10 +365,10 @@ public class CrossController : Assets.Common.Scripts.Stage.BaseUIStage
 		}
 		RequestQueue.Add(req.Rid);
 		yield return NetManager.Send(req);
+		RequestQueue.Remove(req.Rid);
 
 		if (req.IsResultCorrect())
 		{
-			RequestQueue.Remove(req.Rid);
 			if (req.Status == 0)
 			{
 				var data = req.Result;
@@ -625,10 +625,10 @@ public class CrossController : Assets.Common.Scripts.Stage.BaseUIStage
 		}
 		RequestQueue.Add(req.Rid);
 		yield return NetManager.Send(req);
+		RequestQueue.Remove(req.Rid);
 
 		if (req.IsResultCorrect())
 		{
-			RequestQueue.Remove(req.Rid);
 			if (req.Status == 0)
 			{
 				Json data = req.Result;

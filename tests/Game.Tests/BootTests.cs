@@ -1,5 +1,8 @@
 using System.Collections;
+using System.IO;
+using Engine.Loader;
 using Engine.Net;
+using Engine.Settings;
 using Engine.Stage;
 using Engine.TableV3;
 using UnityEngine;
@@ -32,5 +35,21 @@ public class BootTests
         MainControl.Instance.StartCoroutine(send);
         Assert.True(GameFixture.RunUntil(() => request.Result != null, 2f));
         Assert.Equal(0, request.Status);
+    }
+
+    [Fact]
+    public void GameSettingsLoadOnTheTryAfterAFailedDownload()
+    {
+        GameFixture.Boot();
+        string patch = LoaderManager.DownLoadPath;
+        SettingsManager.ResetSetting();
+        LoaderManager.Initialize("file://" + Path.Combine(Path.GetTempPath(), "no-patch-files") + "/");
+        SettingsManager.LoadGameSettings();
+        StandInPlayer.Run(1f);
+        Assert.False(SettingsManager.IsLoaded);
+
+        LoaderManager.Initialize(patch);
+        SettingsManager.LoadGameSettings();
+        Assert.True(GameFixture.RunUntil(() => SettingsManager.IsLoaded, 2f));
     }
 }

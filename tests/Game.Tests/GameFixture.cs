@@ -1,6 +1,10 @@
 using System;
+using System.Collections;
+using System.Collections.Generic;
 using System.IO;
+using System.Reflection;
 using Battle.View;
+using Engine.Net;
 using UnityEngine;
 using Xunit;
 
@@ -86,6 +90,43 @@ public class GameFixture
             StandInPlayer.Run(0.1f);
         }
         return condition();
+    }
+}
+
+/// <summary>
+/// The offline server put in place of the logged-in one: it notes the RIDs it is sent and gives
+/// no reply to the first request of each RID it is told, as when the network fails.
+/// </summary>
+public class NoReplyServer : NetDebugControl
+{
+    public readonly List<int> Sent = new List<int>();
+    readonly List<int> _unanswered;
+
+    NoReplyServer(int[] unanswered) : base(string.Empty)
+    {
+        _unanswered = new List<int>(unanswered);
+    }
+
+    public static NoReplyServer Install(params int[] unanswered)
+    {
+        var control = typeof(NetManager).GetField("_control", BindingFlags.NonPublic | BindingFlags.Static);
+        var offline = (NetBaseControl)control.GetValue(null);
+        var server = new NoReplyServer(unanswered);
+        server.LoginSuccess(offline.Ssid, offline.Session);
+        control.SetValue(null, server);
+        return server;
+    }
+
+    public override IEnumerator SendRequests(RequestBuf buffer)
+    {
+        int rid = buffer.Requests[0].GetRequestId();
+        Sent.Add(rid);
+        return _unanswered.Remove(rid) ? NoReply() : base.SendRequests(buffer);
+    }
+
+    static IEnumerator NoReply()
+    {
+        yield return null;
     }
 }
 

@@ -230,6 +230,23 @@ public class PvpTests
     }
 
     [Fact]
+    public void CrossRequestsThatGotNoReplyAreSentAgain()
+    {
+        LogIn();
+        var server = NoReplyServer.Install(112, 113, 116);
+        for (int i = 0; i < 2; i++)
+        {
+            Run(CrossController.GetCrossUserInfo());
+            Run(CrossController.GetCrossRankInfo());
+            Run(CrossController.GetCrossReportInfo());
+        }
+
+        Assert.Equal(2, server.Sent.Count(rid => rid == 112));
+        Assert.Equal(2, server.Sent.Count(rid => rid == 113));
+        Assert.Equal(2, server.Sent.Count(rid => rid == 116));
+    }
+
+    [Fact]
     public void CrossLadderTiersAndAreas()
     {
         LogIn();

@@ -61,6 +61,19 @@ public class ServicesTests
     }
 
     [Fact]
+    public void TheBuildingStatusIsAskedAgainAfterARequestThatGotNoReply()
+    {
+        GameFixture.LogIn();
+        var server = NoReplyServer.Install(691);
+        AllBuildStatus.RequestSingleRequest(UpdateBuildStatusType.MAIL);
+        StandInPlayer.Run(1f);
+        AllBuildStatus.RequestSingleRequest(UpdateBuildStatusType.MAIL);
+        StandInPlayer.Run(1f);
+
+        Assert.Equal(new List<int> { 691, 691 }, server.Sent);
+    }
+
+    [Fact]
     public void ThePlayerChangesName()
     {
         var panel = OpenChangeName();

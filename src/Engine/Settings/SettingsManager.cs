@@ -97,9 +97,9 @@ namespace Engine.Settings
             {
                 Json gamesettings = req.Data.ExGetJson();
                 SettingsManager.LoadBundleVersion(gamesettings);
-                SettingsManager._isLoading = false;
                 SettingsManager._isLoaded = true;
             }
+            SettingsManager._isLoading = false;
         }
 
         /// <summary>
