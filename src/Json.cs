@@ -1411,7 +1411,7 @@ public class Json : IEnumerable, IConvertible, IEnumerable<KeyValuePair<string, 
 	/// </summary>
 	public override string ToString()
 	{
-		return this.ToString(FormatType.Tight);
+		return this.ToString(FormatType.Tight | FormatType.Escape);
 	}
 
 	public string ToString(FormatType format)
@@ -1560,7 +1560,7 @@ public class Json : IEnumerable, IConvertible, IEnumerable<KeyValuePair<string, 
 	{
 		// Objects and arrays convert to their compact JSON text.
 		if (json == null) return null;
-		else if (json.IsObject || json.IsArray) return Json.Stringify(json, FormatType.Tight);
+		else if (json.IsObject || json.IsArray) return Json.Stringify(json, FormatType.Tight | FormatType.Escape);
 		else
 		{
 			object value = json.Value;

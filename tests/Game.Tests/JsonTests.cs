@@ -52,4 +52,15 @@ public class JsonTests
         Assert.False(json.ContainsKey("Secret"));
         Assert.True(json["Tags"].IsArray);
     }
+
+    [Fact]
+    public void QuotesBackslashesAndLineBreaksInAStringSurviveWritingAndReading()
+    {
+        const string text = "say \"hi\" \\ then\nbye";
+        var json = Json.Parse("{\"m\": [1]}");
+        json["m"][1] = text;
+
+        Assert.Equal(text, (string)Json.Parse(json.ToString())["m"][1]);
+        Assert.Equal(text, (string)Json.Parse((string)json)["m"][1]);
+    }
 }
