@@ -57,10 +57,10 @@ public class FireMain : BaseUIStage
             UITitle.CreateTitle(this.gameObject, PBSettingsV3.String[1251].Msg, OnReturn);
             setPlayerList();
             _selectPlayerIDList = new List<string>();
+            UpdateFiredInfo();
         }
         PBAudio.Play(AudioID.BG_EditPage);
         updateSellMoney();
-        UpdateFiredInfo();
         // This callback is removed in EndStage, so both calls must name the same handler.
         PlayerBigCardV2.BigCardEvent.AddCallback(PlayerBigCardEventType.Update_Lock, UpdateFromPlayerBigCard);
     }

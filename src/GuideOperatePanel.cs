@@ -93,7 +93,7 @@ public class GuideOperatePanel : MonoBehaviour
 			if (_msg == null)
 			{
 				// The message box is created once and reset for later steps.
-				_msg = GuideMessage.addObject(OperateContent, GetTalks(_currentStep), Vector3.zero, OnNextStep).GetComponent<GuideMessage>();
+				_msg = GuideMessage.addObject(OperateContent, GetTalks(_currentStep), Vector3.zero, OnNextStep, false).GetComponent<GuideMessage>();
 				_msg.BgBlack.SetActive(false);
 			}
 			else

@@ -30,11 +30,11 @@ namespace Battle.View
             if (target != null)
             {
                 TunchHereFinger.Create(gameObject, new Vector3(target.position.x, target.position.y), FingerDirection.RD);
+                // The click area takes the target's world x and y as its local position and copies the
+                // target's size, so it covers the target.
+                EventRect.transform.localPosition = new Vector3(target.position.x, target.position.y);
+                EventRect.sizeDelta = target.sizeDelta;
             }
-            // The click area takes the target's world x and y as its local position and copies the
-            // target's size, so it covers the target.
-            EventRect.transform.localPosition = new Vector3(target.position.x, target.position.y);
-            EventRect.sizeDelta = target.sizeDelta;
         }
 
         /// <summary>
