@@ -94,12 +94,12 @@ public class GameFixture
 }
 
 /// <summary>
-/// The offline server put in place of the logged-in one: it notes the RIDs it is sent and gives
-/// no reply to the first request of each RID it is told, as when the network fails.
+/// The offline server put in place of the logged-in one: it notes the requests it is sent and
+/// gives no reply to the first request of each RID it is told, as when the network fails.
 /// </summary>
 public class NoReplyServer : NetDebugControl
 {
-    public readonly List<int> Sent = new List<int>();
+    public readonly List<INetRequest> Sent = new List<INetRequest>();
     readonly List<int> _unanswered;
 
     NoReplyServer(int[] unanswered) : base(string.Empty)
@@ -119,9 +119,8 @@ public class NoReplyServer : NetDebugControl
 
     public override IEnumerator SendRequests(RequestBuf buffer)
     {
-        int rid = buffer.Requests[0].GetRequestId();
-        Sent.Add(rid);
-        return _unanswered.Remove(rid) ? NoReply() : base.SendRequests(buffer);
+        Sent.AddRange(buffer.Requests);
+        return _unanswered.Remove(buffer.Requests[0].GetRequestId()) ? NoReply() : base.SendRequests(buffer);
     }
 
     static IEnumerator NoReply()

@@ -241,9 +241,9 @@ public class PvpTests
             Run(CrossController.GetCrossReportInfo());
         }
 
-        Assert.Equal(2, server.Sent.Count(rid => rid == 112));
-        Assert.Equal(2, server.Sent.Count(rid => rid == 113));
-        Assert.Equal(2, server.Sent.Count(rid => rid == 116));
+        Assert.Equal(2, server.Sent.Count(request => request.GetRequestId() == 112));
+        Assert.Equal(2, server.Sent.Count(request => request.GetRequestId() == 113));
+        Assert.Equal(2, server.Sent.Count(request => request.GetRequestId() == 116));
     }
 
     [Fact]

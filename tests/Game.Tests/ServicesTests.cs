@@ -70,7 +70,7 @@ public class ServicesTests
         AllBuildStatus.RequestSingleRequest(UpdateBuildStatusType.MAIL);
         StandInPlayer.Run(1f);
 
-        Assert.Equal(new List<int> { 691, 691 }, server.Sent);
+        Assert.Equal(new List<int> { 691, 691 }, server.Sent.ConvertAll(request => request.GetRequestId()));
     }
 
     [Fact]

@@ -1,14 +1,11 @@
-using System.Collections;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
-using System.Reflection;
 using Common.Data;
 using Dialogue;
 using Dialogue.ConditionCheck;
 using static Common.Settings.TablesV3.DialogueTable;
 using Assets.Common.Scripts.Datas.UIData;
-using Engine.Net;
 using Engine.Stage;
 using UnityEngine;
 using UnityEngine.UI;
@@ -42,31 +39,11 @@ public class StoryTests
         Assert.Equal(0, StandInPlayer.ErrorCount);
     }
 
-    // The offline server, noting the requests it answers.
-    class RecordingControl : NetDebugControl
-    {
-        public readonly List<INetRequest> Sent = new List<INetRequest>();
-
-        public RecordingControl() : base(string.Empty)
-        {
-        }
-
-        public override IEnumerator SendRequests(RequestBuf buffer)
-        {
-            Sent.AddRange(buffer.Requests);
-            return base.SendRequests(buffer);
-        }
-    }
-
     [Fact]
     public void AHeroStagesStoryPlaysBeforeItsBattleAndSendsTheStoryProgress()
     {
         GameFixture.LogIn();
-        var control = typeof(NetManager).GetField("_control", BindingFlags.NonPublic | BindingFlags.Static);
-        var offline = (NetBaseControl)control.GetValue(null);
-        var server = new RecordingControl();
-        server.LoginSuccess(offline.Ssid, offline.Session);
-        control.SetValue(null, server);
+        var server = NoReplyServer.Install();
 
         GameFixture.ClickJigsawPiece(1);
         Assert.True(GameFixture.RunUntil(() => Object.FindObjectOfType<FootholdBattleInfo>() != null));
